@@ -1,0 +1,15 @@
+/*
+ * Sequential layout wrapping one raw pointer field, TargetUnknown, which the marshaler passes
+ * through unchanged.
+ */
+using System;
+using System.Runtime.InteropServices;
+
+namespace Cysaren.DataModel.VDS.COM.Structures
+{
+    [StructLayout(LayoutKind.Sequential)]
+    internal struct ct
+    {
+        internal IntPtr TargetUnknown;
+    }
+}

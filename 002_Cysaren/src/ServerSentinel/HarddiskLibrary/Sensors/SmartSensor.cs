@@ -1,0 +1,331 @@
+using System;
+using System.ComponentModel;
+using System.Linq;
+using System.Management;
+using System.Runtime.InteropServices;
+using System.Text.RegularExpressions;
+using System.Xml.Serialization;
+using Cysaren.DataModel.Attributes;
+using Cysaren.DataModel.Conditions;
+using Cysaren.DataModel.Editors;
+using Cysaren.DataModel.VDS;
+using Cysaren.DataModel.VDS.AddIn;
+using Jam.ExtensionMethods;
+using Cysaren.ServerSentinel.Core.Configuration;
+using Cysaren.ServerSentinel.Core.Sensors;
+using Cysaren.ServerSentinel.HarddiskLibrary.Components;
+using Cysaren.ServerSentinel.HarddiskLibrary.WMI;
+using Jam.TemplateEngine;
+using Cysaren.DataModel.Net;
+using Jam.WatchKernel.Utils;
+using NHibernate.Mapping.Attributes;
+using Cysaren.ServerSentinel.Core.Group;
+using log4net;
+
+namespace Cysaren.ServerSentinel.HarddiskLibrary.Sensors
+{
+	/// <summary>
+	/// Type representing a smart Harddisk sensor.
+	/// </summary>
+	[JoinedSubclass(ExtendsType = typeof(Sensor))]
+	[Key(1, Column = "Sensor_Id")]
+	[SensorEditor(typeof(EditSensorSmart))]
+	[SentinelObject(Group = SensorGroupEnum.Hardware, HelpUrl = "Sensors_SmartSensor.html")]
+	public class SmartSensor : Sensor, IListHarddisks
+	{
+		private static readonly ILog logger = LogManager.GetLogger(typeof(SmartSensor));
+		/// <summary>
+		/// Constant for the name of the Host property.
+		/// This field is constant and value is <c>"UncHost"</c>.
+		/// </summary>
+		private const string cPropertyHost = "UncHost";
+
+		/// <summary>
+		/// Constant for the name of the DiskName property.
+		/// This field is constant and value is <c>"DiskName"</c>.
+		/// </summary>
+		private const string cDiskName = "DiskName";
+
+		/// <summary>
+		/// Constant for the name of the StatusFlag property.
+		/// This field is constant and value is <c>"StatusFlag"</c>.
+		/// </summary>
+		private const string cPropertyStatusFlag = "StatusFlag";
+
+		/// <summary>
+		/// The network credentials for the remote machine.
+		/// </summary>
+		private NetworkCredentials m_NetworkCredentials;
+
+		/// <summary>
+		/// The name of the Disk.
+		/// </summary>
+		private string m_DiskName;
+
+		/// <summary>
+		/// The Host to monitor.
+		/// </summary>
+		private string m_UncHost;
+
+		#region Persistent Properties
+
+		/// <summary>
+		/// Name of the Disk to monitor.
+		/// </summary>
+		[TemplateEngineSource(cDiskName, "Sensor")]
+		[Description(@"The name of the Disk to monitor")]
+		[ImportantProperty, Property(Length = 255)]
+		public virtual string DiskName
+		{
+			get { return m_DiskName; }
+			set { m_DiskName = value.Truncate(255); }
+		}
+
+		/// <summary>
+		/// Host to monitor.
+		/// </summary>
+		[TemplateEngineSource(cPropertyHost, "Sensor"), Property(Length = 255), ImportantProperty]
+		public virtual string Host
+		{
+			get { return m_UncHost; }
+			set
+			{
+				if (value != null)
+				{
+					m_UncHost = value;
+					if (!m_UncHost.StartsWith(@"\\", StringComparison.CurrentCultureIgnoreCase))
+					{
+						m_UncHost = @"\\" + m_UncHost;
+					}
+					OnPropertyChanged(EditSensorSmart.cProperty_Host);
+				}
+			}
+		}
+
+
+		#region Network Credentials
+
+		/// <summary>
+		/// The NetworkCredentials for the remote system.
+		/// </summary>
+		[ManyToOne(Name = "NetworkCredentials", ClassType = typeof(NetworkCredentials), Lazy = Laziness.False, Cascade = "all"), Browsable(false), Visibility(Visibility.Protected)]
+		protected virtual NetworkCredentials NetworkCredentials
+		{
+			get { return m_NetworkCredentials; }
+			set { m_NetworkCredentials = value; }
+		}
+
+        /// <summary>
+        /// Returns true if NetworkCredentials are assigned
+        /// </summary>
+        public virtual bool NetworkCredentialsAssigned
+        {
+            get
+            {
+                if (m_NetworkCredentials == null)
+                    return false;
+                else if (string.IsNullOrEmpty(NetworkCredentials.Username))
+                    return false;
+                else
+                    return true;
+            }
+        }
+
+		/// <summary>
+		/// Gets or sets the domain.
+		/// </summary>
+		/// <value>The domain.</value>
+		[Category("3 WmiSensor")]
+		[Description(@"The domain of a valid account on the machine")]
+		public virtual string Domain
+		{
+			get
+			{
+				return NetworkCredentials == null ? string.Empty : NetworkCredentials.Domain;
+			}
+			set
+			{
+				if (NetworkCredentials == null)
+					NetworkCredentials = new NetworkCredentials();
+
+				NetworkCredentials.Domain = value;
+			}
+		}
+
+		/// <summary>
+		/// Gets or sets the username.
+		/// </summary>
+		/// <value>The username.</value>
+		[Category("3 WmiSensor")]
+		[Description(@"The username of a valid account on the machine")]
+		public virtual string Username
+		{
+			get
+			{
+				return NetworkCredentials == null ? string.Empty : NetworkCredentials.Username;
+			}
+			set
+			{
+				if (NetworkCredentials == null)
+					NetworkCredentials = new NetworkCredentials();
+
+				NetworkCredentials.Username = value;
+			}
+		}
+
+		/// <summary>
+		/// Gets or sets the password.
+		/// </summary>
+		/// <value>The password.</value>
+		[Browsable(false)]
+		public virtual string Password
+		{
+			set
+			{
+				if (NetworkCredentials == null)
+					NetworkCredentials = new NetworkCredentials();
+
+				NetworkCredentials.PasswordEncrypted = value;
+			}
+			get
+			{
+				return NetworkCredentials == null ? string.Empty : NetworkCredentials.PasswordEncrypted;
+			}
+		}
+
+		/// <summary>
+		/// Gets or sets the plain password. Do not serialize this property.
+		/// </summary>
+		/// <value>The plain password.</value>
+		[XmlIgnore]
+		[Category("3 WmiSensor")]
+		[PasswordPropertyText(true)]
+		[Description(@"The password of a valid account on the machine")]
+		public virtual string PasswordPlain
+		{
+			set
+			{
+				if (NetworkCredentials == null)
+					NetworkCredentials = new NetworkCredentials();
+
+				NetworkCredentials.Password = value;
+			}
+			get
+			{
+				return NetworkCredentials == null ? string.Empty : NetworkCredentials.Password;
+			}
+		}
+
+		#endregion
+
+		#endregion
+
+		/// <summary>
+		/// Converts a byte[] into a value type.
+		/// </summary>
+		/// <param name="bytearray">The byte[] to convert.</param>
+		/// <param name="offset">The offset where to search.</param>
+		/// <param name="count">The count.</param>
+		/// <typeparam name="T">The type of the value to return.</typeparam>
+		/// <returns>Returns an value of the target T.</returns>
+		private static T FromBytes<T>(byte[] bytearray, ref int offset, int count)
+		{
+			IntPtr buffer = IntPtr.Zero;
+
+			try
+			{
+				// Allocate a buffer for the struct
+				//
+				buffer = Marshal.AllocHGlobal(count);
+
+				// Copy from data to buffer
+				//
+				Marshal.Copy(bytearray, offset, buffer, count);
+
+				// Translate from buffer to struct
+				//
+				offset += count;
+
+				return (T)Marshal.PtrToStructure(buffer, typeof(T));
+			}
+			finally
+			{
+
+				if (buffer != IntPtr.Zero)
+					Marshal.FreeHGlobal(buffer);
+			}
+		}
+
+		private static Regex m_PropertyNameRegex;
+
+		private static Regex PropertyNameRegex
+		{
+			get
+			{
+				if (m_PropertyNameRegex == null)
+				{
+					string propertyName = "(" + ObjectType.DISK + ")|(" + Volume.PROPERTY_DEVICEID + ")|(" + Volume.PROPERTY_DRIVELETTER + ")|(" + Volume.PROPERTY_FILESYSTEM + ")|(" + Volume.PROPERTY_VOLUMENAME + ")";
+					m_PropertyNameRegex = new Regex(propertyName, RegexOptions.Compiled);
+				}
+
+				return m_PropertyNameRegex;
+			}
+		}
+
+		/// <summary>
+		/// Gets the target of this object.
+		/// </summary>
+		public override string Target
+		{
+			get
+			{
+				string host = Host;
+
+				if (string.IsNullOrEmpty(host))
+					return string.Empty;
+
+				if (host.StartsWith(@"\\", StringComparison.CurrentCultureIgnoreCase))
+					host = host.Substring(2, host.Length - 2);
+
+				return host;
+			}
+		}
+
+		/// <summary>
+		/// Creates the default condition for Sensors.
+		/// </summary>
+		public override Condition CreateDefaultCondition()
+		{
+			ConditionRelation result = new ConditionRelation
+			{
+				Name = Condition.DefaultConditionName,
+				Description = string.Format(System.Globalization.CultureInfo.CurrentCulture, Condition.DefaultConditionDescription, Name, GetType().Name),
+				PropertyName = EditSensorSmart.cProperty_StatusFlag,
+				Operator = ConditionOperator.Equal,
+				Value = SensorStatus.Ok.ToString()
+			};
+
+			result.AssociatedActions.Add(Configuration.DefaultConfiguration.DefaultMailAction);
+			return result;
+		}
+
+		/// <summary>
+		/// Creates a new SensorData.
+		/// </summary>
+		public override SensorData CreateSensorData()
+		{
+			return new SmartSensorData();
+		}
+
+		/// <summary>
+		/// Cleanups this instance.
+		/// </summary>
+		public override void CleanUp()
+		{
+			base.CleanUp();
+
+			if (m_NetworkCredentials != null)
+				NetworkCredentials.Id = -1;
+		}
+	}
+}

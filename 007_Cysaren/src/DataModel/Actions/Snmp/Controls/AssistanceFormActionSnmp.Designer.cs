@@ -1,0 +1,44 @@
+namespace Cysaren.DataModel.Actions.Snmp.Controls
+{
+  partial class AssistanceFormActionSnmp
+  {
+    /// <summary> 
+    /// Required designer variable.
+    /// </summary>
+    private System.ComponentModel.IContainer components = null;
+
+    /// <summary> 
+    /// Clean up any resources being used.
+    /// </summary>
+    /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
+    protected override void Dispose(bool disposing)
+    {
+      if (disposing && (components != null))
+      {
+        components.Dispose();
+      }
+      base.Dispose(disposing);
+    }
+
+    #region Component Designer generated code
+
+    /// <summary> 
+    /// Required method for Designer support - do not modify 
+    /// the contents of this method with the code editor.
+    /// </summary>
+    private void InitializeComponent()
+    {
+      global::System.ComponentModel.ComponentResourceManager resources = new global::System.ComponentModel.ComponentResourceManager(typeof(AssistanceFormActionSnmp));
+      this.SuspendLayout();
+      resources.ApplyResources(this, "$this");
+      this.AutoScaleMode = global::System.Windows.Forms.AutoScaleMode.Font;
+      this.Name = "AssistanceFormActionSnmp";
+      this.FormClosing += new global::System.Windows.Forms.FormClosingEventHandler(this.OnAssistanceFormActionSnmpClosing);
+      this.ResumeLayout(false);
+    }
+
+    #endregion
+
+
+  }
+}

@@ -1,0 +1,23 @@
+namespace Cysaren.DataModel.Sensors.Sys
+{
+    /// <summary>
+    /// Definition which collects the free disk space of a logical disk, in gigabytes.
+    /// </summary>
+    public class FreeGigabytesDefinition : WmiDiskColumnDefinition
+    {
+        public override bool FillsFreeSpace
+        {
+            get { return true; }
+        }
+
+        public override Cysaren.DataModel.ListView.SensorListViewGroup GroupOptions
+        {
+            get { return Cysaren.DataModel.ListView.SensorListViewGroup.UseNumericRanges; }
+        }
+
+        public override System.Type GroupingDataType
+        {
+            get { return typeof(Cysaren.DataModel.GigaByteSizeDoubleGroup); }
+        }
+    }
+}

@@ -1,0 +1,18 @@
+namespace Cysaren.DataModel.Sensors.Sys
+{
+    /// <summary>
+    /// Definition which collects the total capacity of a logical disk, in megabytes.
+    /// </summary>
+    public class TotalMegabytesDefinition : WmiDiskColumnDefinition
+    {
+        public override Cysaren.DataModel.ListView.SensorListViewGroup GroupOptions
+        {
+            get { return Cysaren.DataModel.ListView.SensorListViewGroup.UseNumericRanges; }
+        }
+
+        public override System.Type GroupingDataType
+        {
+            get { return typeof(Cysaren.DataModel.MegaByteSizeDoubleGroup); }
+        }
+    }
+}

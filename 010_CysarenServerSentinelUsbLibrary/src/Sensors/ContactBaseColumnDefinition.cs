@@ -1,0 +1,13 @@
+using System;
+using Cysaren.DataModel.ListView;
+
+namespace Cysaren.ServerSentinel.UsbLibrary.Sensors
+{
+    public class ContactBaseColumnDefinition : BaseColumnDefinition
+    {
+        public override Type SensorDataType
+        {
+            get { return typeof(ContactSensorData); }
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Cysaren.DataModel.ListView
+{
+    public class CodeGenerationFillFreeSpaceDefinition : CodeGenerationDefinition
+    {
+        public override bool FillsFreeSpace => true;
+    }
+}

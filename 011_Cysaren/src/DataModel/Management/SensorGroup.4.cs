@@ -1,0 +1,94 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Globalization;
+using System.Xml.Serialization;
+using Cysaren.DataModel.Interfaces;
+using Cysaren.DataModel.Persistence;
+using Cysaren.ServerSentinel.Core.Logging;
+
+namespace Cysaren.DataModel.Management
+{
+    public partial class SensorGroup : IGroupSensor, INotifyPropertyChanged, IIdentifiable
+    {
+        public virtual DateTime? LastCheckTime
+        {
+            get
+            {
+                double? averageDouble =
+                    LastCheckTimeDictionary["Average"];
+
+                if (averageDouble.HasValue)
+                {
+                    double? earliestDouble =
+                        LastCheckTimeDictionary["Earliest"];
+                    return DateTime.FromOADate(earliestDouble.Value);
+                }
+                else
+                    return null;
+            }
+        }
+
+        [XmlIgnore]
+        public virtual string LastCheckTimeString
+        {
+            get
+            {
+                switch (SensorGroupOptions.LastCheckTimeComparer)
+                {
+                    case LastCheckTimeComparer.Latest:
+                        double? averageLatestDouble =
+                            LastCheckTimeDictionary["Average"];
+
+                        if (averageLatestDouble.HasValue)
+                        {
+                            double? earliestLatestDouble =
+                                LastCheckTimeDictionary["Earliest"];
+                            DateTime earliestLatestTime =
+                                DateTime.FromOADate(earliestLatestDouble.Value);
+                            return earliestLatestTime.ToString(DateTimeFormatInfo.CurrentInfo);
+                        }
+                        else
+                            return null;
+                    case LastCheckTimeComparer.Average:
+                        double? averageDouble =
+                            LastCheckTimeDictionary["Average"];
+
+                        if (averageDouble.HasValue)
+                        {
+                            DateTime averageLatestTime =
+                                DateTime.FromOADate(LastCheckTimeDictionary["Average"].Value);
+                            return averageLatestTime.ToString(DateTimeFormatInfo.CurrentInfo);
+                        }
+                        else
+                            return null;
+                    case LastCheckTimeComparer.Earliest:
+                        double? earliestDouble =
+                            LastCheckTimeDictionary["Earliest"];
+
+                        if (earliestDouble.HasValue)
+                        {
+                            DateTime earliestLatestTime =
+                                DateTime.FromOADate(LastCheckTimeDictionary["Earliest"].Value);
+                            return earliestLatestTime.ToString(DateTimeFormatInfo.CurrentInfo);
+                        }
+                        else
+                            return null;
+                    default:
+                        return string.Empty;
+                }
+            }
+        }
+        private Dictionary<string, double?> 
+            AvailabilityDictionary
+        {
+            get
+            {
+                if (m_AvailabilityDictionary == null)
+                    RefreshAvailability(false);
+
+                return m_AvailabilityDictionary;
+            }
+        }
+    }
+}

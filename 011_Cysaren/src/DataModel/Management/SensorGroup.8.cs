@@ -1,0 +1,178 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.ComponentModel;
+using NHibernate.Mapping.Attributes;
+using Cysaren.ServerSentinel.Core.Sensors;
+using Cysaren.DataModel.Database;
+using Cysaren.DataModel.Service;
+using Cysaren.ServerSentinel.Model;
+using Cysaren.DataModel.Interfaces;
+
+namespace Cysaren.DataModel.Management
+{
+    [Class]
+    public class SensorGroup : IGroupSensor, INotifyPropertyChanged, IIdentifiable
+    {
+        public SensorGroup()
+        {
+
+
+        }
+
+        public virtual void DeleteGroup()
+        {
+            using (var session = WatchConfig.Instance.SessionFactory.OpenSession())
+            {
+                foreach (Sensor sensor in Sensors)
+                {
+                    sensor.ParentGroup = ParentGroup;
+
+                    var x = new DatabaseOperationSaveSensor(sensor);
+
+                    x.PerformOperation(session);
+                }
+                foreach (SensorGroup group in SensorGroups)
+                {
+                    group.ParentGroup = ParentGroup;
+
+                    var x = new DatabaseOperationSaveSensorGroup(group);
+
+                    x.PerformOperation(session);
+                }
+
+                var deleteGroup = new DatabaseOperationDeleteSensorGroup(this);
+                deleteGroup.PerformOperation(session);
+            }
+
+
+        }
+
+        public virtual void DeleteSensorsAndSubgroups()
+        {
+
+            foreach (Sensor sensor in Sensors)
+            {
+                long[] array;
+
+                WatchConfig.Instance.HibernateConfigurator.GetInfoAffectedSensorsFor(sensor, out array);
+
+                foreach (long id in array)
+                {
+                    Sensor item = ConfiguredObjects.Instance.SensorsDictionary[id];
+
+                    item.DependsOnSensor = null;
+                    ConfiguredObjects.Instance.PersistSensor(item);
+                }
+
+                if (ConfiguredObjects.Instance.SensorsDictionary.ContainsKey(sensor.Id))
+                {
+                    ConfiguredObjects.Instance.Sensors.Remove(ConfiguredObjects.Instance.SensorsDictionary[sensor.Id]);
+                }
+            }
+
+            var dataBaseOperations = new List<DatabaseOperationDeleteSensorGroup>();
+
+            foreach (var subGroup in SensorGroups)
+            {
+                subGroup.DeleteSensorsAndSubgroups();
+                dataBaseOperations.Add(new DatabaseOperationDeleteSensorGroup(subGroup));
+            }
+
+            foreach (var x in dataBaseOperations)
+            {
+                ConfiguredObjects.Instance.QueueDatabaseOperation(x);
+            }
+
+            SensorGroups.Clear();
+        }
+
+        public virtual event PropertyChangedEventHandler PropertyChanged;
+
+        private bool m_IsCheckable = true;
+
+        private long m_Id = -1;
+
+        private long m_SerializableGroup = -1;
+
+        public virtual System.Guid GUID { get; set; }
+
+        [Id(0, Name = "Id", Column = "Id", Type = "Int64", UnsavedValue = "-1", Length = 10)]
+        [Generator(1, Class = "native")]
+        [Param(2, Name = "sequence", Content = "uid_sequence")]
+        public virtual long Id
+        {
+            get;
+            set;
+        }
+
+        [OneToOne(Cascade = "none")]
+        public virtual SensorGroup ParentGroup
+        {
+            get;
+            set;
+        }
+
+        [Bag(1, Name = "Sensors", Schema = "public", Cascade = "all-delete-orphan",
+            Lazy = CollectionLazy.False)]
+        [BagIndex(2, Column = "Index")]
+        public virtual ObservableCollection<Sensor> Sensors
+        {
+            get;
+            set;
+        }
+
+        [Bag(1, Name = "SensorGroups", Schema = "public", Cascade = "all-delete-orphan",
+                   Lazy = CollectionLazy.False)]
+        [BagIndex(2, Column = "Index")]
+        public virtual ObservableCollection<SensorGroup> SensorGroups
+        {
+            get;
+            set;
+        }
+
+        public virtual void Persist()
+        {
+            ConfiguredObjects.PersistSensorGroup(this);
+        }
+
+        public virtual void CleanUp()
+        {
+            Id = -1;
+            GUID = System.Guid.NewGuid();
+        }
+
+        public override bool Equals(object pObj)
+        {
+            if (ReferenceEquals(pObj, this))
+                return true;
+
+            var x = pObj as SensorGroup;
+
+            if (x == null)
+                return false;
+
+            return GUID.Equals(x.GUID);
+        }
+
+        public override int GetHashCode()
+        {
+            return GUID.GetHashCode();
+        }
+
+        #region IIconProvider<IGroupSensor> Member
+
+        public virtual System.Drawing.Image Icon
+        {
+            get { return null; }
+        }
+
+        public virtual System.Drawing.Image LargeIcon
+        {
+            get { return null; }
+        }
+
+
+        #endregion
+    }
+}

@@ -1,0 +1,7 @@
+namespace Cysaren.DataModel.Notification
+{
+  public interface INotfiyStatus
+  {
+    void Register();
+  }
+}

@@ -1,0 +1,4 @@
+namespace Cysaren.DataModel.Notification
+{
+  public delegate void StatusNotificationEventHandler(StatusNotificationEventArgs e);
+}

@@ -1,0 +1,11 @@
+namespace Cysaren.DataModel.Settings
+{
+  public enum HotItemsStyle
+  {
+    None,
+    TextColor,
+    Border,
+    Translucent,
+    Lightbox,
+  }
+}

@@ -1,0 +1,9 @@
+namespace Cysaren.DataModel.Settings
+{
+  public enum OSType
+  {
+    WorkStation = 1,
+    DomainController,
+    Server,
+  }
+}

@@ -1,0 +1,8 @@
+namespace Cysaren.DataModel.Settings
+{
+  public enum SensorView
+  {
+    GroupView,
+    ListView,
+  }
+}

@@ -1,0 +1,76 @@
+using System.ComponentModel;
+using System.Windows.Forms;
+using Jam.Utils.Forms;
+
+
+namespace Cysaren.DataModel.actioncontrols
+{
+	public class AssistanceFormOperationDontSave : AssistanceForm
+	{
+		#region Protection
+		protected override void Dispose(bool disposing)
+		{
+			if( disposing )
+			{
+				if( components != null )
+				{
+					components.Dispose();
+				}
+			}
+
+			base.Dispose(disposing);
+		}
+		#endregion Protection
+
+		#region Construction
+		public AssistanceFormOperationDontSave()
+		{
+			InitializeComponent();
+		}
+		#endregion Construction
+
+		private void InitializeComponent()
+		{
+			ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(AssistanceFormOperationDontSave));
+			this.sentinelHelpProvider = new SentinelHelpProvider();
+			this.SuspendLayout();
+			// 
+			// sentinelHelpProvider
+			// 
+			resources.ApplyResources(this.sentinelHelpProvider, "sentinelHelpProvider");
+			// 
+			// AssistanceFormOperationDontSave
+			// 
+			resources.ApplyResources(this, "$this");
+			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+			this.sentinelHelpProvider.SetHelpKeyword(this, resources.GetString("AssistanceFormOperationDontSave.HelpKeyword"));
+			this.sentinelHelpProvider.SetHelpNavigator(this, ((System.Windows.Forms.HelpNavigator)(resources.GetObject("AssistanceFormOperationDontSave.HelpNavigator"))));
+			this.Name = "AssistanceFormOperationDontSave";
+			this.sentinelHelpProvider.SetShowHelp(this, ((bool)(resources.GetObject("AssistanceFormOperationDontSave.ShowHelp"))));
+			this.ResumeLayout(false);
+
+		}
+
+		#region Members
+		private System.ComponentModel.IContainer components;
+
+		private SentinelHelpProvider sentinelHelpProvider;
+		#endregion Members
+
+		#region Assistance Form Methods
+		public override AssistanceStep[] AssistanceSteps
+		{
+			get
+			{
+				return m_AssistanceSteps;
+			}
+		}
+
+		private readonly AssistanceStep[] m_AssistanceSteps = 
+							new AssistanceStep[]
+								{
+									new AssistanceStepOperationDontSaveNameDescription(),
+								};
+		#endregion Assistance Form Methods
+	}
+}

@@ -1,0 +1,10 @@
+namespace Cysaren.DataModel.actioncontrols
+{
+  public enum MailSendResult
+  {
+    None,
+    Success,
+    Failed,
+    InProgress,
+  }
+}

@@ -1,0 +1,27 @@
+using System;
+using Jam.Utils;
+using Cysaren.DataModel.Attributes;
+using System.Globalization;
+using Cysaren.ServerSentinel.Core.Configuration;
+
+namespace Cysaren.ServerSentinel.Core.Converter
+{
+    public class ByteUnitConverter : BaseFormattedTypeConverter
+    {
+        public override FormattedObject FormatObject(Object pValue)
+        {
+            FormattingOptions<ByteUnit> options = Settings.ByteFormattingOptions;
+
+            return UnitFormatter.FormatByte(Convert.ToInt64(pValue, CultureInfo.InvariantCulture), options);
+        }
+
+        public override FormattedObject FormatObject(Object pValue, int pUnitIndex)
+        {
+            FormattingOptions<ByteUnit> options = Settings.ByteFormattingOptions;
+            options.Mode = FormattingMode.SpecificUnit;
+            options.TargetUnit = (ByteUnit) pUnitIndex;
+            
+            return UnitFormatter.FormatByte(Convert.ToInt64(pValue, CultureInfo.InvariantCulture), options);
+        }
+    }
+}

@@ -1,0 +1,5 @@
+namespace Cysaren.ServerSentinel.Core.Notification {
+	public interface INotifyStatus {
+		void Register();
+	}
+}

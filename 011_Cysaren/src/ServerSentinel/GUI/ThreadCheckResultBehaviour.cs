@@ -1,0 +1,8 @@
+namespace Cysaren.ServerSentinel.GUI {
+	public enum ThreadCheckResultBehaviour {
+		None = 0,
+		Show = 1,
+		Save = 2,
+		SaveAndShow = 3
+	}
+}
