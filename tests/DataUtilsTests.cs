@@ -1,0 +1,22 @@
+using System.Data;
+using Xunit;
+
+namespace Cysaren.Tests
+{
+    public class DataUtilsTests
+    {
+        [Fact]
+        public void GetColumnReadsIdNameDescriptionRows()
+        {
+            var vTable = new DataTable();
+            vTable.Columns.Add("id", typeof(int));
+            vTable.Columns.Add("name", typeof(string));
+            vTable.Columns.Add("description", typeof(string));
+            vTable.Rows.Add(7, "disk", "free space");
+            var vRows = Cysaren.Data.Utils.getColumn<int, string, string>(vTable);
+            Assert.Equal(7, vRows[0].Id);
+            Assert.Equal("disk", vRows[0].Name);
+            Assert.Equal("free space", vRows[0].Description);
+        }
+    }
+}
