@@ -16,7 +16,7 @@ namespace Cysaren.UI.Controls
 	/// 	<code lang="XAML" source="..\Documentation\Code\BindableMultiSelectDataGridExample_1.cs" />
 	/// 	<code lang="CS" source="..\Documentation\Code\BindableMultiSelectDataGridExample_2.cs" />
 	/// </example>
-	public class BindableMultiSelectDataGrid : DataGrid
+	public partial class BindableMultiSelectDataGrid : DataGrid
 	{
 		/// <summary>
 		/// property that is used to bind SelectedItems to a model.

@@ -17,7 +17,7 @@ using System.Windows.Media;
 using System.ComponentModel;
 using System.Linq;
 
-using Jam.ExtensionMethods;
+using Cysaren.ExtensionMethods;
 using Cysaren.UI.Adorners;
 using Cysaren.UI.Converters;
 

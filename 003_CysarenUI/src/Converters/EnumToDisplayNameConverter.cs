@@ -7,7 +7,7 @@ using System.Windows.Data;
 using System.Globalization;
 using System.ComponentModel;
 using System.Reflection;
-using Jam.Utils;
+using Cysaren.Utils;
 
 namespace Cysaren.UI.Converters
 {

@@ -2,7 +2,7 @@
  * Hosts the error report views in a window and binds them to an error report view model.
  */
 using Elysium.Controls;
-using Jam.ErrorReporting;
+using Cysaren.ErrorReporting;
 using System.Windows;
 using System.Windows.Controls;
 

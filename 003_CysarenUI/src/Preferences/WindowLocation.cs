@@ -3,7 +3,7 @@
  * user setting.
  */
 using System.Configuration;
-using Jam.Utils;
+using Cysaren.Utils;
 
 namespace Cysaren.UI.Preferences
 {

@@ -8,7 +8,7 @@ using System.ComponentModel;
 using System;
 using System.Windows;
 
-using Jam.Utils;
+using Cysaren.Utils;
 using Cysaren.UI.Preferences;
 using Elysium.Controls;
 

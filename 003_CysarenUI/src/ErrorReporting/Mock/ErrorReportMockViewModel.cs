@@ -2,9 +2,9 @@
  * Supplies a view model filled with sample data for the WPF designer. It builds a report from a
  * test exception and adds an example screenshot loaded from the assembly's resources.
  */
-using Jam.ErrorReporting;
-using Jam.ErrorReporting.Contracts;
-using Jam.Utils;
+using Cysaren.ErrorReporting;
+using Cysaren.ErrorReporting.Contracts;
+using Cysaren.Utils;
 using System;
 using System.Drawing;
 using System.IO;
