@@ -69,7 +69,7 @@ namespace Cysaren.UI
         /// Returns dependency object of type T.
         /// </returns> 
         public static T FindVisualChild<T>(
-                            DependencyObject pDependencyObject
+                            this DependencyObject pDependencyObject
                             )
                             where T : DependencyObject
         {
@@ -97,7 +97,7 @@ namespace Cysaren.UI
         /// FindVisualChild&lt;Grid&gt;(window, child => child.Name == "GridName")
         /// </example>
         public static T FindVisualChild<T>(
-                            DependencyObject pDependencyObject,
+                            this DependencyObject pDependencyObject,
                             Predicate<T> pFilter
                             )
                             where T : DependencyObject

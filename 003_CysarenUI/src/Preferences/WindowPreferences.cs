@@ -8,6 +8,7 @@ using System;
 
 namespace Cysaren.UI.Preferences
 {
+	using Utils = Cysaren.Utils;
 	public abstract class WindowPreferences
 	{
 		#region Constructors
