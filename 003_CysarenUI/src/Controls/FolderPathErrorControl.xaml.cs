@@ -13,10 +13,10 @@ using System.IO;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using Forms = System.Windows.Forms;
 
 namespace Cysaren.UI.Controls
 {
+	using Forms = System.Windows.Forms;
 	/// <summary>
 	/// FolderPath control.
 	/// </summary>
