@@ -1,0 +1,56 @@
+using System;
+using System.ComponentModel;
+using System.Globalization;
+
+namespace Cysaren.Forms
+{
+    /// <summary>
+    /// Combo box of serial baud rates; <see cref="BaudRateInt"/> is the selected rate in bits per second.
+    /// Items may be numbers, their texts or baud-rate enum values (<c>CBR_19200</c>); without items the
+    /// box offers the standard rates.
+    /// </summary>
+    public class BaudRateComboBox : CysarenComboBox
+    {
+        private static readonly int[] cStandardRates = { 110, 300, 600, 1200, 2400, 4800, 9600, 14400, 19200, 38400, 56000, 57600, 115200, 128000, 256000, 460800 };
+
+        /// <summary>
+        /// The selected rate in bits per second, 0 when none is selected. Setting a rate that is not
+        /// offered clears the selection.
+        /// </summary>
+        [DefaultValue(0)]
+        public int BaudRateInt
+        {
+            get { return SelectedItem == null ? 0 : ToRate(SelectedItem); }
+            set
+            {
+                if (Items.Count == 0)
+                {
+                    foreach (int lRate in cStandardRates)
+                        Items.Add(lRate);
+                }
+                for (int i = 0; i < Items.Count; i++)
+                {
+                    if (ToRate(Items[i]) == value)
+                    {
+                        SelectedIndex = i;
+                        return;
+                    }
+                }
+                SelectedIndex = -1;
+            }
+        }
+
+        /// <summary>
+        /// The rate of an item: the number itself, the digits of its text or of its enum name.
+        /// </summary>
+        private static int ToRate(object pItem)
+        {
+            if (pItem is int)
+                return (int)pItem;
+            string lText = pItem is Enum ? pItem.ToString() : Convert.ToString(pItem, CultureInfo.InvariantCulture);
+            int lStart = lText.IndexOf('_') + 1;
+            int lRate;
+            return int.TryParse(lText.Substring(lStart), NumberStyles.Integer, CultureInfo.InvariantCulture, out lRate) ? lRate : 0;
+        }
+    }
+}
