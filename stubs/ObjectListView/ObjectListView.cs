@@ -288,6 +288,7 @@ namespace BrightIdeasSoftware
 				Groups.Clear();
 				m_ItemsByModel.Clear();
 				m_CellCheckBoxes.Clear();
+				m_RowCheckBoxes.Clear();
 				OnListCleared();
 
 				OLVColumn groupColumn = ShowGroups ? (PrimarySortColumn ?? (Columns.Count > 0 ? GetColumn(0) : null)) : null;
@@ -313,10 +314,10 @@ namespace BrightIdeasSoftware
 				}
 				else
 				{
-					bool sortModels = CustomSorter == null && PrimarySortColumn != null && PrimarySortOrder != SortOrder.None;
-					Items.AddRange(GetModelsInDisplayOrder(sortModels).Cast<object>().Select(m => (ListViewItem)MakeListItem(m)).ToArray());
+					bool sorted = PrimarySortColumn != null && PrimarySortOrder != SortOrder.None;
+					Items.AddRange(GetModelsInDisplayOrder(sorted).Cast<object>().Select(m => (ListViewItem)MakeListItem(m)).ToArray());
 
-					if (CustomSorter != null && PrimarySortColumn != null && PrimarySortOrder != SortOrder.None)
+					if (sorted && CustomSorter != null && !SortsModelsItself)
 					{
 						CustomSorter(PrimarySortColumn, PrimarySortOrder);
 						if (ListViewItemSorter != null)
@@ -350,13 +351,19 @@ namespace BrightIdeasSoftware
 			BuildList(true);
 		}
 
-		/// <summary>The model objects in the order of their rows.</summary>
+		/// <summary>The model objects in the order of their rows; a custom sorter sorts the rows afterwards instead.</summary>
 		protected virtual IList GetModelsInDisplayOrder(bool sort)
 		{
-			if (!sort)
+			if (!sort || CustomSorter != null)
 				return new ArrayList(m_Objects);
 
 			return m_Objects.OrderBy(m => m, new ColumnComparer(PrimarySortColumn, PrimarySortOrder)).ToList();
+		}
+
+		/// <summary>True when GetModelsInDisplayOrder applies the custom sorter itself (a tree sorts each level).</summary>
+		protected virtual bool SortsModelsItself
+		{
+			get { return false; }
 		}
 
 		/// <summary>Called when every row has been removed, before the rows are made again.</summary>
@@ -501,7 +508,11 @@ namespace BrightIdeasSoftware
 		[Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public object SelectedObject
 		{
-			get { return SelectedIndices.Count == 1 ? GetModelObject(SelectedIndices[0]) : null; }
+			get
+			{
+				IList<int> selected = SelectedRows();
+				return selected.Count == 1 ? GetModelObject(selected[0]) : null;
+			}
 			set { SelectObject(value, false); }
 		}
 
@@ -511,7 +522,7 @@ namespace BrightIdeasSoftware
 			get
 			{
 				var list = new ArrayList();
-				foreach (int index in SelectedIndices)
+				foreach (int index in SelectedRows())
 				{
 					object model = GetModelObject(index);
 					if (model != null)
@@ -530,6 +541,25 @@ namespace BrightIdeasSoftware
 						item.Selected = select;
 				}
 			}
+		}
+
+		/// <summary>The indexes of the selected rows; before the control has a handle they are read from the rows themselves.</summary>
+		private IList<int> SelectedRows()
+		{
+			var rows = new List<int>();
+			if (IsHandleCreated)
+			{
+				foreach (int index in SelectedIndices)
+					rows.Add(index);
+				return rows;
+			}
+
+			for (int i = 0; i < Items.Count; i++)
+			{
+				if (Items[i].Selected)
+					rows.Add(i);
+			}
+			return rows;
 		}
 
 		/// <summary>Selects the row of the model object alone.</summary>
@@ -557,7 +587,11 @@ namespace BrightIdeasSoftware
 		[Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public int SelectedIndex
 		{
-			get { return SelectedIndices.Count == 1 ? SelectedIndices[0] : -1; }
+			get
+			{
+				IList<int> selected = SelectedRows();
+				return selected.Count == 1 ? selected[0] : -1;
+			}
 			set
 			{
 				SelectedObjects = null;

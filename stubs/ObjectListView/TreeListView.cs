@@ -22,6 +22,12 @@ namespace BrightIdeasSoftware
 		private readonly Dictionary<int, Rectangle> m_Glyphs = new Dictionary<int, Rectangle>();
 		private Tree m_TreeModel;
 
+		public TreeListView()
+		{
+			// The rows of a tree stand in tree order, never in groups.
+			ShowGroups = false;
+		}
+
 		public delegate bool CanExpandGetterDelegate(object model);
 
 		public delegate IEnumerable ChildrenGetterDelegate(object model);
@@ -170,12 +176,31 @@ namespace BrightIdeasSoftware
 		{
 			m_Levels.Clear();
 			var rows = new ArrayList();
-			var comparer = sort ? new ColumnComparer(PrimarySortColumn, PrimarySortOrder) : null;
+			IComparer<object> comparer = null;
+			if (sort)
+				comparer = CustomSorter != null ? CustomComparer() : new ColumnComparer(PrimarySortColumn, PrimarySortOrder);
 			AddBranch(rows, ModelList, 0, comparer);
 			return rows;
 		}
 
-		private void AddBranch(ArrayList rows, IEnumerable siblings, int level, ColumnComparer comparer)
+		/// <summary>Lets the custom sorter set ListViewItemSorter and uses it on the siblings of each level, so the tree keeps its shape.</summary>
+		private IComparer<object> CustomComparer()
+		{
+			CustomSorter(PrimarySortColumn, PrimarySortOrder);
+			IComparer rowComparer = ListViewItemSorter;
+			ListViewItemSorter = null;
+			if (rowComparer == null)
+				return null;
+
+			return Comparer<object>.Create((x, y) => rowComparer.Compare(new OLVListItem(x), new OLVListItem(y)));
+		}
+
+		protected override bool SortsModelsItself
+		{
+			get { return true; }
+		}
+
+		private void AddBranch(ArrayList rows, IEnumerable siblings, int level, IComparer<object> comparer)
 		{
 			IEnumerable<object> ordered = siblings.Cast<object>();
 			if (comparer != null)
