@@ -2,7 +2,7 @@
  * Replacement of the GSMComm library's communication part (the library is not served), written from its
  * callers: AT commands to a GSM modem over a stream, the stream being a serial port (System.IO.Ports).
  * Port number n is the device named by the environment variable GSMCOMM_COM<n> if set, else COM<n> on
- * Windows and /dev/ttyS<n-1> elsewhere. A name "tcp://host:port" is a modem behind a serial-to-TCP
+ * Windows and elsewhere the serial device whose name holds n (/dev/ttyS<n>, /dev/ttyUSB<n>, ...). A name "tcp://host:port" is a modem behind a serial-to-TCP
  * server (or a fake modem; Mono's SerialPort cannot open a pseudo terminal).
  */
 using System;
@@ -119,7 +119,13 @@ namespace GsmComm.GsmCommunication
                 string lName = Environment.GetEnvironmentVariable("GSMCOMM_COM" + m_Port.ToString(CultureInfo.InvariantCulture));
                 if (!string.IsNullOrEmpty(lName))
                     return lName;
-                return Path.DirectorySeparatorChar == '\\' ? "COM" + m_Port : "/dev/ttyS" + (m_Port - 1);
+                if (Path.DirectorySeparatorChar == '\\')
+                    return "COM" + m_Port;
+                // the device whose name holds the number (as callers number the names of SerialPort.GetPortNames)
+                foreach (string lDevice in SerialPort.GetPortNames())
+                    if (Regex.Replace(lDevice, @"[^\d]", string.Empty) == m_Port.ToString(CultureInfo.InvariantCulture))
+                        return lDevice;
+                return "/dev/ttyS" + m_Port;
             }
         }
 
