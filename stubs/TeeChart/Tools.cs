@@ -27,6 +27,12 @@ namespace Steema.TeeChart.Tools
 	{
 		private bool m_Active = true;
 
+		/// <summary>The fill of the tool, for tools that draw areas.</summary>
+		protected ChartBrush bBrush;
+
+		/// <summary>The outline of the tool, for tools that draw lines.</summary>
+		protected ChartPen pPen;
+
 		public TChart Chart { get; set; }
 
 		public bool Active
