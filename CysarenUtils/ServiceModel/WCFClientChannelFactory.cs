@@ -20,13 +20,13 @@ namespace Cysaren.ServiceModel
 
         /// <summary>
         /// Returns a channel to contract <typeparamref name="T"/>; <typeparamref name="TCallback"/> serves a
-        /// callback contract if <typeparamref name="T"/> declares one. The host may still be starting: connecting (and,
-        /// for a contract derived from <see cref="ITestChannel"/>, a test call) is retried for a few seconds.
+        /// callback contract if <typeparamref name="T"/> declares one. For a contract derived from <see cref="ITestChannel"/>
+        /// the host may still be starting: connecting and a test call are retried for a few seconds.
         /// </summary>
         /// <param name="pTimeout">Send and receive timeout in seconds.</param>
         public static T GetWFCObject<T, TCallback>(WCFServiceHost pHost, int pTimeout)
         {
-            DateTime lEnd = DateTime.Now.AddMilliseconds(cConnectWaitMilliseconds);
+            DateTime lEnd = typeof(ITestChannel).IsAssignableFrom(typeof(T)) ? DateTime.Now.AddMilliseconds(cConnectWaitMilliseconds) : DateTime.MinValue;
             while (true)
             {
                 T lChannel = default(T);
@@ -43,6 +43,8 @@ namespace Cysaren.ServiceModel
                 {
                     if (lChannel != null)
                         ((ICommunicationObject)lChannel).Abort();
+                    if (DateTime.Now > lEnd && ex is SocketException)
+                        throw new EndpointNotFoundException(ex.Message, ex); // as WCF tells it on .NET
                     if (DateTime.Now > lEnd)
                         throw;
                     Thread.Sleep(200);
