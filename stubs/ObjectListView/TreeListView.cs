@@ -223,6 +223,19 @@ namespace BrightIdeasSoftware
 			get { return false; }
 		}
 
+		/// <summary>New roots: every branch asks again for its children; expanded branches stay expanded.</summary>
+		public override void SetObjects(IEnumerable collection, bool preserveState)
+		{
+			if (InvokeRequired && IsHandleCreated)
+			{
+				Invoke((MethodInvoker)(() => SetObjects(collection, preserveState)));
+				return;
+			}
+
+			m_Children.Clear();
+			base.SetObjects(collection, preserveState);
+		}
+
 		public override void RemoveObjects(ICollection modelObjects)
 		{
 			if (InvokeRequired && IsHandleCreated)
@@ -235,7 +248,11 @@ namespace BrightIdeasSoftware
 				return;
 
 			foreach (object model in modelObjects)
+			{
 				ModelList.Remove(model);
+				if (model != null)
+					m_Children.Remove(model);
+			}
 
 			BuildList(true);
 		}
