@@ -1,0 +1,242 @@
+using System;
+using System.IO;
+using System.Security;
+using System.Security.Cryptography;
+using System.Text;
+using Microsoft.Win32;
+
+namespace Cysaren.Utils
+{
+    /// <summary>
+    /// Trial period of the product. <see cref="Install"/> records the first start in the registry key
+    /// <see cref="PathToEncSerialKey"/> (HKLM when <see cref="UseHKeyLM"/> is set, else HKCU), encrypted and sealed;
+    /// every later call checks the seal and the clock. The trial is <see cref="Expired"/> once <see cref="TrialPeriodDays"/>
+    /// days have passed since the first start, and <see cref="Failed"/> when the record is damaged, altered, or the clock
+    /// was set back before the last recorded start. There is no key that lifts it.
+    /// </summary>
+    public class Trial
+    {
+        /// <summary>
+        /// Length of the trial period in days.
+        /// </summary>
+        public const int TrialPeriodDays = 30;
+
+        /// <summary>
+        /// Name of the registry value that holds the record.
+        /// </summary>
+        private const string cValueName = "TrialInfo";
+
+        /// <summary>
+        /// Tolerance for a clock that is set back (time zone or daylight changes).
+        /// </summary>
+        private static readonly TimeSpan cClockTolerance = TimeSpan.FromDays(1);
+
+        private static readonly byte[] cSalt = Encoding.UTF8.GetBytes("Cysaren.Utils.Trial/seal/v1");
+
+        private bool m_Installed;
+        private bool m_Failed;
+        private DateTime m_InstallDate;
+
+        /// <summary>
+        /// The clock; tests replace it.
+        /// </summary>
+        internal Func<DateTime> Clock = () => DateTime.UtcNow;
+
+        public Trial()
+        {
+            Enabled = true;
+        }
+
+        /// <summary>
+        /// Whether the record is kept under HKEY_LOCAL_MACHINE (else HKEY_CURRENT_USER).
+        /// </summary>
+        public bool UseHKeyLM { get; set; }
+
+        /// <summary>
+        /// Registry path (below the hive) of the key that holds the encrypted record.
+        /// </summary>
+        public string PathToEncSerialKey { get; set; }
+
+        /// <summary>
+        /// Whether the trial component is switched on. The check runs whatever its value: it is kept for the callers.
+        /// </summary>
+        public bool Enabled { get; set; }
+
+        /// <summary>
+        /// Records the first start, or checks and refreshes the existing record.
+        /// </summary>
+        public void Install()
+        {
+            if (string.IsNullOrEmpty(PathToEncSerialKey))
+                throw new InvalidOperationException("PathToEncSerialKey is not set.");
+
+            DateTime vNow = Clock();
+            m_Installed = true;
+            m_Failed = false;
+
+            using (RegistryKey vKey = OpenKey())
+            {
+                string vStored = vKey.GetValue(cValueName) as string;
+                if (vStored == null)
+                {
+                    if (vKey.GetValue(cValueName) != null)
+                    {
+                        m_Failed = true;
+                        return;
+                    }
+                    m_InstallDate = vNow;
+                    vKey.SetValue(cValueName, Seal(vNow, vNow), RegistryValueKind.String);
+                    return;
+                }
+
+                DateTime vInstall, vLastSeen;
+                if (!Unseal(vStored, out vInstall, out vLastSeen) || vInstall > vLastSeen || vNow + cClockTolerance < vLastSeen)
+                {
+                    m_Failed = true;
+                    m_InstallDate = DateTime.MinValue;
+                    return;
+                }
+                m_InstallDate = vInstall;
+                if (vNow > vLastSeen)
+                    vKey.SetValue(cValueName, Seal(vInstall, vNow), RegistryValueKind.String);
+            }
+        }
+
+        /// <summary>
+        /// True when the record is damaged or altered, or the clock was set back.
+        /// </summary>
+        public bool Failed
+        {
+            get
+            {
+                EnsureInstalled();
+                return m_Failed;
+            }
+        }
+
+        /// <summary>
+        /// True when the trial period is over (or the record failed).
+        /// </summary>
+        public bool Expired
+        {
+            get
+            {
+                EnsureInstalled();
+                return m_Failed || Clock() - m_InstallDate >= TimeSpan.FromDays(TrialPeriodDays);
+            }
+        }
+
+        /// <summary>
+        /// Whole days left of the trial period; 0 when expired or failed.
+        /// </summary>
+        public int DaysLeft
+        {
+            get
+            {
+                EnsureInstalled();
+                if (m_Failed)
+                    return 0;
+                double vLeft = TrialPeriodDays - (Clock() - m_InstallDate).TotalDays;
+                return vLeft <= 0 ? 0 : (int)Math.Ceiling(vLeft);
+            }
+        }
+
+        private void EnsureInstalled()
+        {
+            if (!m_Installed)
+                Install();
+        }
+
+        private RegistryKey OpenKey()
+        {
+            if (UseHKeyLM)
+            {
+                try
+                {
+                    return Registry.LocalMachine.CreateSubKey(PathToEncSerialKey);
+                }
+                catch (UnauthorizedAccessException) { }
+                catch (SecurityException) { }
+                catch (IOException) { }
+            }
+            // HKLM is not writable for this user (e.g. Mono's emulated registry): the record lives under HKCU.
+            return Registry.CurrentUser.CreateSubKey(PathToEncSerialKey);
+        }
+
+        private byte[] KeyMaterial(string pPurpose)
+        {
+            using (var vDerive = new Rfc2898DeriveBytes(pPurpose + "|" + PathToEncSerialKey.ToUpperInvariant(), cSalt, 1000))
+                return vDerive.GetBytes(32);
+        }
+
+        private string Seal(DateTime pInstall, DateTime pLastSeen)
+        {
+            byte[] vPlain = new byte[16];
+            BitConverter.GetBytes(pInstall.Ticks).CopyTo(vPlain, 0);
+            BitConverter.GetBytes(pLastSeen.Ticks).CopyTo(vPlain, 8);
+            using (var vAes = Aes.Create())
+            {
+                vAes.Key = KeyMaterial("enc");
+                vAes.GenerateIV();
+                byte[] vCipher;
+                using (var vEncryptor = vAes.CreateEncryptor())
+                    vCipher = vEncryptor.TransformFinalBlock(vPlain, 0, vPlain.Length);
+                byte[] vBody = new byte[vAes.IV.Length + vCipher.Length];
+                vAes.IV.CopyTo(vBody, 0);
+                vCipher.CopyTo(vBody, vAes.IV.Length);
+                byte[] vMac;
+                using (var vHmac = new HMACSHA256(KeyMaterial("mac")))
+                    vMac = vHmac.ComputeHash(vBody);
+                byte[] vAll = new byte[vBody.Length + vMac.Length];
+                vBody.CopyTo(vAll, 0);
+                vMac.CopyTo(vAll, vBody.Length);
+                return Convert.ToBase64String(vAll);
+            }
+        }
+
+        private bool Unseal(string pStored, out DateTime pInstall, out DateTime pLastSeen)
+        {
+            pInstall = pLastSeen = DateTime.MinValue;
+            byte[] vAll;
+            try { vAll = Convert.FromBase64String(pStored); }
+            catch (FormatException) { return false; }
+            if (vAll.Length != 16 + 32 + 32)
+                return false;
+            byte[] vBody = new byte[48];
+            Array.Copy(vAll, vBody, 48);
+            byte[] vMac;
+            using (var vHmac = new HMACSHA256(KeyMaterial("mac")))
+                vMac = vHmac.ComputeHash(vBody);
+            int vDiff = 0;
+            for (int i = 0; i < 32; i++)
+                vDiff |= vMac[i] ^ vAll[48 + i];
+            if (vDiff != 0)
+                return false;
+            try
+            {
+                using (var vAes = Aes.Create())
+                {
+                    vAes.Key = KeyMaterial("enc");
+                    byte[] vIv = new byte[16];
+                    Array.Copy(vBody, vIv, 16);
+                    vAes.IV = vIv;
+                    byte[] vPlain;
+                    using (var vDecryptor = vAes.CreateDecryptor())
+                        vPlain = vDecryptor.TransformFinalBlock(vBody, 16, 32);
+                    if (vPlain.Length != 16)
+                        return false;
+                    long vInstall = BitConverter.ToInt64(vPlain, 0), vLast = BitConverter.ToInt64(vPlain, 8);
+                    if (vInstall < DateTime.MinValue.Ticks || vInstall > DateTime.MaxValue.Ticks || vLast < DateTime.MinValue.Ticks || vLast > DateTime.MaxValue.Ticks)
+                        return false;
+                    pInstall = new DateTime(vInstall, DateTimeKind.Utc);
+                    pLastSeen = new DateTime(vLast, DateTimeKind.Utc);
+                    return true;
+                }
+            }
+            catch (CryptographicException)
+            {
+                return false;
+            }
+        }
+    }
+}
