@@ -258,7 +258,7 @@ namespace BrightIdeasSoftware
 					continue;
 
 				FillItem(item);
-				PostProcessOneRow(m_Objects.IndexOf(model), item.Index, item);
+				PostProcessOneRow(item.Index, item.Index, item);
 				if (IsHandleCreated && item.Index >= 0)
 					Invalidate(item.Bounds);
 			}
@@ -778,7 +778,7 @@ namespace BrightIdeasSoftware
 			{
 				var item = Items[i] as OLVListItem;
 				if (item != null)
-					PostProcessOneRow(m_Objects.IndexOf(item.RowObject), i, item);
+					PostProcessOneRow(i, i, item);
 			}
 		}
 
