@@ -55,7 +55,7 @@ namespace Cysaren.Shell
 
             Controls.Add(m_TextBox);
             Controls.Add(m_Button);
-            Height = m_TextBox.PreferredHeight;
+            Height = Math.Max(23, m_TextBox.PreferredHeight);
         }
 
         /// <summary>

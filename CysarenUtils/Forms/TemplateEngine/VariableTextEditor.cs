@@ -36,7 +36,7 @@ namespace Cysaren.TemplateEngine
 
             Controls.Add(m_TextBox);
             Controls.Add(m_ButtonVariables);
-            Height = m_TextBox.PreferredHeight;
+            Height = Math.Max(23, m_TextBox.PreferredHeight);
         }
 
         /// <summary>
@@ -64,7 +64,7 @@ namespace Cysaren.TemplateEngine
                 m_TextBox.AcceptsReturn = value;
                 m_TextBox.ScrollBars = value ? ScrollBars.Vertical : ScrollBars.None;
                 if (!value)
-                    Height = m_TextBox.PreferredHeight;
+                    Height = Math.Max(23, m_TextBox.PreferredHeight);
             }
         }
 

@@ -36,7 +36,7 @@ namespace Cysaren.Forms.UserControls
             m_Seconds = AddField(lLayout, 59, "s");
             Controls.Add(lLayout);
             Height = m_Days.PreferredHeight + 6;
-            Width = 300;
+            Width = 360;
         }
 
         private NumericUpDown AddField(TableLayoutPanel pLayout, int pMaximum, string pUnit)
@@ -44,7 +44,6 @@ namespace Cysaren.Forms.UserControls
             NumericUpDown lField = new NumericUpDown();
             lField.Maximum = pMaximum;
             lField.Width = 56;
-            lField.TextAlign = HorizontalAlignment.Right;
             lField.ValueChanged += OnFieldValueChanged;
             Label lLabel = new Label();
             lLabel.Text = pUnit;
