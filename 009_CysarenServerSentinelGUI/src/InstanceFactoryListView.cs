@@ -7,11 +7,11 @@ using System . Linq ;
 using System . Text ;
 using System . Windows . Forms ;
 using BrightIdeasSoftware ;
-using Jam . DataModel . ListView ;
-using Jam . ServerSentinel . Core . Utils ;
-using Jam . ServerSentinel . GUI . UserControls ;
+using Cysaren . DataModel . ListView ;
+using Cysaren . ServerSentinel . Core . Utils ;
+using Cysaren . ServerSentinel . GUI . UserControls ;
 
-namespace Jam . ServerSentinel . GUI . Components
+namespace Cysaren . ServerSentinel . GUI . Components
 {
 
 /// <summary>

@@ -5,9 +5,9 @@ using System . Linq ;
 using System . Windows . Forms ;
 using System . Text ;
 using System . Text . RegularExpressions ;
-using static Jam . ExtensionMethods . SystemExtensions ;
+using static Cysaren . ExtensionMethods . SystemExtensions ;
 
-namespace Jam . ServerSentinel . GUI . components
+namespace Cysaren . ServerSentinel . GUI . components
 {
 /// <summary>
 /// A textbox designed to enter valid phone numbers into, such as international phone numbers etc.

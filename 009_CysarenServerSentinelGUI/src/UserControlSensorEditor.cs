@@ -12,10 +12,10 @@ using Cysaren.DataModel.Attributes;
 using Cysaren.DataModel.Editors;
 using Cysaren.DataModel.Sensors;
 using Cysaren.DataModel.Utils;
-using Jam.Forms;
+using Cysaren.Forms;
 using Cysaren.ServerSentinel.Core.Sensors;
 using Cysaren.ServerSentinel.GUI.HelperForms;
-using Jam.Utils;
+using Cysaren.Utils;
 
 namespace Cysaren.ServerSentinel.GUI
 {

@@ -1,6 +1,6 @@
 using Cysaren.DataModel.Management;
 using Cysaren.ServerSentinel.Core.Sensors;
-using Jam.Utils;
+using Cysaren.Utils;
 using System;
 using System.Windows.Forms;
 

@@ -11,7 +11,6 @@ using Cysaren.DataModel.Service;
 using Cysaren.ServerSentinel.Core.Sensors;
 using Cysaren.ServerSentinel.GUI.Properties;
 using NHibernate;
-using StackTraceLogger = Jam.StackTraceLoggerNamespace.StackTraceLogger;
 using Timer = System.Threading.Timer;
 
 namespace Cysaren.ServerSentinel.GUI.components

@@ -6,7 +6,7 @@ using BrightIdeasSoftware;
 using Cysaren.DataModel;
 using Cysaren.DataModel.ListView;
 using Cysaren.DataModel.Service;
-using Jam.Net;
+using Cysaren.Net;
 using Cysaren.ServerSentinel.Core.Configuration;
 using Cysaren.ServerSentinel.Core.Sensors;
 using Cysaren.ServerSentinel.GUI.components;

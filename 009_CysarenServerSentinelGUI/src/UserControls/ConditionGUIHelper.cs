@@ -5,10 +5,10 @@ using System.Windows.Forms;
 using Cysaren.DataModel.Attributes;
 using Cysaren.DataModel.Conditions;
 using Cysaren.DataModel.Utils;
-using Jam.ExtensionMethods;
-using Jam.Forms;
+using Cysaren.ExtensionMethods;
+using Cysaren.Forms;
 using Cysaren.ServerSentinel.GUI.controls.Condition;
-using Jam.Utils;
+using Cysaren.Utils;
 using log4net;
 
 namespace Cysaren.ServerSentinel.GUI.UserControls

@@ -9,7 +9,7 @@ using Cysaren.DataModel.Conditions;
 using Cysaren.DataModel.Service;
 using Cysaren.DataModel.Sensors;
 using Cysaren.DataModel.Utils;
-using Jam.Forms;
+using Cysaren.Forms;
 using Cysaren.ServerSentinel.Core.Actions;
 using Cysaren.ServerSentinel.Core.Configuration;
 using Cysaren.ServerSentinel.Core.Sensors;

@@ -6,13 +6,13 @@ using Cysaren.DataModel.Conditions;
 using Cysaren.DataModel.Attributes;
 using Cysaren.DataModel.Sensors;
 using Cysaren.DataModel.Utils;
-using Jam.Forms;
+using Cysaren.Forms;
 using Cysaren.DataModel.UserControls;
-using Jam.Utils;
+using Cysaren.Utils;
 using Cysaren.ServerSentinel.GUI.Properties;
 using Cysaren.ServerSentinel.Core.Sensors;
 using Cysaren.ServerSentinel.GUI.Forms;
-using Jam.ExtensionMethods;
+using Cysaren.ExtensionMethods;
 
 
 namespace Cysaren.ServerSentinel.GUI.UserControls

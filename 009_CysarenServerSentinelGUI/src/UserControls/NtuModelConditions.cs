@@ -8,7 +8,7 @@ using Cysaren.DataModel.Conditions;
 using Cysaren.ServerSentinel.Core.Sensors;
 using Cysaren.ServerSentinel.Model;
 using Cysaren.ServerSentinel.GUI.Controls.ConditionControls;
-using Jam.Utils;
+using Cysaren.Utils;
 using Cysaren.ServerSentinel.GUI.Properties;
 
 namespace Cysaren.ServerSentinel.GUI.UserControls

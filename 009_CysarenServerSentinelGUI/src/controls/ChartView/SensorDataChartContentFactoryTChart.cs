@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Data.SqlTypes;
 using Cysaren.ServerSentinel.Core.Sensors;
-using Jam.Utils;
+using Cysaren.Utils;
 
 namespace Cysaren.ServerSentinel.GUI.Controls.ChartView
 {

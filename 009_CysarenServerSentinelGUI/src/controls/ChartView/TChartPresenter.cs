@@ -120,7 +120,7 @@ namespace Cysaren.ServerSentinel.GUI.Controls.ChartView
             }
             // шаг выставляем по пробному подбору
 
-            m_Chart.Chart.Axes.Bottom.Increment = Utils.GetDateTimeStep(Steema.TeeChart.DateTimeSteps.TenSeconds);
+            m_Chart.Chart.Axes.Bottom.Increment = Steema.TeeChart.Utils.GetDateTimeStep(Steema.TeeChart.DateTimeSteps.TenSeconds);
         }
 
         /// <summary>

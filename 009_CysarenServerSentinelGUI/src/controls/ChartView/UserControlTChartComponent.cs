@@ -10,11 +10,11 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
-using Jam.ComponentModel;
+using Cysaren.ComponentModel;
 using Cysaren.DataModel.Service;
 using Cysaren.DataModel.Utils;
-using Jam.ExtensionMethods;
-using Jam.Forms;
+using Cysaren.ExtensionMethods;
+using Cysaren.Forms;
 using Cysaren.ServerSentinel.Core.Configuration;
 using Cysaren.ServerSentinel.Core.Sensors;
 using Cysaren.ServerSentinel.GUI.Properties;
@@ -237,7 +237,7 @@ namespace Cysaren.ServerSentinel.GUI.Controls.ChartView
                 DateTime time;
                 try
                 {
-                    time = Utils.DateTime(tChart1.Series[0].XValues[DataIndexUnderCursor]);
+                    time = Steema.TeeChart.Utils.DateTime(tChart1.Series[0].XValues[DataIndexUnderCursor]);
                     foreach (SensorData data in ConfiguredObjects.Instance.SensorDataCollection)
                     {
                         if (data.CheckTime.Equals(time))
@@ -421,8 +421,8 @@ namespace Cysaren.ServerSentinel.GUI.Controls.ChartView
                 earliest = series.FirstVisibleIndex;
                 latest = series.LastVisibleIndex;
             }
-            pEarliest = Utils.DateTime(firstActiveSeries.XValues[earliest]);
-            pLatest = Utils.DateTime(firstActiveSeries.XValues[latest]);
+            pEarliest = Steema.TeeChart.Utils.DateTime(firstActiveSeries.XValues[earliest]);
+            pLatest = Steema.TeeChart.Utils.DateTime(firstActiveSeries.XValues[latest]);
         }
 
         void LoadChartDataConfig()
