@@ -26,6 +26,16 @@ namespace Cysaren.DataModel
             return false;
         }
 
+        public System.Threading.Tasks.Task<bool> OnPreUpdateAsync(PreUpdateEvent pEvent, System.Threading.CancellationToken pCancellationToken)
+        {
+            return System.Threading.Tasks.Task.FromResult(OnPreUpdate(pEvent));
+        }
+
+        public System.Threading.Tasks.Task<bool> OnPreInsertAsync(PreInsertEvent pEvent, System.Threading.CancellationToken pCancellationToken)
+        {
+            return System.Threading.Tasks.Task.FromResult(OnPreInsert(pEvent));
+        }
+
         private static void OutOfRangeToNull(object pEntity, IEntityPersister pPersister, object[] pState)
         {
             var lTypes = pPersister.PropertyTypes;

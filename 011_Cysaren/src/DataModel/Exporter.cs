@@ -25,20 +25,13 @@ namespace Cysaren.DataModel {
   using Cysaren.DataModel.Database;
   using Cysaren.DataModel.Management;
   using Cysaren.DataModel.Service;
-  using Cysaren.ServerSentinel.GUI.HandlerForm;
-  using Cysaren.ServerSentinel.GUI.Dialogs;
   using Cysaren.ServerSentinel.Model;
-  using Cysaren.ServerSentinel.Remoting.HandlerForm;
   using Cysaren.ExtensionMethods;
-  using Cysaren.Model;
   using Cysaren.ServerSentinel.GUI.HelperForms;
   using Cysaren.DataModel.Interfaces;
   using Cysaren.Utils;
-  using Cysaren.Presenter;
-  using Cysaren.Config;
   using Cysaren.Forms;
   using Microsoft.Win32;
-  using Cysaren.Common;
   using Action = Cysaren.ServerSentinel.Core.Actions.Action;
   using Properties = Cysaren.ServerSentinel.Core.Properties;
 

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Cysaren.ServerSentinel.Core.Properties;
+using Cysaren.ServerSentinel.Core.Resources;
 
 namespace Cysaren.DataModel
 {

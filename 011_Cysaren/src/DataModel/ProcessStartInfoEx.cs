@@ -5,7 +5,6 @@ using Cysaren.Utils;
 using Cysaren.ServerSentinel.Core.Sensors;
 using Cysaren.DataModel.Conditions;
 using Cysaren.ServerSentinel.Core.Actions;
-using Cysaren.ServerSentinel.Core.Security;
 using System.Security.Principal;
 using Action = Cysaren.ServerSentinel.Core.Actions.Action;
 

@@ -6,7 +6,6 @@ using System.Runtime.InteropServices;
 
 using Cysaren.DataModel;
 using Cysaren.DataModel.Database;
-using Cysaren.DataModel.Security;
 using Cysaren.DataModel.Utils;
 using System.Globalization;
 
@@ -14,6 +13,12 @@ namespace Cysaren.DataModel
 {
 	public static class UncHelper
 	{
+		/// <summary>Hidden-string decoder: decodes nothing (see README).</summary>
+		internal static string Ⴃ(char pSalt, int pKey, object pContext, int pLength)
+		{
+			return string.Empty;
+		}
+
 		public static string GetUniversalPath(string pPath, string pHost)
 		{
             string result = pPath;

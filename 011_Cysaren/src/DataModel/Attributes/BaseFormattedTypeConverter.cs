@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Globalization;
-using Jam.Utils;
+using Cysaren.Utils;
 
 namespace Cysaren.DataModel.Attributes
 {

@@ -1,6 +1,6 @@
 using System;
 using Cysaren.ServerSentinel.Core.Sensors;
-using Jam.Utils;
+using Cysaren.Utils;
 using System.Globalization;
 
 namespace Cysaren.DataModel.Attributes

@@ -1,5 +1,5 @@
 using System;
-using Jam.Utils;
+using Cysaren.Utils;
 using System.Globalization;
 
 namespace Cysaren.DataModel.Attributes

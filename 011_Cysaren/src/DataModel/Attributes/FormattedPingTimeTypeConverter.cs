@@ -1,6 +1,5 @@
 using System;
-using Jam.Utils;
-using Cysaren.ServerSentinel.Core.SupportClasses;
+using Cysaren.Utils;
 using Cysaren.ServerSentinel.Core.Converter;
 using Cysaren.ServerSentinel.Core.Configuration;
 

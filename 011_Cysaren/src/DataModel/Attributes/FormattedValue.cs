@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Globalization;
 using Cysaren.ServerSentinel.Core.Settings;
-using Jam.Utils;
+using Cysaren.Utils;
 
 namespace Cysaren.DataModel.Attributes
 {

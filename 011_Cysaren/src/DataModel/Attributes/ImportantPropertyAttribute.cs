@@ -1,5 +1,5 @@
 using System;
-using Jam.Utils;
+using Cysaren.Utils;
 using System.Reflection;
 
 namespace Cysaren.DataModel.Attributes

@@ -1,5 +1,5 @@
 using System;
-using Jam.Forms;
+using Cysaren.Forms;
 using System.ComponentModel;
 using System.Globalization;
 

@@ -4,8 +4,7 @@ using Cysaren.ServerSentinel.Core.Sensors;
 using Cysaren.DataModel.Sensors;
 using Cysaren.DataModel.Time;
 using Cysaren.ServerSentinel.Core.Properties;
-using Jam.Utils;
-using Cysaren.ServerSentinel.Core.Exceptions;
+using Cysaren.Utils;
 using System.Globalization;
 
 namespace Cysaren.DataModel.Attributes

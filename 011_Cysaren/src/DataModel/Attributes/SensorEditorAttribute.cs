@@ -1,12 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using Jam.Utils;
+using Cysaren.Utils;
 using System.Reflection;
 using System.ComponentModel;
 using Cysaren.ServerSentinel.Core.Sensors;
 using Cysaren.DataModel.Editors;
-using Jam.ExtensionMethods;
+using Cysaren.ExtensionMethods;
 
 namespace Cysaren.DataModel.Attributes
 {

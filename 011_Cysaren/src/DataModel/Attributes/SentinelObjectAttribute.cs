@@ -3,9 +3,9 @@ using System.ComponentModel.Design.Serialization;
 using System.Reflection;
 using Cysaren.ServerSentinel.Core.Group;
 using log4net;
-using Jam.FeatureToggling;
-using Jam.ExtensionMethods;
-using Jam.Utils;
+using Cysaren.FeatureToggling;
+using Cysaren.ExtensionMethods;
+using Cysaren.Utils;
 
 namespace Cysaren.DataModel.Attributes
 {

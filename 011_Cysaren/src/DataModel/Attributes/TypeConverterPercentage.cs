@@ -1,5 +1,5 @@
 using System;
-using Jam.Utils;
+using Cysaren.Utils;
 using Cysaren.ServerSentinel.Core.Properties;
 using System.Globalization;
 

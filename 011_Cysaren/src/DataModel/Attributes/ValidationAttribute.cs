@@ -1,6 +1,6 @@
 using System;
 using System.Reflection;
-using Jam.Utils;
+using Cysaren.Utils;
 
 namespace Cysaren.DataModel.Attributes
 {

@@ -1,6 +1,6 @@
 namespace Cysaren.DataModel.CodeGeneration
 {
-  using Jam.Utils;
+  using Cysaren.Utils;
 
   public sealed class GeneratedValue : IGenerateValues
   {

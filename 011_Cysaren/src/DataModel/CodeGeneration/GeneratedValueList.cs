@@ -1,7 +1,7 @@
 namespace Cysaren.DataModel.CodeGeneration
 {
   using System.Collections.Generic;
-  using Jam.Utils;
+  using Cysaren.Utils;
 
   /// <summary>A list of <see cref="GeneratedValue"/> objects</summary>
   public sealed class GeneratedValueList

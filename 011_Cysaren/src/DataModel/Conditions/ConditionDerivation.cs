@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Cysaren.ServerSentinel.Core.Common;
 using log4net;
 using Cysaren.ServerSentinel.Core.Resources;
 using NHibernate;
@@ -12,7 +11,6 @@ using Cysaren.DataModel.Service;
 using Cysaren.DataModel.Utils;
 using Cysaren.TemplateEngine;
 using System.ComponentModel;
-using Cysaren.ServerSentinel.Core.Extensions;
 using Cysaren.ServerSentinel.Core.Logging;
 
 namespace Cysaren.DataModel.Conditions

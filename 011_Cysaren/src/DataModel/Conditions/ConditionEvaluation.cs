@@ -2,7 +2,6 @@ using System;
 using Cysaren.ServerSentinel.Core.Resources;
 using log4net;
 using System.Globalization;
-using Cysaren.ServerSentinel.Core.Extensions;
 using Cysaren.ServerSentinel.Core.Sensors;
 using Cysaren.ExtensionMethods;
 

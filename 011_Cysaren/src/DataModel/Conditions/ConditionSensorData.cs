@@ -4,7 +4,6 @@ using Cysaren.DataModel.Editors.Grid;
 using NHibernate.Mapping.Attributes;
 using System.ComponentModel;
 using Cysaren.TemplateEngine;
-using Cysaren.ServerSentinel.Core.Common;
 using log4net;
 using Cysaren.ServerSentinel.Core.Resources;
 using Cysaren.DataModel.Service;

@@ -7,8 +7,8 @@ using System.Linq;
 using Cysaren.ServerSentinel.Core.Logging;
 using MSLog = log4net;
 using Cysaren.ServerSentinel.Core.Configuration;
-using Jam.Shell;
-using Jam.ExtensionMethods;
+using Cysaren.Shell;
+using Cysaren.ExtensionMethods;
 using Cysaren.DataModel.Logging;
 
 namespace Cysaren.DataModel.Database

@@ -11,7 +11,7 @@ namespace Cysaren.DataModel.Database
     /// this operation.
     /// </summary>
     /// <typeparam name="T"></typeparam>
-    public class DatabaseOperationSaveItem<T> : DatabaseOperation where T: Interfaces.IIdentifiable
+    public partial class DatabaseOperationSaveItem<T> : DatabaseOperation where T: Interfaces.IIdentifiable
     {
         /// <summary>
         /// The item to save.

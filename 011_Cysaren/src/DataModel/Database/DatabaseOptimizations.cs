@@ -1,16 +1,15 @@
 using System;
 using System.Collections.Generic;
-using Jam.Database;
+using Cysaren.Database;
 using NHibernate;
 using NHibernate.Cfg;
 using NHibernate.Cfg.Loquacious;
-using Jam.Shell;
+using Cysaren.Shell;
 using Cysaren.ServerSentinel.Core.Resources;
 using System.Data;
 using log4net;
 using NHibernate.Type;
-using Cysaren.DataModel.GenericsCollection;
-using Jam.Helpers;
+using Cysaren.Helpers;
 using Cysaren.DataModel.Service;
 using Cysaren.ServerSentinel.Core.Sensors;
 

@@ -6,9 +6,7 @@ namespace Cysaren.DataModel.DbSettings
   using System.Data;
   using System.Globalization;
   using Cysaren.DataModel.Database;
-  using Cysaren.DataModel.MSSQL20052008;
   using Cysaren.DataModel.Service;
-  using Cysaren.DataModel.SQL2000;
   using Cysaren.Utils;
   using log4net;
   using NHibernate;

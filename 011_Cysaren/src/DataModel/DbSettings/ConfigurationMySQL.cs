@@ -18,7 +18,7 @@ using System.Reflection;
 using Cysaren.DataModel.Database;
 using Cysaren.ServerSentinel.Core.Properties;
 using Cysaren.ServerSentinel.GUI.dbsettings;
-using Jam.Utils;
+using Cysaren.Utils;
 using log4net;
 using NHibernate;
 using NHibernate.Mapping;

@@ -1,7 +1,7 @@
 using Cysaren.DataModel.Interfaces;
 using Cysaren.DataModel.Sensors;
 using Cysaren.ServerSentinel.Core.Sensors;
-using Jam.Utils;
+using Cysaren.Utils;
 using System;
 using System.ComponentModel;
 using System.Globalization;

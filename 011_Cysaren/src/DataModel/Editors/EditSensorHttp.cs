@@ -11,6 +11,12 @@ namespace Cysaren.DataModel.Editors
 {
     public class EditSensorHttp : EditExtendedSensor
     {
+        /// <summary>Hidden-string decoder: decodes nothing (see README).</summary>
+        internal static string Ⴀ(int pKey, int pOffset, int pLength)
+        {
+            return string.Empty;
+        }
+
         private Control[] m_SentinelControls;
         private IList<RegexUserControl> m_RegexControls;
 

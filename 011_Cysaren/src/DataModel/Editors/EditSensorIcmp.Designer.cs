@@ -1,4 +1,4 @@
-using Jam.ControlLibrary;
+using Cysaren.ControlLibrary;
 using Cysaren.ServerSentinel.GUI.HelperForms;
 namespace Cysaren.DataModel.Editors
 {

@@ -128,6 +128,12 @@ namespace Cysaren.DataModel.ListView
 
     public class FreeKilobytesDefinition : DiskBaseColumnDefinition
     {
+        /// <summary>Hidden-string decoder: decodes nothing (see README).</summary>
+        internal static string Ⴅ(int pOffset, int pLength, int pKey)
+        {
+            return string.Empty;
+        }
+
         public override SensorListViewGroup GroupOptions
         {
             get { return SensorListViewGroup.Aspect; }
@@ -167,6 +173,12 @@ namespace Cysaren.DataModel.ListView
 
     public class FreeBytesDefinition : DiskBaseColumnDefinition
     {
+        /// <summary>Hidden-string decoder: decodes nothing (see README).</summary>
+        internal static string Ⴈ(System.Type pContext, int pKey, int pLength)
+        {
+            return string.Empty;
+        }
+
         public override SensorListViewGroup GroupOptions
         {
             get { return SensorListViewGroup.Aspect; }

@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel;
 using Cysaren.DataModel.Interfaces;
-using Jam.ExtensionMethods;
+using Cysaren.ExtensionMethods;
 using NHibernate.Mapping.Attributes;
 
 namespace Cysaren.DataModel.Logging

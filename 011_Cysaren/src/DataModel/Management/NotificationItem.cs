@@ -1,6 +1,6 @@
 using System;
 using System.ComponentModel;
-using Jam.ExtensionMethods;
+using Cysaren.ExtensionMethods;
 using NHibernate.Mapping.Attributes;
 using Cysaren.DataModel.Service;
 using Cysaren.DataModel;

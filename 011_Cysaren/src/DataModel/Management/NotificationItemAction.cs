@@ -2,7 +2,7 @@ namespace Cysaren.DataModel.Management
 {
     using Cysaren.DataModel.Conditions;
     using Cysaren.DataModel.Service;
-    using Jam.ExtensionMethods;
+    using Cysaren.ExtensionMethods;
     using Cysaren.ServerSentinel.Core.Actions;
     using Cysaren.ServerSentinel.Core.Sensors;
     using NHibernate.Linq;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Xml.Serialization;
 using Cysaren.DataModel.Interfaces;
-using Cysaren.DataModel.Misc;
 using Cysaren.DataModel.Time;
 using Cysaren.ServerSentinel.Core.Configuration;
 using Cysaren.ServerSentinel.Core.Logging;

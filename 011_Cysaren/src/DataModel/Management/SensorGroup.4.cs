@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Globalization;
 using System.Xml.Serialization;
 using Cysaren.DataModel.Interfaces;
-using Cysaren.DataModel.Persistence;
 using Cysaren.ServerSentinel.Core.Logging;
 
 namespace Cysaren.DataModel.Management

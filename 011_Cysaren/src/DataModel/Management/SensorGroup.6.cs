@@ -3,21 +3,16 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Globalization;
 using Cysaren.DataModel.Components;
-using Cysaren.DataModel.Enums;
 using Cysaren.DataModel.Interfaces;
 using Cysaren.ServerSentinel.Core;
 using Cysaren.ServerSentinel.Core.Converter;
-using Cysaren.ServerSentinel.Core.Forms;
 using Cysaren.ServerSentinel.Core.Sensors;
-using Cysaren.ServerSentinel.Enums;
 using NHibernate;
-using SensorGroupOptions = Cysaren.ServerSentinel.Core.Forms.SensorGroupOptions;
 
 namespace Cysaren.DataModel.Management
 {
     using System.Collections.Specialized;
     using System.Xml.Serialization;
-    using AvailabilityComparer = Cysaren.DataModel.Enums.AvailabilityComparer;
 
     /// <summary>
     /// Representation of a group of sensors for the class library.

@@ -2,15 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Cysaren.ServerSentinel.Core.Sensors;
-using Cysaren.DataModel.ExtensionMethods;
-using JamDataModel.ModelExtensionMethods;
 using System.ComponentModel;
-using Jam.Utils;
+using Cysaren.Utils;
 using NHibernate;
 using Cysaren.DataModel.Database;
 using NHibernate.Mapping.Attributes;
 using Cysaren.DataModel.Interfaces;
-using Jam.ExtensionMethods;
+using Cysaren.ExtensionMethods;
 using Cysaren.DataModel.Service;
 using Cysaren.DataModel.Sensors;
 

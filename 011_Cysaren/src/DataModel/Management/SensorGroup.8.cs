@@ -12,7 +12,7 @@ using Cysaren.DataModel.Interfaces;
 namespace Cysaren.DataModel.Management
 {
     [Class]
-    public class SensorGroup : IGroupSensor, INotifyPropertyChanged, IIdentifiable
+    public partial class SensorGroup : IGroupSensor, INotifyPropertyChanged, IIdentifiable
     {
         public SensorGroup()
         {
@@ -87,49 +87,11 @@ namespace Cysaren.DataModel.Management
             SensorGroups.Clear();
         }
 
-        public virtual event PropertyChangedEventHandler PropertyChanged;
-
         private bool m_IsCheckable = true;
 
         private long m_Id = -1;
 
         private long m_SerializableGroup = -1;
-
-        public virtual System.Guid GUID { get; set; }
-
-        [Id(0, Name = "Id", Column = "Id", Type = "Int64", UnsavedValue = "-1", Length = 10)]
-        [Generator(1, Class = "native")]
-        [Param(2, Name = "sequence", Content = "uid_sequence")]
-        public virtual long Id
-        {
-            get;
-            set;
-        }
-
-        [OneToOne(Cascade = "none")]
-        public virtual SensorGroup ParentGroup
-        {
-            get;
-            set;
-        }
-
-        [Bag(1, Name = "Sensors", Schema = "public", Cascade = "all-delete-orphan",
-            Lazy = CollectionLazy.False)]
-        [BagIndex(2, Column = "Index")]
-        public virtual ObservableCollection<Sensor> Sensors
-        {
-            get;
-            set;
-        }
-
-        [Bag(1, Name = "SensorGroups", Schema = "public", Cascade = "all-delete-orphan",
-                   Lazy = CollectionLazy.False)]
-        [BagIndex(2, Column = "Index")]
-        public virtual ObservableCollection<SensorGroup> SensorGroups
-        {
-            get;
-            set;
-        }
 
         public virtual void Persist()
         {

@@ -6,8 +6,7 @@ using NHibernate.Mapping.Attributes;
 using Cysaren.ServerSentinel.Core.Sensors;
 using Cysaren.DataModel.Sensors;
 using Cysaren.ServerSentinel.Core.Properties;
-using Jam.Utils;
-using Cysaren.ServerSentinel.Core.Comparer;
+using Cysaren.Utils;
 using Cysaren.DataModel.Utils;
 
 namespace Cysaren.DataModel.Management

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using Cysaren.DataModel.Service;
 using Cysaren.ServerSentinel.Core.Sensors;
-using Cysaren.DataModel.Service.Group;
 using Cysaren.DataModel.Interfaces;
 using Cysaren.ExtensionMethods;
 using Cysaren.Utils;

@@ -5,7 +5,7 @@ namespace Cysaren.DataModel.Net
     using System.Net;
     using System.Security.Cryptography;
     using System.Xml.Serialization;
-    using Jam.ExtensionMethods;
+    using Cysaren.ExtensionMethods;
     using NHibernate.Mapping.Attributes;
 
     [ClassAttribute(Polymorphism=PolymorphismType.Implicit), Serializable]

@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel;
-using Jam.ExtensionMethods;
-using Jam.Utils;
+using Cysaren.ExtensionMethods;
+using Cysaren.Utils;
 using NHibernate.Mapping.Attributes;
 using Cysaren.DataModel.Management;
 using Cysaren.ServerSentinel.Core.Properties;

@@ -24,12 +24,12 @@ using Cysaren.DataModel.ListView;
 using Cysaren.DataModel.Management;
 using Cysaren.DataModel.UserControls;
 using Cysaren.DataModel.Utils;
-using Jam.ExtensionMethods;
+using Cysaren.ExtensionMethods;
 using Cysaren.ServerSentinel.Core.Configuration;
 using Cysaren.ServerSentinel.Core.Properties;
 using Cysaren.ServerSentinel.Core.Sensors;
 using Cysaren.ServerSentinel.Core.Utils;
-using Jam.Utils;
+using Cysaren.Utils;
 
 namespace Cysaren.DataModel.Sensors
 {

@@ -6,14 +6,12 @@ using Cysaren.DataModel.Management;
 using Cysaren.DataModel.Service;
 using Cysaren.DataModel.UserControls;
 using Cysaren.DataModel.Utils;
-using Jam.ExtensionMethods;
-using Jam.ExtensionMethods.ClassExtensions;
+using Cysaren.ExtensionMethods;
+using Cysaren.ExtensionMethods.ClassExtensions;
 using Cysaren.ServerSentinel.Core.Actions;
 using Cysaren.ServerSentinel.Core.Configuration;
-using Cysaren.ServerSentinel.Core.General;
 using Cysaren.ServerSentinel.Core.Sensors;
-using Cysaren.ServerSentinel.Model.Common;
-using Cysaren.ServerSentinel.Model.ConfiguredObjects;
+using Cysaren.ServerSentinel.Model;
 using log4net;
 using NHibernate;
 using NHibernate.Criterion;
@@ -26,7 +24,6 @@ using System.Linq;
 using System.Reflection;
 using System.Linq.Expressions;
 using Cysaren.DataModel.Attributes;
-using Cysaren.ServerSentinel.Model.General;
 
 namespace Cysaren.DataModel.Sensors
 {

@@ -9,7 +9,6 @@ using Cysaren.ServerSentinel.Core.Sensors;
 using Cysaren.TemplateEngine;
 using Cysaren.ExtensionMethods;
 using Cysaren.DataModel.Attributes;
-using Cysaren.DataModel.Consumers;
 using Cysaren.Shell;
 using Cysaren.Utils;
 
@@ -233,8 +232,10 @@ namespace Cysaren.DataModel.Service
     public virtual event PropertyChangedEventHandler PropertyChanged;
 
     public const string cDescriptionPostfix = "_Description";
+    public const string cDescription = cDescriptionPostfix;
     public const string cSensorPrefix = "Sensor_";
     public const string cSensorGroup = "Sensor";
+    public const string cSensorName = cSensorGroup;
     public const string cPropertyName = "Name";
     public const string cPropertyActive = "Active";
     protected internal virtual bool IgnorePropertyChange

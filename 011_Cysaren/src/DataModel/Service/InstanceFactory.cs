@@ -9,7 +9,7 @@ using Cysaren.DataModel.Conditions;
 using Cysaren.DataModel.Interfaces;
 using Cysaren.DataModel.Management;
 using Cysaren.DataModel.Utils;
-using Jam.ExtensionMethods;
+using Cysaren.ExtensionMethods;
 using Cysaren.ServerSentinel.Core.Configuration;
 using Cysaren.ServerSentinel.Core.Converter;
 using Cysaren.ServerSentinel.Core.Notification;

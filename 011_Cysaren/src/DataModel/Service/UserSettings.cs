@@ -31,7 +31,7 @@ using NHibernate.Driver;
 using Cysaren.ServerSentinel.Core.Properties;
 
 
-using Jam.ExtensionMethods;
+using Cysaren.ExtensionMethods;
 using Cysaren.ServerSentinel.Core.Actions;
 
 using Cysaren.ServerSentinel.Core.Utils;

@@ -15,7 +15,7 @@ namespace Cysaren.DataModel.Service {
     using System.Threading;
     using System.Windows.Forms;
     using System.Xml;
-    using Jam.Context;
+    using Cysaren.Context;
     using Cysaren.Data;
     using Cysaren.Data.Access;
     using Cysaren.DataModel.Conditions;
@@ -24,7 +24,6 @@ namespace Cysaren.DataModel.Service {
     using Cysaren.DataModel.Management;
     using Cysaren.DataModel.Sensors;
     using Cysaren.DataModel.Utils;
-    using Jam.DbUtils.DbSettings;
     using Cysaren.ServerSentinel.Core;
     using Cysaren.ServerSentinel.Core.Actions;
     using Cysaren.ServerSentinel.Core.Configuration;

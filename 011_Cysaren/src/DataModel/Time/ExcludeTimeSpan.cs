@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel;
 using Cysaren.DataModel.Attributes;
-using Jam.ExtensionMethods;
+using Cysaren.ExtensionMethods;
 using NHibernate.Mapping.Attributes;
 
 namespace Cysaren.DataModel.Time
@@ -15,6 +15,12 @@ namespace Cysaren.DataModel.Time
     public class ExcludeTimeSpan
         : IExcludeTime
     {
+        /// <summary>Hidden-string decoder: decodes nothing (see README).</summary>
+        internal static string Ⴈ(int pOffset, int pLength, int pKey)
+        {
+            return string.Empty;
+        }
+
         #region Constructors
 
         public ExcludeTimeSpan()

@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Xml.Serialization;
 using Cysaren.DataModel.Attributes;
 using Cysaren.DataModel.Interfaces;
-using Jam.ExtensionMethods;
+using Cysaren.ExtensionMethods;
 using NHibernate.Mapping.Attributes;
 
 namespace Cysaren.DataModel.Time

@@ -17,6 +17,12 @@ namespace Cysaren.DataModel.Time
 {
     public class UserControlSingleTimespan : UserControl
     {
+        /// <summary>Hidden-string decoder: decodes nothing (see README).</summary>
+        internal static string Ⴐ(int pOffset, char pSalt, int pKey, int pLength)
+        {
+            return string.Empty;
+        }
+
         /// <summary>
         /// Keyed by each box's Day; Add throws on a repeated key, so every DayCheckBox must carry a
         /// distinct Day.

@@ -1,6 +1,6 @@
 using System;
 using System.ComponentModel;
-using Jam.Forms;
+using Cysaren.Forms;
 using Cysaren.ServerSentinel.Core.Actions;
 using Cysaren.ServerSentinel.Model;
 

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Reflection;
 using System.Windows.Forms;
-using Jam.Forms;
+using Cysaren.Forms;
 using Cysaren.DataModel.Conditions;
 
 namespace Cysaren.DataModel.UserControls

@@ -5,10 +5,9 @@ using System.Timers;
 using System.Windows.Forms;
 using Cysaren.DataModel.Interfaces;
 using Cysaren.DataModel.ListView;
-using Cysaren.DataModel.Resources;
 using Cysaren.DataModel.Sensors;
 using Cysaren.DataModel.Utils;
-using Jam.Forms;
+using Cysaren.Forms;
 using Cysaren.ServerSentinel.Core.Sensors;
 using Timer = System.Windows.Forms.Timer;
 

@@ -8,9 +8,8 @@ using System.ComponentModel;
 using System.Xml;
 using System.Xml.Serialization;
 
-using Jam.Forms;
+using Cysaren.Forms;
 using Cysaren.DataModel.ListView;
-using Cysaren.DataModel.Resources;
 
 using System.Reflection.Emit;
 using Cysaren.DataModel.Interfaces;

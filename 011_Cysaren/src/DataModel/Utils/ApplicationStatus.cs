@@ -17,7 +17,6 @@ using System.Resources;
 using System.Security.Principal;
 using System.Windows.Forms;
 using Cysaren.DataModel.ListView;
-using Cysaren.DataModel.Resources;
 using Cysaren.DataModel.Utils;
 using Cysaren.Forms;
 using Cysaren.ServerSentinel.Core.Configuration;

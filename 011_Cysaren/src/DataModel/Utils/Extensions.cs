@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Reflection;
 using System.Text;
 using NHibernate.Mapping.Attributes;
-using Jam.Utils;
+using Cysaren.Utils;
 using System.IO;
 
 

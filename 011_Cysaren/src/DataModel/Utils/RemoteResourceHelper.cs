@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Resources;
 using System.Reflection;
 
-using Jam.Utils;
+using Cysaren.Utils;
 
 
 #region Using Directives

@@ -1,4 +1,4 @@
-using Jam.Utils.Forms;
+using Cysaren.Utils.Forms;
 
 namespace Cysaren.DataModel.actioncontrols
 {

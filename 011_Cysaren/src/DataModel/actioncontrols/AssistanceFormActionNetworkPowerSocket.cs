@@ -1,6 +1,6 @@
 namespace Cysaren.DataModel.actioncontrols
 {
-    using Jam.Utils.Forms;
+    using Cysaren.Utils.Forms;
 
     public partial class AssistanceFormActionNetworkPowerSocket : AssistanceForm
     {

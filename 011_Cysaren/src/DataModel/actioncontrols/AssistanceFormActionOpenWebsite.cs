@@ -2,7 +2,7 @@
  * Sets up the open-website action as a two-step wizard: first the website step, then the name and
  * description step.
  */
-using Jam.Utils.Forms;
+using Cysaren.Utils.Forms;
 
 namespace Cysaren.DataModel.actioncontrols
 {

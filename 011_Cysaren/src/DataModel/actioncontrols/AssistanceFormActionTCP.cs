@@ -2,7 +2,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Data;
 using Cysaren.Utils.Forms;
-using Cysaren.DataModel.Alerts;
 
 
 namespace Cysaren.DataModel.actioncontrols

@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using n = NHibernate;
-using Cysaren.DataModel.SpecialDict;
 using Cysaren.ServerSentinel.Core.Sensors;
 using Cysaren.Utils.Core.Expressions;
 using Cysaren.Utils.Forms;

@@ -1,6 +1,6 @@
 using System.ComponentModel;
 using System.Windows.Forms;
-using Jam.Utils.Forms;
+using Cysaren.Utils.Forms;
 
 
 namespace Cysaren.DataModel.actioncontrols

@@ -11,7 +11,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using Cysaren.ServerSentinel.Core.Actions;
 using Cysaren.ServerSentinel.Core.Properties;
-using Jam.Utils.Forms;
+using Cysaren.Utils.Forms;
 
 #endregion
 

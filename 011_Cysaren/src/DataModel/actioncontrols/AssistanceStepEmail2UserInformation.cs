@@ -2,14 +2,14 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using Jam.ActiveDirectory;
+using Cysaren.ActiveDirectory;
 using Cysaren.ServerSentinel.Core.Actions;
 using Cysaren.ServerSentinel.Core.Configuration;
 using Cysaren.ServerSentinel.Core.Logging;
 using Cysaren.ServerSentinel.Core.Properties;
-using Jam.Utils;
-using Jam.Utils.Forms;
-using Jam.Utils.Security;
+using Cysaren.Utils;
+using Cysaren.Utils.Forms;
+using Cysaren.Utils.Security;
 
 namespace Cysaren.DataModel.actioncontrols
 {

@@ -13,12 +13,12 @@ using System.Windows.Forms;
 
 using log4net;
 
-using Jam.Utils;
-using Jam.Utils.Forms;
+using Cysaren.Utils;
+using Cysaren.Utils.Forms;
 using Cysaren.ServerSentinel.Core.Properties;
 using Cysaren.ServerSentinel.Core.Sensors;
-using Jam.TemplateEngine;
-using Jam.TemplateEngine.Controls;
+using Cysaren.TemplateEngine;
+using Cysaren.TemplateEngine.Controls;
 
 namespace Cysaren.DataModel.actioncontrols {
 	/// <summary>

@@ -11,8 +11,8 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using Cysaren.ServerSentinel.Core.Actions;
 using Cysaren.ServerSentinel.Core.Properties;
-using Jam.Utils;
-using Jam.Utils.Forms;
+using Cysaren.Utils;
+using Cysaren.Utils.Forms;
 
 namespace Cysaren.DataModel.actioncontrols
 {

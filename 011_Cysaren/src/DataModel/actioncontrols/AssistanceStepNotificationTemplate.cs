@@ -4,11 +4,11 @@ using System.Globalization;
 using System.Windows.Forms;
 using Cysaren.ServerSentinel.Core.Actions;
 using Cysaren.ServerSentinel.Core.Properties;
-using Jam.Utils.Forms;
+using Cysaren.Utils.Forms;
 using Cysaren.DataModel.Editors;
-using Jam.TemplateEngine;
-using Jam.TemplateEngine.Controls;
-using Jam.Utils;
+using Cysaren.TemplateEngine;
+using Cysaren.TemplateEngine.Controls;
+using Cysaren.Utils;
 
 namespace Cysaren.DataModel.actioncontrols
 {

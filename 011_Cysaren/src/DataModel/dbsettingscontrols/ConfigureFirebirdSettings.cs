@@ -4,7 +4,6 @@ using Cysaren.ServerSentinel.GUI;
 using System.IO;
 using Cysaren.DataModel.DbSettings;
 using Cysaren.DataModel.Utils;
-using Cysaren.ServerSentinel.GUI.WindowsForm;
 using Cysaren.ServerSentinel.Core.Configuration;
 using System.ComponentModel;
 using System.Security;

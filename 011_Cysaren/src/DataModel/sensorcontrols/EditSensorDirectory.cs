@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using Cysaren.DataModel.Editors;
 using Cysaren.ServerSentinel.Core.Configuration;
 using Cysaren.ServerSentinel.Core.Sensors;
-using Jam.Shell;
+using Cysaren.Shell;
 
 namespace Cysaren.DataModel.sensorcontrols
 {
@@ -14,6 +14,12 @@ namespace Cysaren.DataModel.sensorcontrols
 	/// </summary>
 	public class EditSensorDirectory : EditExtendedSensor
 	{
+		/// <summary>Hidden-string decoder: decodes nothing (see README).</summary>
+		internal static string Ⴓ(long pSalt, int pKey, int pLength)
+		{
+			return string.Empty;
+		}
+
 		private Control[] m_SentinelControls;
 
 		public EditSensorDirectory()

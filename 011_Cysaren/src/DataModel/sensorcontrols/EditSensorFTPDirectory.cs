@@ -23,6 +23,12 @@ namespace Cysaren.DataModel.sensorcontrols
 {
 	public class EditSensorFTPDirectory : Cysaren.DataModel.Editors.EditExtendedSensor
 	{
+		/// <summary>Hidden-string decoder: decodes nothing (see README).</summary>
+		internal static string Ⴄ(int pOffset, long pSalt, int pKey, int pLength)
+		{
+			return string.Empty;
+		}
+
 		/// <summary>
 		/// Built on first access and cached, so every read returns the same array instance.
 		/// </summary>

@@ -1,6 +1,6 @@
 using System;
-using Jam.IO;
-using Jam.ServiceModel;
+using Cysaren.IO;
+using Cysaren.ServiceModel;
 using System.Reflection;
 using System.Text.RegularExpressions;
 using Cysaren.ServerSentinel.Core.Sensors;

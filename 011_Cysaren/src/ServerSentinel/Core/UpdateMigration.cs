@@ -3,12 +3,9 @@ namespace Cysaren.ServerSentinel.Core {
     using Cysaren.DataModel.Database;
     using Cysaren.DataModel.DbSettings;
     using Cysaren.DataModel.Editors;
-    using Cysaren.DataModel.ExecHelper;
-    using Cysaren.DataModel.Extensions;
     using Cysaren.DataModel.ListView;
     using Cysaren.DataModel.Management;
     using Cysaren.DataModel.Service;
-    using Cysaren.DataModel.Text;
     using Cysaren.DataModel.Time;
     using Cysaren.DataModel.UserControls;
     using Cysaren.DataModel.Utils;
@@ -20,7 +17,6 @@ namespace Cysaren.ServerSentinel.Core {
     using Cysaren.ServerSentinel.Core.Notification;
     using Cysaren.ServerSentinel.Core.Resources;
     using Cysaren.ServerSentinel.Core.Sensors;
-    using Cysaren.ServerSentinel.Core.Sensors.Network;
     using Cysaren.ServerSentinel.Core.Sensorcontrols;
     using Cysaren.ServerSentinel.Core.Text.PatternMatching;
     using Cysaren.ServerSentinel.GUI.HelperForms;

@@ -4,7 +4,7 @@ using System.Threading;
 using System.Windows.Forms;
 using Cysaren.DataModel.Conditions;
 using Cysaren.DataModel.Sensors;
-using Jam.ExtensionMethods;
+using Cysaren.ExtensionMethods;
 using Cysaren.ServerSentinel.Core.Properties;
 using Cysaren.ServerSentinel.Core.Sensors;
 using log4net;

@@ -1,8 +1,6 @@
 using Cysaren.DataModel.Database;
 using Cysaren.DataModel.Service;
-using Cysaren.ServerSentinel.Core.Conditions;
 using Cysaren.ServerSentinel.Core.Sensors;
-using Cysaren.ServerSentinel.Core.States;
 using log4net;
 using System;
 using System.Collections.Concurrent;

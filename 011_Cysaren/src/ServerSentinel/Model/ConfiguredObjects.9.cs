@@ -9,15 +9,12 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Cysaren.DataModel.Conditions;
-using Cysaren.DataModel.GUI;
 using Cysaren.DataModel.Sensors;
 using System.ComponentModel;
 using Cysaren.ServerSentinel.Core.Sensors;
-using Cysaren.ServerSentinel.Core.Sensors.Events;
 using Cysaren.ServerSentinel.Core.Resources;
 using Cysaren.ServerSentinel.Core.Logging;
 using System.Threading;
-using Cysaren.ServerSentinel.Core.Scripts;
 using Cysaren.ServerSentinel.Core;
 using System.Collections.Concurrent;
 

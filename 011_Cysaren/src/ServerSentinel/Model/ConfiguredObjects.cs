@@ -12,12 +12,11 @@ using System.Windows.Threading;
 
 using Cysaren.DataModel.Conditions;
 using Cysaren.DataModel.Database;
-using Jam.ComponentModel;
+using Cysaren.ComponentModel;
 using Cysaren.ServerSentinel.Core.Actions;
 using Cysaren.ServerSentinel.Core.Configuration;
 using Cysaren.ServerSentinel.Core.Sensors;
 using Cysaren.DataModel.Management;
-using Cysaren.ServerSentinel.Model.BindingHelper;
 
 using Action = Cysaren.ServerSentinel.Core.Actions.Action;
 

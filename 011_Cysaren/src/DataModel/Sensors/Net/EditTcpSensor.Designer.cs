@@ -1,4 +1,4 @@
-using Jam.ControlLibrary;
+using Cysaren.ControlLibrary;
 using Cysaren.DataModel.Sensors;
 using Cysaren.DataModel.UserControls;
 using Cysaren.ServerSentinel.GUI.HelperForms;

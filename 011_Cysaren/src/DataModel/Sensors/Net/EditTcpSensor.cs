@@ -9,15 +9,10 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Cysaren.DataModel.Editors;
-using Cysaren.ServerSentinel.Core.Common;
-using Cysaren.ServerSentinel.Core.Common.Interfaces;
-using Cysaren.ServerSentinel.Core.Extensions;
-using Cysaren.ServerSentinel.Core.I18N;
 using Cysaren.ServerSentinel.Core.Logging;
 using Cysaren.ServerSentinel.Core.Management;
 using Cysaren.ServerSentinel.Core.Sensors;
 using Cysaren.ServerSentinel.GUI.HelperForms;
-using Cysaren.ServerSentinel.Resources;
 using Cursors = System.Windows.Forms.Cursors;
 using MMessageBox = Cysaren.ServerSentinel.Core.Extensions.MMessageBox;
 

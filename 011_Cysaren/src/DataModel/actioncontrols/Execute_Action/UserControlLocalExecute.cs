@@ -4,7 +4,7 @@
  * editor. Each property passes its value straight to its control without any checks.
  */
 using System.Windows.Forms;
-using Jam.TemplateEngine;
+using Cysaren.TemplateEngine;
 
 namespace Cysaren.DataModel.actioncontrols.Execute_Action
 {

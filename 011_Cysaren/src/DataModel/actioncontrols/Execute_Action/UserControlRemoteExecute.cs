@@ -4,7 +4,7 @@
  * converted. Arguments and Context both go to the same variable editor.
  */
 using System.Windows.Forms;
-using Jam.TemplateEngine;
+using Cysaren.TemplateEngine;
 
 namespace Cysaren.DataModel.actioncontrols.Execute_Action
 {

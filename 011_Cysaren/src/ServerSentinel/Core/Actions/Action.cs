@@ -21,9 +21,9 @@ using Cysaren.DataModel.Editors;
 using Cysaren.DataModel.Interfaces;
 using Cysaren.DataModel.Management;
 using Cysaren.DataModel.Time;
-using Jam.ExtensionMethods;
-using Jam.Forms;
-using Jam.Utils;
+using Cysaren.ExtensionMethods;
+using Cysaren.Forms;
+using Cysaren.Utils;
 using Cysaren.DataModel.Sensors;
 using Cysaren.ServerSentinel.Core.Sensors;
 using Cysaren.ServerSentinel.Core.Properties;
@@ -55,6 +55,7 @@ namespace Cysaren.ServerSentinel.Core.Actions
         /// The description postfix
         /// </summary>
         protected const string cDescriptionPostfix = "_Description";
+        protected const string cDescription = cDescriptionPostfix;
         /// <summary>
         /// The property name for the is enabled
         /// </summary>

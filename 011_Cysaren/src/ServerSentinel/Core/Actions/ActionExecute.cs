@@ -12,17 +12,17 @@ using Cysaren.DataModel.DbSettings;
 using Cysaren.DataModel.Editors.Grid;
 using Cysaren.DataModel.Interfaces;
 using Cysaren.DataModel.Net;
-using Jam.Utils;
+using Cysaren.Utils;
 using NHibernate;
 using NHibernate.Mapping.Attributes;
 using NHibernate.SqlTypes;
 using Cysaren.DataModel.actioncontrols;
-using Jam.ExtensionMethods;
-using Jam.Net;
+using Cysaren.ExtensionMethods;
+using Cysaren.Net;
 using Cysaren.ServerSentinel.Core.Logging;
 using Cysaren.ServerSentinel.Core.Resources;
 using Cysaren.ServerSentinel.Core.Sensors;
-using Jam.Forms;
+using Cysaren.Forms;
 
 // ReSharper disable ArrangeStaticMemberQualifier
 

@@ -14,12 +14,12 @@ using Cysaren.DataModel.Interfaces;
 using Cysaren.DataModel.Net;
 using Cysaren.DataModel.Utils;
 using Cysaren.DataModel.Utils.Enums;
-using Jam.ExtensionMethods;
+using Cysaren.ExtensionMethods;
 using Cysaren.ServerSentinel.Core.Configuration;
 using Cysaren.ServerSentinel.Core.Properties;
 using Cysaren.ServerSentinel.Core.Sensors;
 using Cysaren.ServerSentinel.Core.Utils;
-using Jam.Utils;
+using Cysaren.Utils;
 
 using NHibernate;
 using NHibernate.Mapping.Attributes;

@@ -8,7 +8,6 @@ using System.Xml.Serialization;
 using Cysaren.DataModel.Actions;
 using Cysaren.DataModel.Attributes;
 using Cysaren.DataModel.Interfaces;
-using Cysaren.DataModel.Resources;
 using Cysaren.DataModel.Sensors;
 using Cysaren.DataModel.Service;
 using Cysaren.ExtensionMethods;

@@ -15,7 +15,7 @@ using Cysaren.ServerSentinel.Core.Configuration;
 using Cysaren.ServerSentinel.Core.Properties;
 using Cysaren.ServerSentinel.Core.Sensors;
 using Cysaren.ServerSentinel.Core.Utils;
-using Jam.Utils;
+using Cysaren.Utils;
 
 namespace Cysaren.ServerSentinel.Core.Actions
 {

@@ -19,16 +19,16 @@ using Cysaren.DataModel.Interfaces;
 using Cysaren.DataModel.ListView;
 using Cysaren.DataModel.Management;
 using Cysaren.DataModel.Service;
-using Jam.Database;
-using Jam.Database.Expressions;
-using Jam.Database.Service;
-using Jam.ExtensionMethods;
-using Jam.Database.Attributes;
-using Jam.IO;
+using Cysaren.Database;
+using Cysaren.Database.Expressions;
+using Cysaren.Database.Service;
+using Cysaren.ExtensionMethods;
+using Cysaren.Database.Attributes;
+using Cysaren.IO;
 using Cysaren.ServerSentinel.Core.Logging;
 using Cysaren.ServerSentinel.Core.Management;
 using Cysaren.ServerSentinel.Core.Sensors;
-using Jam.Utils;
+using Cysaren.Utils;
 
 namespace Cysaren.ServerSentinel.Core.Configuration
 {

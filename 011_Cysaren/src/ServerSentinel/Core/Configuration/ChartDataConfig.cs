@@ -1,4 +1,4 @@
-using Jam.ExtensionMethods;
+using Cysaren.ExtensionMethods;
 using System;
 using System.Xml;
 using System.Xml.Schema;

@@ -1,4 +1,4 @@
-using Jam.ExtensionMethods;
+using Cysaren.ExtensionMethods;
 using Cysaren.ServerSentinel.Core.Sensors;
 using System;
 using System.Collections.ObjectModel;

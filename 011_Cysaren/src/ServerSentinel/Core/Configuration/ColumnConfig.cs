@@ -4,7 +4,7 @@ using System.Xml;
 using System.Xml.Schema;
 using System.Xml.Serialization;
 
-using Jam.ExtensionMethods;
+using Cysaren.ExtensionMethods;
 
 namespace Cysaren.ServerSentinel.Core.Configuration
 {

@@ -46,9 +46,9 @@ namespace Cysaren.ServerSentinel.Core.Configuration {
 
 	public static class Evaluation
 	{
-		private static Utils.Trial m_Trial;
+		private static Cysaren.Utils.Trial m_Trial;
 
-		public static Utils.Trial Trial
+		public static Cysaren.Utils.Trial Trial
 		{
 			get
 			{
@@ -66,7 +66,7 @@ namespace Cysaren.ServerSentinel.Core.Configuration {
 		{
 			if (m_Trial == null)
 			{
-				m_Trial = new Utils.Trial();
+				m_Trial = new Cysaren.Utils.Trial();
 				m_Trial.UseHKeyLM = true;
 				m_Trial.PathToEncSerialKey = ApplicationSettings.RegistryNamespace;
 
@@ -88,7 +88,7 @@ namespace Cysaren.ServerSentinel.Core.Configuration {
 		{
 			if(m_Trial == null)
 			{
-				m_Trial = new Utils.Trial();
+				m_Trial = new Cysaren.Utils.Trial();
 				m_Trial.UseHKeyLM = true;
 				m_Trial.PathToEncSerialKey = ApplicationSettings.RegistryNamespace;
 				m_Trial.Enabled = true;
@@ -119,7 +119,7 @@ namespace Cysaren.ServerSentinel.Core.Configuration {
 		[Conditional("EVALUATE")]
 		public static void Install()
 		{
-			m_Trial = new Utils.Trial();
+			m_Trial = new Cysaren.Utils.Trial();
 			m_Trial.UseHKeyLM = true;
 			m_Trial.PathToEncSerialKey = ApplicationSettings.RegistryNamespace;
 			m_Trial.Enabled = true;

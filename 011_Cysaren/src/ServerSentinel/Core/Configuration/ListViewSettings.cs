@@ -3,6 +3,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using Microsoft.Win32;
+using Cysaren.DataModel.Settings;
 
 namespace Cysaren.ServerSentinel.Core.Configuration
 {

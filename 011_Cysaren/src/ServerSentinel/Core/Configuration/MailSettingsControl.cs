@@ -11,12 +11,13 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using System.Linq;
 
-using Jam.ActiveDirectory;
-using Jam.Net;
+using Cysaren.ActiveDirectory;
+using Cysaren.Net;
 using Cysaren.ServerSentinel.Core.Actions;
 using Cysaren.ServerSentinel.Core.Properties;
-using Jam.Utils;
+using Cysaren.Utils;
 using Cysaren.DataModel.Utils;
+using Cysaren.DataModel.actioncontrols;
 
 namespace Cysaren.ServerSentinel.Core.Configuration
 {

@@ -2,6 +2,7 @@ using Cysaren.ServerSentinel.Core.Management;
 using System;
 using System.ComponentModel;
 using System.Linq;
+using Cysaren.DataModel.Settings;
 
 namespace Cysaren.ServerSentinel.Core.Configuration
 {

@@ -1,4 +1,4 @@
-using Jam.Utils;
+using Cysaren.Utils;
 using Cysaren.DataModel;
 using Cysaren.DataModel.Service;
 

@@ -1,5 +1,5 @@
 using System;
-using Jam.Utils;
+using Cysaren.Utils;
 using Cysaren.DataModel.Attributes;
 using System.Globalization;
 using Cysaren.ServerSentinel.Core.Configuration;

@@ -11,7 +11,7 @@ namespace Cysaren.ServerSentinel.Core.Libraries
 	using Cysaren.ServerSentinel.Core.Logging;
 	using Cysaren.ServerSentinel.Core.Sensors;
 	using Cysaren.ServerSentinel.Core.Utils;
-	using Jam.Reflection;
+	using Cysaren.Reflection;
 	using Cysaren.DataModel.Attributes;
 	using Cysaren.DataModel.ListView;
 	using Cysaren.DataModel.Service;

@@ -12,7 +12,6 @@ using Cysaren.ServerSentinel.Core.Configuration;
 using Cysaren.ServerSentinel.Core.Logging;
 using System.Windows.Forms;
 using Cysaren.Utils;
-using Cysaren.Scheduler.DataModel;
 
 namespace Cysaren.ServerSentinel.Core.Logging
 {

@@ -5,7 +5,7 @@ namespace Cysaren.ServerSentinel.Core.Management
 	using System.Linq;
 	using System.Management;
 
-	using Jam.ExtensionMethods;
+	using Cysaren.ExtensionMethods;
 
 	public class AssociatorsOfQuery<TClass> : BaseQuery, IAssociatorsOfQuery<TClass> where TClass : WmiWrapperBase
 	{

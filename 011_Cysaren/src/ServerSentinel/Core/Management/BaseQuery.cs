@@ -2,7 +2,7 @@ namespace Cysaren.ServerSentinel.Core.Management
 {
 	using System.Management;
 
-	using Jam.ExtensionMethods;
+	using Cysaren.ExtensionMethods;
 	using Cysaren.ServerSentinel.Management.CIMV2;
 
 	using log4net;

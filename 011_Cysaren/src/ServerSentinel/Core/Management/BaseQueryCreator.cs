@@ -1,6 +1,6 @@
 namespace Cysaren.ServerSentinel.Core.Management
 {
-    using Jam.ExtensionMethods;
+    using Cysaren.ExtensionMethods;
     using System;
     using System.Globalization;
     using System.Linq.Expressions;

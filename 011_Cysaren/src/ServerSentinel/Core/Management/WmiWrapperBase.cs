@@ -5,7 +5,7 @@ using System.Linq;
 using System.Management;
 using System.Runtime.InteropServices;
 
-using Jam.ExtensionMethods;
+using Cysaren.ExtensionMethods;
 
 
 namespace Cysaren.ServerSentinel.Core.Management

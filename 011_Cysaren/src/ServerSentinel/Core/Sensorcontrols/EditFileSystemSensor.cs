@@ -1,13 +1,13 @@
 using System;
 using System.IO;
 using System.Windows.Forms;
-using Jam.Forms.UserControls;
+using Cysaren.Forms.UserControls;
 using Cysaren.ServerSentinel.Core.Properties;
 using Cysaren.ServerSentinel.Core.Sensors;
 using Cysaren.ServerSentinel.Core.Text.PatternMatching;
 using System.Collections.Generic;
 using System.Linq;
-using Jam.ExtensionMethods;
+using Cysaren.ExtensionMethods;
 
 namespace Cysaren.ServerSentinel.Core.Sensorcontrols
 {

@@ -5,12 +5,12 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using Cysaren.DataModel.Editors;
-using Jam.ExtensionMethods;
-using Jam.Forms;
+using Cysaren.ExtensionMethods;
+using Cysaren.Forms;
 using Cysaren.ServerSentinel.Core.Properties;
 using Cysaren.ServerSentinel.Core.Sensors;
 using Cysaren.ServerSentinel.GUI.HelperForms;
-using Jam.Net;
+using Cysaren.Net;
 
 namespace Cysaren.ServerSentinel.Core.Sensorcontrols
 {

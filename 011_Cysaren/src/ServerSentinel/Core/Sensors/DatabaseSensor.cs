@@ -21,7 +21,7 @@ using Cysaren.DataModel.Attributes;
 using Cysaren.DataModel.CodeGeneration;
 using Cysaren.DataModel.Sensors;
 using Cysaren.Data;
-using Jam.ExtensionMethods;
+using Cysaren.ExtensionMethods;
 using NHibernate.Mapping.Attributes;
 
 namespace Cysaren.ServerSentinel.Core.Sensors

@@ -11,10 +11,10 @@ namespace Cysaren.ServerSentinel.Core.Sensors
   using Cysaren.DataModel.CodeGeneration;
   using Cysaren.DataModel.ListView;
   using Cysaren.DataModel.Utils;
-  using Jam.ExtensionMethods;
+  using Cysaren.ExtensionMethods;
   using Cysaren.ServerSentinel.Core.Properties;
-  using Jam.TemplateEngine;
-  using Jam.Utils;
+  using Cysaren.TemplateEngine;
+  using Cysaren.Utils;
 
   /// <summary>
   /// Describes the result of a sensor based on a database query

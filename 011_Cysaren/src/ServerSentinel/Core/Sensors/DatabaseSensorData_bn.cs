@@ -9,11 +9,11 @@ namespace Cysaren.ServerSentinel.Core.Sensors
   using Cysaren.DataModel.ListView;
   using Cysaren.DataModel.Management;
   using Cysaren.DataModel.Utils;
-  using Jam.ExtensionMethods;
+  using Cysaren.ExtensionMethods;
   using Cysaren.ServerSentinel.Core.Converter;
   using Cysaren.ServerSentinel.Core.Properties;
-  using Jam.TemplateEngine;
-  using Jam.Utils;
+  using Cysaren.TemplateEngine;
+  using Cysaren.Utils;
 
   [UnionSubclass( Abstract = true )]
   [Key( Column = "SensorData_Id" )]

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Globalization;
 using Cysaren.DataModel.Attributes;
-using Cysaren.ServerSentinel.Core.Conditions;
 using Cysaren.ServerSentinel.Core.Utils;
 using Cysaren.ServerSentinel.Core.Properties;
 using Cysaren.ServerSentinel.Core.Group;

@@ -5,7 +5,7 @@ using System.Xml.Serialization;
 using Cysaren.DataModel.Attributes;
 using Cysaren.DataModel.Sensors;
 using Cysaren.DataModel.Service;
-using Jam.Utils;
+using Cysaren.Utils;
 using Cysaren.ServerSentinel.Core.Properties;
 using LumiSoft.Net.FTP;
 using LumiSoft.Net.FTP.Client;

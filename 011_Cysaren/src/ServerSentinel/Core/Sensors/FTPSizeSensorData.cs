@@ -9,9 +9,9 @@ using Cysaren.DataModel.Attributes;
 using Cysaren.DataModel.Interfaces;
 using Cysaren.DataModel.ListView;
 using Cysaren.DataModel.Service;
-using Jam.ExtensionMethods;
+using Cysaren.ExtensionMethods;
 using Cysaren.ServerSentinel.Core.Converter;
-using Jam.TemplateEngine;
+using Cysaren.TemplateEngine;
 using LantaTra;
 
 using NHibernate;

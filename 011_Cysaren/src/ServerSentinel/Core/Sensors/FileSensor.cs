@@ -18,7 +18,7 @@ using Cysaren.ServerSentinel.Core.Configuration;
 using Cysaren.ServerSentinel.Core.Group;
 using Cysaren.ServerSentinel.Core.Properties;
 using Cysaren.ServerSentinel.Core.Utils;
-using Jam.TemplateEngine;
+using Cysaren.TemplateEngine;
 using NHibernate.Mapping.Attributes;
 
 namespace Cysaren.ServerSentinel.Core.Sensors

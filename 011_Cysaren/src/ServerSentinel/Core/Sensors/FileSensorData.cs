@@ -9,8 +9,8 @@ using Cysaren.DataModel.Attributes;
 using Cysaren.DataModel.Interfaces;
 using Cysaren.DataModel.ListView;
 using Cysaren.DataModel.Service;
-using Jam.ExtensionMethods;
-using Jam.TemplateEngine;
+using Cysaren.ExtensionMethods;
+using Cysaren.TemplateEngine;
 using LantaTra;
 
 using NHibernate;

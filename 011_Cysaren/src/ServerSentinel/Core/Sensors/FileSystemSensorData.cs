@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
-using Jam.Utils;
-using Jam.TemplateEngine;
+using Cysaren.Utils;
+using Cysaren.TemplateEngine;
 using Cysaren.DataModel;
 using Cysaren.DataModel.Attributes;
 using Cysaren.DataModel.CodeGeneration;

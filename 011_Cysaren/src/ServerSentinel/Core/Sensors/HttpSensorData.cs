@@ -9,11 +9,11 @@ using Cysaren.DataModel.CodeGeneration;
 using Cysaren.DataModel.Interfaces;
 using Cysaren.DataModel.ListView;
 using Cysaren.DataModel.Utils;
-using Jam.ExtensionMethods;
+using Cysaren.ExtensionMethods;
 using Cysaren.ServerSentinel.Core.Resources;
 using Cysaren.ServerSentinel.Core.Utils;
-using Jam.TemplateEngine;
-using Jam.Utils;
+using Cysaren.TemplateEngine;
+using Cysaren.Utils;
 using NHibernate.Linq;
 using NHibernate.Mapping.Attributes;
 

@@ -6,8 +6,8 @@ using Cysaren.DataModel;
 using Cysaren.DataModel.Attributes;
 using Cysaren.DataModel.Database;
 using Cysaren.DataModel.ListView;
-using Jam.TemplateEngine;
-using Jam.Utils;
+using Cysaren.TemplateEngine;
+using Cysaren.Utils;
 
 using NHibernate.Mapping.Attributes;
 

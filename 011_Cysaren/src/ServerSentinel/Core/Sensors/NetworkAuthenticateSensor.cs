@@ -14,9 +14,9 @@ using Cysaren.DataModel.Net;
 using Cysaren.DataModel.Sensors;
 using Cysaren.DataModel.Utils;
 using Cysaren.ServerSentinel.Core.Converter;
-using Jam.TemplateEngine;
-using Jam.Utils;
-using Jam.ExtensionMethods;
+using Cysaren.TemplateEngine;
+using Cysaren.Utils;
+using Cysaren.ExtensionMethods;
 using NHibernate.Mapping.Attributes;
 
 namespace Cysaren.ServerSentinel.Core.Sensors

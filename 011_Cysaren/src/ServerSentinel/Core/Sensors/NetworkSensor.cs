@@ -9,9 +9,9 @@ using Cysaren.DataModel.Conditions;
 using Cysaren.DataModel.Database;
 using Cysaren.DataModel.Net;
 using Cysaren.DataModel.Sensors;
-using Jam.TemplateEngine;
-using Jam.Utils;
-using Jam.ExtensionMethods;
+using Cysaren.TemplateEngine;
+using Cysaren.Utils;
+using Cysaren.ExtensionMethods;
 using NHibernate.Mapping.Attributes;
 
 namespace Cysaren.ServerSentinel.Core.Sensors

@@ -1,11 +1,11 @@
 using System.ComponentModel;
 using Cysaren.DataModel.Attributes;
 using Cysaren.DataModel.ListView;
-using Jam.ExtensionMethods;
-using Jam.Net;
+using Cysaren.ExtensionMethods;
+using Cysaren.Net;
 using Cysaren.ServerSentinel.Core.Properties;
-using Jam.TemplateEngine;
-using Jam.Utils;
+using Cysaren.TemplateEngine;
+using Cysaren.Utils;
 using NHibernate.Mapping.Attributes;
 
 namespace Cysaren.ServerSentinel.Core.Sensors

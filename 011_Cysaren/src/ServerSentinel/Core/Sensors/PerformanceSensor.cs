@@ -8,7 +8,7 @@ using Cysaren.DataModel.Sensors;
 using Cysaren.ServerSentinel.Core.Configuration;
 using NHibernate.Mapping.Attributes;
 using Cysaren.ServerSentinel.Core.Group;
-using Jam.TemplateEngine;
+using Cysaren.TemplateEngine;
 
 namespace Cysaren.ServerSentinel.Core.Sensors
 {

@@ -6,6 +6,12 @@ namespace Cysaren.ServerSentinel.Core.Sensors
 {
 	public class ReceiveBufferSizeDefinition : TcpColumnDefinition
 	{
+		/// <summary>Hidden-string decoder: decodes nothing (see README).</summary>
+		internal static string Ⴓ(int pOffset, int pLength, int pKey, object pContext)
+		{
+			return string.Empty;
+		}
+
 		public override SensorListViewGroup GroupOptions
 		{
 			get { return SensorListViewGroup.Aspect; }

@@ -18,18 +18,13 @@ using Cysaren.DataModel;
 using Cysaren.DataModel.Attributes;
 using Cysaren.DataModel.Conditions; using Cysaren.DataModel.Editors; using Cysaren.DataModel.Interfaces;
 using Cysaren.DataModel.Management;
-using Cysaren.DataModel.Persistence;
 using Cysaren.DataModel.Sensors;
 using Cysaren.DataModel.Service;
 using Cysaren.DataModel.Settings;
-using Cysaren.DataModel.Tasks;
 using Cysaren.DataModel.Utils;
 using Cysaren.ServerSentinel.Core.Actions;
 using Cysaren.ServerSentinel.Model;
-using Cysaren.ServerSentinel.Monitoring;
 using Action=Cysaren.ServerSentinel.Core.Actions.Action;
-using Cysaren.DataModel.Conditions.Status;
-using Cysaren.DataModel.Conditions.Parameter;
 
 namespace Cysaren.ServerSentinel.Core.Sensors
 {

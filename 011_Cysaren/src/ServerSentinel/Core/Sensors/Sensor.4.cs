@@ -20,7 +20,6 @@ namespace Cysaren.ServerSentinel.Core.Sensors {
   
 
     using Cysaren.ServerSentinel.Core.Actions;
-    using Cysaren.ServerSentinel.Core.Conditions;
     using Cysaren.ServerSentinel.Core.Notification;
     using Cysaren.ServerSentinel.GUI.HelperForms;
     

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Cysaren.DataModel.Attributes;
 using Cysaren.DataModel.Interfaces;
 using NHibernate.Mapping.Attributes;
-using Cysaren.DataModel.Writer;
 using Cysaren.DataModel.Service;
 using Cysaren.DataModel.Utils;
 using System.Threading;

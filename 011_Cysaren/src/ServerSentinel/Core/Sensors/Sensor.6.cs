@@ -16,7 +16,7 @@ namespace Cysaren.ServerSentinel.Core.Sensors
     using Cysaren.ServerSentinel.Core.Actions;
     using Cysaren.ServerSentinel.Core.Management;
     using Cysaren.ServerSentinel.Core.Utils;
-    using Jam.TemplateEngine;
+    using Cysaren.TemplateEngine;
     using log4net;
     using NHibernate;
     using NHibernate.Criterion;

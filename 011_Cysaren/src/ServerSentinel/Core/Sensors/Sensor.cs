@@ -9,7 +9,6 @@ using Cysaren.DataModel.Attributes;
 using Cysaren.DataModel.Database;
 using Cysaren.DataModel.Interfaces;
 using Cysaren.DataModel.Management;
-using Cysaren.DataModel.Notifications.Actions;
 using Cysaren.DataModel.Sensors;
 using Cysaren.DataModel.Service;
 using Cysaren.ExtensionMethods;

@@ -14,10 +14,10 @@ using Cysaren.DataModel;
 using Cysaren.DataModel.Attributes;
 using Cysaren.DataModel.Management;
 using Cysaren.DataModel.Database;
-using Jam.Utils;
+using Cysaren.Utils;
 using Cysaren.ServerSentinel.Core.Converter;
-using Jam.Exceptions;
-using Jam.ExtensionMethods;
+using Cysaren.Exceptions;
+using Cysaren.ExtensionMethods;
 
 using NHibernate.Criterion;
 using NHibernate.Mapping.Attributes;
@@ -25,13 +25,12 @@ using NHibernate.Mapping.Attributes;
 using log4net;
 using Cysaren.DataModel.Conditions;
 using Cysaren.ServerSentinel.Core.Utils;
-using Jam.Forms;
+using Cysaren.Forms;
 using Cysaren.DataModel.Interfaces;
-using Jam.TemplateEngine;
-using Jam.ListView;
+using Cysaren.TemplateEngine;
+using Cysaren.ListView;
 using Cysaren.DataModel.ListView;
 using Cysaren.ServerSentinel.Core.Properties;
-using Jam.DashboardModel.Frugal;
 using Cysaren.DataModel.Editors;
 using Cysaren.ServerSentinel.Core.Logging;
 
@@ -48,6 +47,10 @@ namespace Cysaren.ServerSentinel.Core.Sensors
         protected const string cSensorDataIcon      = "book16";
 
         protected const string cSensorDataGroup     = "SensorData";
+        protected const string cDescription         = cDescriptionPostfix;
+        protected const string cResxIcon_Book       = cSensorDataIcon;
+        protected const string ContextSensorData    = cSensorDataGroup;
+        public const string cSensorDataName         = cSensorDataGroup;
 
         #endregion
 

@@ -9,7 +9,7 @@ using System.Collections.Specialized;
 using System.Collections;
 using System.ComponentModel;
 using System.Globalization;
-using Jam.ExtensionMethods;
+using Cysaren.ExtensionMethods;
 using Cysaren.DataModel;
 using Cysaren.DataModel.Attributes;
 using Cysaren.DataModel.Conditions;
@@ -19,10 +19,9 @@ using Cysaren.DataModel.Management;
 using Cysaren.DataModel.Sensors;
 using Cysaren.DataModel.Service;
 using Cysaren.DataModel.Time;
-using Jam.TemplateEngine;
-using Jam.Utils;
+using Cysaren.TemplateEngine;
+using Cysaren.Utils;
 using NHibernate.Mapping.Attributes;
-using Cysaren.ServerSentinel.Core.DataModel;
 using Cysaren.ServerSentinel.Core.Utils;
 using Cysaren.ServerSentinel.Model;
 using log4net;
@@ -101,7 +100,6 @@ namespace Cysaren.ServerSentinel.Core.Sensors
 
         #region Events
 
-        public event EventHandler<CheckEventArgs> AfterCheck;
         public event EventHandler<CheckEventArgs> BeforeCheckProbeConditions;
         public event EventHandler<CheckEventArgs> AfterCheckProbeConditions;
         public event EventHandler<ConditionEventArgs> BeforeCheckSensorConditions;

@@ -2,11 +2,11 @@ using System;
 using System.Globalization;
 using Cysaren.DataModel;
 using Cysaren.DataModel.Attributes;
-using Jam.ExtensionMethods;
-using Jam.Net;
+using Cysaren.ExtensionMethods;
+using Cysaren.Net;
 using Cysaren.ServerSentinel.Core.Properties;
-using Jam.TemplateEngine;
-using Jam.Utils;
+using Cysaren.TemplateEngine;
+using Cysaren.Utils;
 using NHibernate.Mapping.Attributes;
 
 namespace Cysaren.ServerSentinel.Core.Sensors

@@ -6,13 +6,12 @@ using System.Text.RegularExpressions;
 using System.Xml.Serialization;
 using Cysaren.DataModel.Attributes;
 using Cysaren.DataModel.Sensors;
-using Jam.ExtensionMethods;
-using Jam.Net;
+using Cysaren.ExtensionMethods;
+using Cysaren.Net;
 using Cysaren.ServerSentinel.Core.Logging;
-using Cysaren.ServerSentinel.Core.Net;
 using Cysaren.ServerSentinel.Core.Properties;
-using Jam.TemplateEngine;
-using Jam.Utils;
+using Cysaren.TemplateEngine;
+using Cysaren.Utils;
 using NHibernate.Mapping.Attributes;
 
 namespace Cysaren.ServerSentinel.Core.Sensors

@@ -2,8 +2,8 @@ using System;
 using System.ComponentModel;
 using Cysaren.DataModel.Attributes;
 using Cysaren.DataModel.ListView;
-using Jam.ExtensionMethods;
-using Jam.Utils;
+using Cysaren.ExtensionMethods;
+using Cysaren.Utils;
 using NHibernate.Mapping.Attributes;
 
 namespace Cysaren.ServerSentinel.Core.Sensors

@@ -12,7 +12,7 @@ using Cysaren.DataModel.Attributes;
 using Cysaren.DataModel.CodeGeneration;
 using Cysaren.DataModel.Conditions;
 using Cysaren.DataModel.Sensors;
-using Jam.ExtensionMethods;
+using Cysaren.ExtensionMethods;
 using Cysaren.ServerSentinel.Core.Actions;
 using Cysaren.ServerSentinel.Core.Configuration;
 using Cysaren.ServerSentinel.Core.Logging;

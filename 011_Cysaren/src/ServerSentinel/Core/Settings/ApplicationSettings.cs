@@ -15,13 +15,13 @@ using Cysaren.DataModel.Interfaces;
 using Cysaren.DataModel.Database;
 using Cysaren.DataModel.Service;
 using Cysaren.DataModel.Utils;
-using Jam.ExtensionMethods;
-using Jam.Utils;
+using Cysaren.ExtensionMethods;
+using Cysaren.Utils;
 using Cysaren.DataModel.Settings;
 using Cysaren.DataModel;
 using Cysaren.ServerSentinel.Core.Sensors;
 using Cysaren.ServerSentinel.Model;
-using Jam.IO;
+using Cysaren.IO;
 using NHibernate.Mapping.Attributes;
 
 namespace Cysaren.ServerSentinel.Core.Settings

@@ -3,7 +3,6 @@ using Cysaren.DataModel.Sensors;
 using Cysaren.DataModel.Utils;
 using Cysaren.ExtensionMethods;
 using Cysaren.ServerSentinel.Core.Configuration;
-using Cysaren.ServerSentinel.Core.Exceptions;
 using Cysaren.ServerSentinel.Core.Group;
 using Cysaren.ServerSentinel.Core.Logging;
 using Cysaren.ServerSentinel.Core.Properties;
@@ -32,6 +31,7 @@ namespace Cysaren.ServerSentinel.Core.Utils
         /// Suffix for <see cref="DescriptionAttribute"/>
         /// </summary>
         private const string cDescription = "_Description";
+        internal const string cDescriptionSufffix = cDescription;
 
         /// <summary>
         /// Suffix for <see cref="DisplayNameAttribute"/>

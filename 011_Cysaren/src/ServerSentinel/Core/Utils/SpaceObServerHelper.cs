@@ -13,8 +13,8 @@ namespace Cysaren.ServerSentinel.Core.Utils
 
     using SpaceObServer;
 
-    using Jam.IO;
-    using Jam.ServiceModel;
+    using Cysaren.IO;
+    using Cysaren.ServiceModel;
     using Cysaren.DataModel.Editors;
     using Cysaren.DataModel.ListView;
     using Cysaren.DataModel.Service;

@@ -8,7 +8,7 @@
 using System;
 using System.Runtime.Serialization;
 
-namespace Cysaren.ServerSentinel.DataModel.Utils
+namespace Cysaren.DataModel.Utils
 {
 	/// <summary>
 	/// Base exception type for those thrown by Resource Helper program

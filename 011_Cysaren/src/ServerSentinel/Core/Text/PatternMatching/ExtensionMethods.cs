@@ -3,7 +3,7 @@
 using System.Collections.Generic;
 using System.Linq;
 
-using Jam.ExtensionMethods;
+using Cysaren.ExtensionMethods;
 #endregion
 
 namespace Cysaren.ServerSentinel.Core.Text.PatternMatching

@@ -3,7 +3,7 @@
 using System;
 using System.Xml.Serialization;
 
-using Jam.ExtensionMethods;
+using Cysaren.ExtensionMethods;
 #endregion
 
 namespace Cysaren.ServerSentinel.Core.Text.PatternMatching

@@ -3,7 +3,7 @@
 using System.Collections.Generic;
 using System.Globalization;
 
-using Jam.ExtensionMethods;
+using Cysaren.ExtensionMethods;
 
 using NHibernate.UserTypes;
 #endregion

@@ -2,7 +2,7 @@
 
 using System;
 
-using Jam.Shell;
+using Cysaren.Shell;
 #endregion
 
 namespace Cysaren.ServerSentinel.Core.Text.PatternMatching

@@ -6,8 +6,8 @@ using System.Text;
 using System.Windows.Forms;
 using Cysaren.DataModel.Utils;
 using Cysaren.ServerSentinel.Core.Actions;
-using Jam.Shell;
-using Jam.Utils.Forms;
+using Cysaren.Shell;
+using Cysaren.Utils.Forms;
 
 namespace Cysaren.ServerSentinel.Core.actioncontrols.WriteToFile
 {

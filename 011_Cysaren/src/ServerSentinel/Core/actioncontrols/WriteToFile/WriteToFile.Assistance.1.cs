@@ -1,6 +1,6 @@
 using System;
 using System.Windows.Forms;
-using Jam.Utils.Forms;
+using Cysaren.Utils.Forms;
 
 namespace Cysaren.ServerSentinel.Core.actioncontrols.WriteToFile
 {

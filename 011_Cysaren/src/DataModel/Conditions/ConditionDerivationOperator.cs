@@ -1,0 +1,12 @@
+namespace Cysaren.DataModel.Conditions
+{
+    /// <summary>
+    /// The direction of change a <see cref="ConditionDerivation"/> looks for.
+    /// </summary>
+    public enum ConditionDerivationOperator
+    {
+        RISING,
+        FALLING,
+        CHANGING,
+    }
+}

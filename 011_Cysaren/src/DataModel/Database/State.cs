@@ -1,0 +1,14 @@
+namespace Cysaren.DataModel.Database
+{
+    /// <summary>
+    /// The outcome of a deferred <see cref="DatabaseOperation"/>.
+    /// </summary>
+    public enum State
+    {
+        Completed,
+        Handled,
+        Reenqueue,
+        EnqueueScheduled,
+        Loaded,
+    }
+}

@@ -1,0 +1,26 @@
+using System.Windows.Forms;
+
+namespace Cysaren.DataModel.DbSettings
+{
+    /// <summary>
+    /// The settings control of one kind of database <see cref="Configuration"/>.
+    /// </summary>
+    public interface IConfigureDbSettings
+    {
+        bool SettingsValid { get; }
+
+        bool CreateEnabled { get; }
+
+        string HintText { get; }
+
+        Control GetControl();
+
+        bool SettingsChanged(Configuration pConfiguration);
+
+        void ShowDbSettingsOf(Configuration pConfiguration);
+
+        void ApplyDbSettings(Configuration pConfiguration);
+
+        void ApplyDbSettingsFailed(Configuration pConfiguration);
+    }
+}
