@@ -1,0 +1,129 @@
+using System;
+using System.ComponentModel;
+using System.Linq;
+using System.ServiceProcess;
+
+namespace Cysaren.ServiceProcess
+{
+    /// <summary>
+    /// Service control helpers over the service control manager. Where there is none (not Windows), a service counts as
+    /// not installed and stopped, and starting or stopping it throws <see cref="InvalidOperationException"/>.
+    /// </summary>
+    public static class Service
+    {
+        private const int cDefaultTimeout = 30000;
+
+        private static ServiceController Open(string pServiceName, string pMachineName)
+        {
+            return string.IsNullOrEmpty(pMachineName) || pMachineName == "."
+                ? new ServiceController(pServiceName)
+                : new ServiceController(pServiceName, pMachineName);
+        }
+
+        public static bool IsServiceInstalled(string pServiceName)
+        {
+            return IsServiceInstalled(pServiceName, ".");
+        }
+
+        public static bool IsServiceInstalled(string pServiceName, string pMachineName)
+        {
+            try
+            {
+                var vServices = string.IsNullOrEmpty(pMachineName) || pMachineName == "." ? ServiceController.GetServices() : ServiceController.GetServices(pMachineName);
+                return vServices.Any(s => string.Equals(s.ServiceName, pServiceName, StringComparison.OrdinalIgnoreCase));
+            }
+            catch (Exception e) when (IsNoServiceManager(e))
+            {
+                return false;
+            }
+        }
+
+        public static ServiceControllerStatus GetServiceStatus(string pServiceName, int pTimeout)
+        {
+            return GetServiceStatus(pServiceName, ".");
+        }
+
+        public static ServiceControllerStatus GetServiceStatus(string pServiceName, string pMachineName)
+        {
+            try
+            {
+                using (var vController = Open(pServiceName, pMachineName))
+                    return vController.Status;
+            }
+            catch (Exception e) when (IsNoServiceManager(e))
+            {
+                return ServiceControllerStatus.Stopped;
+            }
+        }
+
+        public static bool SimpleStartService(string pServiceName, int pTimeout)
+        {
+            return ChangeStatus(pServiceName, ".", ServiceControllerStatus.Running, pTimeout);
+        }
+
+        public static bool SimpleStartService(string pServiceName, string pMachineName)
+        {
+            return ChangeStatus(pServiceName, pMachineName, ServiceControllerStatus.Running, cDefaultTimeout);
+        }
+
+        public static bool SimpleStopService(string pServiceName, int pTimeout)
+        {
+            return ChangeStatus(pServiceName, ".", ServiceControllerStatus.Stopped, pTimeout);
+        }
+
+        public static bool SimpleStopService(string pServiceName, string pMachineName)
+        {
+            return ChangeStatus(pServiceName, pMachineName, ServiceControllerStatus.Stopped, cDefaultTimeout);
+        }
+
+        /// <summary>
+        /// Brings the local service to the status (Running or Stopped; Paused pauses it).
+        /// </summary>
+        public static bool ActOnService(string pServiceName, ServiceControllerStatus pStatus)
+        {
+            return ChangeStatus(pServiceName, ".", pStatus, cDefaultTimeout);
+        }
+
+        private static bool ChangeStatus(string pServiceName, string pMachineName, ServiceControllerStatus pStatus, int pTimeout)
+        {
+            try
+            {
+                using (var vController = Open(pServiceName, pMachineName))
+                {
+                    if (vController.Status == pStatus)
+                        return true;
+                    switch (pStatus)
+                    {
+                        case ServiceControllerStatus.Running:
+                            if (vController.Status == ServiceControllerStatus.Paused)
+                                vController.Continue();
+                            else
+                                vController.Start();
+                            break;
+                        case ServiceControllerStatus.Stopped:
+                            vController.Stop();
+                            break;
+                        case ServiceControllerStatus.Paused:
+                            vController.Pause();
+                            break;
+                        default:
+                            throw new ArgumentOutOfRangeException("pStatus");
+                    }
+                    vController.WaitForStatus(pStatus, TimeSpan.FromMilliseconds(pTimeout > 0 ? pTimeout : cDefaultTimeout));
+                    return vController.Status == pStatus;
+                }
+            }
+            catch (Exception e) when (IsNoServiceManager(e))
+            {
+                throw new InvalidOperationException("There is no service control manager on this machine to control " + pServiceName + ".", e);
+            }
+        }
+
+        private static bool IsNoServiceManager(Exception pException)
+        {
+            return pException is PlatformNotSupportedException || pException is NotImplementedException || pException is TypeInitializationException
+                || pException is DllNotFoundException || pException is EntryPointNotFoundException
+                || (pException is InvalidOperationException && Environment.OSVersion.Platform == PlatformID.Unix);
+        }
+    }
+}
