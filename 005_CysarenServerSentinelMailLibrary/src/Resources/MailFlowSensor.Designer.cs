@@ -12,7 +12,7 @@ namespace Cysaren.ServerSentinel.MailLibrary.Resources {
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "4.0.0.0")]
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
-    internal class MailFlowSensor {
+    internal partial class MailFlowSensor {
         
         private static global::System.Resources.ResourceManager resourceMan;
         

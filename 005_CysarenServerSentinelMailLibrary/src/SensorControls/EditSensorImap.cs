@@ -14,7 +14,7 @@ using System.Windows.Forms;
 using System.ComponentModel;
 
 using Cysaren;
-using Jam.Forms;
+using Cysaren.Forms;
 using Cysaren.ServerSentinel.MailLibrary.Properties;
 using Cysaren.ServerSentinel.MailLibrary.Sensors;
 

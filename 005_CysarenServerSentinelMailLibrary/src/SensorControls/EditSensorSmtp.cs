@@ -16,7 +16,7 @@ using System.ComponentModel;
 using System.Collections.Generic;
 using Cysaren.ServerSentinel.MailLibrary.Sensors;
 
-using Jam.Utils;
+using Cysaren.Utils;
 
 namespace Cysaren.ServerSentinel.MailLibrary.SensorControls
 {

@@ -10,7 +10,7 @@ using Cysaren.ServerSentinel.MailLibrary.Sensors;
 using Cysaren.ServerSentinel.MailLibrary.Resources;
 using Cysaren.DataModel;
 using Cysaren.DataModel.Editors;
-using Jam.Net;
+using Cysaren.Net;
 using MailFlowSensor = Cysaren.ServerSentinel.MailLibrary.Sensors.MailFlowSensor;
 using Pop3Sensor = Cysaren.ServerSentinel.MailLibrary.Resources.Pop3Sensor;
 

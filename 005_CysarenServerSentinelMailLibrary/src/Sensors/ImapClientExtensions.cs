@@ -21,7 +21,7 @@ namespace Cysaren.ServerSentinel.MailLibrary.Sensors
     /// <param name="pImapClient">An already connected ImapClient class.</param>
     public static IEnumerable<ImapMessage> GetMessages(this IMAP_Client pImapClient)
     {
-      IMAP_t_SeqSet seqSet = IMAP_t_SeqSet.Parse(Resources.ImapClientExtensions_GetMessages);
+      IMAP_t_SeqSet seqSet = IMAP_t_SeqSet.Parse(Properties.Resources.ImapClientExtensions_GetMessages);
       var messages = new List<ImapMessage>();
       IMAP_t_Fetch_i[] dataItems = {new IMAP_t_Fetch_i_Rfc822Size(), new IMAP_t_Fetch_i_Uid()};
       pImapClient.Fetch(true,
@@ -40,7 +40,7 @@ namespace Cysaren.ServerSentinel.MailLibrary.Sensors
                           }
                           else
                           {
-                            cLogger.WarnFormat(Resources.ImapClientExtensions_GetMessages_idle_result__0_, eventArgs.Value.GetType().Name);
+                            cLogger.WarnFormat(Properties.Resources.ImapClientExtensions_GetMessages_idle_result__0_, eventArgs.Value.GetType().Name);
                           }
                         });
       return messages;

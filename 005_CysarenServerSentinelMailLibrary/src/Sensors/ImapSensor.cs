@@ -13,16 +13,15 @@ using Cysaren.DataModel.ListView;
 using Cysaren.DataModel.Sensors;
 using Cysaren.DataModel.Service;
 using Cysaren.DataModel.Utils;
-using Jam.ExtensionMethods;
+using Cysaren.ExtensionMethods;
 using Cysaren.ServerSentinel.Core;
 using Cysaren.ServerSentinel.Core.Configuration;
 using Cysaren.ServerSentinel.Core.Group;
 using Cysaren.ServerSentinel.Core.Sensors;
-using Cysaren.ServerSentinel.Core.UserInterface.DataView;
 using Cysaren.ServerSentinel.MailLibrary.Properties;
 using Cysaren.ServerSentinel.MailLibrary.SensorControls;
-using Jam.TemplateEngine;
-using Jam.Utils;
+using Cysaren.TemplateEngine;
+using Cysaren.Utils;
 using log4net;
 using LumiSoft.Net;
 using LumiSoft.Net.IMAP;
@@ -48,7 +47,7 @@ namespace Cysaren.ServerSentinel.MailLibrary.Sensors
         /// </summary>
         public ImapSensor()
         {
-            RemoteHost = Resources.Pop3Sensor_localhost;
+            RemoteHost = Properties.Resources.Pop3Sensor_localhost;
             RemotePort = WellKnownPorts.IMAP4;
         }
 
@@ -155,7 +154,7 @@ namespace Cysaren.ServerSentinel.MailLibrary.Sensors
         /// </summary>
         public virtual void SetupInitialValues()
         {
-            ImapFolder = Resources.Pop3Sensor_INBOX;
+            ImapFolder = Properties.Resources.Pop3Sensor_INBOX;
         }
 
         #endregion IProvideInitialSetup Members
@@ -203,7 +202,7 @@ namespace Cysaren.ServerSentinel.MailLibrary.Sensors
                     }
                     catch (System.Net.Sockets.SocketException)
                     {
-                        return new CheckResult(string.Format(CultureInfo.CurrentCulture, Properties.Resources.ServerIsNotReachable, Resources.Pop3Sensor_Imap), SensorStatus.CheckFailed);
+                        return new CheckResult(string.Format(CultureInfo.CurrentCulture, Properties.Resources.ServerIsNotReachable, Properties.Resources.Pop3Sensor_Imap), SensorStatus.CheckFailed);
                     }
 
                     if (UseTLS)
@@ -271,7 +270,7 @@ namespace Cysaren.ServerSentinel.MailLibrary.Sensors
                     }
                     catch (IMAP_ClientException imapclientException)
                     {
-                        cLogger.InfoFormat(Resources.ImapSensor_QuotaIsNotSupported, imapclientException.Message);
+                        cLogger.InfoFormat(Properties.Resources.ImapSensor_QuotaIsNotSupported, imapclientException.Message);
                         return new CheckResult(String.Empty, imapclientException);
                     }
 
@@ -280,7 +279,7 @@ namespace Cysaren.ServerSentinel.MailLibrary.Sensors
                 catch (IMAP_ClientException imapClientException)
                 {
                     return new CheckResult(string.Format(CultureInfo.CurrentCulture, Properties.Resources.UnableToCheck0ServerServerReturnsError,
-                      Resources.Pop3Sensor_Imap, imapClientException.ResponseText), imapClientException, SensorStatus.CheckFailed);
+                      Properties.Resources.Pop3Sensor_Imap, imapClientException.ResponseText), imapClientException, SensorStatus.CheckFailed);
                 }
                 finally
                 {

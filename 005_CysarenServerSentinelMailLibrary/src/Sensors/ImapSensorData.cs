@@ -1,17 +1,14 @@
 using System;
 using System.ComponentModel;
-using CysarenUtils.Time;
 using Cysaren.DataModel.ListView;
 using Cysaren.DataModel.Attributes;
 using Cysaren.DataModel.Service;
 using Cysaren.ExtensionMethods;
 using Cysaren.DataModel.Sensors;
-using Cysaren.DataModel.Templates;
 using Cysaren.DataModel.Utils;
 using Cysaren.ServerSentinel.Core.Converter;
 using Cysaren.ServerSentinel.Core.Sensors;
 using Cysaren.TemplateEngine;
-using Cysaren.TemplateEngine.FilterGenerator;
 using Cysaren.Utils;
 using NHibernate.Mapping.Attributes;
 

@@ -2,9 +2,9 @@ using NHibernate;
 using NHibernate.Mapping.Attributes;
 
 using Cysaren.ServerSentinel.Core.Sensors;
-using Jam.TemplateEngine;
+using Cysaren.TemplateEngine;
 using Cysaren.DataModel;
-using Jam.Utils;
+using Cysaren.Utils;
 using Cysaren.DataModel.ListView;
 
 namespace Cysaren.ServerSentinel.MailLibrary.Sensors

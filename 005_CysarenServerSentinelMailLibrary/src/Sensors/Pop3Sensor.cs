@@ -11,7 +11,6 @@ using Cysaren.DataModel.Sensors;
 using Cysaren.ServerSentinel.Core;
 using Cysaren.ServerSentinel.Core.Configuration;
 using Cysaren.ServerSentinel.Core.Group;
-using Cysaren.ServerSentinel.Core.PreferenceDialog;
 using Cysaren.ServerSentinel.Core.Sensors;
 using Cysaren.ServerSentinel.MailLibrary.Properties;
 using Cysaren.ServerSentinel.MailLibrary.SensorControls;

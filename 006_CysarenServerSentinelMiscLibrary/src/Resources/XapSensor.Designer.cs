@@ -1,7 +1,7 @@
 namespace Cysaren.ServerSentinel.MiscLibrary.Resources {
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "4.0.0.0")]
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    internal sealed class XapSensor {
+    internal sealed partial class XapSensor {
         
         private static global::System.Resources.ResourceManager resourceMan;
 

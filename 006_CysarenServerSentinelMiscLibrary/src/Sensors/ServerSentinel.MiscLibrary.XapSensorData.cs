@@ -2,22 +2,19 @@ using System;
 using System.ComponentModel;
 using System.Text;
 
-using Jam.Core;
 
 using Cysaren.DataModel;
 using Cysaren.DataModel.Attributes;
 using Cysaren.DataModel.CodeGeneration;
-using Cysaren.DataModel.Common;
 using Cysaren.DataModel.Utils;
-using Jam.ExtensionMethods;
+using Cysaren.ExtensionMethods;
 using Cysaren.ServerSentinel.Core.Sensors;
 using Cysaren.ServerSentinel.MiscLibrary.Resources;
 using Cysaren.ServerSentinel.MiscLibrary.SensorControls;
 using Cysaren.ServerSentinel.MiscLibrary.Sensors;
-using Jam.TemplateEngine;
-using Jam.Utils;
+using Cysaren.TemplateEngine;
+using Cysaren.Utils;
 
-using JamUtils.Utils;
 
 using KCS.xAP.Framework.Configurator;
 using KCS.xAP.Framework.Message;
@@ -27,7 +24,6 @@ using log4net;
 using NHibernate.Mapping.Attributes;
 
 using Attributes = Cysaren.DataModel.Attributes;
-using Environment=JamUtils.Utils.Environment;
 
 namespace Cysaren.ServerSentinel.MiscLibrary.Sensors
 {

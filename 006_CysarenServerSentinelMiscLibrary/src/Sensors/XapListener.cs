@@ -6,9 +6,8 @@ using System.Linq.Expressions;
 using Cysaren.ServerSentinel.Model;
 using Cysaren.ServerSentinel.MiscLibrary.Resources;
 using Cysaren.DataModel.Utils;
-using Jam.Utils;
+using Cysaren.Utils;
 
-using JamUtils.Utils;
 
 using KCS.xAP.Framework.Configurator;
 using KCS.xAP.Framework.Message;
@@ -104,6 +103,38 @@ namespace Cysaren.ServerSentinel.MiscLibrary.Sensors
     // ********************************************************************
     // public methods
     // ********************************************************************
+    public override void StartListening()
+    {
+      if (ListenerInstance != null)
+        return;
+
+      // own address on the xAP network, port from the library's resources
+      var lConfiguration = new xAPConfiguration(Resources.XapSensor.XapSource + "." + System.Environment.MachineName.ToLowerInvariant(), Resources.XapSensor.XapUid)
+      {
+        Port = Convert.ToInt32(Resources.XapSensor.XapPort, System.Globalization.CultureInfo.InvariantCulture),
+        BroadcastAddress = System.Net.IPAddress.Loopback,
+        HeartbeatInterval = Convert.ToInt32(Resources.XapSensor.XapHeartbeatInterval, System.Globalization.CultureInfo.InvariantCulture)
+      };
+
+      try
+      {
+        m_Listener = new xAPListenerWithHeartbeat(lConfiguration);
+        XapListenerRegisterEvents();
+        logger.InfoFormat("Listening for xAP messages on port {0}", lConfiguration.Port);
+      }
+      catch (System.Net.Sockets.SocketException lException)
+      {
+        logger.ErrorFormat("Cannot listen for xAP messages on port {0}: {1}", lConfiguration.Port, lException.Message);
+      }
+
+      // messages the service passed on as notification items
+      if (ConfiguredObjects.Instance != null)
+      {
+        ConfiguredObjects.Instance.NotificationItemProcessed -= OnInstanceNotificationItemProcessed;
+        ConfiguredObjects.Instance.NotificationItemProcessed += OnInstanceNotificationItemProcessed;
+      }
+    }
+
     public override void StopListening()
     {
       // release resources
@@ -143,6 +174,9 @@ namespace Cysaren.ServerSentinel.MiscLibrary.Sensors
     public event EventHandler FilterCacheChanged;
     protected virtual void OnXapEventUnfilteredMessageReceived (object pSender, xAPMessageEventArgs pArgs)
     {
+      // a message for another target is none of ours
+      if (ListenMode != ListenMode.Promiscous && pArgs.Message.Header.Target != null && !pArgs.Message.Header.Target.Matches(ListenerInstance.Configuration.Source))
+        return;
       AnalyzeMessage(pArgs.Message);
       EventOccured (pArgs);
     }

@@ -16,13 +16,13 @@ using Cysaren.DataModel.Interfaces;
 using Cysaren.DataModel.Sensors;
 using Cysaren.DataModel.Service;
 using Cysaren.DataModel.Utils;
-using Jam.ExtensionMethods;
+using Cysaren.ExtensionMethods;
 using Cysaren.ServerSentinel.Core.Actions;
 using Cysaren.ServerSentinel.Core.Configuration;
 using Cysaren.ServerSentinel.Core.Sensors;
 using Cysaren.ServerSentinel.MiscLibrary.SensorControls;
-using Jam.TemplateEngine;
-using Jam.Utils;
+using Cysaren.TemplateEngine;
+using Cysaren.Utils;
 
 using KCS.xAP.Framework.Message;
 using KCS.xAP.Framework.Transport;
