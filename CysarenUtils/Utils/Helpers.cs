@@ -126,3 +126,17 @@ namespace Cysaren.Utils
         Server2012,
     }
 }
+
+namespace Cysaren.Utils
+{
+    /// <summary>
+    /// Texts for culture-dependent details.
+    /// </summary>
+    public static class DetailCultureInfo
+    {
+        /// <summary>
+        /// Text for a detail that has no translation (empty, so that the plain name shows).
+        /// </summary>
+        public const string UnknownString = "";
+    }
+}
