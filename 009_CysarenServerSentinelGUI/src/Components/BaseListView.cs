@@ -12,9 +12,7 @@ using System.Windows.Forms.VisualStyles;
 
 using Cysaren.DataModel.Interfaces;
 using Cysaren.DataModel.Utils;
-using Cysaren.DataModel.Validation;
 using Cysaren.ServerSentinel.Core.Configuration;
-using Cysaren.ServerSentinel.GUI.Components.Renderer;
 using Cysaren.ServerSentinel.GUI.Controls;
 using Cysaren.ServerSentinel.GUI.Controls.ChartView;
 using Cysaren.ServerSentinel.GUI.Properties;
@@ -522,7 +520,7 @@ namespace Cysaren.ServerSentinel.GUI.Components
 		/// This method changes the active hot item style
 		/// </summary>
 		//--------------------------------------------------------------------------------
-		protected void ChangeHotItemStyle(Cysaren.ServerSentinel.Core.Configuration.HotItemsStyle pItem)
+		protected void ChangeHotItemStyle(Cysaren.DataModel.Settings.HotItemsStyle pItem)
 		{
 			UseTranslucentHotItem = false;
 			UseHotItem = true;
@@ -531,14 +529,14 @@ namespace Cysaren.ServerSentinel.GUI.Components
 
 			switch( pItem )
 			{
-			case Cysaren.ServerSentinel.Core.Configuration.HotItemsStyle.None:
+			case Cysaren.DataModel.Settings.HotItemsStyle.None:
 				{
 					UseHotItem = false;
 
 					break;
 				}
 
-			case Cysaren.ServerSentinel.Core.Configuration.HotItemsStyle.FullRowSelect:
+			case Cysaren.DataModel.Settings.HotItemsStyle.FullRowSelect:
 				{
 					var decoration = new BrightIdeasSoftware.HotItemStyle
 					{
@@ -552,7 +550,7 @@ namespace Cysaren.ServerSentinel.GUI.Components
 					break;
 				}
 			
-			case Cysaren.ServerSentinel.Core.Configuration.HotItemsStyle.Border:
+			case Cysaren.DataModel.Settings.HotItemsStyle.Border:
 				{
 					var decoration = new RowBorderDecoration()
 					{
@@ -567,12 +565,12 @@ namespace Cysaren.ServerSentinel.GUI.Components
 
 					break;
 				}
-			case Cysaren.ServerSentinel.Core.Configuration.HotItemsStyle.TransparentBlue:
+			case Cysaren.DataModel.Settings.HotItemsStyle.TransparentBlue:
 				{
 					UseTranslucentHotItem = true;
 					break;
 				}
-			case Cysaren.ServerSentinel.Core.Configuration.HotItemsStyle.TransparentDarkBlue:
+			case Cysaren.DataModel.Settings.HotItemsStyle.TransparentDarkBlue:
 				{
 					HotItemStyle = new HotItemStyle() { Decoration = new LightBoxDecoration() };
 					break;

@@ -1,6 +1,5 @@
 using Cysaren.DataModel.Interfaces;
 using Cysaren.DataModel.Management;
-using Cysaren.ServerSentinel.DataModel;
 using Cysaren.ServerSentinel.Core.Configuration;
 using Cysaren.ServerSentinel.Core.Sensors;
 using Cysaren.Utils;
@@ -16,10 +15,10 @@ namespace Cysaren.ServerSentinel.GUI.components
     using System.Linq;
     using BrightIdeasSoftware;
     using Cysaren.ServerSentinel.GUI.Controls.ChartView;
-    using Cysaren.ServerSentinel.Core.Configuration.Interfaces;
     using Cysaren.ServerSentinel.GUI.Components;
     using Cysaren.ServerSentinel.GUI.Properties;
     using Cysaren.ServerSentinel.GUI.UserControls;
+    using HotItemsStyle = Cysaren.DataModel.Settings.HotItemsStyle;
 
     [Designer(typeof(BaseListDesigner))]
     public class BaseTreeView<NODE, GROUP> : TreeListView, INotifyPropertyChanged

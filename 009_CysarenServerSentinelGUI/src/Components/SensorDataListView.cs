@@ -21,7 +21,6 @@ namespace Cysaren.ServerSentinel.GUI.Components
     using Cysaren.ExtensionMethods;
 
     using Cysaren.ServerSentinel.Core.Configuration;
-    using Cysaren.ServerSentinel.Core.Exceptions;
     using Cysaren.ServerSentinel.Core.Sensors;
     using Cysaren.ServerSentinel.GUI.Properties;
     using Cysaren.ServerSentinel.Model;

@@ -789,6 +789,8 @@ namespace Cysaren.ServerSentinel.GUI.components
             Sort();
         }
 
+        public void RefreshGroup(SensorGroup pSensorGroup) { RefreshGroup(pSensorGroup, false); }
+
         public virtual void RefreshGroup(SensorGroup pSensorGroup, bool pDatabaseRefresh)
         {
             if (pDatabaseRefresh)

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using Cysaren.ServerSentinel.Core.Sensors;
-using Cysaren.ServerSentinel.Core.Conditions;
 using Cysaren.ServerSentinel.Model;
 using Cysaren.DataModel.Utils;
 using Cysaren.DataModel.Database;
@@ -29,8 +28,6 @@ using System.ComponentModel;
 using Cysaren.DataModel;
 using System.Dynamic;
 using Cysaren.ServerSentinel.GUI.HelperForms;
-using Cysaren.ServerSentinel.GUI.HelperForms.ActionEditor;
-using Cysaren.ServerSentinel.Core.ActionsBuiltIn;
 namespace Cysaren.ServerSentinel.GUI.components
 {
 	public static class SensorViewHelper

@@ -14,7 +14,7 @@ using System.Drawing.Drawing2D;
 using System.Drawing.Text;
 using BrightIdeasSoftware;
 using Cysaren.ServerSentinel.Core.Sensors;
-using Cysaren.ExtensionMethods.StringExtensions;
+using Cysaren.ExtensionMethods;
 using Cysaren.DataModel.Sensors;
 using Cysaren.ServerSentinel.Core.Configuration;
 

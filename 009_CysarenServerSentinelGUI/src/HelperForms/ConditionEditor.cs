@@ -121,7 +121,7 @@ namespace Cysaren.ServerSentinel.GUI.HelperForms
             this.tabPageGeneral = new System.Windows.Forms.TabPage();
             this.userControlConditionOptions = new Cysaren.ServerSentinel.GUI.HelperForms.UserControlConditionOptions();
             this.tabPageEvaluation = new System.Windows.Forms.TabPage();
-            this.userControlConditionEdit = new Cysaren.ServerSentinel.GUI.HelperForms.UserControlConditionEdit();
+            this.userControlConditionEdit = new Cysaren.ServerSentinel.GUI.UserControlConditionEdit();
             this.tabPageExclusionTime = new System.Windows.Forms.TabPage();
             this.tableLayoutPanelExclusionTime = new System.Windows.Forms.TableLayoutPanel();
             this.userControlEditExclusionTimes = new Cysaren.DataModel.Time.UserControlEditExclusionTimes();

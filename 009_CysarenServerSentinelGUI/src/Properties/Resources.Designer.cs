@@ -2300,5 +2300,23 @@ namespace Cysaren.ServerSentinel.GUI.Properties {
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        internal static string ApplicationFormExceptionObjectType {
+            get {
+                return ResourceManager.GetString("ApplicationFormExceptionObjectType", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        internal static string UserControlTChartComponent_ExceptionMessageLineExpected {
+            get {
+                return ResourceManager.GetString("UserControlTChartComponent_ExceptionMessageLineExpected", resourceCulture);
+            }
+        }
     }
 }

@@ -6,8 +6,6 @@ using System.Reflection;
 using Cysaren.DataModel.UserControls;
 using Cysaren.ServerSentinel.GUI.Properties;
 using Cysaren.DataModel.Conditions;
-using Cysaren.DataModel.Generic;
-using Cysaren.DataModel.Control;
 using System;
 using Cysaren.ServerSentinel.GUI.HelperForms;
 using Cysaren.DataModel.Sensors;

@@ -11,7 +11,6 @@ using Cysaren.DataModel.UserControls;
 using Cysaren.Utils;
 using Cysaren.ServerSentinel.GUI.Properties;
 using Cysaren.ServerSentinel.Core.Sensors;
-using Cysaren.ServerSentinel.GUI.Forms;
 using Cysaren.ExtensionMethods;
 
 

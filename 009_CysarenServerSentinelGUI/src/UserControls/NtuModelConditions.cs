@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using Cysaren.DataModel.Conditions;
 using Cysaren.ServerSentinel.Core.Sensors;
 using Cysaren.ServerSentinel.Model;
-using Cysaren.ServerSentinel.GUI.Controls.ConditionControls;
 using Cysaren.Utils;
 using Cysaren.ServerSentinel.GUI.Properties;
 

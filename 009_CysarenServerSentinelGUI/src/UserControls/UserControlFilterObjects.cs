@@ -20,8 +20,6 @@ using Cysaren.ServerSentinel.Core.Sensors;
 using Cysaren.ServerSentinel.Model;
 using Cysaren.Utils;
 using Cysaren.DataModel.Utils;
-using Cysaren.ServerSentinel.Core.Monitors;
-using Cysaren.ServerSentinel.Core.Analysers;
 
 
 namespace Cysaren.ServerSentinel.GUI.UserControls
