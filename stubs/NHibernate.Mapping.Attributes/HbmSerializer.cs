@@ -165,6 +165,8 @@ namespace NHibernate.Mapping.Attributes
 			{
 				if (mapping == null && cClassElements.Contains(root.Element))
 					mapping = root;
+				else if (root.Element == "key" && mapping != null && mapping.Element == "union-subclass")
+					continue; // a union-subclass has no key (its table holds all columns): left out without a word
 				else
 					Error.AppendLine(string.Format("{0}: <{1}> has no place here and is left out", pType.FullName, root.Element));
 			}
