@@ -1,17 +1,26 @@
 using System;
 using System.ComponentModel;
 using System.Globalization;
+using Cysaren.Net;
 
 namespace Cysaren.Forms
 {
     /// <summary>
     /// Combo box of serial baud rates; <see cref="BaudRateInt"/> is the selected rate in bits per second.
-    /// Items may be numbers, their texts or baud-rate enum values (<c>CBR_19200</c>); without items the
-    /// box offers the standard rates.
+    /// Items may be numbers, their texts or <see cref="BaudRates"/> values; without items the box offers
+    /// the <see cref="BaudRates"/>.
     /// </summary>
     public class BaudRateComboBox : CysarenComboBox
     {
-        private static readonly int[] cStandardRates = { 110, 300, 600, 1200, 2400, 4800, 9600, 14400, 19200, 38400, 56000, 57600, 115200, 128000, 256000, 460800 };
+        /// <summary>
+        /// The selected rate as a <see cref="BaudRates"/> value.
+        /// </summary>
+        [DefaultValue(BaudRates.CBR_9600)]
+        public BaudRates BaudRate
+        {
+            get { return (BaudRates)BaudRateInt; }
+            set { BaudRateInt = (int)value; }
+        }
 
         /// <summary>
         /// The selected rate in bits per second, 0 when none is selected. Setting a rate that is not
@@ -25,8 +34,8 @@ namespace Cysaren.Forms
             {
                 if (Items.Count == 0)
                 {
-                    foreach (int lRate in cStandardRates)
-                        Items.Add(lRate);
+                    foreach (BaudRates lRate in Enum.GetValues(typeof(BaudRates)))
+                        Items.Add((int)lRate);
                 }
                 for (int i = 0; i < Items.Count; i++)
                 {

@@ -23,6 +23,20 @@ namespace Cysaren.ActiveDirectory
 
         private void FillAddresses()
         {
+            string lText = Text;
+            try
+            {
+                foreach (string lAddress in ADUtils.GetMailAddressesOfUser(Environment.UserName))
+                {
+                    if (!Items.Contains(lAddress))
+                        Items.Add(lAddress);
+                }
+            }
+            catch (SystemException)
+            {
+                // no directory: the user types the address
+            }
+            Text = lText;
         }
     }
 }

@@ -273,5 +273,19 @@ namespace Cysaren.Utils.Forms
             AcceptButton = m_ButtonNext;
             UpdateButtons();
         }
+
+        /// <summary>
+        /// Disposes the steps too; only the shown one is a child control of the form.
+        /// </summary>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                ShowStep(null);
+                foreach (AssistanceStep lStep in AssistanceSteps ?? new AssistanceStep[0])
+                    lStep.Dispose();
+            }
+            base.Dispose(disposing);
+        }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Runtime.CompilerServices;
 using Cysaren.Forms;
 
 namespace Cysaren.Net
@@ -10,6 +11,12 @@ namespace Cysaren.Net
     /// </summary>
     public class NetComputerComboBox : CysarenComboBox
     {
+        static NetComputerComboBox()
+        {
+            // Starts the search for the network's computers, so the list is ready when it first drops down.
+            RuntimeHelpers.RunClassConstructor(typeof(NetworkBrowser).TypeHandle);
+        }
+
         protected override void OnDropDown(EventArgs pArgs)
         {
             FillComputers();
@@ -19,9 +26,9 @@ namespace Cysaren.Net
         private void FillComputers()
         {
             string lText = Text;
-            List<string> lComputers = new List<string>();
-            lComputers.Add(Environment.MachineName);
-            lComputers.Add("localhost");
+            IList<string> lComputers = NetworkBrowser.NetworkComputers;
+            if (lComputers.Count == 0)
+                lComputers = new[] { Environment.MachineName };
             BeginUpdate();
             try
             {
