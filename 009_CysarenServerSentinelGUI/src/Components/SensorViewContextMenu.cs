@@ -76,7 +76,14 @@ namespace Cysaren.ServerSentinel.GUI.components
 
         private void OnSensorContextMenuActionCheckNow(object pSender, EventArgs pArgs)
         {
-            Sensor lSensor = m_View.SelectedSensor as Sensor;
+            CheckNow(m_View.SelectedSensor as Sensor);
+        }
+
+        /// <summary>
+        /// Checks the sensor now in a thread of its own and stores the result as sensor data.
+        /// </summary>
+        public void CheckNow(Sensor lSensor)
+        {
             if (lSensor == null)
                 return;
 
