@@ -9,10 +9,10 @@ namespace Cysaren.Utils
 {
     /// <summary>
     /// Trial period of the product. <see cref="Install"/> records the first start in the registry key
-    /// <see cref="PathToEncSerialKey"/> (HKLM when <see cref="UseHKeyLM"/> is set, else HKCU), encrypted and sealed;
-    /// every later call checks the seal and the clock. The trial is <see cref="Expired"/> once <see cref="TrialPeriodDays"/>
+    /// <see cref="PathToEncSerialKey"/> (HKLM when <see cref="UseHKeyLM"/> is set, else HKCU), encrypted and sealed, with a
+    /// copy in the user's local application data; every later call checks both copies, their seal and the clock. The trial is <see cref="Expired"/> once <see cref="TrialPeriodDays"/>
     /// days have passed since the first start, and <see cref="Failed"/> when the record is damaged, altered, or the clock
-    /// was set back before the last recorded start. There is no key that lifts it.
+    /// was set back before the last recorded start, or one of the two copies is missing. There is no key that lifts it.
     /// </summary>
     public class Trial
     {
@@ -76,21 +76,22 @@ namespace Cysaren.Utils
 
             using (RegistryKey vKey = OpenKey())
             {
-                string vStored = vKey.GetValue(cValueName) as string;
-                if (vStored == null)
+                object vValue = vKey.GetValue(cValueName);
+                string vStored = vValue as string;
+                string vMirror = ReadMirror();
+                if (vValue == null && vMirror == null)
                 {
-                    if (vKey.GetValue(cValueName) != null)
-                    {
-                        m_Failed = true;
-                        return;
-                    }
                     m_InstallDate = vNow;
-                    vKey.SetValue(cValueName, Seal(vNow, vNow), RegistryValueKind.String);
+                    Write(vKey, Seal(vNow, vNow));
                     return;
                 }
 
-                DateTime vInstall, vLastSeen;
-                if (!Unseal(vStored, out vInstall, out vLastSeen) || vInstall > vLastSeen || vNow + cClockTolerance < vLastSeen)
+                // a record that is missing, not text, or unreadable in one place, or two records that disagree
+                DateTime vInstall, vLastSeen, vMirrorInstall, vMirrorLastSeen;
+                if (vStored == null || vMirror == null
+                    || !Unseal(vStored, out vInstall, out vLastSeen) || !Unseal(vMirror, out vMirrorInstall, out vMirrorLastSeen)
+                    || vInstall != vMirrorInstall || vInstall > vLastSeen
+                    || vNow + cClockTolerance < (vLastSeen > vMirrorLastSeen ? vLastSeen : vMirrorLastSeen))
                 {
                     m_Failed = true;
                     m_InstallDate = DateTime.MinValue;
@@ -98,7 +99,39 @@ namespace Cysaren.Utils
                 }
                 m_InstallDate = vInstall;
                 if (vNow > vLastSeen)
-                    vKey.SetValue(cValueName, Seal(vInstall, vNow), RegistryValueKind.String);
+                    Write(vKey, Seal(vInstall, vNow));
+            }
+        }
+
+        private void Write(RegistryKey pKey, string pRecord)
+        {
+            pKey.SetValue(cValueName, pRecord, RegistryValueKind.String);
+            Directory.CreateDirectory(Path.GetDirectoryName(MirrorFile));
+            File.WriteAllText(MirrorFile, pRecord, Encoding.ASCII);
+        }
+
+        private string ReadMirror()
+        {
+            try
+            {
+                return File.Exists(MirrorFile) ? File.ReadAllText(MirrorFile, Encoding.ASCII).Trim() : null;
+            }
+            catch (IOException) { return string.Empty; }
+            catch (UnauthorizedAccessException) { return string.Empty; }
+        }
+
+        /// <summary>
+        /// Second copy of the record, in the user's local application data, so that removing the registry value is noticed.
+        /// </summary>
+        internal string MirrorFile
+        {
+            get
+            {
+                string vName;
+                using (var vHash = SHA256.Create())
+                    vName = BitConverter.ToString(vHash.ComputeHash(Encoding.UTF8.GetBytes(PathToEncSerialKey.ToUpperInvariant() + "|" + UseHKeyLM))).Replace("-", string.Empty).Substring(0, 32);
+                string vBase = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create);
+                return Path.Combine(vBase, ".cysaren", vName + ".dat");
             }
         }
 
