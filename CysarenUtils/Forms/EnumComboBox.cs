@@ -131,7 +131,7 @@ namespace Cysaren.Forms
         /// <summary>
         /// The text shown for a value.
         /// </summary>
-        protected string GetDisplayText(object pValue)
+        private string GetDisplayText(object pValue)
         {
             string lName = pValue.ToString();
             string lText = m_RemoteResource != null ? m_RemoteResource.GetEnumTranslation(pValue.GetType(), lName) : null;
