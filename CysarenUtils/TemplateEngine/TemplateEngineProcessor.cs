@@ -308,11 +308,20 @@ namespace Cysaren.TemplateEngine
         public TemplateEngineProcessor TemplateEngine { get; set; }
 
         /// <summary>
-        /// The variables offered in this context.
+        /// The variables offered in this context, with the shared ones that need no object (e.g. the time).
         /// </summary>
         public IList<TemplateVariable> Variables
         {
-            get { return (TemplateEngine ?? TemplateEngineProcessor.Default).GetVariables(); }
+            get
+            {
+                var vEngine = TemplateEngine ?? TemplateEngineProcessor.Default;
+                var vVariables = vEngine.GetVariables();
+                if (vEngine == TemplateEngineProcessor.Default)
+                    return vVariables;
+                return vVariables.Concat(TemplateEngineProcessor.Default.GetVariables().Where(v => v.Property.GetGetMethod().IsStatic))
+                    .GroupBy(v => v.Name, StringComparer.OrdinalIgnoreCase).Select(g => g.First())
+                    .ToList();
+            }
         }
     }
 

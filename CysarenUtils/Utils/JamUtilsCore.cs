@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Drawing;
 
 namespace Cysaren.Utils
@@ -52,7 +53,7 @@ namespace Cysaren.Utils
             {
                 vTrial.Install();
                 if (vTrial.Failed)
-                    throw new InvalidOperationException("The trial information of " + cCoreObject.Product + " is corrupted.");
+                    throw new LicenseException(typeof(JamUtilsCore), null, "The trial information of " + cCoreObject.Product + " is corrupted.");
             }
             Initialized = true;
         }

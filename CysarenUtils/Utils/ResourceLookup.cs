@@ -34,9 +34,9 @@ namespace Cysaren.Utils
                              .Select(n => new ResourceManager(n.Substring(0, n.Length - ".resources".Length), asm))
                              .ToArray();
             });
-            if (string.IsNullOrEmpty(pPreferred))
-                return vAll;
-            return vAll.OrderBy(m => string.Equals(m.BaseName, pPreferred, StringComparison.Ordinal) ? 0 : 1);
+            // the preferred table first, then string tables (…Resources, …Strings), form resources last
+            return vAll.OrderBy(m => string.Equals(m.BaseName, pPreferred, StringComparison.Ordinal) ? 0
+                : m.BaseName.EndsWith(".Resources", StringComparison.OrdinalIgnoreCase) || m.BaseName.EndsWith(".Strings", StringComparison.OrdinalIgnoreCase) ? 1 : 2);
         }
 
         /// <summary>
@@ -74,8 +74,7 @@ namespace Cysaren.Utils
                     if (vValue != null)
                         return vValue;
                 }
-                catch (MissingManifestResourceException) { }
-                catch (InvalidOperationException) { }
+                catch (Exception e) when (IsLookupFailure(e)) { }
             }
             return null;
         }
@@ -86,8 +85,17 @@ namespace Cysaren.Utils
             {
                 return pManager.GetString(pKey);
             }
-            catch (MissingManifestResourceException) { return null; }
-            catch (InvalidOperationException) { return null; }
+            catch (Exception e) when (IsLookupFailure(e)) { return null; }
+        }
+
+        /// <summary>
+        /// A table that is missing, holds the key as another type, or whose reader cannot be loaded counts as not holding the key.
+        /// </summary>
+        private static bool IsLookupFailure(Exception pException)
+        {
+            return pException is MissingManifestResourceException || pException is InvalidOperationException || pException is NotSupportedException
+                || pException is TypeLoadException || pException is System.IO.FileNotFoundException || pException is System.IO.FileLoadException
+                || pException is BadImageFormatException || pException is System.Runtime.Serialization.SerializationException;
         }
     }
 }

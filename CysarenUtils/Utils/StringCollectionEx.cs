@@ -85,6 +85,17 @@ namespace Cysaren.Utils
             return base.Add(pValue);
         }
 
+        /// <summary>
+        /// Adds the strings one by one (see <see cref="Add"/>).
+        /// </summary>
+        public new void AddRange(string[] pValues)
+        {
+            if (pValues == null)
+                throw new ArgumentNullException("pValues");
+            foreach (string vValue in pValues)
+                Add(vValue);
+        }
+
         public new bool Contains(string pValue)
         {
             return this.Cast<string>().Any(x => string.Equals(x, pValue, StringComparisonType));

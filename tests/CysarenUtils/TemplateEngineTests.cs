@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Globalization;
+using System.Linq;
 using System.Threading;
 using Cysaren.TemplateEngine;
 using Xunit;
@@ -52,9 +53,9 @@ namespace Cysaren.Tests.CysarenUtils
             vContext.TemplateEngine.AddType(typeof(DiskSensor), TemplateEnumerationOptions.AvailableAsVariable);
             vContext.TemplateEngine.AddType(typeof(DiskSensorData), TemplateEnumerationOptions.Plain);
 
-            var vVariables = vContext.Variables;
-            Assert.Single(vVariables);
-            Assert.Equal("[$Sensor.Host$]", vVariables[0].Text);
+            var vVariables = vContext.Variables.Select(v => v.Text).ToList();
+            Assert.Contains("[$Sensor.Host$]", vVariables);
+            Assert.DoesNotContain("[$SensorData.FreePercentage$]", vVariables);
             Assert.Equal("[$Sensor.Host$]", vContext.TemplateEngine.GetVariableForProperty(typeof(DiskSensor).GetProperty("Host"), null));
             Assert.Null(vContext.TemplateEngine.GetVariableForProperty(typeof(DiskSensor).GetProperty("Secret"), null));
         }
