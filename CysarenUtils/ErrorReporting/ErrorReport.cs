@@ -1,10 +1,7 @@
 using System;
 using System.Drawing;
-using System.Globalization;
-using System.Security;
 using Cysaren.ErrorReporting.Contracts;
 using Cysaren.Utils;
-using Microsoft.Win32;
 
 namespace Cysaren.ErrorReporting.Contracts
 {
@@ -51,43 +48,10 @@ namespace Cysaren.ErrorReporting.Contracts
 namespace Cysaren.ErrorReporting
 {
     /// <summary>
-    /// Error reports: records errors under the product's registry key (<c>HKCU\Software\&lt;product&gt;\Errors</c>) and builds report details.
+    /// Error reports: the details of an exception for the error report window.
     /// </summary>
     public static class ErrorReport
     {
-        private const int cMaximumEntries = 50;
-
-        public static void WriteErrorToRegistry(string pMessage)
-        {
-            WriteErrorToRegistry(pMessage, null);
-        }
-
-        /// <summary>
-        /// Records the message and the exception (with its inner exceptions) as a new value; the oldest values beyond 50 are removed.
-        /// </summary>
-        public static void WriteErrorToRegistry(string pMessage, Exception pException)
-        {
-            string vText = pMessage ?? string.Empty;
-            if (pException != null)
-                vText += Environment.NewLine + pException;
-            System.Diagnostics.Trace.TraceError(vText);
-            try
-            {
-                using (var vKey = Registry.CurrentUser.CreateSubKey(@"Software\" + ProductKey + @"\Errors"))
-                {
-                    string vName = DateTime.UtcNow.ToString("yyyyMMddHHmmssfffffff", CultureInfo.InvariantCulture);
-                    vKey.SetValue(vName, vText, RegistryValueKind.String);
-                    var vNames = vKey.GetValueNames();
-                    Array.Sort(vNames, StringComparer.Ordinal);
-                    for (int i = 0; i < vNames.Length - cMaximumEntries; i++)
-                        vKey.DeleteValue(vNames[i], false);
-                }
-            }
-            catch (UnauthorizedAccessException) { }
-            catch (SecurityException) { }
-            catch (System.IO.IOException) { }
-        }
-
         /// <summary>
         /// The details of an exception for the report window.
         /// </summary>
@@ -107,15 +71,6 @@ namespace Cysaren.ErrorReporting
                 Product = vCore.Product,
                 Version = vCore.Version == null ? null : vCore.Version.ToString(),
             };
-        }
-
-        private static string ProductKey
-        {
-            get
-            {
-                string vProduct = JamUtilsCore.CoreObject.ProductVarName;
-                return string.IsNullOrEmpty(vProduct) ? "Cysaren" : vProduct;
-            }
         }
     }
 }

@@ -91,7 +91,7 @@ namespace Cysaren.ExtensionMethods
         /// </summary>
         public static bool Any<T>(this IEnumerable pItems, Func<T, bool> pPredicate)
         {
-            return pItems.Cast<T>().Any(pPredicate);
+            return Enumerable.Any(pItems.Cast<T>(), pPredicate);
         }
     }
 }

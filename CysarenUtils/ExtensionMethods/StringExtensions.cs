@@ -1,10 +1,7 @@
 using System;
 using System.Globalization;
-using System.IO;
-using System.Reflection;
 using System.Security.Cryptography;
 using System.Text;
-using System.Text.RegularExpressions;
 using Cysaren.Utils;
 
 namespace Cysaren.ExtensionMethods
@@ -58,46 +55,12 @@ namespace Cysaren.ExtensionMethods
             return !string.IsNullOrEmpty(pValue);
         }
 
-        private static readonly Regex cVariable = new Regex(@"\[\$\s*(?<name>[^\[\]$]+?)\s*\$\]", RegexOptions.Compiled);
-
-        /// <summary>
-        /// Replaces each template variable <c>[$Category.Name$]</c> of the text by the name of its property (<c>Name</c>).
-        /// </summary>
-        public static string ReplacePropertyConstants(this string pValue)
-        {
-            if (string.IsNullOrEmpty(pValue))
-                return pValue;
-            return cVariable.Replace(pValue, m =>
-            {
-                string vName = m.Groups["name"].Value;
-                int vDot = vName.LastIndexOf('.');
-                return vDot >= 0 ? vName.Substring(vDot + 1) : vName;
-            });
-        }
-
         /// <summary>
         /// True when the text is a valid host or domain name or an IP address.
         /// </summary>
         public static bool ValidateDomainName(this string pValue)
         {
             return StringUtils.ValidateDomainName(pValue);
-        }
-
-        /// <summary>
-        /// True when the file is a .NET assembly (has CLI metadata).
-        /// </summary>
-        public static bool IsAssembly(this string pPath)
-        {
-            if (string.IsNullOrEmpty(pPath) || !File.Exists(pPath))
-                return false;
-            try
-            {
-                AssemblyName.GetAssemblyName(pPath);
-                return true;
-            }
-            catch (BadImageFormatException) { return false; }
-            catch (FileLoadException) { return true; }
-            catch (IOException) { return false; }
         }
 
         private const string cPassPhrase = "Cysaren.ExtensionMethods.TripleDES";

@@ -58,17 +58,17 @@ namespace Cysaren.ExtensionMethods
                 ?? pValues.FirstOrDefault(p => p.Key.Name == vName).Value;
         }
 
-        public static T GetAttribute<T>(this ICustomAttributeProvider pProvider) where T : Attribute
+        public static T GetAttribute<T>(this MemberInfo pMember) where T : Attribute
         {
-            return ReflectionUtils.GetAttribute<T>(pProvider, true);
+            return ReflectionUtils.GetAttribute<T>(pMember, true);
         }
 
         /// <summary>
-        /// The first attribute of type <typeparamref name="T"/>, or null.
+        /// The first attribute of type <typeparamref name="T"/>, or null. (For members; <see cref="ReflectionUtils"/> has the same for any attribute provider.)
         /// </summary>
-        public static T GetAttribute<T>(this ICustomAttributeProvider pProvider, bool pInherit) where T : Attribute
+        public static T GetAttribute<T>(this MemberInfo pMember, bool pInherit) where T : Attribute
         {
-            return ReflectionUtils.GetAttribute<T>(pProvider, pInherit);
+            return ReflectionUtils.GetAttribute<T>(pMember, pInherit);
         }
 
         public static bool IsAttributeDefined<T>(this ICustomAttributeProvider pProvider, bool pInherit) where T : Attribute
@@ -123,7 +123,7 @@ namespace Cysaren.ExtensionMethods
         public static string GetDisplayName(this PropertyInfo pProperty)
         {
             return LocalizedDisplayNameAttribute.GetDisplayName(pProperty)
-                ?? ReflectionUtils.GetAttribute<System.ComponentModel.DisplayNameAttribute>(pProperty)?.DisplayName
+                ?? ReflectionUtils.GetAttribute<System.ComponentModel.DisplayNameAttribute>(pProperty, true)?.DisplayName
                 ?? pProperty.Name;
         }
 
@@ -133,30 +133,8 @@ namespace Cysaren.ExtensionMethods
         public static string GetDescription(this PropertyInfo pProperty)
         {
             return LocalizedDescriptionAttribute.GetDescription(pProperty)
-                ?? ReflectionUtils.GetAttribute<System.ComponentModel.DescriptionAttribute>(pProperty)?.Description
+                ?? ReflectionUtils.GetAttribute<System.ComponentModel.DescriptionAttribute>(pProperty, true)?.Description
                 ?? string.Empty;
-        }
-
-        /// <summary>
-        /// Localized name of an enum value: its <see cref="LocalizedDisplayNameAttribute"/>, the text "Enum_Value" or "Value_DisplayName"
-        /// in the enum's assembly, or the value's name.
-        /// </summary>
-        public static string GetDisplayName(this Enum pValue)
-        {
-            if (pValue == null)
-                return null;
-            Type vType = pValue.GetType();
-            string vName = pValue.ToString();
-            FieldInfo vField = vType.GetField(vName, BindingFlags.Public | BindingFlags.Static);
-            if (vField != null)
-            {
-                var vAttribute = (LocalizedDisplayNameAttribute)Attribute.GetCustomAttribute(vField, typeof(LocalizedDisplayNameAttribute));
-                if (vAttribute != null)
-                    return vAttribute.DisplayName;
-            }
-            return ResourceLookup.GetString(vType.Assembly, vType.FullName, vType.Name + "_" + vName)
-                ?? ResourceLookup.GetString(vType.Assembly, vType.FullName, vName + "_DisplayName")
-                ?? vName;
         }
 
         #endregion

@@ -6,7 +6,7 @@ using System.Reflection;
 namespace Cysaren.Utils
 {
     /// <summary>
-    /// Reflection helpers and the application's settings objects.
+    /// Reflection helpers (also as extensions of attribute providers) and the application's settings objects.
     /// </summary>
     public static class ReflectionUtils
     {
@@ -62,7 +62,7 @@ namespace Cysaren.Utils
             return vProperty;
         }
 
-        public static T GetAttribute<T>(ICustomAttributeProvider pProvider) where T : Attribute
+        public static T GetAttribute<T>(this ICustomAttributeProvider pProvider) where T : Attribute
         {
             return GetAttribute<T>(pProvider, true);
         }
@@ -70,7 +70,7 @@ namespace Cysaren.Utils
         /// <summary>
         /// The first attribute of type <typeparamref name="T"/>, or null.
         /// </summary>
-        public static T GetAttribute<T>(ICustomAttributeProvider pProvider, bool pInherit) where T : Attribute
+        public static T GetAttribute<T>(this ICustomAttributeProvider pProvider, bool pInherit) where T : Attribute
         {
             if (pProvider == null)
                 return null;
