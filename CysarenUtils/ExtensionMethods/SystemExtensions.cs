@@ -218,12 +218,7 @@ namespace Cysaren.ExtensionMethods
         {
             if (pAllValues)
                 foreach (SettingsProperty vProperty in pSettings.Properties)
-                {
-                    object vValue = pSettings[vProperty.Name];
-                    var vPropertyValue = pSettings.PropertyValues[vProperty.Name];
-                    if (vPropertyValue != null)
-                        vPropertyValue.IsDirty = true;
-                }
+                    pSettings[vProperty.Name] = pSettings[vProperty.Name];
             pSettings.Save();
         }
 

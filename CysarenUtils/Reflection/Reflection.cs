@@ -53,34 +53,4 @@ namespace Cysaren.Reflection
             }
         }
     }
-
-    /// <summary>
-    /// Folders of the application.
-    /// </summary>
-    public static class Globals
-    {
-        /// <summary>
-        /// Folder of the plug-in libraries: "Libraries" beside the application.
-        /// </summary>
-        public static string LibrariesDirectory
-        {
-            get { return Folder("Libraries"); }
-        }
-
-        /// <summary>
-        /// Folder of the plug-in libraries of a test environment: "TestLibraries" beside the application.
-        /// </summary>
-        public static string TestDirectory
-        {
-            get { return Folder("TestLibraries"); }
-        }
-
-        private static string Folder(string pName)
-        {
-            string vPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, pName);
-            if (!Directory.Exists(vPath))
-                Directory.CreateDirectory(vPath);
-            return vPath;
-        }
-    }
 }
