@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
+using System.Windows.Threading;
 using Cysaren.DataModel;
 using Cysaren.DataModel.DbSettings;
 using Cysaren.DataModel.Management;
@@ -35,6 +36,7 @@ namespace Cysaren.ServerSentinel.GUI
         private readonly UserControlActionLog userControlActionLog;
         private readonly ToolStripStatusLabel statusLabel;
         private readonly NotifyIcon notifyIcon;
+        private readonly Timer dispatcherPump;
         private bool m_Exit;
 
         public MainForm()
@@ -90,6 +92,17 @@ namespace Cysaren.ServerSentinel.GUI
             ApplicationStatus.Instance.MessageChanged += OnApplicationStatusMessageChanged;
             ApplicationStatus.Instance.CursorChanged += (pSender, pArgs) => Cursor = pArgs.Cursor ?? Cursors.Default;
             ApplicationStatus.Instance.BalloonTipMessage += (pSender, pArgs) => { if (notifyIcon.Visible) notifyIcon.ShowBalloonTip(5000, Text, pArgs.Message, ToolTipIcon.Info); };
+            // The model hands its results to the UI thread through a WPF dispatcher; the WinForms loop of Mono
+            // does not run that dispatcher's queue, so the window runs it in short frames.
+            Dispatcher uiDispatcher = Dispatcher.CurrentDispatcher;
+            dispatcherPump = new Timer { Interval = 50 };
+            dispatcherPump.Tick += (pSender, pArgs) =>
+            {
+                DispatcherFrame frame = new DispatcherFrame();
+                uiDispatcher.BeginInvoke(DispatcherPriority.Background, new Action(() => frame.Continue = false));
+                Dispatcher.PushFrame(frame);
+            };
+            dispatcherPump.Start();
             Exporter.ImportFinished += (pSender, pArgs) => BeginInvoke(new MethodInvoker(sensorTreeView.InitializeView));
         }
 
@@ -268,6 +281,7 @@ namespace Cysaren.ServerSentinel.GUI
 
         protected override void OnFormClosed(FormClosedEventArgs pArgs)
         {
+            dispatcherPump.Stop();
             notifyIcon.Visible = false;
             SensorViewHelper.SaveColumnConfig();
             Settings.Gui.Save();
