@@ -150,7 +150,7 @@ namespace Cysaren.ServerSentinel.GUI.components
             // Creates a background thread which will poll all sensors every
             // now and then to refresh their status.
             m_RefreshAvailabilityTimer         = new System.Windows.Forms.Timer();
-            m_RefreshAvailabilityTimer.Interval = Settings.Gui.General.SensorTreeThreadInterval;
+            m_RefreshAvailabilityTimer.Interval = 1000 * Settings.Gui.General.SensorTreeThreadInterval;
             m_RefreshAvailabilityTimer.Tick += OnRefreshAvailabilityTimerTick;
 
             ConfiguredObjects.Instance.FilterObjectChanged += OnInstanceFilterObjectChanged;
