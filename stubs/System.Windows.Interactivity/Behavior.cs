@@ -1,10 +1,11 @@
 // Stand-in for Behavior and Behavior<T> of the Blend SDK's System.Windows.Interactivity (not served by NuGet).
 // A behaviour is attached to one element at a time; attaching sets AssociatedObject and calls
-// OnAttached, detaching calls OnDetaching and clears it.
+// OnAttached, detaching calls OnDetaching and clears it. It is an Animatable (a Freezable), so inside
+// an element's behaviour collection it takes the element's DataContext and its properties can be bound.
 
 namespace System.Windows.Interactivity
 {
-    public abstract class Behavior : DependencyObject
+    public abstract class Behavior : System.Windows.Media.Animation.Animatable
     {
         private readonly Type m_AssociatedType;
 
@@ -32,6 +33,11 @@ namespace System.Windows.Interactivity
         {
             OnDetaching();
             AssociatedObject = null;
+        }
+
+        protected override Freezable CreateInstanceCore()
+        {
+            return (Freezable)Activator.CreateInstance(GetType());
         }
 
         protected virtual void OnAttached()

@@ -1,7 +1,10 @@
 // Stand-in for Interaction and BehaviorCollection of the Blend SDK's System.Windows.Interactivity (not served by NuGet).
 // Each element gets its own behaviour collection on first request, kept in an attached property;
-// adding a behaviour attaches it to that element, removing it detaches it.
-using System.Collections.ObjectModel;
+// a behaviour added to it is attached to that element, one removed is detached. The collection is a
+// FreezableCollection, so its behaviours share the element's inheritance context (DataContext).
+using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.Linq;
 
 namespace System.Windows.Interactivity
 {
@@ -25,39 +28,35 @@ namespace System.Windows.Interactivity
         }
     }
 
-    public sealed class BehaviorCollection : Collection<Behavior>
+    public sealed class BehaviorCollection : FreezableCollection<Behavior>
     {
         private readonly DependencyObject m_AssociatedObject;
+        private readonly List<Behavior> m_Attached = new List<Behavior>();
 
         internal BehaviorCollection(DependencyObject pAssociatedObject)
         {
             m_AssociatedObject = pAssociatedObject;
+            ((INotifyCollectionChanged)this).CollectionChanged += OnCollectionChanged;
         }
 
-        protected override void InsertItem(int pIndex, Behavior pItem)
+        private void OnCollectionChanged(object pSender, NotifyCollectionChangedEventArgs pEvent)
         {
-            pItem.Attach(m_AssociatedObject);
-            base.InsertItem(pIndex, pItem);
-        }
-
-        protected override void SetItem(int pIndex, Behavior pItem)
-        {
-            this[pIndex].Detach();
-            pItem.Attach(m_AssociatedObject);
-            base.SetItem(pIndex, pItem);
-        }
-
-        protected override void RemoveItem(int pIndex)
-        {
-            this[pIndex].Detach();
-            base.RemoveItem(pIndex);
-        }
-
-        protected override void ClearItems()
-        {
-            foreach (Behavior lBehavior in this)
+            // Compares with the behaviours attached so far, which also covers Clear (a Reset without old items).
+            foreach (Behavior lBehavior in m_Attached.Where(b => !Contains(b)).ToList())
+            {
                 lBehavior.Detach();
-            base.ClearItems();
+                m_Attached.Remove(lBehavior);
+            }
+            foreach (Behavior lBehavior in this.Where(b => !m_Attached.Contains(b)).ToList())
+            {
+                lBehavior.Attach(m_AssociatedObject);
+                m_Attached.Add(lBehavior);
+            }
+        }
+
+        protected override Freezable CreateInstanceCore()
+        {
+            return new BehaviorCollection(null);
         }
     }
 }
