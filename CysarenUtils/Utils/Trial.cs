@@ -10,7 +10,7 @@ namespace Cysaren.Utils
     /// <summary>
     /// Trial period of the product. <see cref="Install"/> records the first start in the registry key
     /// <see cref="PathToEncSerialKey"/> (HKLM when <see cref="UseHKeyLM"/> is set, else HKCU), encrypted and sealed, with a
-    /// copy in the user's local application data; every later call checks both copies, their seal and the clock. The trial is <see cref="Expired"/> once <see cref="TrialPeriodDays"/>
+    /// copy in the application data folder (see <see cref="MirrorFile"/>); every later call checks both copies, their seal and the clock. The trial is <see cref="Expired"/> once <see cref="TrialPeriodDays"/>
     /// days have passed since the first start, and <see cref="Failed"/> when the record is damaged, altered, or the clock
     /// was set back before the last recorded start, or one of the two copies is missing. There is no key that lifts it.
     /// </summary>
@@ -36,6 +36,7 @@ namespace Cysaren.Utils
         private bool m_Installed;
         private bool m_Failed;
         private DateTime m_InstallDate;
+        private bool m_MachineWide;
 
         /// <summary>
         /// The clock; tests replace it.
@@ -121,7 +122,8 @@ namespace Cysaren.Utils
         }
 
         /// <summary>
-        /// Second copy of the record, in the user's local application data, so that removing the registry value is noticed.
+        /// Second copy of the record, so that removing the registry value is noticed: in the common application data
+        /// for a record under HKLM (shared by the service and the GUI), else in the user's local application data.
         /// </summary>
         internal string MirrorFile
         {
@@ -129,8 +131,8 @@ namespace Cysaren.Utils
             {
                 string vName;
                 using (var vHash = SHA256.Create())
-                    vName = BitConverter.ToString(vHash.ComputeHash(Encoding.UTF8.GetBytes(PathToEncSerialKey.ToUpperInvariant() + "|" + UseHKeyLM))).Replace("-", string.Empty).Substring(0, 32);
-                string vBase = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create);
+                    vName = BitConverter.ToString(vHash.ComputeHash(Encoding.UTF8.GetBytes(PathToEncSerialKey.ToUpperInvariant() + "|" + m_MachineWide))).Replace("-", string.Empty).Substring(0, 32);
+                string vBase = Environment.GetFolderPath(m_MachineWide ? Environment.SpecialFolder.CommonApplicationData : Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create);
                 return Path.Combine(vBase, ".cysaren", vName + ".dat");
             }
         }
@@ -182,11 +184,14 @@ namespace Cysaren.Utils
 
         private RegistryKey OpenKey()
         {
+            m_MachineWide = false;
             if (UseHKeyLM)
             {
                 try
                 {
-                    return Registry.LocalMachine.CreateSubKey(PathToEncSerialKey);
+                    RegistryKey vKey = Registry.LocalMachine.CreateSubKey(PathToEncSerialKey);
+                    m_MachineWide = true;
+                    return vKey;
                 }
                 catch (UnauthorizedAccessException) { }
                 catch (SecurityException) { }
