@@ -40,8 +40,18 @@ namespace LumiSoft.Net.FTP.Client
         throw new InvalidOperationException("The client is already connected.");
       m_pClient.Host = host;
       m_pClient.Port = port;
+      m_pClient.Config.LogToConsole = Environment.GetEnvironmentVariable("FTPLOG") != null;
       m_pClient.Config.EncryptionMode = ssl ? FtpEncryptionMode.Implicit : FtpEncryptionMode.None;
-      Run(() => m_pClient.ConnectOnly(), false);
+      try
+      {
+        Run(() => m_pClient.ConnectOnly(), false);
+      }
+      catch (TimeoutException)
+      {
+        // FluentFTP reports any failed connect as a timeout (under Mono a refused one too): a plain connect tells the socket error
+        new System.Net.Sockets.TcpClient(host, port).Close();
+        throw;
+      }
     }
 
     /// <summary>Logs in (USER/PASS).</summary>
@@ -162,17 +172,27 @@ namespace LumiSoft.Net.FTP.Client
         get { return m_NeedsLogin; }
       }
 
-      /// <summary>Connects and reads the greeting, without logging in.</summary>
+      /// <summary>Connects and reads the greeting, without logging in. FluentFTP ends its connect with PWD, which a server refuses
+      /// before login (530): the connection stands all the same.</summary>
       public void ConnectOnly()
       {
         Credentials = null;
-        Connect();
+        try
+        {
+          Connect();
+        }
+        catch (FtpCommandException e)
+        {
+          if (e.CompletionCode != "530" || !IsConnected)
+            throw;
+        }
         m_NeedsLogin = true;
       }
 
       public void Login(string userName, string password)
       {
         m_NeedsLogin = false;
+        Credentials = new System.Net.NetworkCredential(userName, password);
         Authenticate(userName, password, null);
       }
     }
@@ -208,7 +228,7 @@ namespace LumiSoft.Net.FTP.Client
   public class FTP_ClientException : Exception
   {
     public FTP_ClientException(int statusCode, string message, Exception innerException = null)
-      : base(statusCode + " " + message, innerException)
+      : base(message, innerException)
     {
       StatusCode = statusCode;
       ResponseText = message;

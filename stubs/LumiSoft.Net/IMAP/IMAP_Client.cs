@@ -114,7 +114,8 @@ namespace LumiSoft.Net.IMAP.Client
       Run(() =>
       {
         if (uid)
-          folder.Store(ToUids(seqSet), request);
+          foreach (IList<UniqueId> uids in ToUids(seqSet))
+            folder.Store(uids, request);
         else
           foreach (var range in seqSet.Ranges)
             folder.Store(ToIndexes(folder, range), request);
@@ -149,7 +150,8 @@ namespace LumiSoft.Net.IMAP.Client
       Run(() =>
       {
         if (uid)
-          summaries.AddRange(folder.Fetch(ToUids(seqSet), request));
+          foreach (IList<UniqueId> uids in ToUids(seqSet))
+            summaries.AddRange(folder.Fetch(uids, request));
         else
           foreach (var range in seqSet.Ranges)
             if (folder.Count > 0)
@@ -240,13 +242,10 @@ namespace LumiSoft.Net.IMAP.Client
       m_pSelectedFolder = mailFolder;
     }
 
-    private static IList<UniqueId> ToUids(IMAP_t_SeqSet seqSet)
+    private static IEnumerable<IList<UniqueId>> ToUids(IMAP_t_SeqSet seqSet)
     {
-      var result = new UniqueIdSet();
-      foreach (var range in seqSet.Ranges)
-        result.AddRange(new UniqueIdRange(new UniqueId((uint)Math.Min(range.Key, uint.MaxValue)),
-                                          range.Value == IMAP_t_SeqSet.Last ? UniqueId.MaxValue : new UniqueId((uint)Math.Min(range.Value, uint.MaxValue))));
-      return result;
+      return seqSet.Ranges.Select(range => new UniqueIdRange(new UniqueId((uint)Math.Min(range.Key, uint.MaxValue)),
+                                                             range.Value == IMAP_t_SeqSet.Last ? UniqueId.MaxValue : new UniqueId((uint)Math.Min(range.Value, uint.MaxValue))));
     }
 
     private static IList<int> ToIndexes(IMailFolder folder, KeyValuePair<long, long> range)
