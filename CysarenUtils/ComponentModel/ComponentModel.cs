@@ -47,9 +47,11 @@ namespace Cysaren.ComponentModel
 
         protected override void ApplySortCore(PropertyDescriptor pProperty, ListSortDirection pDirection)
         {
-            var vItems = (List<T>)Items;
             Comparison<T> vCompare = (a, b) => Comparer<object>.Default.Compare(pProperty.GetValue(a), pProperty.GetValue(b));
-            vItems.Sort(pDirection == ListSortDirection.Ascending ? vCompare : (a, b) => vCompare(b, a));
+            var vSorted = new List<T>(Items);
+            vSorted.Sort(pDirection == ListSortDirection.Ascending ? vCompare : (a, b) => vCompare(b, a));
+            for (int i = 0; i < vSorted.Count; i++)
+                Items[i] = vSorted[i];
             m_Property = pProperty;
             m_Direction = pDirection;
             m_Sorted = true;

@@ -211,7 +211,7 @@ namespace Cysaren.TemplateEngine
                         vValues[vVariable.Name] = () => Format(vProperty, vTarget, pPlainValues);
                 }
             foreach (var vType in Types.Where(t => (t.Value & TemplateEnumerationOptions.Plain) != 0).Select(t => t.Key))
-                foreach (var vVariable in GetVariables(vType).Where(v => v.Property.GetGetMethod().IsStatic))
+                foreach (var vVariable in GetVariables(vType).Where(v => v.Property.GetGetMethod(true).IsStatic))
                 {
                     var vProperty = vVariable.Property;
                     if (!vValues.ContainsKey(vVariable.Name))
@@ -318,7 +318,7 @@ namespace Cysaren.TemplateEngine
                 var vVariables = vEngine.GetVariables();
                 if (vEngine == TemplateEngineProcessor.Default)
                     return vVariables;
-                return vVariables.Concat(TemplateEngineProcessor.Default.GetVariables().Where(v => v.Property.GetGetMethod().IsStatic))
+                return vVariables.Concat(TemplateEngineProcessor.Default.GetVariables().Where(v => v.Property.GetGetMethod(true).IsStatic))
                     .GroupBy(v => v.Name, StringComparer.OrdinalIgnoreCase).Select(g => g.First())
                     .ToList();
             }
