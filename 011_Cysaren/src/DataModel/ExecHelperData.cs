@@ -8,6 +8,9 @@ namespace Cysaren.DataModel
   /// </summary>
   public class ExecHelperData
   {
+      /// <summary>Hidden-string table: zeroes (see README).</summary>
+      internal static int[] ႭႠ = new int[271];
+
     #region Properties
 
     /// <summary>

@@ -1,7 +1,6 @@
 using System;
 using System.Reflection;
 using System.ComponentModel;
-using JamUtils.Messaging;
 using System.Windows.Forms;
 using Cysaren.DataModel.Attributes;
 using Cysaren.ServerSentinel.Core;

@@ -22,6 +22,16 @@ namespace Cysaren.DataModel.Attributes
             return FormatObject(pValue);
         }
 
+        public virtual FormattedObject FormatObject(Object pValue, int pUnitIndex, int pNumberOfDecimals)
+        {
+            return FormatObject(pValue, pUnitIndex);
+        }
+
+        public virtual string FormatObjectAsString(Object pValue)
+        {
+            return FormatObject(pValue).ToString();
+        }
+
         /// <summary>
         /// Converts the given property value to the specified type
         /// </summary>

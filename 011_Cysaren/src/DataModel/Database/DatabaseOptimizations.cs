@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Cysaren.Database;
 using NHibernate;
 using NHibernate.Cfg;
 using NHibernate.Cfg.Loquacious;
@@ -9,7 +8,6 @@ using Cysaren.ServerSentinel.Core.Resources;
 using System.Data;
 using log4net;
 using NHibernate.Type;
-using Cysaren.Helpers;
 using Cysaren.DataModel.Service;
 using Cysaren.ServerSentinel.Core.Sensors;
 

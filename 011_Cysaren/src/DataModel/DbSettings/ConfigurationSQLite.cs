@@ -17,15 +17,13 @@ namespace Cysaren.DataModel.DbSettings
 
         private string m_Filename = "sentinel.db";
 
-        private ISynchronizeSession m_SessionAccess;
-
         /// <summary>
         /// Gets or sets the database file.
         /// </summary>
         public string Filename
         {
             get { return this.m_Filename; }
-            set { this.m_Filename = value; this.m_SessionAccess = null; }
+            set { this.m_Filename = value; }
         }
 
         public override string Dialect
@@ -41,19 +39,6 @@ namespace Cysaren.DataModel.DbSettings
         public override string ConnectionString
         {
             get { return string.Format(CultureInfo.InvariantCulture, "Data Source={0};Version=3;", this.Filename); }
-        }
-
-        public override ISynchronizeSession SessionAccess
-        {
-            get
-            {
-                if (this.m_SessionAccess == null)
-                {
-                    this.m_SessionAccess = new SQLiteMutex(this.Filename);
-                }
-
-                return this.m_SessionAccess;
-            }
         }
 
         public override string ToString()

@@ -8,7 +8,6 @@ using Cysaren.Forms;
 using Cysaren.Utils;
 
 using NHibernate;
-using NHibernate.Expression;
 
 using Cysaren.DataModel.ListView;
 using Cysaren.ServerSentinel.Core;

@@ -1,4 +1,3 @@
-using Cysaren.ControlLibrary;
 using Cysaren.ServerSentinel.GUI.HelperForms;
 namespace Cysaren.DataModel.Editors
 {

@@ -9,6 +9,9 @@ namespace Cysaren.DataModel.ListView
 
     public class ResultDefinition : DatabaseColumnDefinition
     {
+        /// <summary>Hidden-string table: zeroes (see README).</summary>
+        internal static byte[] Ⴐ = new byte[467];
+
         public override bool FillsFreeSpace => true;
         public override SensorListViewGroup GroupOptions => SensorListViewGroup.None;
     }

@@ -21,6 +21,9 @@ namespace Cysaren.DataModel.ListView
 
     public class AllocatedSizeColumnDefinition : SizeColumnDefinition
     {
+        /// <summary>Hidden-string table: zeroes (see README).</summary>
+        internal static byte[] Ⴃ = new byte[116];
+
         #region Overrides of BaseColumnDefinition
 
         public override Type SensorDataType => typeof(DirectorySensorData);

@@ -34,7 +34,7 @@ namespace Cysaren.DataModel.Sensors
         private const string cPort = "Port";
         private const string cHost = "Host";
         private int m_Port = 21;
-        private Net.NetworkCredentials m_NetworkCredentials;
+        private DataModel.Net.NetworkCredentials m_NetworkCredentials;
         private const string cUseSSL = "UseSSL";
         private const string cPath = "Path";
         private FTP_TransferMode m_TransferMode = FTP_TransferMode.Active;
@@ -76,10 +76,10 @@ namespace Cysaren.DataModel.Sensors
         [ImportantProperty]
         public virtual string Path { get; set; }
 
-        [ManyToOne(0, ClassType = typeof(Net.NetworkCredentials), Cascade = "all", Lazy=Laziness.Proxy, Name = "NetworkCredentials")]
+        [ManyToOne(0, ClassType = typeof(DataModel.Net.NetworkCredentials), Cascade = "all", Lazy=Laziness.Proxy, Name = "NetworkCredentials")]
         [Browsable(false)]
         [VisibilityAttribute(Visibility.None)]
-        protected virtual Net.NetworkCredentials NetworkCredentials
+        protected virtual DataModel.Net.NetworkCredentials NetworkCredentials
         {
             get
             {

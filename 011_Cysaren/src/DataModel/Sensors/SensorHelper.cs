@@ -1,4 +1,3 @@
-using ActionUtils;
 using Iesi.Collections.Generic;
 using Cysaren.DataModel.CodeGeneration;
 using Cysaren.DataModel.Conditions;

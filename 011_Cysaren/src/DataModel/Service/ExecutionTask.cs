@@ -236,6 +236,7 @@ namespace Cysaren.DataModel.Service
     public const string cSensorPrefix = "Sensor_";
     public const string cSensorGroup = "Sensor";
     public const string cSensorName = cSensorGroup;
+    public const string ContextSensor = cSensorGroup;
     public const string cPropertyName = "Name";
     public const string cPropertyActive = "Active";
     protected internal virtual bool IgnorePropertyChange

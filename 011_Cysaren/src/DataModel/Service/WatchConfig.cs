@@ -17,7 +17,6 @@ namespace Cysaren.DataModel.Service {
     using System.Xml;
     using Cysaren.Context;
     using Cysaren.Data;
-    using Cysaren.Data.Access;
     using Cysaren.DataModel.Conditions;
     using Cysaren.DataModel.Database;
     using Cysaren.DataModel.DbSettings;

@@ -385,7 +385,7 @@ namespace Cysaren.DataModel.Settings
         private System.Windows.Forms.Label labelHint;
         private System.Windows.Forms.Button buttonOK;
         private System.Windows.Forms.Button buttonCancel;
-        private Cysaren.DataModel.actioncontrols.UserControlMailSettings userControlMailSettings;
+        private Cysaren.ServerSentinel.Core.Configuration.MailSettingsControl userControlMailSettings;
         private System.Windows.Forms.Button buttonTestMail;
 
         /// <summary>
@@ -397,7 +397,7 @@ namespace Cysaren.DataModel.Settings
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(SetupMailSettings));
             this.tableLayoutPanel = new System.Windows.Forms.TableLayoutPanel();
-            this.userControlMailSettings = new Cysaren.DataModel.actioncontrols.UserControlMailSettings();
+            this.userControlMailSettings = new Cysaren.ServerSentinel.Core.Configuration.MailSettingsControl();
             this.labelHint = new System.Windows.Forms.Label();
             this.buttonOK = new System.Windows.Forms.Button();
             this.buttonCancel = new System.Windows.Forms.Button();

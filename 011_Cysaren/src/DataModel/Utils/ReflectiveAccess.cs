@@ -13,6 +13,9 @@ namespace Cysaren.DataModel.Utils
 {
     public static class ReflectiveAccess
     {
+        /// <summary>Hidden-string table: zeroes (see README).</summary>
+        internal static char[] ႠႷ = new char[61];
+
         public static string GetProperty(object pObj, string pPropertyName)
         {
             if (pObj == null)

@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 using n = NHibernate;
 using Cysaren.ServerSentinel.Core.Sensors;
-using Cysaren.Utils.Core.Expressions;
 using Cysaren.Utils.Forms;
 
 namespace Cysaren.DataModel.actioncontrols

@@ -21,7 +21,6 @@ using LumiSoft.Net;
 
 using Cysaren.DataModel.Attributes;
 using Cysaren.DataModel.Utils;
-using Cysaren.IO.Utils;
 using Cysaren.Utils;
 using CysarenLib = Cysaren.Utils;
 using Cysaren.ServerSentinel.Core.Actions;

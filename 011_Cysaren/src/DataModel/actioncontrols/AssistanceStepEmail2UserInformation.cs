@@ -9,7 +9,6 @@ using Cysaren.ServerSentinel.Core.Logging;
 using Cysaren.ServerSentinel.Core.Properties;
 using Cysaren.Utils;
 using Cysaren.Utils.Forms;
-using Cysaren.Utils.Security;
 
 namespace Cysaren.DataModel.actioncontrols
 {

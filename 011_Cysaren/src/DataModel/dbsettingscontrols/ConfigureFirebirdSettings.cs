@@ -96,7 +96,7 @@ namespace Cysaren.DataModel.dbsettingscontrols {
 
     }
 
-    public bool SettingsChanged(Configuration pConfigurartion)
+    public bool SettingsChanged(DbSettings.Configuration pConfigurartion)
     {
 
       ConfigurationFirebird config = pConfigurartion as ConfigurationFirebird;
@@ -124,7 +124,7 @@ namespace Cysaren.DataModel.dbsettingscontrols {
 
     #region IConfigureDbSettings
 
-    public void ApplyDbSettings(Configuration pConfiguration)
+    public void ApplyDbSettings(DbSettings.Configuration pConfiguration)
     {
 
       ConfigurationFirebird config = pConfiguration as ConfigurationFirebird;
@@ -150,7 +150,7 @@ namespace Cysaren.DataModel.dbsettingscontrols {
       config.FilenameAlias = this.pathEditDatabaseFile.Text;
     }
 
-    public void ApplyDbSettingsFailed(Configuration pConfiguration)
+    public void ApplyDbSettingsFailed(DbSettings.Configuration pConfiguration)
     {
 
       ConfigurationFirebird config = pConfiguration as ConfigurationFirebird;
@@ -159,7 +159,7 @@ namespace Cysaren.DataModel.dbsettingscontrols {
 
     }
 
-    public void ShowDbSettingsOf(Configuration pConfiguration)
+    public void ShowDbSettingsOf(DbSettings.Configuration pConfiguration)
     {
 
       ConfigurationFirebird config = pConfiguration as ConfigurationFirebird;

@@ -44,7 +44,7 @@ namespace Cysaren.DataModel.sensorcontrols
 
         #region Event handling functions
 
-        protected override void OnSensorPropertyChanged(object pSender, ComponentModel.PropertyChangedEventArgs pArgs)
+        protected override void OnSensorPropertyChanged(object pSender, System.ComponentModel.PropertyChangedEventArgs pArgs)
         {
             base.OnSensorPropertyChanged(pSender, pArgs);
 

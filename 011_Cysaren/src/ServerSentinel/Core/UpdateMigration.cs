@@ -90,7 +90,7 @@ namespace Cysaren.ServerSentinel.Core {
 
         private static Version GetVersionInformation() {
             cLogger.Info(@"Getting version information from database...");
-            var vVersion = Settings.Database.Version;
+            var vVersion = Configuration.Settings.Database.Version;
 
             Version vVersionInformation;
             if (!String.IsNullOrEmpty(vVersion)) {
@@ -117,9 +117,9 @@ namespace Cysaren.ServerSentinel.Core {
 
         private static void UpdateVersionInformation() {
             cLogger.Info(@"No version information found. Use current version information.");
-            Settings.Database.Version = EntryPointHelper.ApplicationVersion;
+            Configuration.Settings.Database.Version = EntryPointHelper.ApplicationVersion;
 
-            Settings.Database.Save();
+            Configuration.Settings.Database.Save();
         }
 
 
@@ -161,27 +161,27 @@ namespace Cysaren.ServerSentinel.Core {
                                     .List<object[]>()
                                     .Select(row => new { Id = (Int32)row[0], Name = (row[1] as string), Value = (row[2] as string) }).ToList();
 
-            Settings.Gui.General.ShowBalloonTips = Convert(vSettings, @"show_taskbar_notification", bool.Parse, false);
-            Settings.Gui.General.CloseOperation = Convert(vSettings, @"close_op", value => (CloseOperation)Enum.Parse(typeof(CloseOperation), value), CloseOperation.Ask);
-            Settings.Database.PurgeOlderThanXDays = Convert(vSettings, @"purge_days_old", int.Parse, 30);
-            Settings.Database.LastPurgeDate = Convert(vSettings, @"last_purge_time", (string value) => DateTime.FromOADate(double.Parse(value, CultureInfo.CurrentCulture)), DateTime.Now);
-            Settings.Template.SmtpAuthentication = Convert(vSettings, @"mail_server_enable_authentication", bool.Parse, false);
-            Settings.Gui.View.ShowActionLog = Convert(vSettings, @"show_actionlog_panel", bool.Parse, true);
-            Settings.Gui.View.UseSplittedPages = Convert(vSettings, @"use_splitted_pages", bool.Parse, false);
-            Settings.Gui.View.OpenEditorOnDoubleClick = Convert(vSettings, @"open_edit_window_on_double_click", bool.Parse, true);
+            Configuration.Settings.Gui.General.ShowBalloonTips = Convert(vSettings, @"show_taskbar_notification", bool.Parse, false);
+            Configuration.Settings.Gui.General.CloseOperation = Convert(vSettings, @"close_op", value => (CloseOperation)Enum.Parse(typeof(CloseOperation), value), CloseOperation.Ask);
+            Configuration.Settings.Database.PurgeOlderThanXDays = Convert(vSettings, @"purge_days_old", int.Parse, 30);
+            Configuration.Settings.Database.LastPurgeDate = Convert(vSettings, @"last_purge_time", (string value) => DateTime.FromOADate(double.Parse(value, CultureInfo.CurrentCulture)), DateTime.Now);
+            Configuration.Settings.Template.SmtpAuthentication = Convert(vSettings, @"mail_server_enable_authentication", bool.Parse, false);
+            Configuration.Settings.Gui.View.ShowActionLog = Convert(vSettings, @"show_actionlog_panel", bool.Parse, true);
+            Configuration.Settings.Gui.View.UseSplittedPages = Convert(vSettings, @"use_splitted_pages", bool.Parse, false);
+            Configuration.Settings.Gui.View.OpenEditorOnDoubleClick = Convert(vSettings, @"open_edit_window_on_double_click", bool.Parse, true);
 
-            Settings.Gui.ValueFormatting.ChartViewNumberFormattingMode = Convert(vSettings, @"chartview_numberformattingmode", value => (FormattingMode)int.Parse(value, CultureInfo.InvariantCulture), FormattingMode.Default);
-            Settings.Gui.ValueFormatting.GeneralNumberFormattingMode = Convert(vSettings, @"general_numberformattingmode", value => (FormattingMode)int.Parse(value, CultureInfo.InvariantCulture), FormattingMode.Default);
-            Settings.Gui.ValueFormatting.TargetByteUnit = Convert(vSettings, @"targetbyteunit", value => (ByteUnit)int.Parse(value, CultureInfo.InvariantCulture), ByteUnit.MegaByte);
-            Settings.Gui.ValueFormatting.TargetTimeUnit = Convert(vSettings, @"targettimeunit", value => (TimeUnit)int.Parse(value, CultureInfo.InvariantCulture), TimeUnit.MilliSeconds);
-            Settings.Gui.ValueFormatting.FormattingThreshold = Convert(vSettings, @"formattingthreshold", int.Parse, 10000);
-            Settings.Gui.ValueFormatting.NumberOfDecimals = Convert(vSettings, @"decimalplaces", int.Parse, 2);
+            Configuration.Settings.Gui.ValueFormatting.ChartViewNumberFormattingMode = Convert(vSettings, @"chartview_numberformattingmode", value => (FormattingMode)int.Parse(value, CultureInfo.InvariantCulture), FormattingMode.Default);
+            Configuration.Settings.Gui.ValueFormatting.GeneralNumberFormattingMode = Convert(vSettings, @"general_numberformattingmode", value => (FormattingMode)int.Parse(value, CultureInfo.InvariantCulture), FormattingMode.Default);
+            Configuration.Settings.Gui.ValueFormatting.TargetByteUnit = Convert(vSettings, @"targetbyteunit", value => (ByteUnit)int.Parse(value, CultureInfo.InvariantCulture), ByteUnit.MegaByte);
+            Configuration.Settings.Gui.ValueFormatting.TargetTimeUnit = Convert(vSettings, @"targettimeunit", value => (TimeUnit)int.Parse(value, CultureInfo.InvariantCulture), TimeUnit.MilliSeconds);
+            Configuration.Settings.Gui.ValueFormatting.FormattingThreshold = Convert(vSettings, @"formattingthreshold", int.Parse, 10000);
+            Configuration.Settings.Gui.ValueFormatting.NumberOfDecimals = Convert(vSettings, @"decimalplaces", int.Parse, 2);
 
-            Settings.Service.ValueFormatting.GeneralNumberFormattingMode = Settings.Gui.ValueFormatting.GeneralNumberFormattingMode;
-            Settings.Service.ValueFormatting.TargetByteUnit = Settings.Gui.ValueFormatting.TargetByteUnit;
-            Settings.Service.ValueFormatting.TargetTimeUnit = Settings.Gui.ValueFormatting.TargetTimeUnit;
-            Settings.Service.ValueFormatting.FormattingThreshold = Settings.Gui.ValueFormatting.FormattingThreshold;
-            Settings.Service.ValueFormatting.NumberOfDecimals = Settings.Gui.ValueFormatting.NumberOfDecimals;
+            Configuration.Settings.Service.ValueFormatting.GeneralNumberFormattingMode = Configuration.Settings.Gui.ValueFormatting.GeneralNumberFormattingMode;
+            Configuration.Settings.Service.ValueFormatting.TargetByteUnit = Configuration.Settings.Gui.ValueFormatting.TargetByteUnit;
+            Configuration.Settings.Service.ValueFormatting.TargetTimeUnit = Configuration.Settings.Gui.ValueFormatting.TargetTimeUnit;
+            Configuration.Settings.Service.ValueFormatting.FormattingThreshold = Configuration.Settings.Gui.ValueFormatting.FormattingThreshold;
+            Configuration.Settings.Service.ValueFormatting.NumberOfDecimals = Configuration.Settings.Gui.ValueFormatting.NumberOfDecimals;
         }
 
         private static T Convert<T>(IEnumerable<dynamic> pSettings, string pSettingName, Func<string, T> pConvertFunc, T pDefaultValue) {
@@ -231,26 +231,26 @@ namespace Cysaren.ServerSentinel.Core {
                                          }).First();
 
 
-            Settings.Template.NotificationSubjectTemplate = vUserTemplates.TemplateNotificationSubject;
-            Settings.Template.NotificationBodyTemplate = vUserTemplates.TemplateNotificationMessage;
-            Settings.Template.EmailRecipients = vUserTemplates.Recipient;
-            Settings.Template.EmailFrom = vUserTemplates.DefaultSenderEmail;
+            Configuration.Settings.Template.NotificationSubjectTemplate = vUserTemplates.TemplateNotificationSubject;
+            Configuration.Settings.Template.NotificationBodyTemplate = vUserTemplates.TemplateNotificationMessage;
+            Configuration.Settings.Template.EmailRecipients = vUserTemplates.Recipient;
+            Configuration.Settings.Template.EmailFrom = vUserTemplates.DefaultSenderEmail;
 
-            Settings.Template.SmtpServer = vUserTemplates.MailServer;
-            Settings.Template.SmtpPort = vUserTemplates.MailServerPort;
-            Settings.Template.SmtpUsername = vUserTemplates.SMTPUsername;
-            Settings.Template.SmtpPassword = vUserTemplates.SMTPPassword;
+            Configuration.Settings.Template.SmtpServer = vUserTemplates.MailServer;
+            Configuration.Settings.Template.SmtpPort = vUserTemplates.MailServerPort;
+            Configuration.Settings.Template.SmtpUsername = vUserTemplates.SMTPUsername;
+            Configuration.Settings.Template.SmtpPassword = vUserTemplates.SMTPPassword;
             if (vUserTemplates.UseSSL) {
-                Settings.Template.SmtpEncryptionMode = SslMode.SSL;
+                Configuration.Settings.Template.SmtpEncryptionMode = SslMode.SSL;
                 return;
             }
 
             if (vUserTemplates.UseTLS) {
-                Settings.Template.SmtpEncryptionMode = SslMode.TLS;
+                Configuration.Settings.Template.SmtpEncryptionMode = SslMode.TLS;
                 return;
             }
 
-            Settings.Template.SmtpEncryptionMode = SslMode.None;
+            Configuration.Settings.Template.SmtpEncryptionMode = SslMode.None;
         }
 
         private static void ConfigureGlobalNotification() {
@@ -258,11 +258,11 @@ namespace Cysaren.ServerSentinel.Core {
                 var vActions = vSession.GetActions();
 
                 if (vActions.Any(x => x.GetType().Name.Equals(@"ActionWriteToSignalLight"))) {
-                    Settings.Service.General.SignalLightNotification = false;
+                    Configuration.Settings.Service.General.SignalLightNotification = false;
                 }
             }
 
-            Settings.Service.General.Save();
+            Configuration.Settings.Service.General.Save();
         }
 
         private static void DeleteOldLibraries() {

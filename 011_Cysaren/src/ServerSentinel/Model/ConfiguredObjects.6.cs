@@ -14,7 +14,6 @@ using Cysaren.DataModel.Management;
 using Cysaren.DataModel.Service;
 using Cysaren.DataModel.Utils;
 using Cysaren.ServerSentinel.Core.Actions;
-using Cysaren.ServerSentinel.Core.Configuration.Settings.Gui;
 using Cysaren.ServerSentinel.Core.Properties;
 using Cysaren.ServerSentinel.Core.Sensors;
 using NHibernate;

@@ -280,7 +280,7 @@ namespace Cysaren.ServerSentinel.Model
         {
             FilterObjectsChangedEventArgs localEvent = null;
 
-            if (lv != null)
+            if (lt != null)
             {
                 localEvent = new FilterObjectsChangedEventArgs(pFilterObject);
 

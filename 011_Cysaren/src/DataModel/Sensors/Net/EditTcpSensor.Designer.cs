@@ -1,4 +1,3 @@
-using Cysaren.ControlLibrary;
 using Cysaren.DataModel.Sensors;
 using Cysaren.DataModel.UserControls;
 using Cysaren.ServerSentinel.GUI.HelperForms;

@@ -14,7 +14,6 @@ using Cysaren.ServerSentinel.Core.Management;
 using Cysaren.ServerSentinel.Core.Sensors;
 using Cysaren.ServerSentinel.GUI.HelperForms;
 using Cursors = System.Windows.Forms.Cursors;
-using MMessageBox = Cysaren.ServerSentinel.Core.Extensions.MMessageBox;
 
 namespace Cysaren.DataModel.Sensors.Net
 {

@@ -37,7 +37,7 @@ namespace Cysaren.ServerSentinel.Core.Actions
         {
             get
             {
-                return Resources.ActionDontExecute_ExecuteDescription;
+                return Properties.Resources.ActionDontExecute_ExecuteDescription;
             }
         }
 

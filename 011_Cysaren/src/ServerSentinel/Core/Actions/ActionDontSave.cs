@@ -37,7 +37,7 @@ namespace Cysaren.ServerSentinel.Core.Actions
         {
             get
             {
-                return Resources.ActionDontSave_ExecuteDescription;
+                return Properties.Resources.ActionDontSave_ExecuteDescription;
             }
         }
 

@@ -46,13 +46,13 @@ namespace Cysaren.ServerSentinel.Core.Actions
             {
                 StringBuilder desc = new StringBuilder();
                 if (m_PowerSocket1 != SwitchPowerOperations.Noop)
-                    desc.Append(Resources.ActionNetworkPowerSocket_ExecuteDescription.FormatString(ResourceHelper.GetDisplayName(m_PowerSocket1), 1) + Environment.NewLine);
+                    desc.Append(Properties.Resources.ActionNetworkPowerSocket_ExecuteDescription.FormatString(ResourceHelper.GetDisplayName(m_PowerSocket1), 1) + Environment.NewLine);
                 if (m_PowerSocket2 != SwitchPowerOperations.Noop)
-                    desc.Append(Resources.ActionNetworkPowerSocket_ExecuteDescription.FormatString(ResourceHelper.GetDisplayName(m_PowerSocket2), 2) + Environment.NewLine);
+                    desc.Append(Properties.Resources.ActionNetworkPowerSocket_ExecuteDescription.FormatString(ResourceHelper.GetDisplayName(m_PowerSocket2), 2) + Environment.NewLine);
                 if (m_PowerSocket3 != SwitchPowerOperations.Noop)
-                    desc.Append(Resources.ActionNetworkPowerSocket_ExecuteDescription.FormatString(ResourceHelper.GetDisplayName(m_PowerSocket3), 3) + Environment.NewLine);
+                    desc.Append(Properties.Resources.ActionNetworkPowerSocket_ExecuteDescription.FormatString(ResourceHelper.GetDisplayName(m_PowerSocket3), 3) + Environment.NewLine);
                 if (m_PowerSocket4 != SwitchPowerOperations.Noop)
-                    desc.Append(Resources.ActionNetworkPowerSocket_ExecuteDescription.FormatString(ResourceHelper.GetDisplayName(m_PowerSocket4), 4));
+                    desc.Append(Properties.Resources.ActionNetworkPowerSocket_ExecuteDescription.FormatString(ResourceHelper.GetDisplayName(m_PowerSocket4), 4));
                 return desc.ToString();
             }
         }
@@ -261,9 +261,9 @@ namespace Cysaren.ServerSentinel.Core.Actions
             commands += CreateCommand(2, PowerSocket2);
             commands += CreateCommand(3, PowerSocket3);
             commands += CreateCommand(4, PowerSocket4);
-            commands += Resources.ActionExecute_SingleCommand;
+            commands += Properties.Resources.ActionExecute_SingleCommand;
             commands += Environment.NewLine;
-            commands += Resources.ActionNotificationNetSend_ActiontestButton_Execute_Testing;
+            commands += Properties.Resources.ActionNotificationNetSend_ActiontestButton_Execute_Testing;
             this.Commands = commands;
 
             base.Execute(pSensor, pActionCondition);
@@ -299,7 +299,7 @@ namespace Cysaren.ServerSentinel.Core.Actions
         [Description("Migrates the database schema to the most current version")]
         public static void MigrateSchema(DataModel.DbSettings.IConfigureNHibernate pIConfigureNHibernate, ISession pSession)
         {
-            pIConfigureNHibernate.CreateIfNotExists(pSession, Resources.NetworkSensorData_ActionNetworkPowerSocket_ExecuteCommand_CreateCommand_login_0__1_, RegistrySettings.ActionTCP_InterruptDelay, new SqlType(System.Data.DbType.Int32));
+            pIConfigureNHibernate.CreateIfNotExists(pSession, Properties.Resources.NetworkSensorData_ActionNetworkPowerSocket_ExecuteCommand_CreateCommand_login_0__1_, RegistrySettings.ActionTCP_InterruptDelay, new SqlType(System.Data.DbType.Int32));
         }
 
         #endregion

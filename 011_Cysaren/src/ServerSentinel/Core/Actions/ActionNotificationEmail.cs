@@ -719,14 +719,14 @@ namespace Cysaren.ServerSentinel.Core.Actions
 
 		public override void SetupInitialValues()
 		{
-			this.SMTPServer = Settings.Template.SmtpServer;
-			this.SMTPPort = Settings.Template.SmtpPort;
-			this.SslMode = Settings.Template.SmtpEncryptionMode;
-			this.SMTPUsername = Settings.Template.SmtpUsername;
-			this.Password = Settings.Template.SmtpPassword;
-			this.MailFrom = Settings.Template.EmailFrom;
-			this.Recipients = Settings.Template.EmailRecipients;
-			this.SubjectTemplate = Settings.Template.NotificationSubjectTemplate;
+			this.SMTPServer = Configuration.Settings.Template.SmtpServer;
+			this.SMTPPort = Configuration.Settings.Template.SmtpPort;
+			this.SslMode = Configuration.Settings.Template.SmtpEncryptionMode;
+			this.SMTPUsername = Configuration.Settings.Template.SmtpUsername;
+			this.Password = Configuration.Settings.Template.SmtpPassword;
+			this.MailFrom = Configuration.Settings.Template.EmailFrom;
+			this.Recipients = Configuration.Settings.Template.EmailRecipients;
+			this.SubjectTemplate = Configuration.Settings.Template.NotificationSubjectTemplate;
 		}
 		#endregion
 	}

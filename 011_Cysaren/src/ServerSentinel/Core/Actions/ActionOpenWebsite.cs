@@ -15,7 +15,6 @@ namespace Cysaren.ServerSentinel.Core.Actions
     using Cysaren.DataModel.Net;
     using Cysaren.ExtensionMethods;
     using Cysaren.Net;
-    using Cysaren.Security;
     using Cysaren.ServerSentinel.Core.Properties;
     using Cysaren.ServerSentinel.Core.Sensors;
     using Cysaren.Utils;

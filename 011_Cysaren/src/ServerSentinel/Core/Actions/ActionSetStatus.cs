@@ -19,9 +19,9 @@ namespace Cysaren.ServerSentinel.Core.Actions
 	/// </summary>
 	[SentinelObject(HelpUrl = "Actions_SetStatus.html", TestButtonEnabled = false)]
 	[SentinelSince(Version = "1.2.0.0")]
-	[JoinedSubclass(0, ExtendsType = typeof(Cysaren.DataModel.Actions.Action))]
+	[JoinedSubclass(0, ExtendsType = typeof(Action))]
 	[Key(1, Column = "Action_Id")]
-	public class ActionSetStatus : Cysaren.DataModel.Actions.Action, IProvideAssistance
+	public class ActionSetStatus : Action, IProvideAssistance
 	{
 		#region constants
 

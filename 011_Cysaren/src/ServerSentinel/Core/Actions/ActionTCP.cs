@@ -128,7 +128,7 @@ namespace Cysaren.ServerSentinel.Core.Actions
          XmlIgnore]
 		public virtual StringCollectionEx 											StringList {
 			get {
-				StringCollectionEx clist = new StringCollectionEx(Commands, new string[] { Environment.NewLine , Core.Resources.HttpSensor.CCRLFConversion , Core.Resources.HttpSensor.CCRConversion } , StringSplitOptions.None );
+				StringCollectionEx clist = new StringCollectionEx(Commands, new string[] { Environment.NewLine , Properties.Resources.CCRLFConversion , Properties.Resources.CCRConversion } , StringSplitOptions.None );
 				return clist;
 			}
 		}

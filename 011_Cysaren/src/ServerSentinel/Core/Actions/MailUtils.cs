@@ -73,7 +73,7 @@ namespace Cysaren.ServerSentinel.Core.Actions
 			}
 			else
 			{
-				fromMailbox = new Mail_t_Mailbox(null, Settings.Template.EmailFrom);
+				fromMailbox = new Mail_t_Mailbox(null, Configuration.Settings.Template.EmailFrom);
 			}
 			List<Mail_t_Mailbox> toList = new List<Mail_t_Mailbox>();
 			Mail_t_AddressList toAddressList = new Mail_t_AddressList();
@@ -121,17 +121,17 @@ namespace Cysaren.ServerSentinel.Core.Actions
 				mailMessage.Importance = pPriority.ToString();
 				mailMessage.Header.Add("Sensitivity: " + pSensitivity.ToString().Replace('_', '-'));
 				MeldeTec.AddMailContent(mailMessage, pBody, pBodyHtml);
-				bool noBackupHeader = Settings.Template.NoBackupHeader;
+				bool noBackupHeader = Configuration.Settings.Template.NoBackupHeader;
 				if (noBackupHeader)
 				{
 					mailMessage.Header.Add("X-MSMail-Priority: high");
 				}
-				bool noProcessHeader = Settings.Template.NoProcessHeader;
+				bool noProcessHeader = Configuration.Settings.Template.NoProcessHeader;
 				if (noProcessHeader)
 				{
 					mailMessage.Header.Add("X-From: " + pMailFrom);
 				}
-				bool generatorHeader = Settings.Template.GeneratorHeader;
+				bool generatorHeader = Configuration.Settings.Template.GeneratorHeader;
 				if (generatorHeader)
 				{
 					mailMessage.Header.Add("X-Mailer: Server Sentinel");
@@ -193,7 +193,7 @@ namespace Cysaren.ServerSentinel.Core.Actions
 									}
 								}
 							}
-							throw new SendMailFailedException(Resources.CouldNotResolveHostFor.FormatString(new object[]
+							throw new SendMailFailedException(Properties.Resources.CouldNotResolveHostFor.FormatString(new object[]
 							{
 								recipientMailbox.Address
 							}));

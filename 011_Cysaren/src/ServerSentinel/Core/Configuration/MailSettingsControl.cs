@@ -280,8 +280,8 @@ namespace Cysaren.ServerSentinel.Core.Configuration
                 //check sender
                 if(!MailHelpers.IsValidEmailAddressLumi(Sender))
                 {
-                    MessageBox.Show(Resources.MailSettingsControl_InvalidEmailAddressSender,
-                                    Resources.MailSettingsControl_InvalidEmailAddressCaption,
+                    MessageBox.Show(Properties.Resources.MailSettingsControl_InvalidEmailAddressSender,
+                                    Properties.Resources.MailSettingsControl_InvalidEmailAddressCaption,
                                     MessageBoxButtons.OK,
                                     MessageBoxIcon.Error);
                     return MailSendResult.Failed;
@@ -290,8 +290,8 @@ namespace Cysaren.ServerSentinel.Core.Configuration
                 //check recipients
                 if (!Recipient.All(MailHelpers.IsValidEmailAddressLumi))
                 {
-                    MessageBox.Show(Resources.MailSettingsControl_InvalidEmailAddressRecipients,
-                                    Resources.MailSettingsControl_InvalidEmailAddressCaption,
+                    MessageBox.Show(Properties.Resources.MailSettingsControl_InvalidEmailAddressRecipients,
+                                    Properties.Resources.MailSettingsControl_InvalidEmailAddressCaption,
                                     MessageBoxButtons.OK,
                                     MessageBoxIcon.Error);
                     return MailSendResult.Failed;
@@ -314,7 +314,7 @@ namespace Cysaren.ServerSentinel.Core.Configuration
                                         Recipient,
                                         null, // no cc
                                         null, // no bcc
-                                        Resources.MailConfigurationTestmail,
+                                        Properties.Resources.MailConfigurationTestmail,
                                         string.Empty,
                                         string.Empty,
                                         null,
@@ -325,8 +325,8 @@ namespace Cysaren.ServerSentinel.Core.Configuration
                                         UseSSL,
                                         UseTLS);
 
-                    MessageBox.Show(Resources.MailSendingWasSuccessful,
-                                    Resources.TestMailSent,
+                    MessageBox.Show(Properties.Resources.MailSendingWasSuccessful,
+                                    Properties.Resources.TestMailSent,
                                     MessageBoxButtons.OK,
                                     MessageBoxIcon.Information);
                     return MailSendResult.Success;
@@ -337,8 +337,8 @@ namespace Cysaren.ServerSentinel.Core.Configuration
                     // its message appended on a new line. The test then returns Failed.
                     cLogger.Error("Fail of sending test mail", e);
 
-                    MessageBox.Show(Resources.MailCouldNotBeSend + Environment.NewLine + e.Message,
-                                    Resources.SendTestmailFailed,
+                    MessageBox.Show(Properties.Resources.MailCouldNotBeSend + Environment.NewLine + e.Message,
+                                    Properties.Resources.SendTestmailFailed,
                                     MessageBoxButtons.OK,
                                     MessageBoxIcon.Error);
                     return MailSendResult.Failed;

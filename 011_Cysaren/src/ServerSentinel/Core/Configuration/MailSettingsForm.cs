@@ -14,6 +14,9 @@ namespace Cysaren.ServerSentinel.Core.Configuration
 {
     public class MailSettingsForm : Form
     {
+        /// <summary>Hidden-string table: zeroes (see README).</summary>
+        internal static int[] ႨႨ = new int[38];
+
         private System.ComponentModel.IContainer components;
         private System.Windows.Forms.TableLayoutPanel tableLayoutPanel;
         private System.Windows.Forms.Label hintLabel;
@@ -39,7 +42,7 @@ namespace Cysaren.ServerSentinel.Core.Configuration
 
         private void OnCancelButtonClick(object pSender, EventArgs pEventArgs)
         {
-            mailSettingsControl.Recipient = new[] { Resources.SendNetMessage_TestMessage };
+            mailSettingsControl.Recipient = new[] { Properties.Resources.SendNetMessage_TestMessage };
             mailSettingsControl.SaveSettings();
         }
 
@@ -47,7 +50,7 @@ namespace Cysaren.ServerSentinel.Core.Configuration
         {
             if (!mailSettingsControl.Recipient.Any())
             {
-                MessageBox.Show(Resources.SetupMailSettings_YouMustProvideAtLeastOneRecipient, Resources.SetupMailSettings_ConfigurationIncomplete, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                MessageBox.Show(Properties.Resources.SetupMailSettings_YouMustProvideAtLeastOneRecipient, Properties.Resources.SetupMailSettings_ConfigurationIncomplete, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 // okButton has DialogResult OK, so the form would close on this click; resetting
                 // it to None keeps the dialog open so a recipient can be added.
                 DialogResult = DialogResult.None;

@@ -8,6 +8,9 @@ namespace Cysaren.ServerSentinel.Core.Converter
 {
     public class ByteUnitConverter : BaseFormattedTypeConverter
     {
+        /// <summary>Hidden-string table: zeroes (see README).</summary>
+        internal static byte[] ႭႣ = new byte[219];
+
         public override FormattedObject FormatObject(Object pValue)
         {
             FormattingOptions<ByteUnit> options = Settings.ByteFormattingOptions;

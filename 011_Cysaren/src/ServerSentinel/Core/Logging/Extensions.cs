@@ -10,6 +10,9 @@ namespace Cysaren.ServerSentinel.Core.Logging
 	/// </summary>
 	public static class Extensions
 	{
+		/// <summary>Hidden-string table: zeroes (see README).</summary>
+		internal static char[] ႠႥ = new char[180];
+
 		#region Public methods
 
 		/// <summary>

@@ -148,19 +148,19 @@ namespace Cysaren.ServerSentinel.Core.Logging
 			DebugAppender debug = CreateDebugAppender();
 
 			{
-				RollingFileAppender file = CreateFileAppender(Path.Combine(GuiLogPath, cFileNameGui), Settings.Gui.Log.CommonLogFileSize, Settings.Gui.Log.CommonLogBackups);
-				CommonLogger.Level = Extensions.AsLog4NetLevel(Settings.Gui.Log.CommonLogLevel);
+				RollingFileAppender file = CreateFileAppender(Path.Combine(GuiLogPath, cFileNameGui), Configuration.Settings.Gui.Log.CommonLogFileSize, Configuration.Settings.Gui.Log.CommonLogBackups);
+				CommonLogger.Level = Extensions.AsLog4NetLevel(Configuration.Settings.Gui.Log.CommonLogLevel);
 				CommonLogger.AddAppender(file);
 				CommonLogger.AddAppender(debug);
 			}
 
 
 			{
-				RollingFileAppender file = CreateFileAppender(Path.Combine(GuiLogPath, cFileNameGuiHibernate), Settings.Gui.Log.NHibernateLogFileSize, Settings.Gui.Log.NHibernateLogBackups);
-				NHibernateLogger.Level = Extensions.AsLog4NetLevel(Settings.Gui.Log.NHibernateLogLevel);
+				RollingFileAppender file = CreateFileAppender(Path.Combine(GuiLogPath, cFileNameGuiHibernate), Configuration.Settings.Gui.Log.NHibernateLogFileSize, Configuration.Settings.Gui.Log.NHibernateLogBackups);
+				NHibernateLogger.Level = Extensions.AsLog4NetLevel(Configuration.Settings.Gui.Log.NHibernateLogLevel);
 				NHibernateLogger.AddAppender(file);
 
-				NHibernateSqlLogger.Level = Extensions.AsLog4NetLevel(Settings.Gui.Log.NHibernateSqlLogLevel);
+				NHibernateSqlLogger.Level = Extensions.AsLog4NetLevel(Configuration.Settings.Gui.Log.NHibernateSqlLogLevel);
 			}
 
 			Hierarchy.Configured = true;
@@ -171,19 +171,19 @@ namespace Cysaren.ServerSentinel.Core.Logging
 			DebugAppender debug = CreateDebugAppender();
 
 			{
-				RollingFileAppender file = CreateFileAppender(Path.Combine(ServiceLogPath, cFileNameService), Settings.Service.Log.CommonLogFileSize, Settings.Service.Log.CommonLogBackups);
-				CommonLogger.Level = Extensions.AsLog4NetLevel(Settings.Service.Log.CommonLogLevel);
+				RollingFileAppender file = CreateFileAppender(Path.Combine(ServiceLogPath, cFileNameService), Configuration.Settings.Service.Log.CommonLogFileSize, Configuration.Settings.Service.Log.CommonLogBackups);
+				CommonLogger.Level = Extensions.AsLog4NetLevel(Configuration.Settings.Service.Log.CommonLogLevel);
 				CommonLogger.AddAppender(file);
 				CommonLogger.AddAppender(debug);
 			}
 
 
 			{
-				RollingFileAppender file = CreateFileAppender(Path.Combine(ServiceLogPath, cFileNameServiceHibernate), Settings.Service.Log.NHibernateLogFileSize, Settings.Service.Log.NHibernateLogBackups);
-				NHibernateLogger.Level = Extensions.AsLog4NetLevel(Settings.Service.Log.NHibernateLogLevel);
+				RollingFileAppender file = CreateFileAppender(Path.Combine(ServiceLogPath, cFileNameServiceHibernate), Configuration.Settings.Service.Log.NHibernateLogFileSize, Configuration.Settings.Service.Log.NHibernateLogBackups);
+				NHibernateLogger.Level = Extensions.AsLog4NetLevel(Configuration.Settings.Service.Log.NHibernateLogLevel);
 				NHibernateLogger.AddAppender(file);
 
-				NHibernateSqlLogger.Level = Extensions.AsLog4NetLevel(Settings.Service.Log.NHibernateSqlLogLevel);
+				NHibernateSqlLogger.Level = Extensions.AsLog4NetLevel(Configuration.Settings.Service.Log.NHibernateSqlLogLevel);
 			}
 
 			Hierarchy.Configured = true;

@@ -73,6 +73,16 @@ namespace Cysaren.ServerSentinel.Core.Management
             throw new InvalidOperationException("The requested property is not present in the management object.");
         }
 
+        /// <summary>
+        /// Gets the value of the property named like the calling property, converted to <paramref name="pType"/>.
+        /// </summary>
+        protected object
+        GetValue(Type pType, [System.Runtime.CompilerServices.CallerMemberName] string pPropertyName = null)
+        {
+            object wValue = GetValue(pPropertyName);
+            return wValue == null || pType.IsInstanceOfType(wValue) ? wValue : Convert.ChangeType(wValue, pType, CultureInfo.InvariantCulture);
+        }
+
         protected static void
         ThrowExceptionOnError(IDictionary<string, object> pResultDictionary)
         {

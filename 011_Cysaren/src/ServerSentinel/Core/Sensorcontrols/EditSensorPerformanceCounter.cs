@@ -115,7 +115,7 @@ namespace Cysaren.ServerSentinel.Core.Sensorcontrols
                                     if (task.IsFaulted)
                                     {
                                         var message =
-                                            Resources.ErrorMessage_AnErrorOccurredWhileTryingToConnectToHost.
+                                            Properties.Resources.ErrorMessage_AnErrorOccurredWhileTryingToConnectToHost.
                                                 FormatString(machineName) + Environment.NewLine +
                                             task.Exception.InnerException.Message;
                                         MessageBox.Show(this, message, String.Empty, MessageBoxButtons.OK,

@@ -33,7 +33,7 @@ namespace Cysaren.ServerSentinel.Core.Sensors
     private const string cQueryType = "QueryType";
     private const string cServerIps = "ServerIps";
     internal static char[] cSplitChars = new char[2] { ';', ',' };
-    private string m_QueryText = Cysaren.ServerSentinel.Core.Resources.Resources.DnsSensorQueryTextDefaultValue;
+    private string m_QueryText = Properties.Resources.DnsSensorQueryTextDefaultValue;
     private DNS_QType m_QueryType = DNS_QType.A;
     private string m_ServerIps;
     private string[] m_SettingsHints = new string[0];

@@ -29,7 +29,7 @@ namespace Cysaren.ServerSentinel.Core.Sensors
 {
 	[SensorEditor(typeof (EditSensorDisk))]
 	[SentinelObject(Group = SensorGroupEnum.Harddisk, HelpUrl = "Sensors_DiskspaceSensor.html")]
-	[Key(1, Column = "Sensor_Id")]
+	[NHibernate.Mapping.Attributes.Key(1, Column = "Sensor_Id")]
 	[JoinedSubclass(0, ExtendsType = typeof (Sensor))]
 	public class DiskSensor : Sensor, IProvideInitialSetup
 	{

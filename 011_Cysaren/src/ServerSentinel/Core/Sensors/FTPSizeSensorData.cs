@@ -12,7 +12,7 @@ using Cysaren.DataModel.Service;
 using Cysaren.ExtensionMethods;
 using Cysaren.ServerSentinel.Core.Converter;
 using Cysaren.TemplateEngine;
-using LantaTra;
+using Cysaren.Utils;
 
 using NHibernate;
 using NHibernate.Linq;

@@ -76,8 +76,8 @@ namespace Cysaren.ServerSentinel.Core.Sensors
 		{
 			var condition = new ConditionRelation();
 
-			condition.Name = Resources.FileSensorDefaultCondition;
-			condition.Description = String.Format(CultureInfo.CurrentCulture, Resources.CommonDefaultConditionFor, Name, GetType().Name);
+			condition.Name = Properties.Resources.FileSensorDefaultCondition;
+			condition.Description = String.Format(CultureInfo.CurrentCulture, Properties.Resources.CommonDefaultConditionFor, Name, GetType().Name);
 
 			//arbitrary default value: send mail if size is greater than 100 MB
 			condition.PropertyName = "Size";
@@ -109,7 +109,7 @@ namespace Cysaren.ServerSentinel.Core.Sensors
 		{
 			var filePath = UncPath;
 			if (String.IsNullOrEmpty(filePath))
-				return new CheckResult(Resources.InvalidMachineName, SensorStatus.WARNING);
+				return new CheckResult(Properties.Resources.InvalidMachineName, SensorStatus.WARNING);
 
 			try
 			{
@@ -134,7 +134,7 @@ namespace Cysaren.ServerSentinel.Core.Sensors
 			}
 			catch (FileNotFoundException fileNotFound)
 			{
-				return new CheckResult(Resources.FileNotFound, fileNotFound, SensorStatus.ERROR);
+				return new CheckResult(Properties.Resources.FileNotFound, fileNotFound, SensorStatus.ERROR);
 			}
 			catch (OutOfMemoryException outOfMemoryEx)
 			{
@@ -170,7 +170,7 @@ namespace Cysaren.ServerSentinel.Core.Sensors
 					|| IsPropertyUsed((FileSensorData fsd) => fsd.ContentBytes)
 					|| IsPropertyUsed((FileSensorData fsd) => fsd.MD5Checksum))
 				{
-					logger.WarnFormat(Resources.Sensor_UnableToOpenFileForReading, filePath);
+					logger.WarnFormat(Properties.Resources.Sensor_UnableToOpenFileForReading, filePath);
 					return new CheckResult(ioException.Message, SensorStatus.ERROR);
 				}
 			}
@@ -181,8 +181,8 @@ namespace Cysaren.ServerSentinel.Core.Sensors
 		[Description("Migrates the database schema to the most current version")]
 		public static void MigrateSchema(IConfigureNHibernate pIConfigureNHibernate, NHibernate.ISession pSession)
 		{
-			pIConfigureNHibernate.CreateIfNotExists(pSession, nameof(FileSensorData).ToLowerInvariant(), Resources.FileSensorPropertyContentBytes, new NHibernate.SqlTypes.SqlType(System.Data.DbType.Binary));
-			pIConfigureNHibernate.CreateIfNotExists(pSession, typeof(ActionNotificationNetSend).Name, Resources.CommandButtonOk, new NHibernate.SqlTypes.SqlType(System.Data.DbType.Boolean));
+			pIConfigureNHibernate.CreateIfNotExists(pSession, nameof(FileSensorData).ToLowerInvariant(), Properties.Resources.FileSensorPropertyContentBytes, new NHibernate.SqlTypes.SqlType(System.Data.DbType.Binary));
+			pIConfigureNHibernate.CreateIfNotExists(pSession, typeof(ActionNotificationNetSend).Name, Properties.Resources.CommandButtonOk, new NHibernate.SqlTypes.SqlType(System.Data.DbType.Boolean));
 		}
 
 		[Browsable(false)]
@@ -222,14 +222,14 @@ namespace Cysaren.ServerSentinel.Core.Sensors
 				if (ScanPath == null)
 				{
 					status = SettingsStatus.Invalid;
-					new_SettingsHints.Add(Resources.FileSensorInvalidPath);
+					new_SettingsHints.Add(Properties.Resources.FileSensorInvalidPath);
 				}
 
 				Uri uri;
 				if (!Uri.TryCreate(ScanPath, UriKind.Absolute, out uri))
 				{
 					status = SettingsStatus.Invalid;
-					new_SettingsHints.Add(Resources.FileSensorInvalidPath);
+					new_SettingsHints.Add(Properties.Resources.FileSensorInvalidPath);
 				}
 				m_SettingsHints = new_SettingsHints.ToArray();
 				if (status == SettingsStatus.Valid)
@@ -279,8 +279,8 @@ namespace Cysaren.ServerSentinel.Core.Sensors
 		{
 			get
 			{
-				return string.Format(CultureInfo.CurrentCulture, Resources.FileSensorInformation,
-					ScanPath ?? Resources.CommonUnspecifiedValue);
+				return string.Format(CultureInfo.CurrentCulture, Properties.Resources.FileSensorInformation,
+					ScanPath ?? Properties.Resources.CommonUnspecifiedValue);
 			}
 		}
 

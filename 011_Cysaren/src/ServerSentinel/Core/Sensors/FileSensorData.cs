@@ -11,7 +11,7 @@ using Cysaren.DataModel.ListView;
 using Cysaren.DataModel.Service;
 using Cysaren.ExtensionMethods;
 using Cysaren.TemplateEngine;
-using LantaTra;
+using Cysaren.Utils;
 
 using NHibernate;
 using NHibernate.Linq;

@@ -27,7 +27,6 @@ using Cysaren.DataModel.Utils;
 using Cysaren.DataModel.Utils.Enums;
 using Cysaren.ExtensionMethods;
 using Cysaren.Net;
-using Cysaren.Security;
 using Cysaren.ServerSentinel.Core.Configuration;
 using Cysaren.ServerSentinel.Core.Converter;
 using Cysaren.ServerSentinel.Core.Group;

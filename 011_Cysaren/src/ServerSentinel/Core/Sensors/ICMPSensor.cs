@@ -92,8 +92,8 @@ namespace Cysaren.ServerSentinel.Core.Sensors
     [TemplateEngineSource("Information", "Sensor")]
     public override string Information
     {
-      get { return string.Format(CultureInfo.CurrentCulture, Resources.ICMPSensorInformation,
-                                 RemoteHost ?? Resources.CommonUnspecifiedValue); }
+      get { return string.Format(CultureInfo.CurrentCulture, Properties.Resources.ICMPSensorInformation,
+                                 RemoteHost ?? Properties.Resources.CommonUnspecifiedValue); }
     }
 
     #region StopWatch
@@ -217,7 +217,7 @@ namespace Cysaren.ServerSentinel.Core.Sensors
           {}
           else
           {
-            hints.Add (Resources.ICMPSensorSettingsInvalidRemoteHost);
+            hints.Add (Properties.Resources.ICMPSensorSettingsInvalidRemoteHost);
             result = SettingsStatus.Invalid;
           }
         }
@@ -247,8 +247,8 @@ namespace Cysaren.ServerSentinel.Core.Sensors
     {
       ConditionRelation result;
       result = new ConditionRelation ();
-      result.Name = Resources.CommonDefaultConditionNameICMPSensor;
-      result.Description = string.Format (CultureInfo.CurrentCulture, Resources.CommonDefaultConditionFor, Name,
+      result.Name = Properties.Resources.CommonDefaultConditionNameICMPSensor;
+      result.Description = string.Format (CultureInfo.CurrentCulture, Properties.Resources.CommonDefaultConditionFor, Name,
                                           GetType ().Name);
       result.PropertyName = cAnswerPackagesPercentage;
       result.Operator = ConditionOperator.GREATER;
@@ -274,7 +274,7 @@ namespace Cysaren.ServerSentinel.Core.Sensors
     public override CheckResult Check ()
     {
       if (NumSamples is 0)
-        return new CheckResult (Resources.NumberOfSamplesIsSetTo0, SensorStatus.WARNING);
+        return new CheckResult (Properties.Resources.NumberOfSamplesIsSetTo0, SensorStatus.WARNING);
 
       ICMPSensorData data = (ICMPSensorData) SensorData;
       // Resolve the dns name and get the ip address of the peer
@@ -293,7 +293,7 @@ namespace Cysaren.ServerSentinel.Core.Sensors
         }
         catch (SocketException e)
         {
-          return new CheckResult(string.Format(CultureInfo.CurrentCulture, Resources.ICMPSensorHostNotFound, RemoteHost), e, SensorStatus.WARNING);
+          return new CheckResult(string.Format(CultureInfo.CurrentCulture, Properties.Resources.ICMPSensorHostNotFound, RemoteHost), e, SensorStatus.WARNING);
         }
       }
       var endpoint = new IPEndPoint(hostEntry.AddressList[0], 0);
@@ -403,7 +403,7 @@ namespace Cysaren.ServerSentinel.Core.Sensors
       packetsize = Serialize (packet, icmpPacketBuffer, messagePacketSize, pingData);
       if (packetsize == SOCKET_ERROR)
       {
-        throw new SensorCheckException (Resources.ICMPSensorSerializationOfTheIcmpPacketError);
+        throw new SensorCheckException (Properties.Resources.ICMPSensorSerializationOfTheIcmpPacketError);
       }
 
       // Prepare data from message which will be received in case of ICMP ECHO reply
@@ -431,7 +431,7 @@ namespace Cysaren.ServerSentinel.Core.Sensors
       packetsize = Serialize (packet, sendbuf, messagePacketSize, pingData);
       if (packetsize == SOCKET_ERROR)
       {
-        throw new SensorCheckException (Resources.ICMPSensorSerializationOfTheIcmpPacketError);
+        throw new SensorCheckException (Properties.Resources.ICMPSensorSerializationOfTheIcmpPacketError);
       }
 
       m_Stopwatch.Reset ();
@@ -457,7 +457,7 @@ namespace Cysaren.ServerSentinel.Core.Sensors
           ret = pSocket.Send (sendbuf, messagePacketSize, SocketFlags.None);
           if (ret == SOCKET_ERROR)
           {
-            throw new SensorCheckException (Resources.ICMPSensorSocketError);
+            throw new SensorCheckException (Properties.Resources.ICMPSensorSocketError);
           }
           var receiveBuffer = new byte[256];
           ret = 0;
@@ -493,12 +493,12 @@ namespace Cysaren.ServerSentinel.Core.Sensors
         {
           pIcmpSensorData.LostPackages++;
         }
-        throw new SensorCheckException (string.Format (CultureInfo.CurrentCulture, Resources.ICMPSensorSocketException, socketException.Message), socketException);
+        throw new SensorCheckException (string.Format (CultureInfo.CurrentCulture, Properties.Resources.ICMPSensorSocketException, socketException.Message), socketException);
       }
       catch (SecurityException securityException)
       {
         throw new SensorCheckException 
-          (string.Format(CultureInfo.CurrentCulture, Resources.ICMPSensorSocketSecurityException, securityException.Message), 
+          (string.Format(CultureInfo.CurrentCulture, Properties.Resources.ICMPSensorSocketSecurityException, securityException.Message), 
           securityException);
       }
     }

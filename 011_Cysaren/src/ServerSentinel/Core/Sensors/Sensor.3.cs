@@ -10,7 +10,6 @@ using System.Collections.Specialized;
 using NHibernate;
 using NHibernate.Mapping.Attributes;
 
-using JamUtils.Exceptions;
 
 using log4net;
 

@@ -222,7 +222,7 @@ namespace Cysaren.ServerSentinel.Core.Sensors
                   else
                   {
                      result += string.Format( CultureInfo.CurrentCulture, 
-                                 Cysaren.ServerSentinel.Core.Resources.Sensor.SensorCheckIntervalTemplateMillis, 
+                                 Properties.Resources.Sensor_CheckInterval_ValueMilliseconds, 
                                  CheckIntervalMillis );
                   }
 

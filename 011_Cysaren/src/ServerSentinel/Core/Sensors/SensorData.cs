@@ -16,7 +16,6 @@ using Cysaren.DataModel.Management;
 using Cysaren.DataModel.Database;
 using Cysaren.Utils;
 using Cysaren.ServerSentinel.Core.Converter;
-using Cysaren.Exceptions;
 using Cysaren.ExtensionMethods;
 
 using NHibernate.Criterion;
@@ -28,7 +27,6 @@ using Cysaren.ServerSentinel.Core.Utils;
 using Cysaren.Forms;
 using Cysaren.DataModel.Interfaces;
 using Cysaren.TemplateEngine;
-using Cysaren.ListView;
 using Cysaren.DataModel.ListView;
 using Cysaren.ServerSentinel.Core.Properties;
 using Cysaren.DataModel.Editors;
@@ -51,6 +49,7 @@ namespace Cysaren.ServerSentinel.Core.Sensors
         protected const string cResxIcon_Book       = cSensorDataIcon;
         protected const string ContextSensorData    = cSensorDataGroup;
         public const string cSensorDataName         = cSensorDataGroup;
+        protected const string cSourceName          = cSensorDataGroup;
 
         #endregion
 

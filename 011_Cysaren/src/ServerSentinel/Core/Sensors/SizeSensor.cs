@@ -88,9 +88,9 @@ namespace Cysaren.ServerSentinel.Core.Sensors
     {
       get
       {
-        return string.Format(CultureInfo.CurrentCulture, Resources.SizeSensorInformation,
-          ScanPath ?? Resources.CommonUnspecifiedValue,
-          Host ?? Resources.CommonUnspecifiedValue);
+        return string.Format(CultureInfo.CurrentCulture, Properties.Resources.SizeSensorInformation,
+          ScanPath ?? Properties.Resources.CommonUnspecifiedValue,
+          Host ?? Properties.Resources.CommonUnspecifiedValue);
       }
     }
 

@@ -99,12 +99,12 @@ namespace Cysaren.ServerSentinel.Core.Sensors
         }
 
         SettingsStatus lSettingsValid = SettingsStatus.Valid;
-        String lRegEx = Resources.SocketSensorSettingsValidIP;
+        String lRegEx = Properties.Resources.SocketSensorSettingsValidIP;
 
         // Check whether the remote IP address was set
         if (this.RemoteIp == null)
         {
-          lTempHintList.Add(Resources.SocketSensorSettingsInvalidIP);
+          lTempHintList.Add(Properties.Resources.SocketSensorSettingsInvalidIP);
           lSettingsValid = SettingsStatus.Invalid;
         }
         else if (Regex.IsMatch(this.RemoteIp, lRegEx))
@@ -116,7 +116,7 @@ namespace Cysaren.ServerSentinel.Core.Sensors
             var lSplitAddress = this.RemoteIp.Split('.');
             if (lSplitAddress.Length != 4)
             {
-              lTempHintList.Add(Resources.SocketSensorSettingsInvalidIP);
+              lTempHintList.Add(Properties.Resources.SocketSensorSettingsInvalidIP);
               lSettingsValid = SettingsStatus.Invalid;
             }
             else
@@ -126,13 +126,13 @@ namespace Cysaren.ServerSentinel.Core.Sensors
                 Int32 lNumericSegment;
                 if (!Int32.TryParse(lSplitAddress[i], out lNumericSegment))
                 {
-                  lTempHintList.Add(Resources.SocketSensorSettingsInvalidIP);
+                  lTempHintList.Add(Properties.Resources.SocketSensorSettingsInvalidIP);
                   lSettingsValid = SettingsStatus.Invalid;
                 }
                 else if (Convert.ToInt32(lSplitAddress[i], CultureInfo.CurrentCulture) < 0
                   || Convert.ToInt32(lSplitAddress[i], CultureInfo.CurrentCulture) > 255)
                 {
-                  lTempHintList.Add(Resources.SocketSensorSettingsInvalidIP);
+                  lTempHintList.Add(Properties.Resources.SocketSensorSettingsInvalidIP);
                   lSettingsValid = SettingsStatus.Invalid;
                 }
               }
@@ -140,12 +140,12 @@ namespace Cysaren.ServerSentinel.Core.Sensors
           }
           catch (ArgumentOutOfRangeException)
           {
-            lTempHintList.Add(Resources.SocketSensorSettingsInvalidIP);
+            lTempHintList.Add(Properties.Resources.SocketSensorSettingsInvalidIP);
             lSettingsValid = SettingsStatus.Invalid;
           }
           catch (NullReferenceException)
           {
-            lTempHintList.Add(Resources.SocketSensorSettingsInvalidIP);
+            lTempHintList.Add(Properties.Resources.SocketSensorSettingsInvalidIP);
             lSettingsValid = SettingsStatus.Invalid;
           }
         }
@@ -170,7 +170,7 @@ namespace Cysaren.ServerSentinel.Core.Sensors
 
           if (!lIsNetBiosHostName)
           {
-            if (Resources.SocketSensorRemoteHostValidIP.Equals(this.RemoteIp, StringComparison.OrdinalIgnoreCase))
+            if (Properties.Resources.SocketSensorRemoteHostValidIP.Equals(this.RemoteIp, StringComparison.OrdinalIgnoreCase))
             {
               lIsNetBiosHostName = true;
             }
@@ -191,7 +191,7 @@ namespace Cysaren.ServerSentinel.Core.Sensors
               IPAddress lAddress;
               if (!IPAddress.TryParse(this.RemoteIp, out lAddress))
               {
-                lTempHintList.Add(Resources.ICMPSensorSettingsInvalidRemoteHost);
+                lTempHintList.Add(Properties.Resources.ICMPSensorSettingsInvalidRemoteHost);
                 lSettingsValid = SettingsStatus.Invalid;
               }
             }
@@ -224,8 +224,8 @@ namespace Cysaren.ServerSentinel.Core.Sensors
     /// </summary>
     public virtual void SetupInitialValues()
     {
-      RemoteIp = Resources.SocketSensorDefaultIp;
-      RemotePort = Convert.ToInt32(Resources.SocketSensorDefaultPort, CultureInfo.CurrentCulture);
+      RemoteIp = Properties.Resources.SocketSensorDefaultIp;
+      RemotePort = Convert.ToInt32(Properties.Resources.SocketSensorDefaultPort, CultureInfo.CurrentCulture);
     }
 
     /// <summary>

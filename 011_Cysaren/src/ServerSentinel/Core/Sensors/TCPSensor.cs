@@ -14,7 +14,6 @@ using Cysaren.DataModel.Attributes;
 using Cysaren.DataModel.Interfaces;
 using Cysaren.DataModel.ListView;
 using Cysaren.TemplateEngine;
-using Cysaren.TemplateEngine.Templates.TemplateTypes;
 using NHibernate;
 using NHibernate.Mapping.Attributes;
 using NHibernate.SqlTypes;

@@ -18,6 +18,9 @@ namespace Cysaren.ServerSentinel.Core.Sensors
   [Key(1, Column = "SocketSensorData_Id")]
   public class TCPSensorData : SocketSensorData
   {
+      /// <summary>Hidden-string table: zeroes (see README).</summary>
+      internal static char[] ႠႭ = new char[150];
+
     #region Member variables
 
     /// <summary>

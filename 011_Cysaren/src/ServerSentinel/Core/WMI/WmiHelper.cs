@@ -33,7 +33,7 @@ namespace Cysaren.ServerSentinel.Core.WMI
 				throw new ArgumentNullException("pNamespacePath");
 
 			// Remove host name or ip address back slashes.
-			if (pHost.StartsWith(Resources.SlashSlash, StringComparison.Ordinal))
+			if (pHost.StartsWith(Properties.Resources.SlashSlash, StringComparison.Ordinal))
 				pHost = pHost.Substring(2);
 
 			// Create a management scope.
@@ -182,7 +182,7 @@ namespace Cysaren.ServerSentinel.Core.WMI
 			{
 				connection.Username = pUsername;
 				connection.Password = pPassword;
-				connection.Authority = Resources.NTLM_NONE;
+				connection.Authority = Properties.Resources.NTLM_NONE;
 			}
 
 			var scope = new ManagementScope(pUncHost + pManagementPath, connection);
@@ -209,7 +209,7 @@ namespace Cysaren.ServerSentinel.Core.WMI
 				connection.Password = pPassword;
 
 				if (string.IsNullOrEmpty(pDomain) == false)
-					connection.Authority = Resources.NTLM + pDomain;
+					connection.Authority = Properties.Resources.NTLM + pDomain;
 			}
 
 			return new ManagementScope(pHost + pManagementPath, connection);
@@ -241,7 +241,7 @@ namespace Cysaren.ServerSentinel.Core.WMI
 				}
 
 				if (string.IsNullOrEmpty(pDomain) == false)
-					connection.Authority = Resources.NTLM + pDomain;
+					connection.Authority = Properties.Resources.NTLM + pDomain;
 			}
 
 			var managementPath = new ManagementPath { Server = pHost, NamespacePath = pNamespacePath };
@@ -265,7 +265,7 @@ namespace Cysaren.ServerSentinel.Core.WMI
 
 			string whereClause = string.IsNullOrEmpty(pWhereClause) == false ? " WHERE " + pWhereClause : "";
 
-			var query = new ObjectQuery(string.Format(CultureInfo.InvariantCulture, "SELECT {0} FROM {1}{2}", pProperties.Any() ? pProperties.ToString(Resources.Comma) : Resources.Star, pFromClass, whereClause));
+			var query = new ObjectQuery(string.Format(CultureInfo.InvariantCulture, "SELECT {0} FROM {1}{2}", pProperties.Any() ? pProperties.ToString(Properties.Resources.Comma) : Properties.Resources.Star, pFromClass, whereClause));
 			return ExecuteQuery(query, pProperties, false);
 		}
 
@@ -346,7 +346,7 @@ namespace Cysaren.ServerSentinel.Core.WMI
 
 			string whereClause = string.IsNullOrEmpty(pWhereClause) == false ? " WHERE " + pWhereClause : "";
 
-			var query = new ObjectQuery(string.Format(CultureInfo.InvariantCulture, "SELECT {0} FROM {1}{2}",  pProperties.Any() ? pProperties.ToString(Resources.Comma) : Resources.Star, pFromClass, whereClause));
+			var query = new ObjectQuery(string.Format(CultureInfo.InvariantCulture, "SELECT {0} FROM {1}{2}",  pProperties.Any() ? pProperties.ToString(Properties.Resources.Comma) : Properties.Resources.Star, pFromClass, whereClause));
 			var resultSets = ExecuteQuery(query, pProperties, true);
 
 			if (resultSets.Any() == false) return null;

@@ -1,10 +1,12 @@
 using Cysaren.ServerSentinel.Core.Configuration;
-using Cysaren.ServerSentinel.GUI.Properties;
 
 namespace Cysaren.ServerSentinel.GUI.HelperForms
 {
     public static class SplashScreenHelper
     {
+        /// <summary>Hidden-string table: zeroes (see README).</summary>
+        internal static byte[] ႨႤ = new byte[309];
+
         public static int ProgressBarMaxValue
         {
             get 

@@ -21,7 +21,7 @@ namespace Cysaren.ServerSentinel.GUI.UserControls
   {
 		private static readonly ILog logger = LogManager.GetLogger(typeof (UserControlDatabaseConfig));
 
-	  private Configuration[] DatabaseConfigurations;
+	  private DataModel.DbSettings.Configuration[] DatabaseConfigurations;
 	  private int m_InitiallySelectedConfigurationIndex;
 	  private IConfigureDbSettings m_SelectedSettingsConfigurator;
 
@@ -61,7 +61,7 @@ namespace Cysaren.ServerSentinel.GUI.UserControls
 	  /// If there is nothing set, the return will be "null".
 	  /// </summary>
 	  [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-	  public Configuration CurrentConfiguration
+	  public DataModel.DbSettings.Configuration CurrentConfiguration
 	  {
 		  get
 		  {
@@ -283,7 +283,7 @@ namespace Cysaren.ServerSentinel.GUI.UserControls
 	  /// <remarks>
 	  /// Falls bei Aufruf gerade eine profiländerung ist, wird die Datenbank der Auswahl als genutzte zurückgegeben!
 	  /// </remarks>
-	  protected Configuration SelectedConfiguration
+	  protected DataModel.DbSettings.Configuration SelectedConfiguration
 	  {
 		  get { return comboBoxSelectDatabase.SelectedItem as Configuration; }
 	  }

@@ -123,7 +123,7 @@ namespace Cysaren.ServerSentinel.GUI.dbsettings
             }
         }
 
-        public bool SettingsChanged(Configuration pConfiguration)
+        public bool SettingsChanged(DataModel.DbSettings.Configuration pConfiguration)
         {
             ConfigurationMsSQL lConfiguration = pConfiguration as ConfigurationMsSQL;
 
@@ -174,7 +174,7 @@ namespace Cysaren.ServerSentinel.GUI.dbsettings
 
         private ConfigurationMsSQL m_Configuration = null;
 
-        public void ShowDbSettingsOf(Configuration pConfiguration)
+        public void ShowDbSettingsOf(DataModel.DbSettings.Configuration pConfiguration)
         {
             ConfigurationMsSQL lConfiguration = pConfiguration as ConfigurationMsSQL;
 
@@ -202,7 +202,7 @@ namespace Cysaren.ServerSentinel.GUI.dbsettings
             textBoxPassword.Text = lConfiguration.Password;
         }
 
-        public void ApplyDbSettings(Configuration pConfiguration)
+        public void ApplyDbSettings(DataModel.DbSettings.Configuration pConfiguration)
         {
             ConfigurationMsSQL lConfiguration = pConfiguration as ConfigurationMsSQL;
 
@@ -220,7 +220,7 @@ namespace Cysaren.ServerSentinel.GUI.dbsettings
             lConfiguration.Password = textBoxPassword.Text;
         }
 
-        public void ApplyDbSettingsFailed(Configuration pConfiguration)
+        public void ApplyDbSettingsFailed(DataModel.DbSettings.Configuration pConfiguration)
         {
             ConfigurationMsSQL lConfiguration = pConfiguration as ConfigurationMsSQL;
 

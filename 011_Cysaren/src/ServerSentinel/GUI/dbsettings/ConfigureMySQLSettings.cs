@@ -130,7 +130,7 @@ namespace Cysaren.ServerSentinel.GUI.dbsettings
             }
         }
 
-        public bool SettingsChanged(Configuration pConfiguration)
+        public bool SettingsChanged(DataModel.DbSettings.Configuration pConfiguration)
         {
             var configurationMySQL = pConfiguration as ConfigurationMySQL;
             if (configurationMySQL == null)
@@ -157,7 +157,7 @@ namespace Cysaren.ServerSentinel.GUI.dbsettings
             return !configurationMySQL.Password.Equals(textBoxPassword.Text, StringComparison.Ordinal);
         }
 
-        public void ShowDbSettingsOf(Configuration pConfiguration)
+        public void ShowDbSettingsOf(DataModel.DbSettings.Configuration pConfiguration)
         {
             ConfigurationMySQL configuration = pConfiguration as ConfigurationMySQL;
             if (configuration == null)
@@ -180,7 +180,7 @@ namespace Cysaren.ServerSentinel.GUI.dbsettings
             textBoxPassword.Text = configuration.Password;
         }
 
-        public void ApplyDbSettings(Configuration pConfiguration)
+        public void ApplyDbSettings(DataModel.DbSettings.Configuration pConfiguration)
         {
             ConfigurationMySQL configurationMySQL = pConfiguration as ConfigurationMySQL;
             if (configurationMySQL == null)
@@ -194,7 +194,7 @@ namespace Cysaren.ServerSentinel.GUI.dbsettings
             configurationMySQL.Password = textBoxPassword.Text;
         }
 
-        public void ApplyDbSettingsFailed(Configuration pConfiguration)
+        public void ApplyDbSettingsFailed(DataModel.DbSettings.Configuration pConfiguration)
         {
             ConfigurationMySQL configurationMySQL = pConfiguration as ConfigurationMySQL;
             if (configurationMySQL == null)

@@ -1,0 +1,18 @@
+// Interfaces that mark what a sentinel object does; the code tests for them and calls no members through them.
+namespace Cysaren.DataModel.Interfaces
+{
+    /// <summary>A sensor that collects its data from events instead of polling.</summary>
+    public interface IEventbasedSensor
+    {
+    }
+
+    /// <summary>An action that reads the response of the peer it talks to.</summary>
+    public interface IRespond
+    {
+    }
+
+    /// <summary>An action that queues its objects (mails) and sends them later.</summary>
+    public interface IQueuedObjects
+    {
+    }
+}
