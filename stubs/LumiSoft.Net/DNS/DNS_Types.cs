@@ -42,14 +42,11 @@ namespace LumiSoft.Net.DNS
   /// <summary>A resource record.</summary>
   public abstract class DNS_rr
   {
-    protected DNS_rr(string name, DNS_QType recordType, int ttl)
+    protected DNS_rr(DNS_QType recordType, int ttl)
     {
-      Name = name;
       RecordType = recordType;
       TTL = ttl;
     }
-
-    public string Name { get; private set; }
 
     public DNS_QType RecordType { get; private set; }
 
@@ -59,28 +56,28 @@ namespace LumiSoft.Net.DNS
 
   public class DNS_rr_A : DNS_rr
   {
-    public DNS_rr_A(string name, IPAddress ip, int ttl) : base(name, DNS_QType.A, ttl) { IP = ip; }
+    public DNS_rr_A(IPAddress ip, int ttl) : base(DNS_QType.A, ttl) { IP = ip; }
 
     public IPAddress IP { get; private set; }
   }
 
   public class DNS_rr_AAAA : DNS_rr
   {
-    public DNS_rr_AAAA(string name, IPAddress ip, int ttl) : base(name, DNS_QType.AAAA, ttl) { IP = ip; }
+    public DNS_rr_AAAA(IPAddress ip, int ttl) : base(DNS_QType.AAAA, ttl) { IP = ip; }
 
     public IPAddress IP { get; private set; }
   }
 
   public class DNS_rr_CNAME : DNS_rr
   {
-    public DNS_rr_CNAME(string name, string alias, int ttl) : base(name, DNS_QType.CNAME, ttl) { Alias = alias; }
+    public DNS_rr_CNAME(string alias, int ttl) : base(DNS_QType.CNAME, ttl) { Alias = alias; }
 
     public string Alias { get; private set; }
   }
 
   public class DNS_rr_HINFO : DNS_rr
   {
-    public DNS_rr_HINFO(string name, string cpu, string os, int ttl) : base(name, DNS_QType.HINFO, ttl)
+    public DNS_rr_HINFO(string cpu, string os, int ttl) : base(DNS_QType.HINFO, ttl)
     {
       CPU = cpu;
       OS = os;
@@ -93,7 +90,7 @@ namespace LumiSoft.Net.DNS
 
   public class DNS_rr_MX : DNS_rr
   {
-    public DNS_rr_MX(string name, int preference, string host, int ttl) : base(name, DNS_QType.MX, ttl)
+    public DNS_rr_MX(int preference, string host, int ttl) : base(DNS_QType.MX, ttl)
     {
       Preference = preference;
       Host = host;
@@ -106,8 +103,8 @@ namespace LumiSoft.Net.DNS
 
   public class DNS_rr_NAPTR : DNS_rr
   {
-    public DNS_rr_NAPTR(string name, int order, int preference, string flags, string services, string regexp, string replacement, int ttl)
-      : base(name, DNS_QType.NAPTR, ttl)
+    public DNS_rr_NAPTR(int order, int preference, string flags, string services, string regexp, string replacement, int ttl)
+      : base(DNS_QType.NAPTR, ttl)
     {
       Order = order;
       Preference = preference;
@@ -132,22 +129,22 @@ namespace LumiSoft.Net.DNS
 
   public class DNS_rr_NS : DNS_rr
   {
-    public DNS_rr_NS(string name, string nameServer, int ttl) : base(name, DNS_QType.NS, ttl) { NameServer = nameServer; }
+    public DNS_rr_NS(string nameServer, int ttl) : base(DNS_QType.NS, ttl) { NameServer = nameServer; }
 
     public string NameServer { get; private set; }
   }
 
   public class DNS_rr_PTR : DNS_rr
   {
-    public DNS_rr_PTR(string name, string domainName, int ttl) : base(name, DNS_QType.PTR, ttl) { DomainName = domainName; }
+    public DNS_rr_PTR(string domainName, int ttl) : base(DNS_QType.PTR, ttl) { DomainName = domainName; }
 
     public string DomainName { get; private set; }
   }
 
   public class DNS_rr_SOA : DNS_rr
   {
-    public DNS_rr_SOA(string name, string nameServer, string adminEmail, long serial, long refresh, long retry, long expire, long minimum, int ttl)
-      : base(name, DNS_QType.SOA, ttl)
+    public DNS_rr_SOA(string nameServer, string adminEmail, long serial, long refresh, long retry, long expire, long minimum, int ttl)
+      : base(DNS_QType.SOA, ttl)
     {
       NameServer = nameServer;
       AdminEmail = adminEmail;
@@ -175,7 +172,7 @@ namespace LumiSoft.Net.DNS
 
   public class DNS_rr_SRV : DNS_rr
   {
-    public DNS_rr_SRV(string name, int priority, int weight, int port, string target, int ttl) : base(name, DNS_QType.SRV, ttl)
+    public DNS_rr_SRV(int priority, int weight, int port, string target, int ttl) : base(DNS_QType.SRV, ttl)
     {
       Priority = priority;
       Weight = weight;
@@ -194,7 +191,7 @@ namespace LumiSoft.Net.DNS
 
   public class DNS_rr_TXT : DNS_rr
   {
-    public DNS_rr_TXT(string name, string text, int ttl) : base(name, DNS_QType.TXT, ttl) { Text = text; }
+    public DNS_rr_TXT(string text, int ttl) : base(DNS_QType.TXT, ttl) { Text = text; }
 
     public string Text { get; private set; }
   }

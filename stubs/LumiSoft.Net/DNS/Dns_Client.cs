@@ -97,39 +97,38 @@ namespace LumiSoft.Net.DNS.Client
 
     private static DNS_rr Convert(DnsResourceRecord record)
     {
-      string name = Name(record.DomainName);
       int ttl = record.InitialTimeToLive;
       if (record is ARecord)
-        return new DNS_rr_A(name, ((ARecord)record).Address, ttl);
+        return new DNS_rr_A(((ARecord)record).Address, ttl);
       if (record is AaaaRecord)
-        return new DNS_rr_AAAA(name, ((AaaaRecord)record).Address, ttl);
+        return new DNS_rr_AAAA(((AaaaRecord)record).Address, ttl);
       if (record is CNameRecord)
-        return new DNS_rr_CNAME(name, Name(((CNameRecord)record).CanonicalName), ttl);
+        return new DNS_rr_CNAME(Name(((CNameRecord)record).CanonicalName), ttl);
       if (record is HInfoRecord)
-        return new DNS_rr_HINFO(name, ((HInfoRecord)record).Cpu, ((HInfoRecord)record).OS, ttl);
+        return new DNS_rr_HINFO(((HInfoRecord)record).Cpu, ((HInfoRecord)record).OS, ttl);
       if (record is MxRecord)
-        return new DNS_rr_MX(name, ((MxRecord)record).Preference, Name(((MxRecord)record).Exchange), ttl);
+        return new DNS_rr_MX(((MxRecord)record).Preference, Name(((MxRecord)record).Exchange), ttl);
       if (record is NAPtrRecord)
       {
         var naptr = (NAPtrRecord)record;
-        return new DNS_rr_NAPTR(name, naptr.Order, naptr.Preference, naptr.Flags, naptr.Services, naptr.RegularExpression, Name(naptr.Replacement), ttl);
+        return new DNS_rr_NAPTR(naptr.Order, naptr.Preference, naptr.Flags, naptr.Services, naptr.RegularExpression, Name(naptr.Replacement), ttl);
       }
       if (record is NsRecord)
-        return new DNS_rr_NS(name, Name(((NsRecord)record).NSDName), ttl);
+        return new DNS_rr_NS(Name(((NsRecord)record).NSDName), ttl);
       if (record is PtrRecord)
-        return new DNS_rr_PTR(name, Name(((PtrRecord)record).PtrDomainName), ttl);
+        return new DNS_rr_PTR(Name(((PtrRecord)record).PtrDomainName), ttl);
       if (record is SoaRecord)
       {
         var soa = (SoaRecord)record;
-        return new DNS_rr_SOA(name, Name(soa.MName), Name(soa.RName), soa.Serial, soa.Refresh, soa.Retry, soa.Expire, soa.Minimum, ttl);
+        return new DNS_rr_SOA(Name(soa.MName), Name(soa.RName), soa.Serial, soa.Refresh, soa.Retry, soa.Expire, soa.Minimum, ttl);
       }
       if (record is SrvRecord)
       {
         var srv = (SrvRecord)record;
-        return new DNS_rr_SRV(name, srv.Priority, srv.Weight, srv.Port, Name(srv.Target), ttl);
+        return new DNS_rr_SRV(srv.Priority, srv.Weight, srv.Port, Name(srv.Target), ttl);
       }
       if (record is TxtRecord)
-        return new DNS_rr_TXT(name, string.Concat(((TxtRecord)record).Text), ttl);
+        return new DNS_rr_TXT(string.Concat(((TxtRecord)record).Text), ttl);
       return null;
     }
 

@@ -29,7 +29,6 @@ namespace LumiSoft.Net.FTP.Client
     /// <summary>How data connections are made.</summary>
     public FTP_TransferMode TransferMode
     {
-      get { return m_pClient.Config.DataConnectionType == FtpDataConnectionType.PORT ? FTP_TransferMode.Active : FTP_TransferMode.Passive; }
       set { m_pClient.Config.DataConnectionType = value == FTP_TransferMode.Active ? FtpDataConnectionType.PORT : FtpDataConnectionType.PASV; }
     }
 
@@ -40,7 +39,6 @@ namespace LumiSoft.Net.FTP.Client
         throw new InvalidOperationException("The client is already connected.");
       m_pClient.Host = host;
       m_pClient.Port = port;
-      m_pClient.Config.LogToConsole = Environment.GetEnvironmentVariable("FTPLOG") != null;
       m_pClient.Config.EncryptionMode = ssl ? FtpEncryptionMode.Implicit : FtpEncryptionMode.None;
       try
       {
@@ -100,12 +98,6 @@ namespace LumiSoft.Net.FTP.Client
       string result = null;
       Run(() => result = m_pClient.GetWorkingDirectory());
       return result;
-    }
-
-    /// <summary>Whether the client is connected.</summary>
-    public bool IsConnected
-    {
-      get { return m_pClient.IsConnected; }
     }
 
     /// <summary>Sends QUIT and closes the connection.</summary>
@@ -231,12 +223,9 @@ namespace LumiSoft.Net.FTP.Client
       : base(message, innerException)
     {
       StatusCode = statusCode;
-      ResponseText = message;
     }
 
     /// <summary>The reply code of the server (e.g. 550: no such file or directory).</summary>
     public int StatusCode { get; private set; }
-
-    public string ResponseText { get; private set; }
   }
 }

@@ -44,13 +44,13 @@ namespace LumiSoft.Net.IMAP.Client
     /// <summary>The folders that match <paramref name="filter"/> (IMAP wildcards * and %; null: all folders).</summary>
     public IMAP_r_u_List[] GetFolders(string filter)
     {
-      return ListFolders(filter, false).Select(f => new IMAP_r_u_List(f.FullName, f.DirectorySeparator)).ToArray();
+      return ListFolders(filter, false).Select(f => new IMAP_r_u_List(f.FullName)).ToArray();
     }
 
     /// <summary>The subscribed folders that match <paramref name="filter"/> (null: all).</summary>
     public IMAP_r_u_LSub[] GetSubscribedFolders(string filter)
     {
-      return ListFolders(filter, true).Select(f => new IMAP_r_u_LSub(f.FullName, f.DirectorySeparator)).ToArray();
+      return ListFolders(filter, true).Select(f => new IMAP_r_u_LSub(f.FullName)).ToArray();
     }
 
     /// <summary>The number of messages and unseen messages of a folder (STATUS).</summary>
@@ -161,8 +161,7 @@ namespace LumiSoft.Net.IMAP.Client
         return;
       foreach (IMessageSummary summary in summaries)
       {
-        var response = new IMAP_r_u_Fetch(summary.Index + 1,
-                                          fetchSize && summary.Size.HasValue ? new IMAP_t_Fetch_r_i_Rfc822Size((int)summary.Size.Value) : null,
+        var response = new IMAP_r_u_Fetch(fetchSize && summary.Size.HasValue ? new IMAP_t_Fetch_r_i_Rfc822Size((int)summary.Size.Value) : null,
                                           fetchUid ? new IMAP_t_Fetch_r_i_Uid(summary.UniqueId.Id) : null);
         callback(this, new EventArgs<IMAP_r_u>(response));
       }
@@ -292,11 +291,8 @@ namespace LumiSoft.Net.IMAP.Client
     public IMAP_ClientException(string statusCode, string responseText, Exception innerException = null)
       : base(statusCode + " " + responseText, innerException)
     {
-      StatusCode = statusCode;
       ResponseText = responseText;
     }
-
-    public string StatusCode { get; private set; }
 
     /// <summary>The text of the server's reply.</summary>
     public string ResponseText { get; private set; }

@@ -51,18 +51,6 @@ namespace LumiSoft.Net.IMAP
         throw new FormatException("Invalid sequence set: " + value);
       return number;
     }
-
-    public override string ToString()
-    {
-      var parts = new List<string>();
-      foreach (var range in m_pRanges)
-      {
-        string start = range.Key == Last ? "*" : range.Key.ToString(CultureInfo.InvariantCulture);
-        string end = range.Value == Last ? "*" : range.Value.ToString(CultureInfo.InvariantCulture);
-        parts.Add(range.Key == range.Value ? start : start + ":" + end);
-      }
-      return string.Join(",", parts);
-    }
   }
 
   /// <summary>A data item to fetch.</summary>
@@ -115,14 +103,11 @@ namespace LumiSoft.Net.IMAP
   /// <summary>The untagged FETCH response for one message.</summary>
   public class IMAP_r_u_Fetch : IMAP_r_u
   {
-    public IMAP_r_u_Fetch(int seqNo, IMAP_t_Fetch_r_i_Rfc822Size rfc822Size, IMAP_t_Fetch_r_i_Uid uid)
+    public IMAP_r_u_Fetch(IMAP_t_Fetch_r_i_Rfc822Size rfc822Size, IMAP_t_Fetch_r_i_Uid uid)
     {
-      SeqNo = seqNo;
       Rfc822Size = rfc822Size;
       UID = uid;
     }
-
-    public int SeqNo { get; private set; }
 
     /// <summary>The size, or null if not fetched.</summary>
     public IMAP_t_Fetch_r_i_Rfc822Size Rfc822Size { get; private set; }
@@ -134,29 +119,23 @@ namespace LumiSoft.Net.IMAP
   /// <summary>The untagged LIST response for one folder.</summary>
   public class IMAP_r_u_List : IMAP_r_u
   {
-    public IMAP_r_u_List(string folderName, char hierarchyDelimiter)
+    public IMAP_r_u_List(string folderName)
     {
       FolderName = folderName;
-      HierarchyDelimiter = hierarchyDelimiter;
     }
 
     public string FolderName { get; private set; }
-
-    public char HierarchyDelimiter { get; private set; }
   }
 
   /// <summary>The untagged LSUB response for one subscribed folder.</summary>
   public class IMAP_r_u_LSub : IMAP_r_u
   {
-    public IMAP_r_u_LSub(string folderName, char hierarchyDelimiter)
+    public IMAP_r_u_LSub(string folderName)
     {
       FolderName = folderName;
-      HierarchyDelimiter = hierarchyDelimiter;
     }
 
     public string FolderName { get; private set; }
-
-    public char HierarchyDelimiter { get; private set; }
   }
 
   /// <summary>The untagged STATUS response for one folder.</summary>
@@ -256,11 +235,7 @@ namespace LumiSoft.Net.IMAP
   /// <summary>A set of message flags.</summary>
   public class IMAP_t_MsgFlags
   {
-    public const string Seen = "\\Seen";
-    public const string Answered = "\\Answered";
-    public const string Flagged = "\\Flagged";
     public const string Deleted = "\\Deleted";
-    public const string Draft = "\\Draft";
 
     public IMAP_t_MsgFlags(params string[] flags)
     {

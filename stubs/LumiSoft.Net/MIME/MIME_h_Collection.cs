@@ -22,16 +22,5 @@ namespace LumiSoft.Net.MIME
         throw new ArgumentException("Invalid header field: '" + field + "'.", "field");
       m_pHeaders.Add(field.Substring(0, colon).Trim(), field.Substring(colon + 1).Trim());
     }
-
-    /// <summary>The value of the first field named <paramref name="name"/>, or null.</summary>
-    public string GetFirstValue(string name)
-    {
-      return m_pHeaders[name];
-    }
-
-    public int Count
-    {
-      get { return m_pHeaders.Count; }
-    }
   }
 }

@@ -38,15 +38,6 @@ namespace LumiSoft.Net.Mail
     /// <summary>The address (local-part@domain).</summary>
     public string Address { get; private set; }
 
-    public string LocalPart
-    {
-      get
-      {
-        int at = Address.LastIndexOf('@');
-        return at < 0 ? Address : Address.Substring(0, at);
-      }
-    }
-
     /// <summary>The domain of the address; empty when it has none.</summary>
     public string Domain
     {
@@ -99,11 +90,6 @@ namespace LumiSoft.Net.Mail
       get { return m_pList.Count; }
     }
 
-    public Mail_t_Address this[int index]
-    {
-      get { return m_pList[index]; }
-    }
-
     /// <summary>The mailboxes of the list.</summary>
     public Mail_t_Mailbox[] Mailboxes
     {
@@ -118,11 +104,6 @@ namespace LumiSoft.Net.Mail
     IEnumerator IEnumerable.GetEnumerator()
     {
       return GetEnumerator();
-    }
-
-    public override string ToString()
-    {
-      return string.Join(", ", m_pList);
     }
   }
 

@@ -187,11 +187,6 @@ namespace LumiSoft.Net.POP3.Client
       get { return m_pMessages.Sum(m => (long)m.Size); }
     }
 
-    public POP3_ClientMessage this[int index]
-    {
-      get { return m_pMessages[index]; }
-    }
-
     public IEnumerator<POP3_ClientMessage> GetEnumerator()
     {
       return m_pMessages.GetEnumerator();
@@ -219,8 +214,6 @@ namespace LumiSoft.Net.POP3.Client
 
     public int Size { get; private set; }
 
-    public bool IsMarkedForDeletion { get; private set; }
-
     /// <summary>Downloads the message (RETR).</summary>
     public byte[] MessageToByte()
     {
@@ -231,7 +224,6 @@ namespace LumiSoft.Net.POP3.Client
     public void MarkForDeletion()
     {
       m_pOwner.DeleteMessage(SequenceNumber - 1);
-      IsMarkedForDeletion = true;
     }
   }
 
