@@ -1,7 +1,7 @@
 // Replacement of LumiSoft.Net (not served by NuGet), written from the project's callers: LumiSoft.Net.FTP.FTP_TransferMode and
 // LumiSoft.Net.FTP.Client's FTP_Client, FTP_ListItem and FTP_ClientException. FluentFTP speaks the protocol: Connect connects and
 // reads the greeting (implicit TLS when ssl), Authenticate logs in (USER/PASS); without Authenticate the first command logs in as
-// anonymous. Listings use LIST, so that the listing of a file path is that file.
+// anonymous. The listing of a file path is that file alone.
 using System;
 using System.Globalization;
 using System.IO;
@@ -69,9 +69,24 @@ namespace LumiSoft.Net.FTP.Client
     public FTP_ListItem[] GetList(string path)
     {
       FtpListItem[] items = null;
-      Run(() => items = string.IsNullOrEmpty(path) ? m_pClient.GetListing(null, FtpListOption.ForceList) : m_pClient.GetListing(path, FtpListOption.ForceList));
+      Run(() =>
+      {
+        try
+        {
+          items = string.IsNullOrEmpty(path) ? m_pClient.GetListing() : m_pClient.GetListing(path);
+        }
+        catch (FtpCommandException e)
+        {
+          // MLSD lists directories only: a file (or nothing) is asked for with MLST
+          if (!e.CompletionCode.StartsWith("5", StringComparison.Ordinal) || string.IsNullOrEmpty(path))
+            throw;
+          FtpListItem item = m_pClient.GetObjectInfo(path);
+          items = item == null ? new FtpListItem[0] : new[] { item };
+        }
+      });
       return items.Where(i => i.Name != "." && i.Name != "..")
-                  .Select(i => new FTP_ListItem(i.Name, i.Type == FtpObjectType.Directory, i.Size < 0 ? 0 : i.Size, i.Modified))
+                  .Select(i => new FTP_ListItem(i.Name, i.Type == FtpObjectType.Directory, i.Size < 0 ? 0 : i.Size,
+                                                i.Modified.Kind == DateTimeKind.Utc ? i.Modified.ToLocalTime() : i.Modified))
                   .ToArray();
     }
 
