@@ -12,6 +12,8 @@ namespace Cysaren.DataModel.Snmp
         /// <summary>Job has no state</summary>
         None,
         /// <summary>Information about running job.</summary>
-        Info
+        Info,
+        Warning,
+        Activity = Progress
     }
 }

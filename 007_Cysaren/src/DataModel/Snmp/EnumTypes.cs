@@ -1,6 +1,5 @@
 using System;
 using System.Xml.Serialization;
-using Cysaren.DataModel.Core;
 using SnmpSource;
 
 namespace Cysaren.DataModel.Snmp
@@ -39,6 +38,8 @@ namespace Cysaren.DataModel.Snmp
 
     public class SecurityLevelType : NHibernate.Type.EnumStringType
     {
+        public const string strName = "SecurityLevel";
+
         public SecurityLevelType()
             : base(typeof(SnmpSource.SnmpV3AuthenticationEncryptionFlags), 12)
         {

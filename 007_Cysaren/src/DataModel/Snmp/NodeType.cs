@@ -10,6 +10,8 @@ namespace Cysaren.DataModel.Snmp
         /// <summary>Node is parent or more over.</summary>
         High,
         /// <summary>Node is child or more under.</summary>
-        Low
+        Low,
+        Child = Low,
+        Parent = High
     }
 }

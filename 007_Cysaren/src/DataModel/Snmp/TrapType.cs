@@ -10,6 +10,8 @@ namespace Cysaren.DataModel.Snmp
         /// <summary>TrapV2 / Notification to send/receive.</summary>
         TrapV2,
         /// <summary>No trap receive to send type to set.</summary>
-        Unknown
+        Unknown,
+        V1_V2c = TrapV1,
+        Generic = TrapV1
     }
 }

@@ -16,6 +16,7 @@ namespace Cysaren.DataModel.Snmp
         /// <summary>Node used by tree which is checked.</summary>
         Selected,
         /// <summary>Tree node has no assigned type.</summary>
-        Unknown
+        Unknown,
+        Data = Scalar
     }
 }

@@ -1,7 +1,6 @@
 using Cysaren.DataModel.Actions;
 using Cysaren.DataModel.Snmp;
 using Cysaren.DataModel.Utils;
-using Cysaren.DataModel.Persistence;
 
 namespace Cysaren.DataModel.TreeCreation {
 	public class SensorNodeData<T> : NodeData<ITreeCreatorDataObject>

@@ -1,5 +1,3 @@
-using WatchKernel;
-using Cysaren.DataModel.Actions.Snmp.Connector;
 using Cysaren.ServerSentinel.NetworkLibrary.Properties;
 using System;
 using System.Collections.Generic;
@@ -342,6 +340,16 @@ namespace Cysaren.DataModel.TreeCreation
             lNode = CreateTreeNode(pName, pText, pType, pPrefix);
             lNode.Nodes.AddRange(pNode);
             return lNode;
+        }
+
+        /// <summary>
+        /// Adds the standard root nodes: the MIB-2 subtree and the private subtree, each read from
+        /// the agent when it is first selected.
+        /// </summary>
+        public static void AddStandardNodes()
+        {
+            TreeView.AppendRoot(CreateTreeNode("1.3.6.1.2.1", "mib-2", TreeNodeType.Folder, Resources.OIDNodePrefix));
+            TreeView.AppendRoot(CreateTreeNode("." + Resources.PrivatePath, "private", TreeNodeType.Folder, Resources.OIDNodePrefix));
         }
 
         /// <summary>

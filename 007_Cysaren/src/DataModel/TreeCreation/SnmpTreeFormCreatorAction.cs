@@ -8,6 +8,9 @@ namespace Cysaren.DataModel.TreeCreation
 {
     public class SnmpTreeFormCreatorAction : TreeFormCreator<ActionNodeData<SnmpActionTreeData>, CommonTools.Node>
     {
+        /// <summary>Hidden-string lookup of the first commit: declared only, decodes nothing.</summary>
+        internal static string Ⴐ(object p0, int p1, object p2, int p3) { return string.Empty; }
+
         protected override CommonTools.Node CreateNewNode()
         {
             return new CommonTools.Node();

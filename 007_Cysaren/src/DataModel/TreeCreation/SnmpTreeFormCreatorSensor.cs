@@ -4,7 +4,6 @@ using System;
 using System.Windows.Forms;
 using Cysaren.DataModel.Sensors.Snmp;
 using Cysaren.DataModel.Snmp;
-using Jam.Sensors.Shared;
 
 #endregion
 

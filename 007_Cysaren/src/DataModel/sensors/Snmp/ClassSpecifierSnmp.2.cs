@@ -13,8 +13,8 @@ using Cysaren.DataModel.Management;
 using Cysaren.DataModel.Snmp;
 using Cysaren.DataModel.Sensors.Snmp.Controls;
 using Cysaren.DataModel.Utils;
-using Jam.TemplateEngine;
-using Jam.Utils;
+using Cysaren.TemplateEngine;
+using Cysaren.Utils;
 
 namespace Cysaren.DataModel.Sensors.Snmp
 {

@@ -5,7 +5,6 @@ using System.Linq;
 using Cysaren.DataModel.Actions.Snmp;
 using Cysaren.DataModel.Service;
 using Cysaren.DataModel.Snmp;
-using Cysaren.DataModel.Snmp.Automation;
 using Cysaren.DataModel.TreeCreation;
 
 using NHibernate;

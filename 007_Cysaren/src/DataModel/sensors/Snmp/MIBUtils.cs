@@ -128,7 +128,7 @@ namespace Cysaren.DataModel.Sensors.Snmp
 			}
 
 			m_Parser = new MibParser();
-			m_Parser.StartParsingThread(Settings.Service.General.MibParserInterval);
+			m_Parser.StartParsingThread(Cysaren.ServerSentinel.Core.Configuration.Settings.Service.General.MibParserInterval);
 			ParsingStarted = true;
 		}
 

@@ -10,11 +10,9 @@ using System.Collections.Generic;
 using System.Drawing.Drawing2D;
 using System.Drawing.Text;
 using Cysaren.DataModel.Actions.Snmp.Controls;
-using Snmp;
 using Cysaren.DataModel.Sensors.Snmp.Controls;
 using Cysaren.DataModel.Actions.Snmp;
 using Cysaren.DataModel.Snmp;
-using Cysaren.DataModel.Session;
 using Cysaren.DataModel.Sensors.Snmp;
 using Cysaren.DataModel.Sensors;
 using Cysaren.DataModel.TreeCreation;
@@ -23,10 +21,8 @@ using Cysaren.DataModel;
 
 
 using CommonTools;
-using JamUtils;
 using NHibernate.Mapping.Attributes;
 using SnmpSource;
-using WatchKernel;
 using log4net;
 namespace Cysaren.DataModel.Sensors.Snmp {
     [global::NHibernate.Mapping.Attributes.ClassAttribute()]

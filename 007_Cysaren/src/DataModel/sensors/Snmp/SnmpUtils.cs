@@ -14,7 +14,6 @@ using System.Xml.Serialization;
 using Cysaren.DataModel.Actions.Snmp;
 using Cysaren.DataModel.Snmp;
 using Cysaren.ServerSentinel.NetworkLibrary.Properties;
-using Cysaren.ServerSentinel.WatchKernel.Actions;
 
 namespace Cysaren.DataModel.Sensors.Snmp
 {
@@ -74,16 +73,16 @@ namespace Cysaren.DataModel.Sensors.Snmp
 		/// <returns>Returns a existing snmptype.</returns>
 		public static SnmpVarType ConvertStringToSnmpVar( String pText )
 		{
-				if(pText.Equals( SnmpVarType.Counter )) return SnmpVarType.Counter;
-				if(pText.Equals( SnmpVarType.CounterLarge )) return SnmpVarType.CounterLarge;
-				if(pText.Equals( SnmpVarType.Gauge )) return SnmpVarType.Gauge;
-				if(pText.Equals( SnmpVarType.Integer )) return SnmpVarType.Integer;
-				if(pText.Equals( SnmpVarType.IP )) return SnmpVarType.IP;
-				if(pText.Equals( SnmpVarType.Null )) return SnmpVarType.Null;
-				if(pText.Equals( SnmpVarType.OID )) return SnmpVarType.OID;
-				if(pText.Equals( SnmpVarType.Binary )) return SnmpVarType.Binary;
-				if(pText.Equals( SnmpVarType.TimeTicks )) return SnmpVarType.TimeTicks;
-				if(pText.Equals( SnmpVarType.UInt )) return SnmpVarType.UInt;
+				if(pText.Equals( SnmpVarType.Counter.ToString() )) return SnmpVarType.Counter;
+				if(pText.Equals( SnmpVarType.CounterLarge.ToString() )) return SnmpVarType.CounterLarge;
+				if(pText.Equals( SnmpVarType.Gauge.ToString() )) return SnmpVarType.Gauge;
+				if(pText.Equals( SnmpVarType.Integer.ToString() )) return SnmpVarType.Integer;
+				if(pText.Equals( SnmpVarType.IP.ToString() )) return SnmpVarType.IP;
+				if(pText.Equals( SnmpVarType.Null.ToString() )) return SnmpVarType.Null;
+				if(pText.Equals( SnmpVarType.OID.ToString() )) return SnmpVarType.OID;
+				if(pText.Equals( SnmpVarType.Binary.ToString() )) return SnmpVarType.Binary;
+				if(pText.Equals( SnmpVarType.TimeTicks.ToString() )) return SnmpVarType.TimeTicks;
+				if(pText.Equals( SnmpVarType.UInt.ToString() )) return SnmpVarType.UInt;
 				
 			return SnmpVarType.String;
 		}

@@ -24,10 +24,10 @@ using Cysaren.DataModel.Interfaces;
 using Cysaren.DataModel.Net;
 using Cysaren.DataModel.Sensors.Snmp;
 using Cysaren.DataModel.Snmp;
-using Jam.ExtensionMethods;
+using Cysaren.ExtensionMethods;
 using Cysaren.ServerSentinel.Core.Actions;
 using Cysaren.ServerSentinel.Core.Sensors;
-using Jam.Utils;
+using Cysaren.Utils;
 
 using log4net;
 

@@ -10,7 +10,8 @@ using Cysaren.DataModel.Interfaces;
 using Cysaren.ServerSentinel.Core.Actions;
 using Cysaren.ServerSentinel.Core.Sensors;
 using System.Windows.Forms;
-using Jam.Utils;
+using Cysaren.Utils;
+using Cysaren.ExtensionMethods;
 using System.Globalization;
 using System.Net.NetworkInformation;
 
@@ -32,6 +33,12 @@ namespace Cysaren.ServerSentinel.NetworkLibrary.Actions
         {
             this.m_Port = 7;
         }
+
+        /// <summary>
+        /// Where the magic packet is sent: the application setting WakeOnLanAddress, else the
+        /// broadcast address.
+        /// </summary>
+        public static IPAddress TargetAddress = IPAddress.Parse(System.Configuration.ConfigurationManager.AppSettings["WakeOnLanAddress"] ?? IPAddress.Broadcast.ToString());
 
         #region Private variables
         int m_Port;
@@ -63,7 +70,7 @@ namespace Cysaren.ServerSentinel.NetworkLibrary.Actions
                 ret = base.Execute(pSensor, pActionCondition);
                 using (UdpClient udpClient = new UdpClient())
                 {
-                    udpClient.Connect(IPAddress.Broadcast, this.Port);
+                    udpClient.Connect(TargetAddress, this.Port);
                     udpClient.Client.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.Broadcast, 1);
                     int indexInPacket = 6;
                     byte[] packet = new byte[102];

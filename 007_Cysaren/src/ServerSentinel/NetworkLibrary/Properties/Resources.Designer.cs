@@ -1,7 +1,7 @@
 namespace Cysaren.ServerSentinel.NetworkLibrary.Properties {
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "4.0.0.0")]
-    internal sealed class Resources {
+    internal sealed partial class Resources {
         
         private static global::System.Resources.ResourceManager resourceMan;
         

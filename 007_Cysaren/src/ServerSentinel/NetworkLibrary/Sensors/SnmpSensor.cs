@@ -3,10 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using Cysaren.DataModel.Conditions;
-using Jam.ExtensionMethods;
+using Cysaren.ExtensionMethods;
 using Cysaren.ServerSentinel.Core.Configuration;
 using Cysaren.ServerSentinel.Core.Sensors;
-using Jam.Utility.StringUtility;
 using Cysaren.DataModel.Attributes;
 using NHibernate.Mapping.Attributes;
 using System.ComponentModel;
@@ -14,7 +13,6 @@ using Cysaren.DataModel.Utils;
 using Cysaren.DataModel.CodeGeneration;
 using Cysaren.DataModel.Sensors.Snmp;
 using Cysaren.DataModel.Service;
-using Cysaren.ServerSentinel.NetworkLibrary.Persistence;
 using System.Xml.Serialization;
 using System.Net;
 using System.IO;
@@ -74,6 +72,10 @@ namespace Cysaren.ServerSentinel.NetworkLibrary.Sensors
 
         }
 
+        /// <summary>Separators of the hashed specification, as GeneratedValue and GeneratedValueList write it.</summary>
+        private const string IContainUserControlTypeNameString = GeneratedValue.cSeparator;
+        private const string GeneratedValueTerminatorString = GeneratedValueList.cSeparator;
+
         public static ClassSpecifierSnmp CreateClassSpecifier(GeneratedValueList pMessage)
         {
             using (var md5 = System.Security.Cryptography.MD5.Create())
@@ -123,7 +125,7 @@ namespace Cysaren.ServerSentinel.NetworkLibrary.Sensors
             relation.Name = Condition.DefaultConditionName;
             relation.Description = String.Format(System.Globalization.CultureInfo.CurrentCulture, Condition.DefaultConditionDescription,
                                                  this.Name, GetType().Name);
-            relation.PropertyName = SensorStatus.PropertyName;
+            relation.PropertyName = Cysaren.ServerSentinel.Core.Sensors.SensorData.cPropertySensorStatus;
             relation.Operator = ConditionOperator.LessEqualThan;
             relation.Value = SensorStatus.Warning.ToString();
             relation.AssociatedActions.Add(DefaultConfiguration.DefaultMailAction);

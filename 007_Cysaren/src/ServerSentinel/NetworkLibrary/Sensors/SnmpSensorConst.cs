@@ -6,6 +6,8 @@ namespace Cysaren.ServerSentinel.NetworkLibrary.Sensors
     {
         public const string cPropertyResult = "Result";
         public const string cPropertyErrorIndex = "ErrorIndex";
+        /// <summary>Start of the value of an OID the agent does not hold (noSuchObject, noSuchInstance).</summary>
+        public const string Oid_Snmp_ErrorPatern = "noSuch";
         ///<summary>
         /// Default Send and Report interval in milliseconds
         ///</summary>

@@ -10,10 +10,10 @@ using Cysaren.DataModel.CodeGeneration;
 using Cysaren.DataModel.Sensors.Snmp;
 using Cysaren.DataModel.Sensors.Snmp.Controls;
 using Cysaren.DataModel.Utils;
-using Jam.ExtensionMethods;
+using Cysaren.ExtensionMethods;
 using Cysaren.ServerSentinel.Core.Sensors;
-using Jam.TemplateEngine;
-using Jam.Utils;
+using Cysaren.TemplateEngine;
+using Cysaren.Utils;
 
 using log4net;
 
@@ -169,5 +169,7 @@ namespace Cysaren.ServerSentinel.NetworkLibrary.Sensors
             }
         }
         private static readonly ILog logger = LogManager.GetLogger(typeof(SnmpSensorData));
+        private const string NetworkLibrary_SensorData_DeleteAllData_Error_resX = "The OID references of the sensor data could not be deleted: {0}";
+        private const string NetworkLibrary_SensorData_DeleteAllStatelessSessionData_Error_resX = "The OID references of the sensor data could not be deleted (stateless session): {0}";
     }
 }

@@ -248,6 +248,12 @@ namespace Cysaren.ServerSentinel.NetworkLibrary.Sensors
         }
         #endregion
 
+        /// <summary>
+        /// The port traps are received on: the application setting SnmpTrapPort, else the default
+        /// trap port. Read when listening starts.
+        /// </summary>
+        public static int TrapPort = Convert.ToInt32(System.Configuration.ConfigurationManager.AppSettings["SnmpTrapPort"] ?? Resources.SNMPDefaultTrapPort, System.Globalization.CultureInfo.InvariantCulture);
+
         #region method StartListening
 
         /// <summary>
@@ -264,7 +270,7 @@ namespace Cysaren.ServerSentinel.NetworkLibrary.Sensors
                 }
 
                 TrapReceiver = new SnmpSource.Trap();
-                TrapReceiver.TrapListenPort = Convert.ToInt32(Resources.SNMPDefaultTrapPort, System.Globalization.CultureInfo.CurrentCulture);
+                TrapReceiver.TrapListenPort = TrapPort;
                 TrapReceiver.TrapProcesses += TrapReceived;
                 TrapReceiver.Enable();
 
@@ -318,7 +324,7 @@ namespace Cysaren.ServerSentinel.NetworkLibrary.Sensors
                 TrapData lTrapdataLine = null;
                 SnmpEventInfo lSnmpEventInfo = null;
                                 
-                if (pPdu.PduType == TrapPDU.TRAP_V1)
+                if (pPdu.PduType == SnmpSource.TrapPDU.TRAP_V1)
                 {
                     // now make a SensorEvent (Item) from trap
                     lTrapType = TrapType.TrapV1;
@@ -335,7 +341,7 @@ namespace Cysaren.ServerSentinel.NetworkLibrary.Sensors
                         lGeneric = GenericTrap.None;
                     }
                 }
-                else if (pPdu.PduType == TrapPDU.TRAP_V2)
+                else if (pPdu.PduType == SnmpSource.TrapPDU.TRAP_V2)
                 {
                     // now make a SensorEvent (Item) from SNMPV2 trap
                     lPenterprise = string.Empty;  //  not useable in a V2 trap

@@ -25,8 +25,8 @@ using Cysaren.ServerSentinel.Core.Group;
 using Cysaren.ServerSentinel.Core.Sensors;
 using Cysaren.ServerSentinel.Model;
 using Cysaren.ServerSentinel.NetworkLibrary.Properties;
-using Jam.TemplateEngine;
-using Jam.Utils;
+using Cysaren.TemplateEngine;
+using Cysaren.Utils;
 
 namespace Cysaren.ServerSentinel.NetworkLibrary.Sensors
 {
@@ -67,6 +67,12 @@ namespace Cysaren.ServerSentinel.NetworkLibrary.Sensors
 		/// trap sensor shall aplly class-specifikation. 
 		/// </summary>
 		public const string cPropertyClassSpecification = "ClassSpecification";
+
+		/// <summary>Names of the properties whose change the editor follows.</summary>
+		public virtual string ActiveProperty { get { return "Active"; } }
+		public virtual string TrapSourceProperty { get { return "TrapSource"; } }
+		public virtual string EventDataListProperty { get { return "EventDataFilterList"; } }
+		public virtual string CollectedTrapProperty { get { return "CollectedTrap"; } }
 
 		#endregion
 
@@ -691,7 +697,7 @@ namespace Cysaren.ServerSentinel.NetworkLibrary.Sensors
 					Sensor.PersistCheckResult(this.SnmpSensorData, true);
 				}
 				this.StartTrap();
-				return new CheckResult(Resources.UnableToOpenPort, AsynchronousException, SensorStatus.Invalid);
+				return new CheckResult(Resources.UnableToOpenPort, AsynchronousException, SensorStatus.ConfigError);
 			}
 			return new CheckResult(SensorStatus.OK);
 		}

@@ -3,7 +3,6 @@ using System;
 using Cysaren.DataModel.Sensors;
 using Cysaren.DataModel.Sensors.Snmp;
 using Cysaren.DataModel.TreeCreation;
-using Cysaren.ServerSentinel.Data;
 using Cysaren.ServerSentinel.Model;
 
 namespace Cysaren.ServerSentinel.NetworkLibrary.Sensors

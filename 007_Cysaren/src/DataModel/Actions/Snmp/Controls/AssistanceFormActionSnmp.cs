@@ -164,6 +164,12 @@ namespace Cysaren.DataModel.Actions.Snmp.Controls
       ActionSnmp = pAction;
     }
  
+    public void SuppressClickEvent(bool pSuppress)
+    {
+      if (m_OidOverview != null)
+        m_OidOverview.SuppressClickEvent = pSuppress;
+    }
+
     private void OnAssistanceFormActionSnmpClosing(object pSender, FormClosingEventArgs pArgs)
     {
       OidValue.CopyList();

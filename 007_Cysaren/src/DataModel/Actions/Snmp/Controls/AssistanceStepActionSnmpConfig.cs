@@ -138,7 +138,7 @@ namespace Cysaren.DataModel.Actions.Snmp.Controls
         #endregion
 
         #region Events
-        protected void OnKeyEnterRequiredForInput(UserControlActionSnmpContainer pUserControl, EventArgs pArgs)
+        protected void OnKeyEnterRequiredForInput(AssistanceStepContainer pUserControl, EventArgs pArgs)
         {
             base.OnKeyEnterRequiredForInput(pUserControl, pArgs);
         }
@@ -148,7 +148,7 @@ namespace Cysaren.DataModel.Actions.Snmp.Controls
         /// </summary>
         /// <param name="pUserControl">The UserControl from where this event was raised</param>
         /// <param name="pArgs">Inherit EventArg</param>
-        protected void OnKeyEnterNoMoreRequired(UserControlActionSnmpContainer pUserControl, EventArgs pArgs)
+        protected void OnKeyEnterNoMoreRequired(AssistanceStepContainer pUserControl, EventArgs pArgs)
         {
             base.OnKeyEnterNoMoreRequired(pUserControl, pArgs);
         }

@@ -121,12 +121,12 @@ namespace Cysaren.DataModel.Actions.Snmp.Controls
 
         #region Public methods
 
-        protected void OnKeyEnterRequiredForInput(UserControlActionSnmpContainer pUserControl, EventArgs pArgs)
+        protected void OnKeyEnterRequiredForInput(AssistanceStepContainer pUserControl, EventArgs pArgs)
         {
             base.OnKeyEnterRequiredForInput(pUserControl, pArgs);
         }
 
-        protected  void OnKeyEnterNoMoreRequired(UserControlActionSnmpContainer pUserControl, EventArgs pArgs)
+        protected  void OnKeyEnterNoMoreRequired(AssistanceStepContainer pUserControl, EventArgs pArgs)
         {
             base.OnKeyEnterNoMoreRequired(pUserControl, pArgs);
         }

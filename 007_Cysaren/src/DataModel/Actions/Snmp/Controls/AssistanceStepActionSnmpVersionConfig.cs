@@ -115,12 +115,12 @@ namespace Cysaren.DataModel.Actions.Snmp.Controls
 
         #region Key Press Required
 
-        protected void OnKeyEnterRequiredForInput(UserControlActionSnmpContainer pUserControl, EventArgs pArgs)
+        protected void OnKeyEnterRequiredForInput(AssistanceStepContainer pUserControl, EventArgs pArgs)
         {
             base.OnKeyEnterRequiredForInput(pUserControl, pArgs);
         }
 
-        protected void OnKeyEnterNoMoreRequired(UserControlActionSnmpContainer pUserControl, EventArgs pArgs)
+        protected void OnKeyEnterNoMoreRequired(AssistanceStepContainer pUserControl, EventArgs pArgs)
         {
             base.OnKeyEnterNoMoreRequired(pUserControl, pArgs);
         }

@@ -1,5 +1,5 @@
 using System;
-using Jam.Utils.Forms;
+using Cysaren.Utils.Forms;
 
 namespace Cysaren.DataModel.Actions.Snmp.Controls
 {
@@ -122,7 +122,7 @@ namespace Cysaren.DataModel.Actions.Snmp.Controls
             
         }
 
-        public void OnKeyEnterRequiredForInput(UserControlActionSnmpContainer pUserControl, EventArgs pArgs)
+        public void OnKeyEnterRequiredForInput(AssistanceStepContainer pUserControl, EventArgs pArgs)
         {
             if (KeyEnterRequiredForInputEvent != null)
             {
@@ -130,7 +130,7 @@ namespace Cysaren.DataModel.Actions.Snmp.Controls
             }
         }
 
-        public void OnKeyEnterNoMoreRequired(UserControlActionSnmpContainer pUserControl, EventArgs pArgs)
+        public void OnKeyEnterNoMoreRequired(AssistanceStepContainer pUserControl, EventArgs pArgs)
         {
             if (KeyEnterNoMoreRequiredEvent != null)
             {

@@ -11,12 +11,12 @@ namespace Cysaren.DataModel.Sensors.Snmp.Controls
     using Cysaren.DataModel.Editors;
     using Cysaren.DataModel.Snmp;
     using Cysaren.DataModel.UserControls;
-    using Jam.Forms;
-    using Jam.Net;
+    using Cysaren.Forms;
+    using Cysaren.Net;
     using Cysaren.ServerSentinel.Core.Sensors;
     using Cysaren.ServerSentinel.NetworkLibrary.Properties;
     using Cysaren.ServerSentinel.NetworkLibrary.Sensors;
-    using Jam.Utils;
+    using Cysaren.Utils;
     using log4net;
     using SnmpSource;
 

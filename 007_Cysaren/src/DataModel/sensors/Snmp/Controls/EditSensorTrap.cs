@@ -2,13 +2,11 @@ using System;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using System.ComponentModel;
-using Cysaren.Common;
 using Cysaren.DataModel.Editors;
 using Cysaren.DataModel.sensors.Controls.Components;
 using Cysaren.ServerSentinel.Core.Sensors;
 using Cysaren.ServerSentinel.NetworkLibrary.Sensors;
 using Cysaren.ServerSentinel.NetworkLibrary.Actions;
-using Cysaren.ServerSentinel.NetworkLibrary.Listener;
 
 namespace Cysaren.DataModel.Sensors.Snmp.Controls
 {
@@ -254,7 +252,7 @@ namespace Cysaren.DataModel.Sensors.Snmp.Controls
 			{
 				lItem = new TrapListViewItem();
 				SnmpSensor_Trap lTrap =  SnmpSensor.CollectedTrap[i];
-				if (lTrap.TrapType == SnmpSensor_TrapType.Generic) 
+				if (lTrap.TrapType == Cysaren.DataModel.Snmp.TrapType.Generic) 
 				{
 					if (lTrap.GenericTrap != 0)
 						lItem.TrapType = lTrap.GenericTrap.ToString();

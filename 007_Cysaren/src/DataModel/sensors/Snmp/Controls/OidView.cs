@@ -9,8 +9,7 @@ namespace Cysaren.DataModel.Sensors.Snmp.Controls
     using Cysaren.DataModel.TreeCreation;
     using Cysaren.DataModel.Snmp;
     using Cysaren.DataModel.Actions.Snmp.Controls;
-    using Jam.ExtensionMethods;
-    using Jam.Network;
+    using Cysaren.ExtensionMethods;
     using Cysaren.ServerSentinel.NetworkLibrary.Properties;
     using Cysaren.ServerSentinel.NetworkLibrary.Sensors;
 

@@ -3,6 +3,7 @@ namespace Cysaren.DataModel.Sensors.Snmp.Controls
     using System.ComponentModel;
     using System.Windows.Forms;
 
+    using Cysaren.Forms;
     using Cysaren.ServerSentinel.NetworkLibrary.Properties;
 
     public class SnmpModeComboBox : IconedComboBox

@@ -104,7 +104,7 @@ namespace Cysaren.DataModel.Sensors.Snmp.Controls
                 // again.
                 textBox_Oid.Text        = pOid;
                 // A reply containing the error pattern is hidden rather than shown as a value.
-                if (lSnmpData.Value.Contains(Sensor.Oid_Snmp_ErrorPatern))
+                if (lSnmpData.Value.Contains(SnmpSensorConst.Oid_Snmp_ErrorPatern))
                     textBox_Value.Text = string.Empty;
                 else
                     textBox_Value.Text = lSnmpData.Value;

@@ -7,15 +7,9 @@ using System.Globalization;
 
 using log4net;
 
-using Jam.Utils;
-using Jam.Snmp;
-using Jam.Snmp.MibExtraction;
+using Cysaren.Utils;
 using Cysaren.ServerSentinel.NetworkLibrary.Sensors;
 using Cysaren.ServerSentinel.NetworkLibrary.Properties;
-using Cysaren.ServerSentinel.NetworkLibrary.Actions.Snmp;
-using Cysaren.ServerSentinel.NetworkLibrary.Actions.Snmp.Controls;
-using Cysaren.ServerSentinel.NetworkLibrary.Sensors.Snmp;
-using Cysaren.ServerSentinel.NetworkLibrary.Sensors.Controls;
 using Cysaren.DataModel.Snmp;
 using Cysaren.DataModel.TreeCreation;
 
