@@ -139,8 +139,9 @@ namespace LumiSoft.Net.Mail
     private void BuildBody()
     {
       var builder = new BodyBuilder();
-      builder.TextBody = string.IsNullOrEmpty(m_Text) && string.IsNullOrEmpty(m_Html) ? string.Empty : (string.IsNullOrEmpty(m_Text) ? null : m_Text);
       builder.HtmlBody = string.IsNullOrEmpty(m_Html) ? null : m_Html;
+      // without any text the message gets an empty text part
+      builder.TextBody = !string.IsNullOrEmpty(m_Text) ? m_Text : (builder.HtmlBody == null ? string.Empty : null);
       foreach (string fileName in m_pAttachments)
         builder.Attachments.Add(fileName);
       m_pMessage.Body = builder.ToMessageBody();
