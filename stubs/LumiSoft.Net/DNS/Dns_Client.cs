@@ -14,6 +14,9 @@ namespace LumiSoft.Net.DNS.Client
   {
     private static string[] s_DnsServers;
     private static bool s_UseDnsCache = true;
+    private static readonly object s_LookupLock = new object();
+    private static LookupClient s_pLookup;
+    private static string s_LookupKey;
 
     /// <summary>The name servers to ask (IP addresses or host names); null or empty: those of this machine.</summary>
     public static string[] DnsServers
@@ -68,7 +71,22 @@ namespace LumiSoft.Net.DNS.Client
     {
     }
 
+    /// <summary>The lookup client for the current settings (kept while they stay the same, so that its cache is used).</summary>
     private static LookupClient CreateLookup()
+    {
+      string key = (s_DnsServers == null ? string.Empty : string.Join(",", s_DnsServers)) + "|" + s_UseDnsCache;
+      lock (s_LookupLock)
+      {
+        if (s_pLookup == null || s_LookupKey != key)
+        {
+          s_pLookup = NewLookup();
+          s_LookupKey = key;
+        }
+        return s_pLookup;
+      }
+    }
+
+    private static LookupClient NewLookup()
     {
       LookupClientOptions options;
       if (s_DnsServers != null && s_DnsServers.Any(s => !string.IsNullOrWhiteSpace(s)))
