@@ -8,6 +8,8 @@ namespace Cysaren.DataModel
   /// </summary>
   public class ExecHelperData
   {
+      public const string DateTimeTypeName = "System.DateTime";
+
       /// <summary>Hidden-string table: zeroes (see README).</summary>
       internal static int[] ႭႠ = new int[271];
 

@@ -15,7 +15,7 @@ namespace Cysaren.DataModel.Attributes
 			{
 				if (i == 0)
 				{
-					FormattedObject fn = UnitFormatter.FormatTime(1, Settings.TimeFormattingOptions);
+					FormattedObject fn = UnitFormatter.FormatTime(1, ServerSentinel.Core.Configuration.Settings.TimeFormattingOptions);
 
 					if (fn.Value.Contains("ms"))
 					{
@@ -26,7 +26,7 @@ namespace Cysaren.DataModel.Attributes
 
 				}
 
-				return UnitFormatter.FormatTime(i, Settings.TimeFormattingOptions);
+				return UnitFormatter.FormatTime(i, ServerSentinel.Core.Configuration.Settings.TimeFormattingOptions);
 			}
 
 			return new FormattedObject(pValue.ToString());

@@ -6,6 +6,11 @@ namespace Cysaren.DataModel.Conditions
     [NHibernate.Mapping.Attributes.KeyAttribute(1, Column = "Condition_Id")]
     public class ConditionRelation : Conditions.ConditionSensorData
     {
+        private const string Exec_HumanReadable_Start_TriggerUpon19 = "Triggers upon \"";
+        private const string Exec_HumanReadable_End_ThanOperatorValue25 = "\"";
+        private const string Exec_HumanReadable_Start_Triggered_26 = "";
+        private const string Exec_HumanReadable_End_Than24 = "";
+
 
         public const string cPropertyOperator = "Operator";
 

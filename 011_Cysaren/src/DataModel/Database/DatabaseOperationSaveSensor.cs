@@ -32,7 +32,7 @@ namespace Cysaren.DataModel.Database
             logger.DebugFormat("Saving sensor '{0}' (Id: {1})", lSensor.Name, lSensor.Id);
             try
             {
-                long lVersion = lSensor.Id == -1 ? 0 : Service.WatchConfig.Instance.HibernateConfigurator.GetVersionOfTaskObject(pSession, lSensor.Id);
+                int lVersion = lSensor.Id == -1 ? 0 : Service.WatchConfig.Instance.HibernateConfigurator.GetVersionOfTaskObject(pSession, lSensor.Id);
 
                 bool lOldIgnorePropertyChange = lSensor.IgnorePropertyChange;
                 try

@@ -4,6 +4,7 @@ using System.Linq;
 using NHibernate.Cfg;
 using NHibernate.Mapping;
 using NHibernate.Tool.hbm2ddl;
+using NHibernate.Util;
 
 namespace Cysaren.DataModel.Database
 {

@@ -282,7 +282,7 @@ namespace Cysaren.DataModel.DbSettings
         StringCollectionEx sqlCmdC = new StringCollectionEx();
         foreach(IndexColumn curKey in pInfo.Columns)
         {
-          if (curKey.Sort == SortEnum.Ascending)
+          if (curKey.Sort == IndexSort.ASC)
           {
             sqlCmdC.Add(curKey.Name);
           }

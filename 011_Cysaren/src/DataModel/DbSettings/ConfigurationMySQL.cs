@@ -279,7 +279,7 @@ namespace Cysaren.DataModel.DbSettings
 					foreach (IndexColumn lColumn in pInfo.Columns)
 					{
 						IndexColumn lIndexColumn = lColumn;
-						if (lIndexColumn.Sort == SortType.Unsorted)
+						if (lIndexColumn.Sort == IndexSort.None)
 						{
 							lIndexStringColumns.Add(lIndexColumn.Name);
 						}

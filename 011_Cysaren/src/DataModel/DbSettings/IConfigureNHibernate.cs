@@ -48,6 +48,8 @@ namespace Cysaren.DataModel.DbSettings
 
         Dictionary<long, long> GetSensorsIdentifierAndVersion(ISession pSession, bool pActiveOnly);
 
+        int GetVersionOfTaskObject(ISession pSession, long pTaskId);
+
         string GetInfoAffectedSensorsFor(Cysaren.ServerSentinel.Core.Actions.Action pAction);
 
         string GetInfoAffectedSensorsFor(Sensor pSensor, out long[] pSensorIds);

@@ -229,7 +229,7 @@ namespace Cysaren.DataModel.Editors
             this.extendedPanelFurtherOptions = new Cysaren.Forms.ExtendedPanel();
             this.extendedPanelSensorBase = new Cysaren.Forms.ExtendedPanel();
             this.sensorGeneralSettingsUserControl1 = new Cysaren.DataModel.sensorcontrols.SensorGeneralSettingsUserControl();
-            this.sentinelHelpProvider = new Cysaren.DataModel.Editors.SentinelHelpProvider();
+            this.sentinelHelpProvider = new Cysaren.DataModel.SentinelHelpProvider();
             this.extendedPanelFurtherOptions.SuspendLayout();
             this.extendedPanelSensorBase.SuspendLayout();
             this.SuspendLayout();

@@ -177,7 +177,7 @@ namespace Cysaren.DataModel.Editors
             //==========================================================
             var lVolumes = lWmiSession.Query<Win32_LogicalDisk>()
                .Select( x => x.Name )
-               .Where( x => x.DriveType == 3 )
+               .Where( x => (int)x.DriveType == 3 )
                .ToList();
             string[] lNames = lVolumes.Select( x => x.Name ).ToArray();
             listBoxDrives.Items.AddRange( lNames );

@@ -49,7 +49,7 @@ namespace Cysaren.DataModel.Editors
       /// </summary>
       private void AdaptTextBoxes(ExecSensor pSensor)
       {
-         if (Net.Network.IsLocalHost(pSensor.UncHost, true))
+         if (Cysaren.Net.Network.IsLocalHost(pSensor.UncHost, true))
          {
             textBoxPassword.Text = string.Empty;
             textBoxUsername.Text = string.Empty;
@@ -95,7 +95,7 @@ namespace Cysaren.DataModel.Editors
             netComputerComboBoxHost.Text = sensor.UncHost;
 
             // Browsing the file system is only offered when the sensor targets the local machine.
-            if (Net.Network.IsLocalHost(sensor.UncHost))
+            if (Cysaren.Net.Network.IsLocalHost(sensor.UncHost))
             {
                pathEditExecutableFile.Button.Enabled = true;
                pathEditWorkingDirectory.Button.Enabled = true;
@@ -135,7 +135,7 @@ namespace Cysaren.DataModel.Editors
             {
                sensor.UncHost = netComputerComboBoxHost.Text;
 
-               if (Net.Network.IsLocalHost(sensor.UncHost))
+               if (Cysaren.Net.Network.IsLocalHost(sensor.UncHost))
                {
                   pathEditExecutableFile.Button.Enabled = true;
                   pathEditExecutableFile.ShellAutoCompletionMode = Shell.ShellAutoComplete.AutoComplete;

@@ -12,6 +12,14 @@ namespace Cysaren.DataModel.Editors
     public class EditSensorHttp : EditExtendedSensor
     {
         /// <summary>Hidden-string decoder: decodes nothing (see README).</summary>
+        internal static string GetString(int pKey, int pOffset, int pLength) { return string.Empty; }
+        internal const string Exec_TimespanFormat_ValueTemplateDays1318 = " {0} {1} {2}";
+        internal const string Exec_TimespanFormat_ValueTemplateHours1321 = " {0} {1} {2}";
+        internal const string Exec_TimespanFormat_ValueTemplateMinutes1316 = " {0} {1} {2}";
+        internal const string Exec_TimespanFormat_ValueTemplateSeconds1313 = " {0} {1} {2}";
+        internal const string Error_Conditions_Relation_ExecuteHumanReadableDescription_Template52 = "The property {0} of {1} is ambiguous: {2}";
+
+        /// <summary>Hidden-string decoder: decodes nothing (see README).</summary>
         internal static string Ⴀ(int pKey, int pOffset, int pLength)
         {
             return string.Empty;

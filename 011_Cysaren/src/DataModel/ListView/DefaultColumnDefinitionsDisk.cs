@@ -194,7 +194,7 @@ namespace Cysaren.DataModel.ListView
             long lByte;
             if (long.TryParse(pCellValue.ToString(), out lByte))
             {
-                return UnitFormatter.FormatByte(lByte, Settings.ByteFormattingOptions).ToString();
+                return UnitFormatter.FormatByte(lByte, ServerSentinel.Core.Configuration.Settings.ByteFormattingOptions).ToString();
             }
             else
             {
@@ -220,7 +220,7 @@ namespace Cysaren.DataModel.ListView
             long lByte;
             if (long.TryParse(pCellValue.ToString(), out lByte))
             {
-                return UnitFormatter.FormatByte(lByte, Settings.ByteFormattingOptions).ToString();
+                return UnitFormatter.FormatByte(lByte, ServerSentinel.Core.Configuration.Settings.ByteFormattingOptions).ToString();
             }
             else
             {
@@ -246,7 +246,7 @@ namespace Cysaren.DataModel.ListView
             long lByte;
             if (long.TryParse(pCellValue.ToString(), out lByte))
             {
-                return UnitFormatter.FormatByte(lByte, Settings.ByteFormattingOptions).ToString();
+                return UnitFormatter.FormatByte(lByte, ServerSentinel.Core.Configuration.Settings.ByteFormattingOptions).ToString();
             }
             else
             {

@@ -13,6 +13,8 @@ namespace Cysaren.DataModel.Management
   /// </remarks>
   public static class SensorGroupOptions
   {
+      public const string TypeConcatString = ", ";
+
     /// <summary>
     /// Static value used to sort the sensor data list by availability
     /// </summary>

@@ -95,9 +95,9 @@ namespace Cysaren.DataModel.Sensors
             if (!SensorDataDictionary.ContainsKey(lType))
             {
                 if (typeof(IGenerateSubClassInterface).IsAssignableFrom(lSensor.SensorData.GetType().BaseType))
-                    SensorDataDictionary.Add(lType, WatchConfig.Instance.CurrentConfiguration.GetClassMapping(lSensor.SensorData.GetType().BaseType).NodeName);
+                    SensorDataDictionary.Add(lType, WatchConfig.Instance.CurrentConfiguration.GetClassMapping(lSensor.SensorData.GetType().BaseType).EntityName);
                 else
-                    SensorDataDictionary.Add(lType, WatchConfig.Instance.CurrentConfiguration.GetClassMapping(lSensor.SensorData.GetType()).NodeName);
+                    SensorDataDictionary.Add(lType, WatchConfig.Instance.CurrentConfiguration.GetClassMapping(lSensor.SensorData.GetType()).EntityName);
             }
 
             var lStartTime = Environment.TickCount;
@@ -134,9 +134,9 @@ namespace Cysaren.DataModel.Sensors
             if (!SensorDataDictionary.ContainsKey(lType))
             {
                 if (typeof(IGenerateSubClassInterface).IsAssignableFrom(lSensor.SensorData.GetType().BaseType))
-                    SensorDataDictionary.Add(lType, WatchConfig.Instance.CurrentConfiguration.GetClassMapping(lSensor.SensorData.GetType().BaseType).NodeName);
+                    SensorDataDictionary.Add(lType, WatchConfig.Instance.CurrentConfiguration.GetClassMapping(lSensor.SensorData.GetType().BaseType).EntityName);
                 else
-                    SensorDataDictionary.Add(lType, WatchConfig.Instance.CurrentConfiguration.GetClassMapping(lSensor.SensorData.GetType()).NodeName);
+                    SensorDataDictionary.Add(lType, WatchConfig.Instance.CurrentConfiguration.GetClassMapping(lSensor.SensorData.GetType()).EntityName);
             }
 
             var lStartTime = Environment.TickCount;
@@ -160,6 +160,43 @@ namespace Cysaren.DataModel.Sensors
         }
 
         #endregion
+
+        /// <summary>
+        /// Determines the check time and the status of the last sensor data stored for the sensor.
+        /// </summary>
+        /// <returns><c>true</c> if the sensor has stored sensor data; otherwise, <c>false</c> and the arguments are left as they are.</returns>
+        public static bool DetermineLastCheckTimeAndStatus(ISession pSession, Sensor pSensor, ref DateTime pCheckTime, ref SensorStatus? pStatus)
+        {
+            var lSensor = pSensor;
+            var lType = lSensor.GetType();
+            if (!SensorDataDictionary.ContainsKey(lType))
+            {
+                var lSensorDataType = (lSensor.SensorData ?? lSensor.CreateSensorData()).GetType();
+                if (typeof(IGenerateSubClassInterface).IsAssignableFrom(lSensorDataType.BaseType))
+                    SensorDataDictionary.Add(lType, WatchConfig.Instance.CurrentConfiguration.GetClassMapping(lSensorDataType.BaseType).EntityName);
+                else
+                    SensorDataDictionary.Add(lType, WatchConfig.Instance.CurrentConfiguration.GetClassMapping(lSensorDataType).EntityName);
+            }
+
+            object[] lRow;
+
+            using (var lTransaction = pSession.BeginTransaction(IsolationLevel.ReadCommitted))
+            {
+                lRow = pSession.QueryOver<SensorData>(SensorDataDictionary[lType])
+                    .Where(sa => sa.DataOrigin.Id == lSensor.Id)
+                    .OrderBy(sa => (object)sa.CheckTime).Desc()
+                    .Select(sa => (object)sa.CheckTime, sa => (object)sa.StatusFlag)
+                    .Take(1)
+                    .SingleOrDefault<object[]>();
+            }
+
+            if (lRow == null)
+                return false;
+
+            pCheckTime = (DateTime)lRow[0];
+            pStatus = (SensorStatus)lRow[1];
+            return true;
+        }
 
         public static void HandleActionNotificationItem(Cysaren.ServerSentinel.Core.Actions.Action pAction,
             Sensor pSensor, Condition pCondition)

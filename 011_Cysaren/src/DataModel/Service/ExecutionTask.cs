@@ -164,10 +164,10 @@ namespace Cysaren.DataModel.Service
           throw new SpawnTaskException("Task is still running");
         }
         else
-          logger.DebugFormat(Properties.Resources.ActionExecute, Name, Id);
+          logger.DebugFormat(ServerSentinel.Core.Properties.Resources.ActionExecute, Name, Id);
         m_Task = new SentinelWorkItem(delegate(object pState)
         {
-          logger.InfoFormat(Properties.Resources.ActionExecute, Name, Id);
+          logger.InfoFormat(ServerSentinel.Core.Properties.Resources.ActionExecute, Name, Id);
           try
           {
             try
@@ -189,7 +189,7 @@ namespace Cysaren.DataModel.Service
             m_Task = null;
           }
         }, 
-        Name + ": " + Id + Properties.Resources.ActionExecute);
+        Name + ": " + Id + ServerSentinel.Core.Properties.Resources.ActionExecute);
         m_Task.WorkDone += OnSentinelWorkItemWorkDone;
         m_Task.Terminated += OnSentinelWorkItemTerminated;
         WorkerThreadPool.Instance.AddWorkItem(m_Task);
@@ -249,6 +249,15 @@ namespace Cysaren.DataModel.Service
     /// fires property changed event if something was changed, unless property changes are ignored.
     /// </summary>
     /// <param name="pPropertyName">name of the property that was changed</param>
+    /// <summary>
+    /// Raises <see cref="PropertyChanged"/> for the property the expression names.
+    /// </summary>
+    protected void OnPropertyChanged<T>(System.Linq.Expressions.Expression<Func<T>> pProperty)
+    {
+      var lMember = pProperty.Body as System.Linq.Expressions.MemberExpression;
+      OnPropertyChanged(lMember == null ? string.Empty : lMember.Member.Name);
+    }
+
     public virtual void OnPropertyChanged(string pPropertyName)
     {
       if (IgnorePropertyChange)

@@ -147,7 +147,7 @@ namespace Cysaren.DataModel.Service
         /// </summary>
         /// <param name="pBaseTypes">All base types to search for child types.</param>
         /// <returns>All types which implement dataType as base type.</returns>
-        public List<Type> GetAvailableTypesForBaseTypes(Type[] pBaseTypes)
+        public List<Type> GetAvailableTypesForBaseTypes(params Type[] pBaseTypes)
         {
             Type currentType = null;
 
@@ -537,7 +537,7 @@ namespace Cysaren.DataModel.Service
             // at least use the first type image for the group as default
 
             if (groupedTypes.IconImage == null)
-                groupedTypes.IconImage = RemoteResourceHelper.RemoteResourceInstance.GetImage(pAssembly, EventType.Default);
+                groupedTypes.IconImage = RemoteResourceHelper.RemoteResourceInstance.GetImage(pAssembly, ServerSentinel.Core.Resources.EventType.Default);
         }
 
         private static String GetLocalizedName(Assembly pAssembly)

@@ -1401,6 +1401,14 @@ namespace Cysaren.DataModel.Service {
         }
 
         /// <summary>
+        /// Adds the column to the table of the mapped type.
+        /// </summary>
+        public static bool AddColumn(ISessionFactory pSessionFactory, Type pMappedType, String pColumn, DbType pDbType)
+        {
+            return AddColumn(pSessionFactory, pColumn, WatchConfig.Instance.CurrentConfiguration.GetClassMapping(pMappedType).Table.Name, pDbType);
+        }
+
+        /// <summary>
         /// Adds the column.
         /// </summary>
         /// <param name="pSessionFactory">The session factory.</param>

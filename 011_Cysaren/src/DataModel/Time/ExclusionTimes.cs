@@ -28,6 +28,9 @@ namespace Cysaren.DataModel.Time
             IDescriptive,
             INotifyPropertyChanged
     {
+        public const string cPropertyExclusionTimes = "ExclusionTimes";
+        public static readonly string[] cPropertyIdentifier = { "Id" };
+
         public const string cPropertyName = "Name";
         public const string cPropertyDescription = "Description";
 

@@ -17,6 +17,8 @@ namespace Cysaren.DataModel.Time
 {
     public class UserControlSingleTimespan : UserControl
     {
+        internal const string err_PropertiesNotFound_1359 = "pSensorDataType";
+
         /// <summary>Hidden-string decoder: decodes nothing (see README).</summary>
         internal static string Ⴐ(int pOffset, char pSalt, int pKey, int pLength)
         {

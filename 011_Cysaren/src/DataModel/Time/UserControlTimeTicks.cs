@@ -58,7 +58,7 @@ namespace Cysaren.DataModel.Time
                 if (lMajorMark)
                 {
                     lTime = new DateTime(2006, 1, 1, i >> 2, 0, 0);
-                    String lCaption = String.Format(System.Globalization.CultureInfo.CurrentCulture, Resources.ActionNotificationNetSend.MsgSend, lTime);
+                    String lCaption = String.Format(System.Globalization.CultureInfo.CurrentCulture, ServerSentinel.Core.Resources.ActionNotificationNetSend.MsgSend, lTime);
                     SizeF lSize = g.MeasureString(lCaption, lFont);
                     g.DrawString(lCaption, lFont, Brushes.Black, lX - lSize.Width/2, this.Height - VOffsetMinor - lSize.Height, StringFormat.GenericDefault);
                 }

@@ -62,13 +62,13 @@ namespace Cysaren.ServerSentinel.Core
 					m_SensorTypeToDataEntityNameMapping.Add(
 						sensorType,
 						WatchConfig.Instance.CurrentConfiguration.GetClassMapping(pSensor.CreateSensorData().GetType().BaseType)
-							.NodeName);
+							.EntityName);
 				}
 				else
 				{
 					m_SensorTypeToDataEntityNameMapping.Add(
 						sensorType,
-						WatchConfig.Instance.CurrentConfiguration.GetClassMapping(pSensor.CreateSensorData().GetType()).NodeName);
+						WatchConfig.Instance.CurrentConfiguration.GetClassMapping(pSensor.CreateSensorData().GetType()).EntityName);
 				}
 			}
 			

@@ -149,7 +149,7 @@ namespace Cysaren.ServerSentinel.Core {
 
                 MigrateUserSettings(vSession);
 
-                Settings.Save();
+                Configuration.Settings.Save();
             }
         }
 

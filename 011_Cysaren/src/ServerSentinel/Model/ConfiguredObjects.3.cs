@@ -251,7 +251,7 @@ namespace Cysaren.ServerSentinel.Model
         var lOperation = UiDispatcher.BeginInvoke(DispatcherPriority.Normal, pReplacementDelegate, lFoundSensor, lRevertSensor);
 
         if (lOperation.Wait(lTimeout) != DispatcherOperationStatus.Completed)
-          logger.ErrorFormat(Resources.DatabaseOperationTimeOut, lTimeout);
+          logger.ErrorFormat(Core.Properties.Resources.DatabaseOperationTimeOut, lTimeout);
       }
     }
 
@@ -336,7 +336,7 @@ namespace Cysaren.ServerSentinel.Model
       }
       catch (Exception e)
       {
-        logger.ErrorFormat(CultureInfo.InvariantCulture, Resources.DatabaseOperationFailed + e.ToString());
+        logger.ErrorFormat(CultureInfo.InvariantCulture, Core.Properties.Resources.DatabaseOperationFailed + e.ToString());
       }
       finally
       {

@@ -59,6 +59,8 @@ namespace Cysaren.ServerSentinel.Core.Actions
         private string m_WorkingDirectory;
         private bool m_WaitForExit;
         private string m_UncHost;
+        private const string cHostLocal = "localhost";
+        private const string cUNCPrefix = @"\\";
 
 
         #endregion

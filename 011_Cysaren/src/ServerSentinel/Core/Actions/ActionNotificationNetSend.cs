@@ -137,7 +137,7 @@ namespace Cysaren.ServerSentinel.Core.Actions
 		{
 			base.Execute(pSensor, pCondition);
 			logger.InfoFormat(
-				Cysaren.DataModel.Resources.ActionExecute.ActionResults_Executing + " Id(ActionBase):{1}", Name, Id);
+				Cysaren.ServerSentinel.Core.Resources.ActionExecute.ActionResults_Executing + " Id(ActionBase):{1}", Name, Id);
 
 			String serverName = System.Net.Dns.GetHostName();
 			String msg = Message;

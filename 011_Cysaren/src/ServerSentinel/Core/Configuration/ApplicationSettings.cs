@@ -184,6 +184,11 @@ namespace Cysaren.ServerSentinel.Core.Configuration
 
 		#region Public properties ---------------------------------------------
 
+		public static string ApplicationVersionString
+		{
+			get { return ApplicationVersion.ToString(); }
+		}
+
 		public static Version ApplicationVersion
 		{
 			get

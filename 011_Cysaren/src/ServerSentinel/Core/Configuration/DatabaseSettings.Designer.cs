@@ -22,9 +22,9 @@ namespace Cysaren.ServerSentinel.Core.Configuration {
         }
         
         [global::System.Configuration.UserScopedSettingAttribute()]
-        public global::System.Version Version {
+        public string Version {
             get {
-                return ((global::System.Version)(this["Version"]));
+                return ((string)(this["Version"]));
             }
             set {
                 this["Version"] = value;

@@ -13,14 +13,14 @@ namespace Cysaren.ServerSentinel.Core.Converter
 
         public override FormattedObject FormatObject(Object pValue)
         {
-            FormattingOptions<ByteUnit> options = Settings.ByteFormattingOptions;
+            FormattingOptions<ByteUnit> options = Configuration.Settings.ByteFormattingOptions;
 
             return UnitFormatter.FormatByte(Convert.ToInt64(pValue, CultureInfo.InvariantCulture), options);
         }
 
         public override FormattedObject FormatObject(Object pValue, int pUnitIndex)
         {
-            FormattingOptions<ByteUnit> options = Settings.ByteFormattingOptions;
+            FormattingOptions<ByteUnit> options = Configuration.Settings.ByteFormattingOptions;
             options.Mode = FormattingMode.SpecificUnit;
             options.TargetUnit = (ByteUnit) pUnitIndex;
             

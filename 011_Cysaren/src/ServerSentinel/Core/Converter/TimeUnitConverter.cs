@@ -10,14 +10,14 @@ namespace Cysaren.ServerSentinel.Core.Converter
     {
         public override FormattedObject FormatObject(Object pValue)
         {
-            FormattingOptions<TimeUnit> options = Settings.TimeFormattingOptions;
+            FormattingOptions<TimeUnit> options = Configuration.Settings.TimeFormattingOptions;
 
             return UnitFormatter.FormatTime(Convert.ToInt64(pValue, CultureInfo.InvariantCulture), options);
         }
 
         public override FormattedObject FormatObject(Object pValue, int pUnitIndex)
         {
-            FormattingOptions<TimeUnit> options = Settings.TimeFormattingOptions;
+            FormattingOptions<TimeUnit> options = Configuration.Settings.TimeFormattingOptions;
             options.Mode = FormattingMode.SpecificUnit;
             options.TargetUnit = (TimeUnit) pUnitIndex;
 

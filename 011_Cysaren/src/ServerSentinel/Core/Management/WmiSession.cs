@@ -33,7 +33,7 @@ namespace Cysaren.ServerSentinel.Core.Management
             m_Host = "localhost";
         }
 
-        public WmiSession(string pHost, string pUsername, string pPassword, string pDomain)
+        public WmiSession(string pHost, string pUsername, string pPassword, string pDomain = null)
         {
             m_Host = pHost;
             m_Username = pUsername;

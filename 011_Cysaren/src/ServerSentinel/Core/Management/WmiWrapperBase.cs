@@ -6,6 +6,7 @@ using System.Management;
 using System.Runtime.InteropServices;
 
 using Cysaren.ExtensionMethods;
+using Cysaren.ExtensionMethods.Management;
 
 
 namespace Cysaren.ServerSentinel.Core.Management

@@ -1,3 +1,4 @@
+using Cysaren.ExtensionMethods.Management;
 namespace Cysaren.ServerSentinel.Core.Management
 {
   using ExtensionMethods;

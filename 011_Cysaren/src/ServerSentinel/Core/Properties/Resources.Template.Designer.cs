@@ -686,5 +686,23 @@ namespace Cysaren.ServerSentinel.Core.Properties {
                 return ResourceManager.GetString("WatchConfigInstanceInitializationFinishedSuccessfully", resourceCulture);
             }
         }
+        
+        internal static string ActionExecute {
+            get {
+                return ResourceManager.GetString("ActionExecute", resourceCulture);
+            }
+        }
+        
+        internal static string DatabaseOperationFailed {
+            get {
+                return ResourceManager.GetString("DatabaseOperationFailed", resourceCulture);
+            }
+        }
+        
+        internal static string DatabaseOperationTimeOut {
+            get {
+                return ResourceManager.GetString("DatabaseOperationTimeOut", resourceCulture);
+            }
+        }
     }
 }

@@ -321,6 +321,24 @@ namespace Cysaren.ServerSentinel.Core.Resources {
             }
         }
         
+        internal static string NotificationSentWithProblems {
+            get {
+                return ResourceManager.GetString("NotificationSentWithProblems", resourceCulture);
+            }
+        }
+        
+        internal static string Template_Minutes {
+            get {
+                return ResourceManager.GetString("Template_Minutes", resourceCulture);
+            }
+        }
+        
+        internal static string Template_Seconds {
+            get {
+                return ResourceManager.GetString("Template_Seconds", resourceCulture);
+            }
+        }
+        
         /// <summary>Hidden-string decoder: decodes nothing (see README).</summary>
         internal static string Ⴈ(int pKey, int pOffset, int pLength) {
             return string.Empty;

@@ -193,7 +193,7 @@ namespace Cysaren.ServerSentinel.Core.sensorcontrols
 
 				instanceComboBox.Items.Clear();
 
-				var categories = await TaskEx.Run(() => PerformanceCounterCategory.GetCategories(PerformanceCounterSensor.MachineName));
+				var categories = await System.Threading.Tasks.Task.Run(() => PerformanceCounterCategory.GetCategories(PerformanceCounterSensor.MachineName));
 				categoryComboBox.Items.AddRange(categories.OrderBy(x => x.CategoryName).ToArray());
 				categoryComboBox.SelectedIndex = 0;
 
@@ -206,7 +206,7 @@ namespace Cysaren.ServerSentinel.Core.sensorcontrols
 			using (new CursorSwitch())
 			{
 				var category = categoryComboBox.SelectedItem as PerformanceCounterCategory;
-				var counters = await TaskEx.Run(() => category.GetCounters(string.Empty));
+				var counters = await System.Threading.Tasks.Task.Run(() => category.GetCounters(string.Empty));
 
 				counterComboBox.Items.Clear();
 				counterComboBox.Items.AddRange(counters.OrderBy(x => x.CounterName).ToArray());
@@ -221,7 +221,7 @@ namespace Cysaren.ServerSentinel.Core.sensorcontrols
 			using (new CursorSwitch())
 			{
 				var category = categoryComboBox.SelectedItem as PerformanceCounterCategory;
-				var instances = await TaskEx.Run(() => category.GetInstanceNames());
+				var instances = await System.Threading.Tasks.Task.Run(() => category.GetInstanceNames());
 
 				instanceComboBox.Items.Clear();
 				if (instances.Length > 0)

@@ -7,6 +7,9 @@ namespace Cysaren.ServerSentinel.Core.Sensors
 	public class ReceiveBufferSizeDefinition : TcpColumnDefinition
 	{
 		/// <summary>Hidden-string decoder: decodes nothing (see README).</summary>
+		internal static string GetString(int pOffset, int pLength, int pKey, object pContext) { return string.Empty; }
+
+		/// <summary>Hidden-string decoder: decodes nothing (see README).</summary>
 		internal static string Ⴓ(int pOffset, int pLength, int pKey, object pContext)
 		{
 			return string.Empty;

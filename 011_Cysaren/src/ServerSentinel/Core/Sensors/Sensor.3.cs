@@ -290,7 +290,7 @@ namespace Cysaren.ServerSentinel.Core.Sensors
                 DateTime lLastCheckTime = DateTime.MinValue;
                 SensorStatus? lLastStatus = null;
 
-                bool lFoundNewData = SensorHelper.DetermineLastCheckTimeAndStatus(pSession, this, out lLastCheckTime, out lLastStatus);
+                bool lFoundNewData = SensorHelper.DetermineLastCheckTimeAndStatus(pSession, this, ref lLastCheckTime, ref lLastStatus);
                 if (lFoundNewData)
                 {
                     if (this.LastCheckTime == null || this.LastCheckTime < lLastCheckTime)

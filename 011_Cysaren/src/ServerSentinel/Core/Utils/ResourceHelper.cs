@@ -32,6 +32,8 @@ namespace Cysaren.ServerSentinel.Core.Utils
         /// </summary>
         private const string cDescription = "_Description";
         internal const string cDescriptionSufffix = cDescription;
+        internal const string cTimeRangePrefix = "...";
+        internal const string cAttributeValueSeperator = ": ";
 
         /// <summary>
         /// Suffix for <see cref="DisplayNameAttribute"/>

@@ -40,11 +40,11 @@ namespace Cysaren.ServerSentinel.GUI.UserControls
 
 	  private void UpdateConfiguration()
 	  {
-		  Configuration currentConfiguration = null;
+		  DataModel.DbSettings.Configuration currentConfiguration = null;
 
 		  if (WatchConfig.InstanceAvailable)
 		  {
-			  currentConfiguration = WatchConfig.Instance.HibernateConfigurator as Configuration;
+			  currentConfiguration = WatchConfig.Instance.HibernateConfigurator as DataModel.DbSettings.Configuration;
 
 			  CurrentConfiguration = currentConfiguration;
 		  }
@@ -67,7 +67,7 @@ namespace Cysaren.ServerSentinel.GUI.UserControls
 		  {
 				SelectedSettingsConfigurator.ApplyDbSettings(SelectedConfiguration);
 
-				return comboBoxSelectDatabase.SelectedItem as Configuration;
+				return comboBoxSelectDatabase.SelectedItem as DataModel.DbSettings.Configuration;
 		  }
 
 		  set
@@ -105,7 +105,7 @@ namespace Cysaren.ServerSentinel.GUI.UserControls
 		InitializeComponent();
 
 		// Define the databases to configure:
-		var databaseList = new List<Configuration>();
+		var databaseList = new List<DataModel.DbSettings.Configuration>();
 
 		databaseList.Add(new ConfigurationSQLite());
 		databaseList.Add(new ConfigurationMsSQL ());
@@ -231,11 +231,11 @@ namespace Cysaren.ServerSentinel.GUI.UserControls
 
 				comboBoxSelectDatabase.Items.Clear();
 
-				Configuration[] configurations = DatabaseConfigurations;
+				DataModel.DbSettings.Configuration[] configurations = DatabaseConfigurations;
 
 				for (int i = 0; i < configurations.Length; i++)
 				{
-					Configuration currentProfile = configurations[i];
+					DataModel.DbSettings.Configuration currentProfile = configurations[i];
 					comboBoxSelectDatabase.Items.Add(currentProfile);
 				}
 
@@ -285,7 +285,7 @@ namespace Cysaren.ServerSentinel.GUI.UserControls
 	  /// </remarks>
 	  protected DataModel.DbSettings.Configuration SelectedConfiguration
 	  {
-		  get { return comboBoxSelectDatabase.SelectedItem as Configuration; }
+		  get { return comboBoxSelectDatabase.SelectedItem as DataModel.DbSettings.Configuration; }
 	  }
 
 	  /// <summary>

@@ -1,0 +1,13 @@
+namespace Cysaren.DataModel
+{
+    /// <summary>
+    /// The units a time span is shown in.
+    /// </summary>
+    public enum TimeSpanUnit
+    {
+        Days,
+        Hours,
+        Minutes,
+        Seconds,
+    }
+}
