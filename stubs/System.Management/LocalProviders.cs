@@ -56,12 +56,15 @@ namespace System.Management
                 "DesktopInteract:boolean", "DisplayName", "ErrorControl", "ExitCode:uint32", "InstallDate:datetime", "Name", "PathName",
                 "ProcessId:uint32", "ServiceSpecificExitCode:uint32", "ServiceType", "Started:boolean", "StartMode", "StartName", "State",
                 "Status", "SystemCreationClassName", "SystemName", "TagId:uint32", "WaitHint:uint32") { Provider = Services }
-                .Method("StartService", false, "", "", (o, i, r) => Record(o, "StartService", i, r))
-                .Method("StopService", false, "", "", (o, i, r) => Record(o, "StopService", i, r))
-                .Method("PauseService", false, "", "", (o, i, r) => Record(o, "PauseService", i, r))
-                .Method("ResumeService", false, "", "", (o, i, r) => Record(o, "ResumeService", i, r))
+                .Method("StartService", false, "", "", (o, i, r) => Control(o, "StartService", "Stopped", "Running", 10u, i, r))
+                .Method("StopService", false, "", "", (o, i, r) => Control(o, "StopService", "Running", "Stopped", 5u, i, r))
+                .Method("PauseService", false, "", "", (o, i, r) => Control(o, "PauseService", "Running", "Paused", 5u, i, r))
+                .Method("ResumeService", false, "", "", (o, i, r) => Control(o, "ResumeService", "Paused", "Running", 5u, i, r))
                 .Method("InterrogateService", false, "", "", (o, i, r) => r["ReturnValue"] = 0u)
                 .Method("ChangeStartMode", false, "StartMode", "", (o, i, r) => Record(o, "ChangeStartMode", i, r)));
+
+            lClasses.Add(new WmiClass(cCimv2, "Win32_DependentService", "Antecedent,Dependent", "Antecedent:ref", "Dependent:ref", "TypeOfDependency:uint16")
+                { Provider = ServiceDependencies });
 
             lClasses.Add(new WmiClass(cCimv2, "Win32_LogicalDisk", "DeviceID",
                 "Access:uint16", "Availability:uint16", "BlockSize:uint64", "Caption", "Compressed:boolean", "ConfigManagerErrorCode:uint32",
@@ -438,6 +441,46 @@ namespace System.Management
         #region Services
 
         /// <summary>
+        /// The state the service control calls gave the services (the calls are recorded, the init system is left alone).
+        /// </summary>
+        private static readonly Dictionary<string, string> cServiceStates = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+
+        private static void Control(ManagementObject pTarget, string pMethod, string pFrom, string pTo, uint pWrongState,
+            IDictionary<string, object> pIn, IDictionary<string, object> pOut)
+        {
+            var lName = Convert.ToString(pTarget["Name"], CultureInfo.InvariantCulture);
+            var lState = Convert.ToString(Services().First(x => string.Equals((string)x["Name"], lName, StringComparison.OrdinalIgnoreCase))["State"], CultureInfo.InvariantCulture);
+            if (lState != pFrom)
+            {
+                pOut["ReturnValue"] = pWrongState;
+                return;
+            }
+            Record(pTarget, pMethod, pIn, pOut);
+            lock (cServiceStates) cServiceStates[lName] = pTo;
+        }
+
+        /// <summary>
+        /// The LSB header of an init script names the services it needs (Required-Start).
+        /// </summary>
+        private static IEnumerable<IDictionary<string, object>> ServiceDependencies()
+        {
+            if (!Directory.Exists("/etc/init.d")) yield break;
+            var lNames = Directory.GetFiles("/etc/init.d").Select(Path.GetFileName).ToList();
+            foreach (var lName in lNames)
+            {
+                var lLine = (Read("/etc/init.d/" + lName) ?? string.Empty).Split('\n').Select(x => x.Trim())
+                    .FirstOrDefault(x => x.StartsWith("# Required-Start:", StringComparison.Ordinal));
+                if (lLine == null) continue;
+                foreach (var lNeeded in lLine.Substring(17).Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries).Where(lNames.Contains))
+                    yield return new Dictionary<string, object>
+                    {
+                        { "Antecedent", "Win32_Service.Name=\"" + lNeeded + "\"" }, { "Dependent", "Win32_Service.Name=\"" + lName + "\"" },
+                        { "TypeOfDependency", (ushort)2 }
+                    };
+            }
+        }
+
+        /// <summary>
         /// The init scripts of this machine as services; one runs when a process of its name runs.
         /// </summary>
         private static IEnumerable<IDictionary<string, object>> Services()
@@ -454,11 +497,14 @@ namespace System.Management
                 lDescription = lDescription == null ? lName : lDescription.Substring(20).Trim();
                 var lProcess = lProcesses.FirstOrDefault(x => x.Name.Length >= 4 && (x.Name.StartsWith(lName, StringComparison.Ordinal) || lName.StartsWith(x.Name, StringComparison.Ordinal)));
                 var lRunning = lProcess != null;
+                string lControlled;
+                lock (cServiceStates) cServiceStates.TryGetValue(lName, out lControlled);
+                var lState = lControlled ?? (lRunning ? "Running" : "Stopped");
                 yield return new Dictionary<string, object>
                 {
                     { "Name", lName }, { "DisplayName", lDescription }, { "Caption", lDescription }, { "Description", lDescription },
-                    { "PathName", lScript }, { "ProcessId", lRunning ? (uint)lProcess.Id : 0u }, { "Started", lRunning },
-                    { "State", lRunning ? "Running" : "Stopped" }, { "Status", "OK" },
+                    { "PathName", lScript }, { "ProcessId", lRunning ? (uint)lProcess.Id : 0u }, { "Started", lState != "Stopped" },
+                    { "State", lState }, { "Status", "OK" },
                     { "StartMode", lAutoStart.Contains(lName) ? "Auto" : "Manual" }, { "StartName", "LocalSystem" },
                     { "ServiceType", "Own Process" }, { "ErrorControl", "Normal" }, { "AcceptStop", lRunning }, { "AcceptPause", false },
                     { "DesktopInteract", false }, { "ExitCode", 0u }, { "ServiceSpecificExitCode", 0u }, { "CheckPoint", 0u }, { "WaitHint", 0u },

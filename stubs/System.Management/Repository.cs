@@ -437,6 +437,8 @@ namespace System.Management
                 foreach (var lLink in lAssociation.Provider())
                     for (var lRole = 0; lRole < 2; lRole++)
                     {
+                        if (pQuery.Role != null && !string.Equals(lRoles[lRole], pQuery.Role, StringComparison.OrdinalIgnoreCase)) continue;
+                        if (pQuery.ResultRole != null && !string.Equals(lRoles[1 - lRole], pQuery.ResultRole, StringComparison.OrdinalIgnoreCase)) continue;
                         var lEnd = Convert.ToString(lLink[lRoles[lRole]], CultureInfo.InvariantCulture);
                         if (!string.Equals(RelativePart(lEnd), lSourcePath, StringComparison.OrdinalIgnoreCase)) continue;
                         var lOther = new ManagementPath(RelativePart(Convert.ToString(lLink[lRoles[1 - lRole]], CultureInfo.InvariantCulture)));

@@ -21,6 +21,8 @@ namespace System.Management
         public string AssociatorsOf;
         public string ResultClass;
         public string AssocClass;
+        public string Role;
+        public string ResultRole;
 
         public bool AllProperties
         {
@@ -238,6 +240,8 @@ namespace System.Management
                         var lValue = lReader.Identifier();
                         if (string.Equals(lName, "ResultClass", StringComparison.OrdinalIgnoreCase)) lQuery.ResultClass = lValue;
                         else if (string.Equals(lName, "AssocClass", StringComparison.OrdinalIgnoreCase)) lQuery.AssocClass = lValue;
+                        else if (string.Equals(lName, "Role", StringComparison.OrdinalIgnoreCase)) lQuery.Role = lValue;
+                        else if (string.Equals(lName, "ResultRole", StringComparison.OrdinalIgnoreCase)) lQuery.ResultRole = lValue;
                     }
                 }
                 return lQuery;
