@@ -371,13 +371,13 @@ namespace Cysaren.ServerSentinel.NetworkLibrary.Sensors
                 // 1.3.6.1.2.1.1.5.0 becomes 1_3_6_1_2_1_1_5_0.
                 neutralKey =  snmpSensor_SnmpData.ObjectIdentifier.Replace('.','_');
                 neutralValue = snmpSensor_SnmpData.Value;
-                // The answer's value is passed to MIBAccess.GetNameByOid, and the lookup repeats
-                // until it returns a non-empty string. That string replaces the raw value and is
-                // stored with the answer's DataType.
+                // The answer's value is passed to MIBAccess.GetNameByOid; a value the MIB names (an
+                // OID) is replaced by that name, any other value is kept. It is stored with the
+                // answer's DataType.
                 value = MIBAccess.GetNameByOid(neutralValue);
-                while (string.IsNullOrEmpty(value))
+                if (string.IsNullOrEmpty(value))
                 {
-                    value = MIBAccess.GetNameByOid(neutralValue);
+                    value = neutralValue;
                 }
                 neutralValue = value;
                 list.Add(new GeneratedValue(neutralKey, neutralValue, snmpSensor_SnmpData.DataType));
