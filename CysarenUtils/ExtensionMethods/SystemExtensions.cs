@@ -7,6 +7,7 @@ using System.Globalization;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Reflection;
+using System.Runtime.Serialization;
 using System.Text;
 using System.Xml;
 using Cysaren.Utils;
@@ -58,17 +59,17 @@ namespace Cysaren.ExtensionMethods
                 ?? pValues.FirstOrDefault(p => p.Key.Name == vName).Value;
         }
 
-        public static T GetAttribute<T>(this MemberInfo pMember) where T : Attribute
+        public static T GetAttribute<T>(this ICustomAttributeProvider pProvider) where T : Attribute
         {
-            return ReflectionUtils.GetAttribute<T>(pMember, true);
+            return ReflectionUtils.GetAttribute<T>(pProvider, true);
         }
 
         /// <summary>
-        /// The first attribute of type <typeparamref name="T"/>, or null. (For members; <see cref="ReflectionUtils"/> has the same for any attribute provider.)
+        /// The first attribute of type <typeparamref name="T"/>, or null.
         /// </summary>
-        public static T GetAttribute<T>(this MemberInfo pMember, bool pInherit) where T : Attribute
+        public static T GetAttribute<T>(this ICustomAttributeProvider pProvider, bool pInherit) where T : Attribute
         {
-            return ReflectionUtils.GetAttribute<T>(pMember, pInherit);
+            return ReflectionUtils.GetAttribute<T>(pProvider, pInherit);
         }
 
         public static bool IsAttributeDefined<T>(this ICustomAttributeProvider pProvider, bool pInherit) where T : Attribute
@@ -140,6 +141,14 @@ namespace Cysaren.ExtensionMethods
         #endregion
 
         #region Values
+
+        /// <summary>
+        /// The serialized value of the given name as <typeparamref name="T"/>.
+        /// </summary>
+        public static T GetValue<T>(this SerializationInfo pInfo, string pName)
+        {
+            return (T)pInfo.GetValue(pName, typeof(T));
+        }
 
         /// <summary>
         /// The message of the exception followed by those of its inner exceptions.

@@ -6,7 +6,7 @@ using System.Reflection;
 namespace Cysaren.Utils
 {
     /// <summary>
-    /// Reflection helpers (also as extensions of attribute providers) and the application's settings objects.
+    /// Reflection helpers and the application's settings objects.
     /// </summary>
     public static class ReflectionUtils
     {
@@ -62,15 +62,23 @@ namespace Cysaren.Utils
             return vProperty;
         }
 
-        public static T GetAttribute<T>(this ICustomAttributeProvider pProvider) where T : Attribute
+        public static T GetAttribute<T>(ICustomAttributeProvider pProvider) where T : Attribute
         {
             return GetAttribute<T>(pProvider, true);
         }
 
         /// <summary>
+        /// The first attribute of type <typeparamref name="T"/> of the property, or null.
+        /// </summary>
+        public static T GetAttribute<T>(this PropertyInfo pProperty, bool pInherit) where T : Attribute
+        {
+            return GetAttribute<T>((ICustomAttributeProvider)pProperty, pInherit);
+        }
+
+        /// <summary>
         /// The first attribute of type <typeparamref name="T"/>, or null.
         /// </summary>
-        public static T GetAttribute<T>(this ICustomAttributeProvider pProvider, bool pInherit) where T : Attribute
+        public static T GetAttribute<T>(ICustomAttributeProvider pProvider, bool pInherit) where T : Attribute
         {
             if (pProvider == null)
                 return null;
