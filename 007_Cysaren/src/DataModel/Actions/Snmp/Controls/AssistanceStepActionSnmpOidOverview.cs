@@ -42,7 +42,7 @@ namespace Cysaren.DataModel.Actions.Snmp.Controls
 
         public AssistanceFormActionSnmp AssistanceForm
         {
-            get { return AssistanceParent; }
+            get { return AssistanceParent ?? FindForm() as AssistanceFormActionSnmp; }
         }
 
         public ActionSnmp ActionSnmp
