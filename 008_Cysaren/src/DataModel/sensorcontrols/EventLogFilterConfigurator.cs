@@ -5,8 +5,8 @@ using System.Windows.Forms;
 using System.Linq;
 using System.ComponentModel;
 using System.Globalization;
-using Jam.Diagnostics;
-using Jam.ExtensionMethods;
+using Cysaren.Diagnostics;
+using Cysaren.ExtensionMethods;
 
 namespace Cysaren.DataModel.sensorcontrols
 {

@@ -133,5 +133,10 @@ namespace Cysaren.DataModel.sensorcontrols
       {
          this.components = new System.ComponentModel.Container();
       }
+   
+      internal static string Ⴓ(object p0, object p1, int p2, int p3)
+      {
+         return string.Empty;
+      }
    }
 }

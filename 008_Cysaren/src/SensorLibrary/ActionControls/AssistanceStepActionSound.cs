@@ -3,7 +3,7 @@ using System.IO;
 using System.Windows.Forms;
 
 using Cysaren.DataModel.SensorLibrary;
-using Jam.Utils.Forms;
+using Cysaren.Utils.Forms;
 using Cysaren.ServerSentinel.OSLibrary.Actions;
 
 namespace Cysaren.SensorLibrary.ActionControls

@@ -1,5 +1,5 @@
 using System.Windows.Forms;
-using Jam.Forms;
+using Cysaren.Forms;
 
 namespace Cysaren.SensorLibrary.ActionControls
 {

@@ -2,7 +2,7 @@ using System;
 using System.Windows.Forms;
 using Cysaren.ServerSentinel.OSLibrary.Actions;
 using System.Resources;
-using Jam.Forms;
+using Cysaren.Forms;
 using JamLoc = Cysaren.ServerSentinel.OSLibrary;
 using Cysaren.DataModel.Utils;
 using System.Management;

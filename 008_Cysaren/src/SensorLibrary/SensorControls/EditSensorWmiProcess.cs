@@ -9,7 +9,7 @@ using System.Windows.Forms;
 
 using Cysaren.DataModel.Editors;
 using Cysaren.DataModel.sensorcontrols;
-using Jam.Forms;
+using Cysaren.Forms;
 using Cysaren.ServerSentinel.OSLibrary.Sensors;
 
 #endregion

@@ -4,7 +4,7 @@ namespace Cysaren.SensorLibrary.SensorControls {
 	using System.Windows.Forms;
 
 	using Jam.IntegrityChecking;
-	using Jam.Forms;
+	using Cysaren.Forms;
 	using Cysaren.DataModel.Editors;
 	using Cysaren.DataModel.sensorcontrols;
 	using Cysaren.ServerSentinel.OSLibrary.Sensors;

@@ -19,10 +19,10 @@ using Cysaren.DataModel.DbSettings;
 using Cysaren.DataModel.Interfaces;
 using Cysaren.ServerSentinel.Core.Actions;
 using Cysaren.DataModel.Service;
-using Jam.Net;
-using Jam.Utils;
+using Cysaren.Net;
+using Cysaren.Utils;
 using Cysaren.ServerSentinel.Core.Configuration;
-using Jam.ExtensionMethods;
+using Cysaren.ExtensionMethods;
 using ActionResult = Cysaren.DataModel.Actions.ActionResult;
 using SettingsStatus = Cysaren.DataModel.Sensors.SettingsStatus;
 

@@ -7,13 +7,13 @@ using Cysaren.DataModel.Attributes;
 using Cysaren.DataModel.Conditions;
 using Cysaren.DataModel.Interfaces;
 using Cysaren.DataModel.Management;
-using Jam.ExtensionMethods;
-using Jam.Forms;
+using Cysaren.ExtensionMethods;
+using Cysaren.Forms;
 using Cysaren.SensorLibrary.ActionControls;
 using Cysaren.ServerSentinel.Core.Actions;
 using Cysaren.ServerSentinel.Core.Sensors;
 using Cysaren.ServerSentinel.OSLibrary.Properties;
-using Jam.Utils;
+using Cysaren.Utils;
 using NHibernate.Mapping.Attributes;
 
 #endregion

@@ -5,7 +5,7 @@ using Cysaren.DataModel;
 using Cysaren.DataModel.Attributes;
 using Cysaren.DataModel.Management;
 using Cysaren.DataModel.Service;
-using Jam.ExtensionMethods;
+using Cysaren.ExtensionMethods;
 using Cysaren.ServerSentinel.OSLibrary.Resources;
 using log4net;
 using NHibernate.Mapping.Attributes;

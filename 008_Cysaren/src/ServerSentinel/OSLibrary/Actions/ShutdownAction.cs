@@ -130,5 +130,10 @@ public virtual DialogResult ShowAssistant(IWin32Window pOwner)
 		}
 
 		#endregion
+	
+		internal static string Ⴅ(object p0, object p1, int p2, int p3)
+		{
+			return string.Empty;
+		}
 	}
 }

@@ -8,13 +8,13 @@ using Cysaren.DataModel.Interfaces;
 using Cysaren.DataModel.Net;
 using Cysaren.DataModel.ObjectSerialization;
 using Cysaren.DataModel.Props;
-using Jam.Diagnostics;
-using Jam.ExtensionMethods;
+using Cysaren.Diagnostics;
+using Cysaren.ExtensionMethods;
 using Cysaren.ServerSentinel.Core.Actions;
 using Cysaren.ServerSentinel.Core.Management;
 using Cysaren.ServerSentinel.Core.Sensors;
 using Cysaren.ServerSentinel.OSLibrary.Properties;
-using Jam.Utils;
+using Cysaren.Utils;
 using NHibernate.Mapping.Attributes;
 
 namespace Cysaren.ServerSentinel.OSLibrary.Actions

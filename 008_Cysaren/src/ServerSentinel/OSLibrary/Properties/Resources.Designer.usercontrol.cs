@@ -3305,5 +3305,149 @@ namespace Cysaren.ServerSentinel.OSLibrary.Properties {
                 return ResourceManager.GetString("WmiProcessCommandLine_Description", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Play sound.
+        /// </summary>
+        internal static string ActionPlaySound_Name {
+            get {
+                return ResourceManager.GetString("ActionPlaySound_Name", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Sending the SMS failed: {0}.
+        /// </summary>
+        internal static string ActionSmsNotification_LogResultFailed {
+            get {
+                return ResourceManager.GetString("ActionSmsNotification_LogResultFailed", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The modem is free for the next SMS notification..
+        /// </summary>
+        internal static string ActionSmsNotification_ParallelAccessUnlocked {
+            get {
+                return ResourceManager.GetString("ActionSmsNotification_ParallelAccessUnlocked", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Another SMS notification uses the modem; waiting for it..
+        /// </summary>
+        internal static string ActionSmsNotification_ParallelRuns {
+            get {
+                return ResourceManager.GetString("ActionSmsNotification_ParallelRuns", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to localhost.
+        /// </summary>
+        internal static string ActionWmi_DefaultHost {
+            get {
+                return ResourceManager.GetString("ActionWmi_DefaultHost", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to ../Media/chord.wav.
+        /// </summary>
+        internal static string ActionWriteEventLog_InitialValue_Record {
+            get {
+                return ResourceManager.GetString("ActionWriteEventLog_InitialValue_Record", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to No access to the sound file: {0}.
+        /// </summary>
+        internal static string ActionWriteEventLog_StartSetup_NoAccessLogFile {
+            get {
+                return ResourceManager.GetString("ActionWriteEventLog_StartSetup_NoAccessLogFile", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Sentinel.
+        /// </summary>
+        internal static string Controller {
+            get {
+                return ResourceManager.GetString("Controller", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to A modem answered; its COM port and baud rate are kept..
+        /// </summary>
+        internal static string LastSelectedComPortAndBaudRate {
+            get {
+                return ResourceManager.GetString("LastSelectedComPortAndBaudRate", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Monitors {0}.
+        /// </summary>
+        internal static string Monitors0 {
+            get {
+                return ResourceManager.GetString("Monitors0", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The notification item of {0} has no action..
+        /// </summary>
+        internal static string NotificationItemNull {
+            get {
+                return ResourceManager.GetString("NotificationItemNull", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to No sound is assigned..
+        /// </summary>
+        internal static string NotifyMessage_EmptySound {
+            get {
+                return ResourceManager.GetString("NotifyMessage_EmptySound", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to \root\cimv2.
+        /// </summary>
+        internal static string Property_ManagementPath_Default {
+            get {
+                return ResourceManager.GetString("Property_ManagementPath_Default", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The object could not be refreshed from the database: {0}.
+        /// </summary>
+        internal static string RefreshObjectExceptionMessage {
+            get {
+                return ResourceManager.GetString("RefreshObjectExceptionMessage", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to \root\cimv2.
+        /// </summary>
+        internal static string RootCimv2 {
+            get {
+                return ResourceManager.GetString("RootCimv2", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to  .
+        /// </summary>
+        internal static string ShutdownAction {
+            get {
+                return ResourceManager.GetString("ShutdownAction", resourceCulture);
+            }
+        }
     }
 }

@@ -3,12 +3,12 @@ using System.ComponentModel;
 using System.Management;
 using System.Diagnostics;
 
-using Jam.Utils;
-using Jam.ExtensionMethods;
+using Cysaren.Utils;
+using Cysaren.ExtensionMethods;
 using Jam.ImageResources;
 using Cysaren.DataModel.ListView;
 using Cysaren.DataModel.Attributes;
-using Jam.TemplateEngine;
+using Cysaren.TemplateEngine;
 using NHibernate.Mapping.Attributes;
 using Cysaren.ServerSentinel.Core.Sensors;
 using Cysaren.DataModel;

@@ -5,10 +5,10 @@ using System.Xml.Serialization;
 
 using Cysaren.DataModel;
 using Cysaren.DataModel.Attributes;
-using Jam.ExtensionMethods;
+using Cysaren.ExtensionMethods;
 using Cysaren.ServerSentinel.Core.Converter;
-using Jam.TemplateEngine;
-using Jam.Utils;
+using Cysaren.TemplateEngine;
+using Cysaren.Utils;
 using NHibernate.Mapping.Attributes;
 using Cysaren.DataModel.ListView;
 using Cysaren.DataModel.Sensors.Sys;
@@ -182,5 +182,9 @@ namespace Cysaren.ServerSentinel.OSLibrary.Sensors
         #endregion
 
 
+        internal static string Ⴅ(int p0, int p1, char p2)
+        {
+            return string.Empty;
+        }
     }
 }

@@ -11,7 +11,7 @@ using Cysaren.DataModel.Interfaces;
 using Cysaren.DataModel.ListView;
 using Cysaren.DataModel.Sensors;
 using Cysaren.DataModel.sensorcontrols;
-using Jam.ExtensionMethods;
+using Cysaren.ExtensionMethods;
 using Cysaren.ServerSentinel.Core;
 using Cysaren.ServerSentinel.Core.Actions;
 using Cysaren.ServerSentinel.Core.Configuration;
@@ -23,8 +23,8 @@ using Cysaren.ServerSentinel.OSLibrary.Actions;
 using Cysaren.ServerSentinel.OSLibrary.Properties;
 using Cysaren.ServerSentinel.OSLibrary.Sensors;
 using Cysaren.SensorLibrary.SensorControls;
-using Jam.TemplateEngine;
-using Jam.Utils;
+using Cysaren.TemplateEngine;
+using Cysaren.Utils;
 
 using NHibernate.Mapping.Attributes;
 

@@ -1,13 +1,13 @@
 using System.ComponentModel;
 using Cysaren.DataModel.Attributes;
 using Cysaren.DataModel.ListView;
-using Jam.ExtensionMethods;
-using Jam.Forms;
+using Cysaren.ExtensionMethods;
+using Cysaren.Forms;
 using Cysaren.ServerSentinel.Core;
 using Cysaren.ServerSentinel.Core.Sensors;
 using Cysaren.ServerSentinel.Management.CIMV2;
-using Jam.TemplateEngine;
-using Jam.Utils;
+using Cysaren.TemplateEngine;
+using Cysaren.Utils;
 
 using NHibernate.Mapping.Attributes;
 

@@ -1,4 +1,4 @@
-using Jam.Utils.Forms;
+using Cysaren.Utils.Forms;
 using System.Windows.Forms;
 
 namespace Cysaren.ServerSentinel.OSLibrary.actioncontrols

@@ -3,10 +3,10 @@ using System.Windows.Forms;
 using Cysaren.SensorLibrary;
 using Cysaren.ServerSentinel.OSLibrary.Actions;
 using Cysaren.ServerSentinel.OSLibrary.Resources;
-using Jam.Utils.Forms;
+using Cysaren.Utils.Forms;
 using Cysaren.DataModel.UserControls;
-using Jam.Utils;
-using Jam.Net;
+using Cysaren.Utils;
+using Cysaren.Net;
 using System.Management;
 
 namespace Cysaren.ServerSentinel.OSLibrary.actioncontrols
