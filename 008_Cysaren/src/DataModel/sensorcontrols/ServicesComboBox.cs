@@ -11,9 +11,7 @@ using Cysaren.ServerSentinel.Core.Management;
 using Cysaren.Forms;
 using Cysaren.ServerSentinel.OSLibrary;
 using Cysaren.ServerSentinel.OSLibrary.Sensors;
-using Cysaren.ServerSentinel.Core.Common;
 using Cysaren.DataModel.Sensors.Sys;
-using Cysaren.ServerSentinel.Core.Commands.Scripting;
 using Cysaren.ServerSentinel.OSLibrary.Resources;
 
 namespace Cysaren.DataModel.sensorcontrols

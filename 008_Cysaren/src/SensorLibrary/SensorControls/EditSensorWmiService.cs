@@ -3,12 +3,10 @@ namespace Cysaren.SensorLibrary.SensorControls {
 	using System.Management;
 	using System.Windows.Forms;
 
-	using Jam.IntegrityChecking;
 	using Cysaren.Forms;
 	using Cysaren.DataModel.Editors;
 	using Cysaren.DataModel.sensorcontrols;
 	using Cysaren.ServerSentinel.OSLibrary.Sensors;
-	using Cysaren.SensorLibrary.Internals;
 
 	public class EditSensorWmiService : EditSensorWmi {
 		private const string _PropertyIgnored = "IgnoredProperty";

@@ -6,17 +6,12 @@ using System.Management;
 using System.Net.Sockets;
 using System.Xml.Serialization;
 using Cysaren.ExtensionMethods;
-using Cysaren.ServerSentinel.Core.Conditions;
 using Cysaren.ServerSentinel.Core.Configuration;
-using Cysaren.ServerSentinel.Core.Displayer;
 using Cysaren.ServerSentinel.Core.Management;
 using Cysaren.ServerSentinel.Core.Sensors;
 using Cysaren.ServerSentinel.Core.Utils;
 using Cysaren.ServerSentinel.Management.CIMV2;
-using Cysaren.ServerSentinel.OSLibrary.Conditions;
-using Cysaren.ServerSentinel.OSLibrary.displayer;
 using Cysaren.ServerSentinel.OSLibrary.sensorcontrols;
-using Cysaren.ServerSentinel.OSLibrary.sensorSerializers;
 using Cysaren.ServerSentinel.OSLibrary.Sensors;
 using Cysaren.DataModel.ListView;
 using Cysaren.DataModel.Attributes;
@@ -24,15 +19,10 @@ using Cysaren.DataModel.Conditions;
 using Cysaren.DataModel.Interfaces;
 using Cysaren.DataModel.Sensors.Sys;
 using Cysaren.ServerSentinel.OSLibrary.Properties;
-using Cysaren.ServerSentinel.OSLibrary.resources;
 using Cysaren.TemplateEngine;
 using Cysaren.Utils;
 using NHibernate.Mapping.Attributes;
 using Action = Cysaren.ServerSentinel.Core.Actions.Action;
-using Cysaren.SensorLibrary.Displayer;
-using SentinelLibrary.sensorcontrols;
-using SentinelLibrary.Sensors.Sys;
-using SentinelLibrary.SensorSerializers;
 
 namespace Cysaren.DataModel.Sensors.Sys
 {

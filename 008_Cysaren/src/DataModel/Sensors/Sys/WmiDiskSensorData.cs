@@ -3,7 +3,6 @@ using System.Linq;
 using Cysaren.ExtensionMethods;
 using Cysaren.ServerSentinel.Core.Converter;
 using Cysaren.ServerSentinel.Core.Sensors;
-using Cysaren.ServerSentinel.Wmi.DataModel.Sensor;
 using Cysaren.ServerSentinel.OSLibrary.Sensors;
 using Cysaren.DataModel.Attributes;
 using Cysaren.DataModel.ListView;

@@ -6,23 +6,18 @@ using System.Windows.Forms;
 using Cysaren.DataModel;
 using Cysaren.DataModel.Actions;
 using Cysaren.DataModel.Attributes;
-using Cysaren.DataModel.Collections;
 using Cysaren.DataModel.Conditions;
 using Cysaren.DataModel.Interfaces;
-using Jam.Debugger;
 using Cysaren.ExtensionMethods;
 using Cysaren.SensorLibrary.ActionControls;
 using Cysaren.Utils;
 using NHibernate.Mapping.Attributes;
 using Cysaren.ServerSentinel.Management.CIMV2;
-using Cysaren.ServerSentinel.Core.Len;
 using Cysaren.ServerSentinel.Core.Management;
 using Cysaren.ServerSentinel.Core.Resources;
 using Cysaren.ServerSentinel.Core.Sensors;
-using Jam.Utils.DataProviders;
 using Cysaren.Net;
 using Cysaren.ServerSentinel.OSLibrary.Resources;
-using Cysaren.DataModel.Wishes;
 
 namespace Cysaren.ServerSentinel.OSLibrary.Actions
 {

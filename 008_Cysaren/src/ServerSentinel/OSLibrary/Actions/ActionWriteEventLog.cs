@@ -1,5 +1,4 @@
 using Cysaren.DataModel.Actions;
-using Cysaren.ServerSentinel.Core.Len;
 using Cysaren.ServerSentinel.Core.Sensors;
 using Cysaren.ServerSentinel.OSLibrary.Resources;
 using Cysaren.ServerSentinel.OSLibrary.Sensors;
@@ -7,12 +6,10 @@ using Cysaren.Utils;
 using Cysaren.DataModel.Conditions;
 using Cysaren.DataModel.Service;
 using Cysaren.ExtensionMethods;
-using Jam.Debugger;
 using Cysaren.Net;
 using Cysaren.ServerSentinel.OSLibrary.Properties;
 using Cysaren.ServerSentinel.Management;
 using Cysaren.ServerSentinel.Core.Actions;
-using Cysaren.ServerSentinel.Core.Exceptions;
 using NHibernate.Mapping.Attributes;
 using System;
 using System.Diagnostics;
@@ -25,8 +22,6 @@ using Cysaren.DataModel;
 using Cysaren.DataModel.ActionControls;
 using Cysaren.DataModel.Attributes;
 using Cysaren.DataModel.Interfaces;
-using Jam.Utils.DataProviders;
-using Cysaren.DataModel.Wishes;
 
 namespace Cysaren.ServerSentinel.OSLibrary.Actions
 {

@@ -6,8 +6,6 @@ using Cysaren.DataModel.Actions;
 using Cysaren.DataModel.Attributes;
 using Cysaren.DataModel.Interfaces;
 using Cysaren.DataModel.Net;
-using Cysaren.DataModel.ObjectSerialization;
-using Cysaren.DataModel.Props;
 using Cysaren.Diagnostics;
 using Cysaren.ExtensionMethods;
 using Cysaren.ServerSentinel.Core.Actions;

@@ -2,7 +2,6 @@ using Cysaren.DataModel.Attributes;
 using Cysaren.DataModel.ListView;
 using Cysaren.DataModel.Sensors.Sys;
 using Cysaren.ServerSentinel.Core.Converter;
-using Cysaren.ServerSentinel.OSLibrary.resources;
 using Cysaren.TemplateEngine;
 using Cysaren.Utils;
 using NHibernate.Mapping.Attributes;

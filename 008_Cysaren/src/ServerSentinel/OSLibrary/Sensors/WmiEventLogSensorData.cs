@@ -5,14 +5,12 @@ using System.Diagnostics;
 
 using Cysaren.Utils;
 using Cysaren.ExtensionMethods;
-using Jam.ImageResources;
 using Cysaren.DataModel.ListView;
 using Cysaren.DataModel.Attributes;
 using Cysaren.TemplateEngine;
 using NHibernate.Mapping.Attributes;
 using Cysaren.ServerSentinel.Core.Sensors;
 using Cysaren.DataModel;
-using Jam.Controls;
 using Cysaren.DataModel.Sensors;
 
 namespace Cysaren.ServerSentinel.OSLibrary.Sensors

@@ -18,19 +18,14 @@ using System.Management;
 using log4net;
 using NHibernate.Mapping.Attributes;
 using Cysaren;
-using Jam.Collections;
-using Jam.Extensions;
 using Cysaren.Data;
-using Jam.Windows.Forms.Extensions;
 using Cysaren.ServerSentinel.Core.Sensors;
 using Cysaren.ServerSentinel.OSLibrary.Properties;
-using Cysaren.Data.Attributes;
 using Cysaren.DataModel.Actions;
 using Cysaren.DataModel.Sensors;
 using Cysaren.DataModel.Conditions;
 using Cysaren.DataModel.Attributes;
 using Cysaren.DataModel.Interfaces;
-using Cysaren.DataModel.Reflection;
 using Cysaren.DataModel.Service;
 
 #endregion

@@ -2,7 +2,6 @@ using System;
 
 using Cysaren.DataModel;
 using Cysaren.DataModel.ListView;
-using Cysaren.OSLibrary;
 using NHibernate.Mapping.Attributes;
 
 

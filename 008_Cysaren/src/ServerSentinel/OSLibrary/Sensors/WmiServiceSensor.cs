@@ -17,7 +17,6 @@ using Cysaren.ServerSentinel.Core.Actions;
 using Cysaren.ServerSentinel.Core.Configuration;
 using Cysaren.ServerSentinel.Core.Management;
 using Cysaren.ServerSentinel.Core.Sensors;
-using Cysaren.ServerSentinel.Core.Service;
 using Cysaren.ServerSentinel.Management.CIMV2;
 using Cysaren.ServerSentinel.OSLibrary.Actions;
 using Cysaren.ServerSentinel.OSLibrary.Properties;
