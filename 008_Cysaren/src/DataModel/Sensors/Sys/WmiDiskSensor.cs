@@ -34,7 +34,7 @@ namespace Cysaren.DataModel.Sensors.Sys
     [SentinelObject(HelpUrl = @"Sensors_DiskspaceSensor.html", Hide = true)]
     [SensorEditor(typeof (EditSensorWmiDisk))]
     [JoinedSubclass(ExtendsType = typeof (WmiSensor))]
-    [Key(1, Column = "WmiSensor_Id")]
+    [NHibernate.Mapping.Attributes.Key(1, Column = "WmiSensor_Id")]
     public class WmiDiskSensor : WmiSensor, IProvideInitialSetup
     {
         private const string cDiskName = "DiskName";

@@ -34,7 +34,7 @@ namespace Cysaren.ServerSentinel.OSLibrary.Actions
 
         public override string ExecuteDescription
         {
-            get { return Resources.ActionPlaySound_ExecuteDescription.FormatString(m_SoundToPlay); }
+            get { return Properties.Resources.ActionPlaySound_ExecuteDescription.FormatString(m_SoundToPlay); }
         }
 
         [Property(Type = "BinaryBlob", Length = 1048576)]
@@ -106,7 +106,7 @@ namespace Cysaren.ServerSentinel.OSLibrary.Actions
 
         public virtual void SetupInitialValues()
         {
-            string lPath = Path.GetFullPath(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.System), Resources.ActionWriteEventLog_InitialValue_Record));
+            string lPath = Path.GetFullPath(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.System), Properties.Resources.ActionWriteEventLog_InitialValue_Record));
 
             if (File.Exists(lPath))
             {
@@ -116,7 +116,7 @@ namespace Cysaren.ServerSentinel.OSLibrary.Actions
                 }
                 catch (UnauthorizedAccessException lException)
                 {
-                    logger.DebugFormat(Resources.ActionWriteEventLog_StartSetup_NoAccessLogFile, lException.Message);
+                    logger.DebugFormat(Properties.Resources.ActionWriteEventLog_StartSetup_NoAccessLogFile, lException.Message);
                 }
             }
         }

@@ -27,7 +27,7 @@ namespace Cysaren.ServerSentinel.OSLibrary.Actions
     {
         public override string ExecuteDescription
         {
-            get { return Resources.ActionSpeechSynthesis_ExecuteDescription.FormatString(Message); }
+            get { return Properties.Resources.ActionSpeechSynthesis_ExecuteDescription.FormatString(Message); }
         }
 
         private const string cPropertyShowBalloonTip = "ShowBalloonTip";

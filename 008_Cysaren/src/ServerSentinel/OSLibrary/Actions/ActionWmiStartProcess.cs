@@ -23,7 +23,7 @@ namespace Cysaren.ServerSentinel.OSLibrary.Actions
 {
     [SentinelObject(Hide = true, HelpUrl = "execute_wmi.html")]
     [JoinedSubclass(ExtendsType = typeof(ActionWmi))]
-    [Key(Column = "WmiAction_Id")]
+    [NHibernate.Mapping.Attributes.Key(Column = "WmiAction_Id")]
     [SentinelSince(Version = "1.6.0.7")]
     [Obsolete("Use ActionExec instead.")]
     public class ActionWmiStartProcess : ActionWmi, IProvideInitialSetup, IProvideAssistance

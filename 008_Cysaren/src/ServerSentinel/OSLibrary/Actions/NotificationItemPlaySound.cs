@@ -28,7 +28,7 @@ namespace Cysaren.ServerSentinel.OSLibrary.Actions
         { }
 
         public NotificationItemPlaySound(ActionPlayWav pAction)
-            : base(Resources.ActionPlaySound_Name, string.Empty)
+            : base(Properties.Resources.ActionPlaySound_Name, string.Empty)
         {
             AssociatedAction = pAction;
             ShowBalloonTip = false;
@@ -45,7 +45,7 @@ namespace Cysaren.ServerSentinel.OSLibrary.Actions
 
             if (AssociatedAction == null)
             {
-                logger.Error(string.Format(CultureInfo.CurrentCulture, Resources.NotificationItemNull, typeof(ActionPlayWav)));
+                logger.Error(string.Format(CultureInfo.CurrentCulture, Properties.Resources.NotificationItemNull, typeof(ActionPlayWav)));
 
                 return;
             }
@@ -55,7 +55,7 @@ namespace Cysaren.ServerSentinel.OSLibrary.Actions
 
             if (!lAction.SoundAssigned || lSoundData == null)
             {
-                logger.Error(Resources.NotifyMessage_EmptySound);
+                logger.Error(Properties.Resources.NotifyMessage_EmptySound);
 
                 return;
             }

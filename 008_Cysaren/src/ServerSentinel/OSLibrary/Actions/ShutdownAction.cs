@@ -26,7 +26,7 @@ namespace Cysaren.ServerSentinel.OSLibrary.Actions
 ///  static='True'
 ///  instance='True'
 /// />
-[SentinelObject(HelpUrl = "Actions_Shutdown.html"), Key(1, Column = "Action_Id"), JoinedSubclass(0, ExtendsType = typeof(ActionWmi))]
+[SentinelObject(HelpUrl = "Actions_Shutdown.html"), NHibernate.Mapping.Attributes.Key(1, Column = "Action_Id"), JoinedSubclass(0, ExtendsType = typeof(ActionWmi))]
 	public class ShutdownAction : ActionWmi, IProvideAssistance
 	{
 		#region Constant Variables

@@ -20,7 +20,7 @@ namespace Cysaren.ServerSentinel.OSLibrary.Actions
 	[SentinelSince(Version = "1.6.0.7")]
 	[VisibilityAttribute(Visibility.NeverVisible)]
 	[JoinedSubclass(0, ExtendsType = typeof(Cysaren.ServerSentinel.Core.Actions.Action))]
-	[Key(1, Column = "Action_Id")]
+	[NHibernate.Mapping.Attributes.Key(1, Column = "Action_Id")]
 	public class ActionWmi : Cysaren.ServerSentinel.Core.Actions.Action, IProvideInitialSetup, INotifyPropertyChanged
 	{
 		#region Constructor
@@ -254,7 +254,7 @@ namespace Cysaren.ServerSentinel.OSLibrary.Actions
 
 	[SentinelObject(HelpUrl = "Actions_RestorePointCreation.html")]
 	[JoinedSubclass(0, ExtendsType = typeof(ActionWmi))]
-	[Key(1, Column = "CreateRestorePointAction_Id")]
+	[NHibernate.Mapping.Attributes.Key(1, Column = "CreateRestorePointAction_Id")]
 	public class ActionCreateRestorePoint : ActionWmi, IProvideAssistance
 	{
 		#region Private attributes properties

@@ -27,7 +27,7 @@ using NHProperty = NHibernate.Mapping.Attributes.PropertyAttribute;
 namespace Cysaren.ServerSentinel.OSLibrary.Sensors
 {
     [JoinedSubclass(0, ExtendsType = typeof(WmiSensor))]
-    [Key(1, Column = "WmiSensor_Id")]
+    [NHibernate.Mapping.Attributes.Key(1, Column = "WmiSensor_Id")]
     [SentinelSince(Version = "1.6.0.4")]
     [SentinelObject(Group = SensorGroupEnum.System, HelpUrl = "Sensors_SystemloadSensor.html")]
     [SensorEditor(typeof(EditSensorWmiCpuLoad))]

@@ -227,7 +227,7 @@ namespace Cysaren.ServerSentinel.OSLibrary.Sensors
 				// Logs the host and message, then shows them to the editor user; the exception is
 				// not rethrown.
 				logger.ErrorFormat("Unhandled exception when initializing WMI Event Sensor on [{0}]:  {1}", UncHost, ex.Message);
-				MessageBox.Show(string.Format(CultureInfo.CurrentCulture, Resources.Jam_DataModel_Sensors_Sys_WmiEventLogSensor_CouldNotConnect, UncHost, ex.Message), Resources.Jam_DataModel_Sensors_Sys_WmiEventLogSensor_CouldNotConnectCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
+				MessageBox.Show(string.Format(CultureInfo.CurrentCulture, Properties.Resources.Jam_DataModel_Sensors_Sys_WmiEventLogSensor_CouldNotConnect, UncHost, ex.Message), Properties.Resources.Jam_DataModel_Sensors_Sys_WmiEventLogSensor_CouldNotConnectCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
 		}
 
@@ -276,7 +276,7 @@ namespace Cysaren.ServerSentinel.OSLibrary.Sensors
 				//	When an exception occurs, we post a status message to the user:
 				SensorData LocalSensorData = CreateSensorData();
 				LocalSensorData.StatusFlag = SensorStatus.Unavailable;
-				LocalSensorData.Status = Resources.RegistrationException;
+				LocalSensorData.Status = Properties.Resources.RegistrationException;
 				// Sends the failure through the normal pipeline so conditions and persistence
 				// record the sensor as unavailable.
 				ProcessSensorData(LocalSensorData);

@@ -31,7 +31,7 @@ namespace Cysaren.ServerSentinel.OSLibrary.Sensors
 	[SensorEditor(typeof(EditSensorWmi))]
 	[SentinelObject(Group = Core.Group.SensorGroupEnum.Wmi, HelpUrl = "Sensors_WmiSensor.html")]
 	[JoinedSubclass(0, ExtendsType = typeof (Sensor))]
-	[Key(1, Column = "Sensor_Id")]
+	[NHibernate.Mapping.Attributes.Key(1, Column = "Sensor_Id")]
 	public class WmiSensor : Sensor, IProvideInitialSetup
 	{
 		protected const string cWmiIcon = "sensor_wmi_16";

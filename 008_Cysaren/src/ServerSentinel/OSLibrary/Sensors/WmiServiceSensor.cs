@@ -33,7 +33,7 @@ namespace Cysaren.ServerSentinel.OSLibrary.Sensors
 
     [SensorEditor(typeof(EditSensorWmiService))]
     [JoinedSubclass(ExtendsType = typeof(WmiSensor))]
-    [Key(1, Column = "WmiSensor_Id")]
+    [NHibernate.Mapping.Attributes.Key(1, Column = "WmiSensor_Id")]
     [SentinelObject(Group=Core.Group.SensorGroupEnum.Process , HelpUrl = "Sensors_ServiceSensor.html")]
     public class WmiServiceSensor : WmiSensor, IProvideInitialSetup, IListService
     {
@@ -64,9 +64,9 @@ namespace Cysaren.ServerSentinel.OSLibrary.Sensors
             get
             {
                 if(!String.IsNullOrEmpty(ServiceName))
-                    return String.Format(CultureInfo.CurrentCulture, Resources.MonitorsThe0Service, ServiceName);
+                    return String.Format(CultureInfo.CurrentCulture, Properties.Resources.MonitorsThe0Service, ServiceName);
                 else
-                    return String.Format(CultureInfo.CurrentCulture, Resources.Monitors0, Description ?? String.Empty);
+                    return String.Format(CultureInfo.CurrentCulture, Properties.Resources.Monitors0, Description ?? String.Empty);
             }
         }
 
@@ -89,7 +89,7 @@ namespace Cysaren.ServerSentinel.OSLibrary.Sensors
         public override void SetupInitialValues()
         {
             base.SetupInitialValues();
-            this.ServiceName = Resources.ShutdownAction; 
+            this.ServiceName = Properties.Resources.ShutdownAction; 
         }
 
         //*********************************************************************
@@ -124,7 +124,7 @@ namespace Cysaren.ServerSentinel.OSLibrary.Sensors
             base.ResetSensorData();
 
             if (String.IsNullOrEmpty(ServiceName))
-                throw new SensorCheckException(Resources.NoServiceSelected);
+                throw new SensorCheckException(Properties.Resources.NoServiceSelected);
 
             Win32_Service service = null;
             QueryRawDataResult cpu;
@@ -152,7 +152,7 @@ namespace Cysaren.ServerSentinel.OSLibrary.Sensors
 
                 if (service == null)
                 {
-                    return new CheckResult(Resources.ServiceIsNotInstalledOnTheHost, SensorStatus.Error);
+                    return new CheckResult(Properties.Resources.ServiceIsNotInstalledOnTheHost, SensorStatus.Error);
                 }
 
                 myData.DisplayName = service.DisplayName;
@@ -168,13 +168,13 @@ namespace Cysaren.ServerSentinel.OSLibrary.Sensors
             }
             catch (UnauthorizedAccessException)
             {
-                return new CheckResult(Resources.UnableToLoginOnTheHost, SensorStatus.Error);
+                return new CheckResult(Properties.Resources.UnableToLoginOnTheHost, SensorStatus.Error);
             }
 
             myData.State = service.State;
 
             if(!myData.Started)
-                return new CheckResult(Resources.ServiceIsNotStartet, SensorStatus.Warning);
+                return new CheckResult(Properties.Resources.ServiceIsNotStartet, SensorStatus.Warning);
 
 
             WmiProcessSensor.QueryProcess(myData.ProcessId, myData, wmi);
@@ -192,7 +192,7 @@ namespace Cysaren.ServerSentinel.OSLibrary.Sensors
             if (pSensorData == null)
                 pSensorData = new WmiServiceSensorData();
 
-            pSensorData.State = (ServiceState)Enum.Parse(typeof(ServiceState), ((string)pItem["State"]).Replace(Resources.ShutdownAction, ProcessesComboBox.BindingMember));
+            pSensorData.State = (ServiceState)Enum.Parse(typeof(ServiceState), ((string)pItem["State"]).Replace(Properties.Resources.ShutdownAction, ProcessesComboBox.BindingMember));
             pSensorData.Path = pItem["PathName"] != null ? pItem["PathName"].ToString() : String.Empty;
 
             object caption = pItem[WmiProcessSensor.cPropertyWMIName];
