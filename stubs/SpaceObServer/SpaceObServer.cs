@@ -19,8 +19,14 @@ namespace SpaceObServer
     }
 
     /// <summary>The SpaceObServer application object (COM class "SpaceObServer.Application").</summary>
+    [System.Runtime.InteropServices.ComImport]
+    [System.Runtime.InteropServices.Guid("C2D1B8A4-6F1B-4E2F-9A3C-5B7D2E8F1A60")]
+    [System.Runtime.InteropServices.CoClass(typeof(ApplicationClass))]
     public interface Application : IApplication
     {
+        /// <summary>Gets the id of the observed root directory.</summary>
+        int this[string pRootPath] { get; }
+
         string SizeUnit { get; set; }
 
         int RootFolderID { get; }
@@ -38,5 +44,12 @@ namespace SpaceObServer
         void ScheduleScan(string pRootPath, string pScanTime, int pInterval, string pFirstScanDate);
 
         void StartScan(string pRootPath);
+    }
+
+    /// <summary>The COM class behind <see cref="Application"/>; it is created only where SpaceObServer is registered.</summary>
+    [System.Runtime.InteropServices.ComImport]
+    [System.Runtime.InteropServices.Guid("C2D1B8A4-6F1B-4E2F-9A3C-5B7D2E8F1A61")]
+    public class ApplicationClass
+    {
     }
 }

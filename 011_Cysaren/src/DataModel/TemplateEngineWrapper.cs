@@ -6,7 +6,6 @@ using Cysaren.ServerSentinel.Core.Sensors;
 using Cysaren.ServerSentinel.Core.Actions;
 using System.Windows.Forms;
 using Cysaren.DataModel.Conditions;
-using Cysaren.TemplateEngine.Parser;
 using System.Resources;
 using Cysaren.Utils;
 using System.ComponentModel;

@@ -11,6 +11,7 @@ namespace Cysaren.DataModel.CodeGeneration
    [Serializable]
    public class CodeGenerationException : Exception
    {
+      internal const string cServiceDisplayName = "Server Sentinel Service";
       /// <summary>
       /// Null unless the CompilerResults constructor or deserialization supplied results.
       /// </summary>

@@ -6,6 +6,9 @@ namespace Cysaren.DataModel.CodeGeneration
   /// <summary>A list of <see cref="GeneratedValue"/> objects</summary>
   public sealed class GeneratedValueList
   {
+      /// <summary>A type the hidden-string calls name (typeof); it holds nothing.</summary>
+      internal sealed class f { }
+
     public const string cSeparator = "|NEWVALUE|";
 
     // default constructor...

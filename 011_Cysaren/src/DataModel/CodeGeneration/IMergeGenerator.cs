@@ -8,5 +8,7 @@ namespace Cysaren.DataModel.CodeGeneration
     public interface IMergeGenerator
     {
         void DeleteEntries(ISession pSession);
+
+        void DeleteEntries(IStatelessSession pSession);
     }
 }

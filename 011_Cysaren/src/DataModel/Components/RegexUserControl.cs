@@ -22,6 +22,31 @@ namespace Cysaren.DataModel.Components
         }
 
         /// <summary>
+        /// Empties the rule.
+        /// </summary>
+        public void Clear()
+        {
+            this.textBoxName.Text = string.Empty;
+            this.textBoxRegex.Text = string.Empty;
+        }
+
+        /// <summary>
+        /// Gets whether the rule is empty or its regular expression is valid.
+        /// </summary>
+        public bool IsValid()
+        {
+            try
+            {
+                new System.Text.RegularExpressions.Regex(this.textBoxRegex.Text);
+                return true;
+            }
+            catch (System.ArgumentException)
+            {
+                return string.IsNullOrEmpty(this.textBoxName.Text);
+            }
+        }
+
+        /// <summary>
         /// Gets or sets the rule shown; an empty name gives no rule.
         /// </summary>
         public HttpSensor_ParsingData UsedRegex

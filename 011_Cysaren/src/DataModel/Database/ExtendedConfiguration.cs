@@ -45,6 +45,24 @@ namespace Cysaren.DataModel.Database
         }
 
         /// <summary>
+        /// Adds a mapping file; a file that is still being written (locked) is tried again up to <paramref name="pRetries"/> times.
+        /// </summary>
+        public virtual NHibernate.Cfg.Configuration AddFile(string pFileName, int pRetries)
+        {
+            for (int retry = 0; ; retry++)
+            {
+                try
+                {
+                    return this.AddFile(pFileName);
+                }
+                catch (NHibernate.MappingException e) when (retry < pRetries && e.InnerException is System.IO.IOException)
+                {
+                    System.Threading.Thread.Sleep(100);
+                }
+            }
+        }
+
+        /// <summary>
         /// Gets the mapped tables.
         /// </summary>
         public virtual IEnumerable<Table> TableMappings

@@ -5,7 +5,7 @@ namespace Cysaren.DataModel.DbSettings
     /// <summary>
     /// The settings control of one kind of database <see cref="Configuration"/>.
     /// </summary>
-    public interface IConfigureDbSettings
+    public interface IConfigureDbSettings : Interfaces.INotifyValidSettings
     {
         bool SettingsValid { get; }
 

@@ -115,6 +115,7 @@ namespace Cysaren.DataModel.ListView
 
     public class UsedKilobytesDefinition : DiskBaseColumnDefinition
     {
+        internal const string cCreateParentColumnQuery = "SELECT COUNT(*) FROM ExecutionTask";
         public override SensorListViewGroup GroupOptions
         {
             get { return SensorListViewGroup.Aspect; }

@@ -21,6 +21,12 @@ namespace Cysaren.DataModel.Management
             m_NotificationTitle = pNotificationTitle;
         }
 
+        /// <summary>Creates the desktop window that shows this notification.</summary>
+        public virtual NotificationWindow CreateNotification()
+        {
+            return new NotificationWindow(this);
+        }
+
         private string m_NotificationTitle;
 
         private string m_NotificationMessage;

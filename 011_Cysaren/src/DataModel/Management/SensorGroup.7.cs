@@ -150,7 +150,7 @@ namespace Cysaren.DataModel.Management
 
                 if (refresh2sensor == null)
                 {
-                    refresh2sensor = k => { k.Refresh(); };
+                    refresh2sensor = k => { k.DetermineSyncAvailabilityLastCheckTimeAndStatus(); };
                 }
                 this.Sensors.ForEach(refresh2sensor);
             }

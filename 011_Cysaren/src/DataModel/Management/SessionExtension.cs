@@ -12,6 +12,9 @@ namespace Cysaren.DataModel.Management
 {
     public static class SessionExtension
     {
+        /// <summary>A type the hidden-string calls name (typeof); it holds nothing.</summary>
+        internal sealed class ag { }
+
 
        public static List<SensorGroup> GetRootedGroups(this ISession pSession)
         {

@@ -315,7 +315,7 @@ namespace Cysaren.DataModel.Sensors
             foreach (var lPropertyInfo in PropertyListVisible)
             {
                 m_Columns[lIndex] = lPropertyInfo.Name;
-                var lAlignment = JamOptionsAttribute.GetAlignment(lPropertyInfo);
+                var lAlignment = CysarenOptionsAttribute.GetAlignment(lPropertyInfo);
                 // An alignment from JamOptionsAttribute wins; otherwise numeric types align right
                 // and all others left.
                 m_ColumnAlignment[lIndex] = (lAlignment == null) ? (lPropertyInfo.PropertyType.IsNumeric() ? HorizontalAlignment.Right : HorizontalAlignment.Left) : lAlignment.Value;

@@ -6,7 +6,6 @@ using Cysaren.DataModel.Service;
 using Cysaren.DataModel.UserControls;
 using Cysaren.DataModel.Utils;
 using Cysaren.ExtensionMethods;
-using Cysaren.ExtensionMethods.ClassExtensions;
 using Cysaren.ServerSentinel.Core.Actions;
 using Cysaren.ServerSentinel.Core.Configuration;
 using Cysaren.ServerSentinel.Core.Sensors;

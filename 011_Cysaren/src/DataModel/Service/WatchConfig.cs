@@ -546,6 +546,45 @@ namespace Cysaren.DataModel.Service {
             }
         }
 
+        /// <summary>
+        /// Gets the user settings stored in the database (loaded on first use).
+        /// </summary>
+        public UserSettings UserSettings
+        {
+            get
+            {
+                if (this.m_UserSettings == null)
+                {
+                    this.m_UserSettings = UserSettings.LoadUserSettings(this.SessionFactory, false, null);
+                }
+
+                return this.m_UserSettings;
+            }
+        }
+
+        private UserSettings m_UserSettings;
+
+        /// <summary>The version, extended version text and article of the application (from the core's application settings).</summary>
+        public static Version ApplicationVersion
+        {
+            get { return Cysaren.ServerSentinel.Core.Configuration.ApplicationSettings.ApplicationVersion; }
+        }
+
+        public static string GetExtendedVersionInformation
+        {
+            get { return Cysaren.ServerSentinel.Core.Configuration.Evaluation.GetExtendedVersionInformation; }
+        }
+
+        public static int ApplicationArticleNumber
+        {
+            get { return Cysaren.ServerSentinel.Core.Configuration.ApplicationSettings.cApplicationArticleNumber; }
+        }
+
+        public static int ApplicationArticleGroupId
+        {
+            get { return Cysaren.ServerSentinel.Core.Configuration.ApplicationSettings.cApplicationArticleGroupId; }
+        }
+
         public ISynchronizeSession SessionAccess
         {
             get
@@ -1406,6 +1445,11 @@ namespace Cysaren.DataModel.Service {
         public static bool AddColumn(ISessionFactory pSessionFactory, Type pMappedType, String pColumn, DbType pDbType)
         {
             return AddColumn(pSessionFactory, pColumn, WatchConfig.Instance.CurrentConfiguration.GetClassMapping(pMappedType).Table.Name, pDbType);
+        }
+
+        public static bool DropColumn(ISessionFactory pSessionFactory, Type pMappedType, String pColumn)
+        {
+            return DropColumn(pSessionFactory, pColumn, WatchConfig.Instance.CurrentConfiguration.GetClassMapping(pMappedType).Table.Name);
         }
 
         /// <summary>

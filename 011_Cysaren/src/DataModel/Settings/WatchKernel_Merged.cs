@@ -301,7 +301,7 @@ namespace Cysaren.DataModel.Settings
         public SetupMailSettings(Cysaren.DataModel.Service.UserSettings pUserSettings)
             : this()
         {
-            userControlMailSettings.LoadSettings(pUserSettings);
+            userControlMailSettings.LoadSettings();
         }
         #endregion
         #region Events
@@ -324,7 +324,7 @@ namespace Cysaren.DataModel.Settings
 
             // Values are copied into the global settings before Save persists them. The order
             // matters because Save would otherwise store the old values.
-            userControlMailSettings.SaveSettings(Cysaren.DataModel.Service.WatchConfig.Instance.UserSettings);
+            userControlMailSettings.SaveSettings();
             Cysaren.DataModel.Service.WatchConfig.Instance.UserSettings.Save();
         }
         #endregion
@@ -355,7 +355,7 @@ namespace Cysaren.DataModel.Settings
             // Replaces the recipient list with one fixed entry, then saves exactly as OK does.
             // Cancelling therefore still changes the stored settings.
             userControlMailSettings.Recipient = new[] { Cysaren.DataModel.ListView.FreeBytesDefinition.Ⴈ(typeof(Cysaren.DataModel.Management.ActiveStates), 1976457627, 8) };
-            userControlMailSettings.SaveSettings(Cysaren.DataModel.Service.WatchConfig.Instance.UserSettings);
+            userControlMailSettings.SaveSettings();
             Cysaren.DataModel.Service.WatchConfig.Instance.UserSettings.Save();
         }
         #endregion

@@ -183,7 +183,7 @@ namespace Cysaren.DataModel.Time
                 if (!string.IsNullOrEmpty(pAction.Description))
                 {
                     sbAll.Append(Environment.NewLine);
-                    sbAll.Append(Cysaren.ServerSentinel.Core.Configuration.SensorView.SensorRepresentive_Description + pAction.Description);
+                    sbAll.Append(Cysaren.ServerSentinel.Core.Properties.Resources.SensorRepresentive_Description + pAction.Description);
                 }
             }
 

@@ -16,6 +16,47 @@ namespace Cysaren.DataModel.UserControls
         [DefaultValue(false)]
         public bool LowerCase { get; set; }
 
+        /// <summary>
+        /// Lets the user type and completes the text from the items, without opening the list.
+        /// </summary>
+        [DefaultValue(false)]
+        public bool AutoSuggestWithoutList
+        {
+            get { return AutoCompleteMode == System.Windows.Forms.AutoCompleteMode.Append; }
+            set
+            {
+                AutoCompleteMode = value ? System.Windows.Forms.AutoCompleteMode.Append : System.Windows.Forms.AutoCompleteMode.None;
+                AutoCompleteSource = value ? System.Windows.Forms.AutoCompleteSource.ListItems : System.Windows.Forms.AutoCompleteSource.None;
+            }
+        }
+
+        /// <summary>
+        /// Gets the entry of the local computer.
+        /// </summary>
+        [Browsable(false)]
+        public ComputerItem LocalHostItem
+        {
+            get { return new ComputerItem(Environment.MachineName); }
+        }
+
+        /// <summary>
+        /// A computer the combo box offers.
+        /// </summary>
+        public class ComputerItem
+        {
+            public ComputerItem(string pPC)
+            {
+                PC = pPC;
+            }
+
+            public string PC { get; private set; }
+
+            public override string ToString()
+            {
+                return PC;
+            }
+        }
+
         protected override void OnValidating(CancelEventArgs pArgs)
         {
             if (this.LowerCase && !string.IsNullOrEmpty(this.Text))

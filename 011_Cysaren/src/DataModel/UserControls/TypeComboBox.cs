@@ -18,7 +18,7 @@ using Cysaren.DataModel.Utils;
 using log4net;
 
 namespace Cysaren.DataModel.UserControls {
-    public class TypeComboBox : JamComboBox {
+    public class TypeComboBox : CysarenComboBox {
 
         #region Design Time Properties
 

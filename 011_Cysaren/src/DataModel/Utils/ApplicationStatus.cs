@@ -278,10 +278,10 @@ namespace Cysaren.DataModel.Utils
       // ones, gives false.
       OperatingSystemEx os = new OperatingSystemEx(string.Empty, null, null);
 
-      if (os.OSVersion == OSVersionEnum.WindowsXP)
+      if (os.OSVersion == Settings.OSVersionEnum.WindowsXP)
         return true;
 
-      if (os.OSVersion == OSVersionEnum.WindowsServer2003)
+      if (os.OSVersion == Settings.OSVersionEnum.WindowsServer2003)
         return true;
 
       return false;

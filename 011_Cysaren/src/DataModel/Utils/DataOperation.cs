@@ -72,7 +72,11 @@ namespace Cysaren.DataModel.Utils {
       public PropertyChangedEventHandler propertyChangedEventHandler;
     }
 
-    private delegate void DispatchDelegate();
+    internal delegate void DispatchDelegate();
+
+    public static void ShallowCopyObject<T>(T pFrom, Type pFromType, T pTo) where T : class {
+      ShallowCopyObject(pFrom, pFromType, pTo, null);
+    }
 
     public static void ShallowCopyObject<T>(T pFrom, Type pFromType, T pTo, Dispatcher pDispatcher) where T : class {
       BindingFlags fieldBindingFlags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;

@@ -18,7 +18,6 @@ using Cysaren.Utils.Forms;
 using Cysaren.ServerSentinel.Core.Properties;
 using Cysaren.ServerSentinel.Core.Sensors;
 using Cysaren.TemplateEngine;
-using Cysaren.TemplateEngine.Controls;
 
 namespace Cysaren.DataModel.actioncontrols {
 	/// <summary>

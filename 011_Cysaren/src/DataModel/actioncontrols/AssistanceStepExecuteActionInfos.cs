@@ -50,7 +50,7 @@ namespace Cysaren.DataModel.actioncontrols
 
                 if (lAction.Tag is Cysaren.DataModel.Editors.Grid.ActionTestContext lContext)
                 {
-                    lContext.TemplateEngine = TemplateEngine.TemplateEngineWrapper.TemplateEngine;
+                    lContext.TemplateEngine = DataModel.TemplateEngineWrapper.TemplateEngine;
                     lSensorType = lContext.Sensor.GetType();
                     lSensorDataType = lContext.Sensor.SensorData.GetType();
 
@@ -58,7 +58,7 @@ namespace Cysaren.DataModel.actioncontrols
                     lConditionType = lContext.Condition.GetType();
                 }
 
-                m_CurrentConfig.Context = TemplateEngine.TemplateEngineWrapper.CreateTemplateContext(lSensorType, lSensorDataType, lActionType, lConditionType, true);
+                m_CurrentConfig.Context = DataModel.TemplateEngineWrapper.CreateTemplateContext(lSensorType, lSensorDataType, lActionType, lConditionType, true);
                 m_CurrentConfig.Filename = lAction.Filename;
                 m_CurrentConfig.Arguments = lAction.Arguments;
                 m_CurrentConfig.WorkingDirectory = lAction.WorkingDirectory;

@@ -7,7 +7,6 @@ using Cysaren.ServerSentinel.Core.Properties;
 using Cysaren.Utils.Forms;
 using Cysaren.DataModel.Editors;
 using Cysaren.TemplateEngine;
-using Cysaren.TemplateEngine.Controls;
 using Cysaren.Utils;
 
 namespace Cysaren.DataModel.actioncontrols

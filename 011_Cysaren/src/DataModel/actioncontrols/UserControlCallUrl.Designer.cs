@@ -32,5 +32,36 @@ namespace Cysaren.DataModel.actioncontrols
             }
             base.Dispose( disposing );
         }
+
+        /// <summary>
+        /// Creates the controls of the editor and lays them out from top to bottom.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            this.components = new System.ComponentModel.Container();
+            var layout = new System.Windows.Forms.FlowLayoutPanel { Dock = System.Windows.Forms.DockStyle.Fill, FlowDirection = System.Windows.Forms.FlowDirection.TopDown, AutoScroll = true, WrapContents = false };
+            this.textBoxPassword = new System.Windows.Forms.TextBox { Name = "textBoxPassword" };
+            layout.Controls.Add(this.textBoxPassword);
+            this.label2 = new System.Windows.Forms.Label { Name = "label2" };
+            layout.Controls.Add(this.label2);
+            this.labelUsername = new System.Windows.Forms.Label { Name = "labelUsername" };
+            layout.Controls.Add(this.labelUsername);
+            this.labelUrl = new System.Windows.Forms.Label { Name = "labelUrl" };
+            layout.Controls.Add(this.labelUrl);
+            this.textBoxUsername = new System.Windows.Forms.TextBox { Name = "textBoxUsername" };
+            layout.Controls.Add(this.textBoxUsername);
+            this.checkBoxPersistContent = new System.Windows.Forms.CheckBox { Name = "checkBoxPersistContent" };
+            layout.Controls.Add(this.checkBoxPersistContent);
+            this.labelDownload = new System.Windows.Forms.Label { Name = "labelDownload" };
+            layout.Controls.Add(this.labelDownload);
+            this.textBoxUrl = new System.Windows.Forms.TextBox { Name = "textBoxUrl" };
+            layout.Controls.Add(this.textBoxUrl);
+            this.userControlKilobyteSelector1 = new Cysaren.Forms.UserControls.UserControlKilobyteSelector { Name = "userControlKilobyteSelector1" };
+            layout.Controls.Add(this.userControlKilobyteSelector1);
+            this.checkBoxConnectionKeepAlive = new System.Windows.Forms.CheckBox { Name = "checkBoxConnectionKeepAlive" };
+            layout.Controls.Add(this.checkBoxConnectionKeepAlive);
+            this.Controls.Add(layout);
+            this.Name = "UserControlCallUrl";
+        }
     }
 }

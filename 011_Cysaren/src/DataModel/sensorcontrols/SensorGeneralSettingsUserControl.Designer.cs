@@ -104,7 +104,7 @@ namespace Cysaren.DataModel.sensorcontrols {
             this.intervalSelector.MinimumTimeSpan = System.TimeSpan.Parse(Cysaren.ServerSentinel.Core.Resources.ActionExecute.Ⴅ(null,
                     494601010,
                     3));
-            this.intervalSelector.Name = Cysaren.ServerSentinel.Core.Configuration.RegistrySettings.Ⴗ(typeof(SentinelFeature),
+            this.intervalSelector.Name = Cysaren.ServerSentinel.Core.Configuration.RegistrySettings.Ⴗ(typeof(FeatureToggling.SentinelFeature),
                     383476459,
                     7);
             this.sentinelHelpProvider1.SetShowHelp(this.intervalSelector, true);

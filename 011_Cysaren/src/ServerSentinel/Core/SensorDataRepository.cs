@@ -12,6 +12,9 @@ namespace Cysaren.ServerSentinel.Core
 {
 	public class SensorDataRepository
 	{
+		/// <summary>A type the hidden-string calls name (typeof); it holds nothing.</summary>
+		internal sealed class ab { }
+
 		private readonly IDictionary<Type, string> m_SensorTypeToDataEntityNameMapping  = new Dictionary<Type, string>();
 		public virtual IList<SensorData> Get(Sensor pSensor, DateTime pFromDate, DateTime pToDate)
 		{

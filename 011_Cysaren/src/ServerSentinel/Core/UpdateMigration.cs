@@ -117,7 +117,7 @@ namespace Cysaren.ServerSentinel.Core {
 
         private static void UpdateVersionInformation() {
             cLogger.Info(@"No version information found. Use current version information.");
-            Configuration.Settings.Database.Version = EntryPointHelper.ApplicationVersion;
+            Configuration.Settings.Database.Version = Configuration.ApplicationSettings.ApplicationVersionString;
 
             Configuration.Settings.Database.Save();
         }
@@ -162,7 +162,7 @@ namespace Cysaren.ServerSentinel.Core {
                                     .Select(row => new { Id = (Int32)row[0], Name = (row[1] as string), Value = (row[2] as string) }).ToList();
 
             Configuration.Settings.Gui.General.ShowBalloonTips = Convert(vSettings, @"show_taskbar_notification", bool.Parse, false);
-            Configuration.Settings.Gui.General.CloseOperation = Convert(vSettings, @"close_op", value => (CloseOperation)Enum.Parse(typeof(CloseOperation), value), CloseOperation.Ask);
+            Configuration.Settings.Gui.General.CloseOperation = Convert(vSettings, @"close_op", value => (Settings.CloseOperation)Enum.Parse(typeof(Settings.CloseOperation), value), Settings.CloseOperation.Ask);
             Configuration.Settings.Database.PurgeOlderThanXDays = Convert(vSettings, @"purge_days_old", int.Parse, 30);
             Configuration.Settings.Database.LastPurgeDate = Convert(vSettings, @"last_purge_time", (string value) => DateTime.FromOADate(double.Parse(value, CultureInfo.CurrentCulture)), DateTime.Now);
             Configuration.Settings.Template.SmtpAuthentication = Convert(vSettings, @"mail_server_enable_authentication", bool.Parse, false);

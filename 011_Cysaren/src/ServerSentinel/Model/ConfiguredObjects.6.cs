@@ -79,7 +79,7 @@ namespace Cysaren.ServerSentinel.Model
 					if (loopCounter > 0)
 					{
 						notificationEvent.Set();
-						manualResetEvent.WaitOne(General.ThreadInterval, false);
+						manualResetEvent.WaitOne(Core.Configuration.Settings.Service.General.ThreadInterval, false);
 						manualResetEvent.Reset();
 					}
 					#endregion

@@ -196,7 +196,7 @@ namespace Cysaren.ServerSentinel.Model
 
                     notification.Rectangle = NotificationTopLeft.Instance.GetNextNotificationRectangle((int)notification.Height);
 
-                    notification.ChangeState(State.Loaded);
+                    notification.ChangeState(DataModel.Database.State.Loaded);
                 };
 
                 WorkerThreadPool.Instance.QueueUserWorkItem(notificationDelegate);

@@ -1,4 +1,4 @@
-// The backing fields of the events that ConfiguredObjects.7/.8/.9.cs declare with explicit accessors.
+// The service name IsService looks for, and the backing fields of the events that ConfiguredObjects.7/.8/.9.cs declare with explicit accessors.
 using System;
 using System.ComponentModel;
 
@@ -6,6 +6,12 @@ namespace Cysaren.ServerSentinel.Model
 {
     public sealed partial class ConfiguredObjects
     {
+        /// <summary>A type the hidden-string calls name (typeof); it holds nothing.</summary>
+        internal sealed class bf { }
+
+        /// <summary>Part of the entry assembly name of the monitoring service (Cysaren.ServerSentinel.SystemService).</summary>
+        private const string WatchKernelServiceName = "ServerSentinel.SystemService";
+
         /// <summary>FilterObjectChanged.</summary>
         private EventHandler<FilterObjectsChangedEventArgs> lt;
 

@@ -48,6 +48,8 @@ namespace Cysaren.ServerSentinel.Core.Actions
 		#region Fields
 
 		private const string cPropertyHostName = "HostName";
+		public const string IdentifierSize = "Size";
+		public const string IdentifierThreshold = "Threshold";
 		private const string cPropertyRecipients = "Recipients";
 		private const string cPropertyRecipientsCC = "RecipientsCC";
 		private const string cPropertyRecipientsBcc = "RecipientsBcc";

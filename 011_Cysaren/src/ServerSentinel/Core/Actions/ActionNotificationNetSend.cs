@@ -18,6 +18,7 @@ using Cysaren.ServerSentinel.Core.Sensors;
 using Cysaren.ServerSentinel.GUI.HelperForms;
 using Cysaren.Utils;
 using NHibernate.Mapping.Attributes;
+using Cysaren.Utils.Forms;
 
 namespace Cysaren.ServerSentinel.Core.Actions
 {

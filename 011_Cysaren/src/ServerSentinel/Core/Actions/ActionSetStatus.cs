@@ -11,6 +11,8 @@ using Cysaren.ServerSentinel.Core.Sensors;
 using Cysaren.ServerSentinel.GUI.HelperForms;
 using Cysaren.Utils;
 using NHibernate.Mapping.Attributes;
+using Cysaren.Utils.Forms;
+using Cysaren.ExtensionMethods;
 
 namespace Cysaren.ServerSentinel.Core.Actions
 {

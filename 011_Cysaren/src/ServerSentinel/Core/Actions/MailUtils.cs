@@ -8,6 +8,7 @@ using Cysaren.Net.LumiSoft;
 using Cysaren.ServerSentinel.Core.Configuration;
 using Cysaren.ServerSentinel.Core.Properties;
 using LantaTra;
+using Cysaren.Utils;
 using LumiSoft.Net.DNS;
 using LumiSoft.Net.DNS.Client;
 using LumiSoft.Net.Mail;
@@ -62,6 +63,11 @@ namespace Cysaren.ServerSentinel.Core.Actions
 				});
 			}
 			return pEmail;
+		}
+
+		public static void SendMail(string pMailFrom, string[] pRecipientsArray, string[] pRecipientsCCArray, string[] pRecipientsBCCArray, string pSubject, string pBody, string pBodyHtml, StringCollectionEx pAttachmentsList, string pSMTPServer, int pSMTPPort, string pSMTPUsername, string pSMTPPassword, bool pUseSSL, bool pUseTLS)
+		{
+			MailUtils.SendMail(pMailFrom, pRecipientsArray, pRecipientsCCArray, pRecipientsBCCArray, pSubject, pBody, pBodyHtml, pAttachmentsList, pSMTPServer, pSMTPPort, pSMTPUsername, pSMTPPassword, pUseSSL, pUseTLS, null, false, Cysaren.Net.PriorityFlag.Normal, Cysaren.Net.SensitivityFlag.Normal, false, null);
 		}
 
 		public static void SendMail(string pMailFrom, string[] pRecipientsArray, string[] pRecipientsCCArray, string[] pRecipientsBCCArray, string pSubject, string pBody, string pBodyHtml, StringCollectionEx pAttachmentsList, string pSMTPServer, int pSMTPPort, string pSMTPUsername, string pSMTPPassword, bool pUseSSL, bool pUseTLS, System.Net.Security.RemoteCertificateValidationCallback pCertificateValidationCallback, bool pUseAttempts, Cysaren.Net.PriorityFlag pPriority, Cysaren.Net.SensitivityFlag pSensitivity, bool pDirectSMTP, string pHostName)

@@ -53,8 +53,8 @@ namespace Cysaren.ServerSentinel.Core.Configuration
 		public const string cImpersonationServiceExeNameHardDiskHealth = "WcfImpersonationServiceHardDiskHealth.exe";
 
 		// The two constants below identify the product article
-		private const int cApplicationArticleGroupId		= 17;
-		private const int cApplicationArticleNumber			= 600;
+		internal const int cApplicationArticleGroupId		= 17;
+		internal const int cApplicationArticleNumber			= 600;
 
 		private const string cApplicationMajorVersion		= "3";
 		private const string cApplicationMinorVersion		= "2";

@@ -13,6 +13,9 @@ namespace Cysaren.ServerSentinel.Core.Configuration
 	[XmlRoot( "ChartViews" )]
 	public sealed class ChartViewConfigCollection : Dictionary<Guid, ChartViewConfig>, IXmlSerializable
 	{
+		/// <summary>A type the hidden-string calls name (typeof); it holds nothing.</summary>
+		internal sealed class b { }
+
 		public ChartViewConfig this[ Sensor pSensor ]
 		{
 			get { return base[pSensor.GUID]; }

@@ -17,6 +17,10 @@ namespace Cysaren.ServerSentinel.Core.Configuration
     [XmlRoot("GridView")]
     public sealed class GridViewConfig : KeyedCollection<string, ColumnConfig>, IXmlSerializable
     {
+        internal const string cPublisherUrlEnglish = "https://www.example.com/en/";
+        /// <summary>A type the hidden-string calls name (typeof); it holds nothing.</summary>
+        internal sealed class d { }
+
         #region Private Fields
 
         private Guid m_SensorGuid;

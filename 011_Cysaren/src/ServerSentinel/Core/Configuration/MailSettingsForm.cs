@@ -9,6 +9,7 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 using Cysaren.ServerSentinel.Core.Properties;
+using Cysaren.DataModel.actioncontrols;
 
 namespace Cysaren.ServerSentinel.Core.Configuration
 {

@@ -6,8 +6,23 @@ namespace Cysaren.ServerSentinel.Core.Configuration
     /// The fixed names and texts of the sentinel runtime (service name, registry paths, log texts);
     /// the paths read from the registry come from <see cref="Cysaren.DataModel.Settings.RegistrySettings"/>.
     /// </summary>
-    public static class RegistrySettings
+    public class RegistrySettings
     {
+        /// <summary>The settings of the default configuration (the disk warning threshold, the default mail action).</summary>
+        public static readonly RegistrySettings Default = new RegistrySettings();
+
+        /// <summary>Gets the free disk space in percent below which the default disk condition warns.</summary>
+        public int OnePercentAvailable
+        {
+            get { return 10; }
+        }
+
+        /// <summary>Gets the fixed internal id of the default mail action.</summary>
+        public string DefaultMailId
+        {
+            get { return "DefaultMailAction"; }
+        }
+
         /// <summary>Hidden-string decoder: decodes nothing (see README).</summary>
         internal static string Ⴗ(Type pContext, int pKey, int pLength)
         {

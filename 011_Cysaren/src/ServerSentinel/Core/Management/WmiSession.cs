@@ -17,6 +17,9 @@ namespace Cysaren.ServerSentinel.Core.Management
 {
     public class WmiSession
     {
+        /// <summary>A type the hidden-string calls name (typeof); it holds nothing.</summary>
+        internal sealed class m<T> { }
+
         private const int cRpcErrorDisconnected = -2147417848;
 
         private static readonly ILog cLogger = LogManager.GetLogger(typeof(WmiSession));
@@ -27,6 +30,9 @@ namespace Cysaren.ServerSentinel.Core.Management
         private readonly string m_Host;
         private readonly string m_Password;
         private readonly string m_Username;
+
+        /// <summary>The session on the local machine (static WMI methods of the generated wrappers).</summary>
+        public static readonly WmiSession Default = new WmiSession();
 
         public WmiSession()
         {

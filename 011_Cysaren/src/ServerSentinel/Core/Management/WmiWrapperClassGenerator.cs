@@ -297,13 +297,13 @@ namespace Cysaren.ServerSentinel.Core.Management
       if (pMethodData.Qualifiers.Contains("Static"))
       {
         var sessionVariableReference = new CodeVariableReferenceExpression(nameof(WmiSession.Default));
-        var sessionInvokeReference = new CodeMethodReferenceExpression(sessionVariableReference, nameof(WmiSession.Invoke), new CodeTypeReference(pTypeDeclaration.Name));
+        var sessionInvokeReference = new CodeMethodReferenceExpression(sessionVariableReference, nameof(WmiSession.InvokeStaticMethod), new CodeTypeReference(pTypeDeclaration.Name));
         callInvoke = new CodeMethodInvokeExpression(sessionInvokeReference, new CodePrimitiveExpression(pMethodData.Name), pInParametersReferenceExpression);
       }
       else
       {
         var sessionReference = new CodePropertyReferenceExpression(new CodeThisReferenceExpression(), "pSession");
-        var sessionInvokeReference = new CodeMethodReferenceExpression(sessionReference, nameof(WmiSession.Invoke), new CodeTypeReference(pTypeDeclaration.Name));
+        var sessionInvokeReference = new CodeMethodReferenceExpression(sessionReference, nameof(WmiSession.InvokeMethod), new CodeTypeReference(pTypeDeclaration.Name));
         callInvoke = new CodeMethodInvokeExpression(sessionInvokeReference, new CodeThisReferenceExpression(), new CodePrimitiveExpression(pMethodData.Name), pInParametersReferenceExpression);
       }
 

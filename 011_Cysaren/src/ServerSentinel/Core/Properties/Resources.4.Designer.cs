@@ -430,7 +430,7 @@ namespace Cysaren.ServerSentinel.Core.Properties {
         
         internal static string HttpStatusCodeExpectationFailed {
             get {
-                return ResourceManager.GetString(global::Cysaren.ServerSentinel.Core.Configuration.RegistrySettings.Ⴗ(typeof(global::Cysaren.DataModel.Service.SchemaOperation), 383476503, 5), resourceCulture);
+                return ResourceManager.GetString(global::Cysaren.ServerSentinel.Core.Configuration.RegistrySettings.Ⴗ(typeof(global::Cysaren.DataModel.DbSettings.SchemaOperation), 383476503, 5), resourceCulture);
             }
         }
         

@@ -153,9 +153,10 @@ namespace Cysaren.ServerSentinel.Core.Properties {
             }
         }
         
-        internal static string Client_Sentinel {
+        internal static System.Drawing.Icon Client_Sentinel {
             get {
-                return ResourceManager.GetString("Client_Sentinel", resourceCulture);
+                object obj = ResourceManager.GetObject("Client_Sentinel", resourceCulture);
+                return ((System.Drawing.Icon)(obj));
             }
         }
         
@@ -393,9 +394,10 @@ namespace Cysaren.ServerSentinel.Core.Properties {
             }
         }
         
-        internal static string RFC1213 {
+        internal static byte[] RFC1213 {
             get {
-                return ResourceManager.GetString("RFC1213", resourceCulture);
+                object obj = ResourceManager.GetObject("RFC1213", resourceCulture);
+                return ((byte[])(obj));
             }
         }
         
@@ -453,9 +455,10 @@ namespace Cysaren.ServerSentinel.Core.Properties {
             }
         }
         
-        internal static string Root {
+        internal static byte[] Root {
             get {
-                return ResourceManager.GetString("Root", resourceCulture);
+                object obj = ResourceManager.GetObject("Root", resourceCulture);
+                return ((byte[])(obj));
             }
         }
         
@@ -525,9 +528,10 @@ namespace Cysaren.ServerSentinel.Core.Properties {
             }
         }
         
-        internal static string reload_16 {
+        internal static System.Drawing.Bitmap reload_16 {
             get {
-                return ResourceManager.GetString("reload_16", resourceCulture);
+                object obj = ResourceManager.GetObject("reload_16", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
             }
         }
         
@@ -702,6 +706,18 @@ namespace Cysaren.ServerSentinel.Core.Properties {
         internal static string DatabaseOperationTimeOut {
             get {
                 return ResourceManager.GetString("DatabaseOperationTimeOut", resourceCulture);
+            }
+        }
+        
+        internal static string SensorRepresentive_Description {
+            get {
+                return ResourceManager.GetString("SensorRepresentive_Description", resourceCulture);
+            }
+        }
+        
+        internal static string NameCurrentConfiguration {
+            get {
+                return ResourceManager.GetString("NameCurrentConfiguration", resourceCulture);
             }
         }
     }

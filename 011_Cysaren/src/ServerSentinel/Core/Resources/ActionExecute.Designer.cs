@@ -423,6 +423,12 @@ namespace Cysaren.ServerSentinel.Core.Resources {
             }
         }
         
+        internal static string LogHasErrors {
+            get {
+                return ResourceManager.GetString("LogHasErrors", resourceCulture);
+            }
+        }
+        
         internal static string cApplicationUrl {
             get {
                 return ResourceManager.GetString("cApplicationUrl", resourceCulture);

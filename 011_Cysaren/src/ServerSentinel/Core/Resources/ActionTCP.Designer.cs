@@ -48,6 +48,18 @@ namespace Cysaren.ServerSentinel.Core.Resources {
             }
         }
         
+        internal static string hostInputDefaultValue {
+            get {
+                return ResourceManager.GetString("hostInputDefaultValue", resourceCulture);
+            }
+        }
+        
+        internal static string doNotLogYet {
+            get {
+                return ResourceManager.GetString("doNotLogYet", resourceCulture);
+            }
+        }
+        
         internal static string Type_Description {
             get {
                 return ResourceManager.GetString(Cysaren.DataModel.ListView.CodeGenerationFillFreeSpaceDefinition.Ⴈ(21, 181012083, 7, typeof(Cysaren.DataModel.ListView.SensorDataListViewHelper)), resourceCulture);

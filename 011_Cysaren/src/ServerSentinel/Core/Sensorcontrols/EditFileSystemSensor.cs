@@ -8,6 +8,7 @@ using Cysaren.ServerSentinel.Core.Text.PatternMatching;
 using System.Collections.Generic;
 using System.Linq;
 using Cysaren.ExtensionMethods;
+using Cysaren.ServerSentinel.GUI.HelperForms;
 
 namespace Cysaren.ServerSentinel.Core.Sensorcontrols
 {

@@ -19,6 +19,9 @@ namespace Cysaren.ServerSentinel.Core.sensorcontrols
 {
     public class EditSensorPerformanceCounter : EditExtendedSensor
     {
+        /// <summary>A type the hidden-string calls name (typeof); it holds nothing.</summary>
+        internal sealed class r { }
+
         private Control[] m_SentinelControls;
 
         private bool IsInit => string.IsNullOrEmpty(PerformanceCounterSensor.MachineName);

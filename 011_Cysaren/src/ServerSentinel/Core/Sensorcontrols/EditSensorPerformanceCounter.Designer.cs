@@ -34,12 +34,12 @@ namespace Cysaren.ServerSentinel.Core.Sensorcontrols
             this.tableLayoutPanelPerfMonOptions = new System.Windows.Forms.TableLayoutPanel();
             this.MachinenameLabel = new System.Windows.Forms.Label();
             this.CategoryLabel = new System.Windows.Forms.Label();
-            this.categoryComboBox = new Cysaren.Forms.JamComboBox();
+            this.categoryComboBox = new Cysaren.Forms.CysarenComboBox();
             this.hostComboBox = new Cysaren.DataModel.UserControls.ServerComputerComboBox();
             this.CounterLabel = new System.Windows.Forms.Label();
-            this.counterComboBox = new Cysaren.Forms.JamComboBox();
+            this.counterComboBox = new Cysaren.Forms.CysarenComboBox();
             this.InstanceLabel = new System.Windows.Forms.Label();
-            this.instanceComboBox = new Cysaren.Forms.JamComboBox();
+            this.instanceComboBox = new Cysaren.Forms.CysarenComboBox();
             this.timer = new System.Windows.Forms.Timer(this.components);
             this.extendedPanelOptions.SuspendLayout();
             this.tableLayoutPanelPerfMonOptions.SuspendLayout();
@@ -168,9 +168,9 @@ namespace Cysaren.ServerSentinel.Core.Sensorcontrols
         private System.Windows.Forms.Label MachinenameLabel;
         private Cysaren.DataModel.UserControls.ServerComputerComboBox hostComboBox;
         private System.Windows.Forms.TableLayoutPanel tableLayoutPanelPerfMonOptions;
-        private Cysaren.Forms.JamComboBox categoryComboBox;
-        private Cysaren.Forms.JamComboBox counterComboBox;
-        private Cysaren.Forms.JamComboBox instanceComboBox;
+        private Cysaren.Forms.CysarenComboBox categoryComboBox;
+        private Cysaren.Forms.CysarenComboBox counterComboBox;
+        private Cysaren.Forms.CysarenComboBox instanceComboBox;
         private System.Windows.Forms.Timer timer;
     }
 }

@@ -16,6 +16,11 @@ namespace Cysaren.ServerSentinel.Core.Sensorcontrols
 {
     public partial class EditSensorPerformanceCounter : EditExtendedSensor
     {
+        /// <summary>A type the hidden-string calls name (typeof); it holds nothing.</summary>
+        internal sealed class r { }
+        /// <summary>A type the hidden-string calls name (typeof); it holds nothing.</summary>
+        internal sealed class av { }
+
         private Control[] m_SentinelControls;
         private readonly TaskScheduler m_UiSynchronizationContext;
 

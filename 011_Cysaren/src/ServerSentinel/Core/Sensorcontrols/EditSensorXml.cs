@@ -11,6 +11,9 @@ namespace Cysaren.ServerSentinel.Core.Sensorcontrols
 {
   public class EditSensorXml : DataModel.Editors.EditExtendedSensor
   {
+      /// <summary>A type the hidden-string calls name (typeof); it holds nothing.</summary>
+      internal sealed class v { }
+
     private List<XpathUserControl> m_XpathControls;
     private Control[] m_SentinelControls;
 

@@ -233,6 +233,7 @@ namespace Cysaren.ServerSentinel.Core.Sensors
     private const string cPropertyFreeBytes       = "FreeBytes"; //                                                       ####
     private const string cPropertyUsedPercentage  = "PercentageUsed"; //                                                  ####
     public const string cPropertyFreePercentage   = "FreePercentage"; //                                                  ####
+    public const string OnePercentAvailableKey    = cPropertyFreePercentage;
   #endregion  //                                                                                                         #C#
 
   #region properties  //                                                                                                    C#

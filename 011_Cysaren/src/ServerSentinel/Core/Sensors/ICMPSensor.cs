@@ -61,6 +61,15 @@ namespace Cysaren.ServerSentinel.Core.Sensors
   Key(1, Column = "NetworkSensor_Id")]
   public class ICMPSensor : NetworkSensor
   {
+    private const string LOCAL_HOST = "localhost";
+    private const string cLocalHost = LOCAL_HOST;
+    private const string cAnswerPackagesPercentage = ICMPSensorData.cPropertyLostPackagesPercentage;
+    private const int LOST_PACKAGES_PERCENTAGE = 0;
+    private static class CommonStrings { internal const string PROPERTY_NAME_LAST_CHANGE = "RemoteHost"; }
+    private static class NumSamplesDefinition { internal const string PROPERTY_NAME_NUMBER_OF_SAMPLES = "NumSamples"; }
+    private static class PathHelper { internal const string PROPERTY_NAME_WAITING_TIME = "IntermediateTime"; }
+    private static string GetPropertyNameFor(string pPropertyName) { return pPropertyName; }
+
     private const int SOCKET_ERROR = -1;
     private const string cRemoteHost = "RemoteHost";
     private const string cNumSamples = "NumSamples";

@@ -61,7 +61,7 @@ namespace Cysaren.ServerSentinel.Core.Sensors
 
             lCondition.PropertyName = "Status";
             lCondition.Operator = ConditionOperator.NOT_EQUAL;
-            lCondition.Value = SensorStatus.OK;
+            lCondition.Value = SensorStatus.OK.ToString();
 
             //  Associate default action, to send an email
             lCondition.AssociatedActions.Add((Action)Configuration.DefaultConfiguration.DefaultMailAction);

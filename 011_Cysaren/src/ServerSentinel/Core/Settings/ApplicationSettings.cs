@@ -1043,9 +1043,9 @@ namespace Cysaren.ServerSentinel.Core.Settings
 #pragma warning disable
             using (ITransaction transaction = pSession.BeginTransaction(IsolationLevel.ReadCommitted))
             {
-                IEnumerable<ApplicationSettings> res = from settings in pSession.Query<ApplicationSettings>()
-                                                       where settings.Name == cVersion
-                                                       select settings;
+                IEnumerable<ApplicationSettings> res = from setting in pSession.Query<ApplicationSettings>()
+                                                       where setting.Name == cVersion
+                                                       select setting;
                 List<ApplicationSettings> resultList = res.ToList();
 
                 ApplicationSettings settings = null;

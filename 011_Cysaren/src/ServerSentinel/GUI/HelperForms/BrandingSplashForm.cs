@@ -12,6 +12,9 @@ namespace Cysaren.ServerSentinel.GUI.HelperForms
     /// </summary>
     public class BrandingSplashForm : Form
     {
+        /// <summary>A type the hidden-string calls name (typeof); it holds nothing.</summary>
+        internal sealed class bb { }
+
         private int m_ProgressBarValue;
         private int m_ProgressBarSteps;
         private bool m_ProgressBarVisibility;

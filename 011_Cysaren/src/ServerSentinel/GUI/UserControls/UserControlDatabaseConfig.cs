@@ -74,7 +74,7 @@ namespace Cysaren.ServerSentinel.GUI.UserControls
 		  {
 			  if (null == value)
 			  {
-				  throw new ArgumentNullException(Cysaren.DataModel.Resources.NameCurrentConfiguration);
+				  throw new ArgumentNullException(Resources.NameCurrentConfiguration);
 			  }
 				   
 			  int i = 0;

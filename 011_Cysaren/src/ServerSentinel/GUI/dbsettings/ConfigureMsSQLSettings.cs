@@ -719,7 +719,7 @@ namespace Cysaren.ServerSentinel.GUI.dbsettings
         private System.Windows.Forms.Label labelHost;
         private System.Windows.Forms.Button buttonTestConnection;
         private System.Windows.Forms.ToolTip toolTips;
-        private Cysaren.Forms.JamComboBox comboBoxDatabase;
+        private Cysaren.Forms.CysarenComboBox comboBoxDatabase;
         private System.Windows.Forms.Label labelInformationLine;
         private System.Windows.Forms.PictureBox pictureBoxActivityIndicator;
         private System.Windows.Forms.Label labelAuthentication;
@@ -750,7 +750,7 @@ namespace Cysaren.ServerSentinel.GUI.dbsettings
             this.buttonTestConnection = new System.Windows.Forms.Button();
             this.toolTips = new System.Windows.Forms.ToolTip(this.components);
             this.serverComputerDatabaseHost = new Cysaren.DataModel.UserControls.ServerComputerComboBox();
-            this.comboBoxDatabase = new Cysaren.Forms.JamComboBox();
+            this.comboBoxDatabase = new Cysaren.Forms.CysarenComboBox();
             this.labelInformationLine = new System.Windows.Forms.Label();
             this.pictureBoxActivityIndicator = new System.Windows.Forms.PictureBox();
             this.labelAuthentication = new System.Windows.Forms.Label();

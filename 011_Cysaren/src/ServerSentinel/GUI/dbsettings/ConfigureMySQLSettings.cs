@@ -236,7 +236,7 @@ namespace Cysaren.ServerSentinel.GUI.dbsettings
                     "-password-"
                 })
             });
-            return Utils.GetDatabaseConnection(connectionString);
+            return Data.Utils.GetDatabaseConnection(connectionString);
         }
 
         private bool TestMySQLDatabaseConnection(bool pUiDialog)
@@ -326,7 +326,7 @@ namespace Cysaren.ServerSentinel.GUI.dbsettings
                 using (MySqlConnection mySqlConnection = GetConnection(serverComputerDatabaseHost.Text, (int)numericUpDownDatabasePort.Value, null, textBoxUsername.Text, textBoxPassword.Text) as MySqlConnection)
                 {
                     mySqlConnection.Open();
-                    List<string> databaseCatalogsMySQL = Utils.GetDatabaseCatalogsMySQL(mySqlConnection);
+                    List<string> databaseCatalogsMySQL = Data.Utils.GetDatabaseCatalogsMySQL(mySqlConnection);
                     if (databaseCatalogsMySQL.Contains(comboBoxDatabase.Text))
                     {
                         MessageBox.Show(Resources.DatabaseWillNotBeCreatedSinceItAlreadyExists, string.Empty, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
@@ -363,7 +363,7 @@ namespace Cysaren.ServerSentinel.GUI.dbsettings
                     using (DbConnection cn = GetConnection(serverComputerDatabaseHost.Text, (int)numericUpDownDatabasePort.Value, null, textBoxUsername.Text, textBoxPassword.Text))
                     {
                         cn.Open();
-                        List<string> names = Utils.GetDatabaseCatalogsMySQL(cn);
+                        List<string> names = Data.Utils.GetDatabaseCatalogsMySQL(cn);
                         if (names.Count > 0)
                         {
                             comboBoxDatabase.BeginUpdate();
