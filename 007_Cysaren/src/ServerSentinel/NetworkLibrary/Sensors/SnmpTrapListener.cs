@@ -193,14 +193,14 @@ namespace Cysaren.ServerSentinel.NetworkLibrary.Sensors
         /// <returns></returns>
         public override bool MatchFilter(IReceiveEventDispatchData<SnmpEventInfo> pEventData, SnmpEventInfo pEventInfo)
         {
-            if(!MatchSource(pEventData.EventDataSource, pEventInfo.IPSource))
+            if(!MatchSource(((SnmpTrapSensor)pEventData).EventDataSource, pEventInfo.IPSource))
                 return false;
 
             /*******************    Trapcheck      ********************************/
-            if (pEventData.EventDataFilter.Count == 0)      // no filter is define -> valid
+            if (((SnmpTrapSensor)pEventData).EventDataFilter.Count == 0)      // no filter is define -> valid
                 return true;
 
-            foreach (string lfilterstring in pEventData.EventDataFilter)
+            foreach (string lfilterstring in ((SnmpTrapSensor)pEventData).EventDataFilter)
             {
                 if (pEventInfo.TrapType == TrapType.TrapV1)
                 {   // FilterCheck for SNMP V1 Traps
