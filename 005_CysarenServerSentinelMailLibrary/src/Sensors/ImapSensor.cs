@@ -271,10 +271,10 @@ namespace Cysaren.ServerSentinel.MailLibrary.Sensors
                     catch (IMAP_ClientException imapclientException)
                     {
                         cLogger.InfoFormat(Properties.Resources.ImapSensor_QuotaIsNotSupported, imapclientException.Message);
-                        return new CheckResult(String.Empty, imapclientException);
+                        return new CheckResult(String.Empty, imapclientException, SensorStatus.WARNING);
                     }
 
-                    return new CheckResult();
+                    return new CheckResult(SensorStatus.OK);
                 }
                 catch (IMAP_ClientException imapClientException)
                 {
