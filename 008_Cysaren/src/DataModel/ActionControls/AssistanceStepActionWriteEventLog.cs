@@ -6,7 +6,6 @@ using Cysaren.Net;
 using Cysaren.ServerSentinel.Core.Actions;
 using Cysaren.ServerSentinel.Core.Sensors;
 using Cysaren.ServerSentinel.OSLibrary.Actions;
-using FCM=Cysaren.DataModel.FriendlyClassMapping;
 
 namespace Cysaren.DataModel.ActionControls
 {

@@ -2,12 +2,12 @@ using System;
 
 namespace Cysaren.DataModel.GSM {
 	public class GsmDevice {
-		private Net.BaudRates m_BaudRate;
+		private Cysaren.Net.BaudRates m_BaudRate;
 		private int m_ComPort;
 		private decimal m_Credit;
 		private int m_Timeout;
 
-		public Net.BaudRates BaudRate {
+		public Cysaren.Net.BaudRates BaudRate {
 			get {
 				return m_BaudRate;
 			}
@@ -54,7 +54,7 @@ namespace Cysaren.DataModel.GSM {
 
 		public GsmDevice() { }
 
-		public GsmDevice(int pComPort, Net.BaudRates pBaudRate) : this() {
+		public GsmDevice(int pComPort, Cysaren.Net.BaudRates pBaudRate) : this() {
 			if (pComPort < 1)
 				throw new ArgumentOutOfRangeException("pComPort", "The serial port must be a positive value starting with 1.");
 

@@ -14,6 +14,7 @@ namespace Cysaren.DataModel.sensorcontrols
 {
    public class ProcessesComboBox : ComboBox
    {
+      public const string BindingMember = "State";
       #region card members
       private IListProcesses m_WMIObject;
       private System.ComponentModel.IContainer components;

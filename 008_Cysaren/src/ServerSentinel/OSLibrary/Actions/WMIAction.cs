@@ -42,6 +42,7 @@ namespace Cysaren.ServerSentinel.OSLibrary.Actions
 		#region Private attributes properties
 
 		protected const string cReturnValue = "ReturnValue";
+		protected const string cPrefixUnc = @"\\";
 
 		private const string cPropertyUncHost = "Host";
 		private const string cPropertyUsername = "Username";

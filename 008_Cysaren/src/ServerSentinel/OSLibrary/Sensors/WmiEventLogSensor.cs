@@ -13,6 +13,7 @@ using Cysaren.DataModel.Conditions;
 using Cysaren.DataModel.DbSettings;
 using Cysaren.DataModel.Interfaces;
 using Cysaren.DataModel.Sensors;
+using Cysaren.DataModel.Service;
 using Cysaren.ExtensionMethods;
 using Cysaren.Net;
 using Cysaren.ServerSentinel.Core.Actions;
@@ -31,12 +32,14 @@ using Cysaren.SensorLibrary.SensorControls;
 namespace Cysaren.ServerSentinel.OSLibrary.Sensors
 {
     [JoinedSubclass(ExtendsType = typeof(WmiEventSensor))]
-    [KeyAttribute(Column = "WmiEventSensor_Id")]
+    [NHibernate.Mapping.Attributes.KeyAttribute(Column = "WmiEventSensor_Id")]
     [SensorEditor(typeof(EditSensorWmiEventLog))]
     [SentinelObject(Group = SensorGroupEnum.OsEventLog, HelpUrl = "Sensors_WindowsEventLogSensor.html", TestButtonEnabled = false)]
     public class WmiEventLogSensor : WmiEventSensor, IEventbasedSensor
     {
         #region Constants and Fields
+
+        private const string cSensorTableName = "Sensors_WmiEventLogSensor_tbl";
 
         private const string cPropertyTargetInstanceLogFiles = "TargetInstanceLogFiles";
 
@@ -332,6 +335,11 @@ namespace Cysaren.ServerSentinel.OSLibrary.Sensors
                     break;
             }
             ProcessSensorData(lSensorData);
+        }
+
+        private static string TypeName<T>()
+        {
+            return typeof(T).Name;
         }
 
         private Expression<Func<Win32_NTLogEvent, bool>> CreateLogFilesExpression()

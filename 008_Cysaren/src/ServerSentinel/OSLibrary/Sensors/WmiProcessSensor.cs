@@ -17,6 +17,7 @@ using Cysaren.DataModel;
 using Cysaren.DataModel.Attributes;
 using Cysaren.DataModel.Sensors;
 using Cysaren.ExtensionMethods;
+using Cysaren.Utils;
 using Cysaren.ServerSentinel.Core.Configuration;
 using Cysaren.ServerSentinel.Core.Group;
 using Cysaren.ServerSentinel.Core.Management;
@@ -41,7 +42,7 @@ namespace Cysaren.ServerSentinel.OSLibrary.Sensors
 	/// WmiSensor_Id column of the parent row.
 	/// </summary>
 	[JoinedSubclass(0, ExtendsType = typeof(WmiSensor))]
-	[KeyAttribute(
+	[NHibernate.Mapping.Attributes.KeyAttribute(
 		1//Order
 		, Column = "WmiSensor_Id"
 		)]
@@ -52,6 +53,9 @@ namespace Cysaren.ServerSentinel.OSLibrary.Sensors
     [SensorEditor(typeof(EditSensorWmiProcess))]
     public class WmiProcessSensor : WmiSensor, IListProcesses, IDisposable
     {
+        public const string _PropertyProcessName = "ProcessName";
+        public const string cPropertyWMIName = "Caption";
+        public const string cLogFilesDefault = "Application|System";
         private static readonly ILog logger = LogManager.GetLogger(typeof(WmiProcessSensor));
 
         #region Columns
@@ -476,7 +480,7 @@ namespace Cysaren.ServerSentinel.OSLibrary.Sensors
 
             // Windows 2003 and XP hosts get a Hint state plus a hint text saying CPU load isn't
             // supported there.
-            if (OperatingSystem.OSVersion == OSVersionEnum.Win2003 || OperatingSystem.OSVersion == OSVersionEnum.WinXP)
+            if (OperatingSystem.OSVersion == Cysaren.DataModel.Settings.OSVersionEnum.Win2003 || OperatingSystem.OSVersion == Cysaren.DataModel.Settings.OSVersionEnum.WinXP)
             {
                 m_LastState = SettingsStatus.Hint;
                 hints.Add(Properties.Resources.CPULoadIsNotSupportedOnThatSystem);

@@ -24,6 +24,9 @@ namespace Cysaren.ServerSentinel.OSLibrary.Sensors
     {
         #region Constants
 
+        public const string WorkingSetSizePropertyName = "MemoryUsageBytes";
+        public const string C_PROCESS_EXIT_CODE = "Result";
+
         private const string cPropertyCaption = "Caption";
         private const string cPropertyCommandLine = "WmiProcessCommandLine";
         private const string cPropertyExecutionState = "ExecutionState";

@@ -38,6 +38,7 @@ namespace Cysaren.ServerSentinel.OSLibrary.Sensors
     public class WmiServiceSensor : WmiSensor, IProvideInitialSetup, IListService
     {
         private const string cServiceName = "ServiceName";
+        private const string cMethodPropertyProcessId = "StartMode";
         private const string cWmiQuery = "select {0} from Win32_Service Where Name = '{1}'";
         private string m_ProcessName;
 
