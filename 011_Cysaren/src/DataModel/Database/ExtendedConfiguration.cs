@@ -46,6 +46,8 @@ namespace Cysaren.DataModel.Database
 
         /// <summary>
         /// Adds a mapping file; a file that is still being written (locked) is tried again up to <paramref name="pRetries"/> times.
+        /// The mappings are not auto-imported: two persisted classes carry the short name ApplicationSettings
+        /// (Core.Configuration and Core.Settings), and the queries name the classes by their types.
         /// </summary>
         public virtual NHibernate.Cfg.Configuration AddFile(string pFileName, int pRetries)
         {
@@ -53,9 +55,15 @@ namespace Cysaren.DataModel.Database
             {
                 try
                 {
-                    return this.AddFile(pFileName);
+                    using (System.IO.Stream stream = System.IO.File.OpenRead(pFileName))
+                    {
+                        var mapping = new NHibernate.Cfg.MappingSchema.MappingDocumentParser().Parse(stream);
+                        mapping.autoimport = false;
+                        this.AddDeserializedMapping(mapping, pFileName);
+                        return this;
+                    }
                 }
-                catch (NHibernate.MappingException e) when (retry < pRetries && e.InnerException is System.IO.IOException)
+                catch (System.IO.IOException) when (retry < pRetries)
                 {
                     System.Threading.Thread.Sleep(100);
                 }
