@@ -4,6 +4,15 @@
 namespace Cysaren.ServerSentinel.NetworkLibrary.Properties {
     internal partial class Resources {
         
+        /// <summary>Pieces of the dotted address forms (their names differ only in case, so they are no resource entries).</summary>
+        internal const string StrpointZero = ".0.0.0";
+        internal const string StrPoint = ".";
+        internal const string strPoint = ".0.0";
+        internal const string StrBackPoint = ".";
+        internal const string strBackPoint = ".";
+        internal const string StrBackZero = ".0";
+        internal const string StrPointZero = ".0";
+        
         internal static string ConfigNodePrefix {
             get {
                 return ResourceManager.GetString("ConfigNodePrefix", resourceCulture);
@@ -46,51 +55,9 @@ namespace Cysaren.ServerSentinel.NetworkLibrary.Properties {
             }
         }
         
-        internal static string StrpointZero {
-            get {
-                return ResourceManager.GetString("StrpointZero", resourceCulture);
-            }
-        }
-        
-        internal static string StrPoint {
-            get {
-                return ResourceManager.GetString("StrPoint", resourceCulture);
-            }
-        }
-        
-        internal static string strPoint {
-            get {
-                return ResourceManager.GetString("strPoint", resourceCulture);
-            }
-        }
-        
-        internal static string StrBackPoint {
-            get {
-                return ResourceManager.GetString("StrBackPoint", resourceCulture);
-            }
-        }
-        
-        internal static string strBackPoint {
-            get {
-                return ResourceManager.GetString("strBackPoint", resourceCulture);
-            }
-        }
-        
-        internal static string StrBackZero {
-            get {
-                return ResourceManager.GetString("StrBackZero", resourceCulture);
-            }
-        }
-        
         internal static string Underline {
             get {
                 return ResourceManager.GetString("Underline", resourceCulture);
-            }
-        }
-        
-        internal static string StrPointZero {
-            get {
-                return ResourceManager.GetString("StrPointZero", resourceCulture);
             }
         }
         

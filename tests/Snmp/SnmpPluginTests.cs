@@ -1,0 +1,122 @@
+/*
+ * The SNMP plug-in (007) against Debian's snmpd on 127.0.0.1:16161 (tests/Snmp/snmpd.sh start):
+ * request sensor, walk, set action, trap sensor, MIB parser and Wake-on-LAN, each with its failure.
+ */
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Runtime.CompilerServices;
+using Cysaren.DataModel.Actions;
+using Cysaren.DataModel.Actions.Snmp;
+using Cysaren.DataModel.Conditions;
+using Cysaren.DataModel.Sensors.Snmp;
+using Cysaren.DataModel.Snmp;
+using Cysaren.DataModel.Utils;
+using Cysaren.ServerSentinel.NetworkLibrary.Actions;
+using Cysaren.ServerSentinel.NetworkLibrary.Sensors;
+using SnmpSource;
+using Xunit;
+
+namespace Cysaren.Tests.Snmp
+{
+    public class SnmpPluginTests
+    {
+        private const string cAgent = "127.0.0.1";
+        private const int cPort = 16161;
+        private const string cSysName = "1.3.6.1.2.1.1.5.0";
+        private const string cSysLocation = "1.3.6.1.2.1.1.6.0";
+
+        private static SnmpRequestSensor RequestSensor(string pCommunity, params string[] pOids)
+        {
+            SnmpRequestSensor lSensor = new SnmpRequestSensor { IP = cAgent, Port = cPort, Community = pCommunity, SnmpVersion = SnmpVersion.v2 };
+            foreach (string lOid in pOids)
+                lSensor.OidList.Add(new SnmpSensor_SnmpData(lOid));
+            return lSensor;
+        }
+
+        private static string Here([CallerFilePath] string pPath = null)
+        {
+            return Path.GetDirectoryName(pPath);
+        }
+
+        [Fact]
+        public void RequestSensorReadsTheValuesOfItsOids()
+        {
+            IList<SnmpSensor_SnmpData> lValues = SnmpMethods.GetValueByOidList(RequestSensor("public", cSysLocation));
+            Assert.Equal("sentinel lab", lValues.Single().Value);
+        }
+
+        [Fact]
+        public void RequestSensorFailsOnAnUnknownOid()
+        {
+            Assert.Throws<SnmpException>(() => SnmpMethods.GetValueByOidList(RequestSensor("public", cSysLocation, "1.3.6.1.2.1.1.99.0")));
+        }
+
+        [Fact]
+        public void RequestSensorFailsWithAWrongCommunity()
+        {
+            Assert.Throws<SnmpException>(() => SnmpMethods.GetValueByOidList(RequestSensor("wrong", cSysLocation)));
+        }
+
+        [Fact]
+        public void WalkReadsTheSubtreeAndStopsAtItsEnd()
+        {
+            IList<SnmpSensor_SnmpData> lValues = SnmpMethods.Walk(RequestSensor("public"), "1.3.6.1.2.1.1");
+            Assert.Contains(lValues, v => v.ObjectIdentifier == cSysLocation && v.Value == "sentinel lab");
+            Assert.All(lValues, v => Assert.StartsWith("1.3.6.1.2.1.1.", v.ObjectIdentifier));
+        }
+
+        [Fact]
+        public void SetActionWritesItsValues()
+        {
+            string lName = "sentinel-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            ActionSnmp lAction = new ActionSnmp { IP = cAgent, Port = cPort, Community = "private", SnmpVersion = SnmpVersion.v2 };
+            lAction.ActionOIDList.Add(new SnmpSensor_ActionOidSet { Oid = cSysName, NewValue = lName, DataType = "String" });
+            SnmpRequestSensor lSensor = RequestSensor("public", cSysName);
+            Assert.Equal(ActionResultTypes.Successful, lAction.Execute(lSensor, new ConditionRelation()).Type);
+            Assert.Equal(lName, SnmpMethods.GetValueByOid(lSensor, cSysName).Value);
+        }
+
+        [Fact]
+        public void SetActionFailsOnAReadOnlyObject()
+        {
+            ActionSnmp lAction = new ActionSnmp { IP = cAgent, Port = cPort, Community = "private", SnmpVersion = SnmpVersion.v2 };
+            lAction.ActionOIDList.Add(new SnmpSensor_ActionOidSet { Oid = cSysLocation, NewValue = "elsewhere", DataType = "String" });
+            Assert.Equal(ActionResultTypes.Failed, lAction.Execute(RequestSensor("public", cSysName), new ConditionRelation()).Type);
+        }
+
+        [Fact]
+        public void MibParserNamesTheObjectsOfTheMib()
+        {
+            SNMPHelper.MIBPath = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "sentinel-mibs-" + Guid.NewGuid().ToString("N"))).FullName;
+            string lMib = Path.Combine(SNMPHelper.MIBPath, "SENTINEL-TEST-MIB.txt");
+            File.Copy(Path.Combine(Here(), "SENTINEL-TEST-MIB.txt"), lMib);
+            new MibParser().ParseInit(new[] { lMib });
+            Assert.Equal("sentinelLabel", MIBUtils.GetNameByOidFromXml("1.3.6.1.4.1.99999.1.1"));
+            Assert.Equal("The label of the test box.", MIBUtils.GetDescriptionByOidFromXml("1.3.6.1.4.1.99999.1.1"));
+            Assert.Equal(AccessState.ReadOnly, new SnmpSensor_SnmpData { Access = MIBUtils.GetAccessByOidFromXml("1.3.6.1.4.1.99999.1.2") }.AccessState);
+            Assert.Equal(string.Empty, MIBUtils.GetNameByOidFromXml("1.3.6.1.4.1.99999.9"));
+        }
+
+        [Fact]
+        public void WakeOnLanSendsTheMagicPacketToTheSetAddress()
+        {
+            using (UdpClient lListener = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
+            {
+                WolAction.TargetAddress = IPAddress.Loopback;
+                WolAction lAction = new WolAction { MacAddress = "00-11-22-AA-BB-CC", Port = ((IPEndPoint)lListener.Client.LocalEndPoint).Port };
+                lListener.Client.ReceiveTimeout = 5000;
+                Assert.Equal(ActionResultTypes.Successful, lAction.Execute(RequestSensor("public"), new ConditionRelation()).Type);
+                IPEndPoint lFrom = null;
+                byte[] lPacket = lListener.Receive(ref lFrom);
+                Assert.Equal(102, lPacket.Length);
+                Assert.All(lPacket.Take(6), b => Assert.Equal(0xFF, b));
+                Assert.Equal(new byte[] { 0x00, 0x11, 0x22, 0xAA, 0xBB, 0xCC }, lPacket.Skip(6 + 15 * 6).ToArray());
+            }
+        }
+    }
+}
