@@ -1,0 +1,130 @@
+using System;
+using System.IO;
+using System.Linq;
+using Cysaren.DataModel.Conditions;
+using Cysaren.DataModel.DbSettings;
+using Cysaren.DataModel.Service;
+using Cysaren.ServerSentinel.Core;
+using Cysaren.ServerSentinel.Core.Actions;
+using Cysaren.ServerSentinel.Core.Libraries;
+using Cysaren.ServerSentinel.Core.Sensors;
+using NHibernate;
+using Xunit;
+using CoreApplicationSettings = Cysaren.ServerSentinel.Core.Configuration.ApplicationSettings;
+
+namespace Cysaren.Tests.Core
+{
+    /// <summary>
+    /// Brings the runtime up once on a fresh SQLite database (configuration saved where WatchConfig reads it).
+    /// </summary>
+    public sealed class CoreDatabaseFixture : IDisposable
+    {
+        private readonly string m_ConfigFile;
+        private readonly string m_SavedConfig;
+
+        public CoreDatabaseFixture()
+        {
+            Directory = Path.Combine(Path.GetTempPath(), "CoreRuntimeTests-" + Guid.NewGuid().ToString("N"));
+            System.IO.Directory.CreateDirectory(Directory);
+
+            // The mapping of the core is cached per assembly version: a mapping of an earlier build must not be used.
+            string lMappings = Path.Combine(CoreApplicationSettings.CommonApplicationDataPath, "mappings");
+            if (System.IO.Directory.Exists(lMappings))
+                foreach (string lFile in System.IO.Directory.GetFiles(lMappings, "ServerSentinelCore_*"))
+                    File.Delete(lFile);
+
+            m_ConfigFile = Path.Combine(NHibernateUtils.ConfigurationPath, "hibernate.cfg.xml");
+            m_SavedConfig = File.Exists(m_ConfigFile) ? File.ReadAllText(m_ConfigFile) : null;
+            ConfigurationFactory.Save(m_ConfigFile, new ConfigurationSQLite { Filename = Path.Combine(Directory, "sentinel.db") });
+
+            WatchConfig.WatchConfigTestEnvironment = true;
+            Instance = WatchConfig.CreateInstance(null, SchemaOperation.Create, 1, false);
+        }
+
+        public string Directory { get; private set; }
+
+        public WatchConfig Instance { get; private set; }
+
+        public void Dispose()
+        {
+            if (m_SavedConfig != null)
+                File.WriteAllText(m_ConfigFile, m_SavedConfig);
+            else
+                File.Delete(m_ConfigFile);
+        }
+    }
+
+    public class CoreRuntimeTests : IClassFixture<CoreDatabaseFixture>
+    {
+        private readonly CoreDatabaseFixture m_Fixture;
+
+        public CoreRuntimeTests(CoreDatabaseFixture pFixture)
+        {
+            m_Fixture = pFixture;
+        }
+
+        [Fact]
+        public void CreateInstance_FreshDatabase_SavedSensorWithConditionAndActionLoadsBack()
+        {
+            Assert.True(File.Exists(Path.Combine(m_Fixture.Directory, "sentinel.db")));
+            Assert.NotNull(LibraryManager.LoadedLibraries);
+
+            long lId;
+            using (ISession lSession = m_Fixture.Instance.SessionFactory.OpenSession())
+            using (ITransaction lTransaction = lSession.BeginTransaction())
+            {
+                var lAction = new ActionWriteToFile { Name = "write", FilePath = Path.Combine(m_Fixture.Directory, "out.txt") };
+                lSession.Save(lAction);
+                var lCondition = new ConditionRelation { Name = "not ok", PropertyName = "StatusFlag", Operator = ConditionOperator.NOT_EQUAL, Value = "OK" };
+                lCondition.AssociatedActions.Add(lAction);
+                lSession.Save(lCondition);
+                var lSensor = new FileSensor { Name = "file" };
+                lSensor.Rules.Add(lCondition);
+                lSession.Save(lSensor);
+                lTransaction.Commit();
+                lId = lSensor.Id;
+            }
+
+            using (ISession lSession = m_Fixture.Instance.SessionFactory.OpenSession())
+            {
+                Sensor lSensor = lSession.Get<Sensor>(lId);
+                Assert.IsType<FileSensor>(lSensor);
+                Condition lCondition = Assert.Single(lSensor.Rules);
+                Assert.Equal("not ok", lCondition.Name);
+                Assert.Equal(ConditionOperator.NOT_EQUAL, ((ConditionRelation)lSession.GetSessionImplementation().PersistenceContext.Unproxy(lCondition)).Operator);
+                Assert.IsType<ActionWriteToFile>(Assert.Single(lCondition.AssociatedActions));
+            }
+        }
+
+        [Theory]
+        [InlineData(ConditionDerivationOperator.RISING, "5", true)]
+        [InlineData(ConditionDerivationOperator.RISING, "20", false)]
+        [InlineData(ConditionDerivationOperator.FALLING, "20", true)]
+        [InlineData(ConditionDerivationOperator.CHANGING, "20", false)]
+        [InlineData(ConditionDerivationOperator.CHANGING, "-5", true)]
+        public void ConditionDerivation_RateOfPersistedData_ComparedWithValue(ConditionDerivationOperator pOperator, string pValue, bool pExpected)
+        {
+            // Size grows from 100 to 200 within 10 seconds: 10 per second.
+            var lSensor = new FileSensor { Name = "derivation" };
+            var lFirst = (FileSensorData)lSensor.SensorData;
+            lFirst.Size = 100;
+            lFirst.CheckTime = new DateTime(2020, 1, 1, 12, 0, 0);
+            lSensor.SensorData = null;
+            var lLast = (FileSensorData)lSensor.SensorData;
+            lLast.Size = 200;
+            lLast.CheckTime = new DateTime(2020, 1, 1, 12, 0, 10);
+            using (ISession lSession = m_Fixture.Instance.SessionFactory.OpenSession())
+            using (ITransaction lTransaction = lSession.BeginTransaction())
+            {
+                lSession.Save(lSensor);
+                lSession.Save(lFirst);
+                lSession.Save(lLast);
+                lTransaction.Commit();
+            }
+
+            var lCondition = new ConditionDerivation { PropertyName = "Size", Operator = pOperator, Value = pValue, CountDelta = 1 };
+
+            Assert.Equal(pExpected, lCondition.ActionRequired(lSensor, new ConditionEventArgs(lSensor)));
+        }
+    }
+}
