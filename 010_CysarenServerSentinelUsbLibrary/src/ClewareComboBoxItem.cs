@@ -1,4 +1,4 @@
-using Jam.ExtensionMethods;
+using Cysaren.ExtensionMethods;
 using Cysaren.ServerSentinel.UsbLibrary.Cleware;
 using Cysaren.ServerSentinel.UsbLibrary.Properties;
 
@@ -18,7 +18,7 @@ namespace Cysaren.ServerSentinel.UsbLibrary
         public ClewareComboBoxItem(ClewareDevice pDevice)
         {
             m_Device = pDevice;
-            m_DisplayName = Resources.ComboSensorString.FormatString(pDevice.TypeString, pDevice.SerialNumber);
+            m_DisplayName = Properties.Resources.ComboSensorString.FormatString(pDevice.TypeString, pDevice.SerialNumber);
         }
 
         public override string ToString()

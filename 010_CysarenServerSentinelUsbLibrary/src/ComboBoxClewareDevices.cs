@@ -12,14 +12,14 @@ using System.ComponentModel;
 using System.Linq;
 using System.Drawing.Design;
 using Cysaren.ServerSentinel.UsbLibrary.Cleware;
-using Jam.Forms;
+using Cysaren.Forms;
 
 namespace Cysaren.ServerSentinel.UsbLibrary
 {
     /// <summary>
     /// A combobox filled with the devices returned by <see cref="FillFunc"/>.
     /// </summary>
-    public class ComboBoxClewareDevices : JamComboBox
+    public class ComboBoxClewareDevices : CysarenComboBox
     {
         private IContainer components;
 

@@ -6,6 +6,7 @@ using Cysaren.DataModel;
 using Cysaren.DataModel.Sensors;
 using Cysaren.DataModel.Service;
 using Cysaren.ExtensionMethods;
+using Cysaren.Forms;
 using Cysaren.ServerSentinel.Core.Configuration;
 using Cysaren.ServerSentinel.Core.Notification;
 using Cysaren.ServerSentinel.Core.Sensors;

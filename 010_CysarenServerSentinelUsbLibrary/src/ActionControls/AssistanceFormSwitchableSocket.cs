@@ -1,6 +1,6 @@
 using Cysaren.DataModel.actioncontrols;
 using Cysaren.ServerSentinel.UsbLibrary.Properties;
-using Jam.Utils.Forms;
+using Cysaren.Utils.Forms;
 namespace Cysaren.ServerSentinel.UsbLibrary.ActionControls {
     public partial class AssistanceFormSwitchableSocket : AssistanceForm {
         private readonly AssistanceStep[] m_AssistanceSteps;

@@ -5,8 +5,8 @@ using Cysaren.DataModel.Components;
 using Cysaren.ServerSentinel.UsbLibrary.Actions;
 using Cysaren.ServerSentinel.UsbLibrary.Cleware;
 using Cysaren.ServerSentinel.UsbLibrary.Properties;
-using Jam.Utils;
-using Jam.Utils.Forms;
+using Cysaren.Utils;
+using Cysaren.Utils.Forms;
 namespace Cysaren.ServerSentinel.UsbLibrary.ActionControls {
     public partial class AssistanceStepConfigureSignalLight : AssistanceStep {
         public override object EditObject {
@@ -20,7 +20,8 @@ namespace Cysaren.ServerSentinel.UsbLibrary.ActionControls {
                     return;
                 }
                 comboBoxClewareDevices.SelectSensorBySerial(v.SerialNumber);
-                comboBoxStatus.SelectItem(v.SetStatus.ToString());
+                foreach (LocalizableComboBoxItem item in comboBoxStatus.Items)
+                    if (ParseStatus(item.Name) == v.SetStatus) { comboBoxStatus.SelectedItem = item; break; }
             }
         }
         public AssistanceStepConfigureSignalLight() {
@@ -60,8 +61,12 @@ namespace Cysaren.ServerSentinel.UsbLibrary.ActionControls {
             if (comboBoxStatus.SelectedItem != null) {
                 LocalizableComboBoxItem selectedStatus = comboBoxStatus.SelectedItem as LocalizableComboBoxItem;
                 if (selectedStatus != null)
-                    v.SetStatus = (AmpelStates)Enum.Parse(typeof(AmpelStates), selectedStatus.Name);
+                    v.SetStatus = ParseStatus(selectedStatus.Name);
             }
+        }
+        // An item's name is the light's enum name (dot separated) followed by its text.
+        private static AmpelStates ParseStatus(string pName) {
+            return (AmpelStates)Enum.Parse(typeof(AmpelStates), pName.Split(' ')[0].Replace('.', '_'));
         }
     }
 }

@@ -21,7 +21,7 @@ namespace Cysaren.ServerSentinel.UsbLibrary.ActionControls {
             this.labelWatchLightStatus = new System.Windows.Forms.Label();
             this.comboBoxStatus = new Cysaren.DataModel.Components.LocalizableComboBox();
             this.remoteResourceStatus = new Cysaren.Utils.RemoteResource();
-            this.comboBoxClewareDevices = new Cysaren.ServerSentinel.UsbLibrary.ActionControls.ComboBoxClewareDevices(this.components);
+            this.comboBoxClewareDevices = new Cysaren.ServerSentinel.UsbLibrary.ComboBoxClewareDevices(this.components);
             this.SuspendLayout();
             resources.ApplyResources(this.labelDevice, "labelDevice");
             this.labelDevice.Name = "labelDevice";

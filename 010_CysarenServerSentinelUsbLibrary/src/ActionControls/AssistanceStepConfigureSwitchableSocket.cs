@@ -69,14 +69,14 @@ namespace Cysaren.ServerSentinel.UsbLibrary.ActionControls
 
         public override string Title
         {
-            get { return Resources.AssistanceStepSwitchableSocketTitle; }
+            get { return Properties.Resources.AssistanceStepSwitchableSocketTitle; }
         }
 
         public override string SubTitle
         {
             get
             {
-                return Resources.AssistanceStepSwitchableSocketSubTitle;
+                return Properties.Resources.AssistanceStepSwitchableSocketSubTitle;
             }
         }
 

@@ -10,13 +10,13 @@ using Cysaren.DataModel.Database;
 using Cysaren.DataModel.Interfaces;
 using Cysaren.DataModel.Utils.Enums;
 using Cysaren.DataModel.DbSettings;
-using Jam.ExtensionMethods;
+using Cysaren.ExtensionMethods;
 using Cysaren.ServerSentinel.Core.Actions;
 using Cysaren.ServerSentinel.Core.Sensors;
 using Cysaren.ServerSentinel.UsbLibrary.ActionControls;
 using Cysaren.ServerSentinel.UsbLibrary.Cleware;
 using Cysaren.ServerSentinel.UsbLibrary.Properties;
-using Jam.Utils;
+using Cysaren.Utils;
 using System.Windows.Forms;
 namespace Cysaren.ServerSentinel.UsbLibrary.Actions {
     [JoinedSubclass(0, ExtendsType = typeof(Cysaren.ServerSentinel.Core.Actions.Action))]

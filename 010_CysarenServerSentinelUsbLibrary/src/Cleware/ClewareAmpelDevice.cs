@@ -1,5 +1,5 @@
 using System;
-using Jam.ExtensionMethods;
+using Cysaren.ExtensionMethods;
 using Cysaren.ServerSentinel.UsbLibrary.Properties;
 
 namespace Cysaren.ServerSentinel.UsbLibrary.Cleware
@@ -34,7 +34,7 @@ namespace Cysaren.ServerSentinel.UsbLibrary.Cleware
             : base(pSerialNumber, pVersion, pIndex)
         {
             Type = DeviceType.SwitchDevice1;
-            TypeString = Resources.ClewareDeviceSignalLight;
+            TypeString = Properties.Resources.ClewareDeviceSignalLight;
         }
 
     }

@@ -14,13 +14,14 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Management;
 using System.Threading;
-using Jam.ExtensionMethods;
+using Cysaren.ExtensionMethods;
 using Cysaren.ServerSentinel.UsbLibrary.Properties;
 using log4net;
 using Microsoft.Win32.SafeHandles;
 
 namespace Cysaren.ServerSentinel.UsbLibrary.Cleware
 {
+	using Resources = Properties.Resources;
 	/// <summary>
 	/// Stellt das Interface auf die Cleware-USB-Hardware zur Verfügung. Hierzu wird die "libraries\usbaccess.dll" aufgerufen.
 	/// </summary>

@@ -1,6 +1,6 @@
 using System.Windows.Forms;
 using Cysaren.DataModel;
-using Jam.Forms;
+using Cysaren.Forms;
 using Cysaren.ServerSentinel.UsbLibrary.Cleware;
 using Cysaren.ServerSentinel.UsbLibrary.Sensors;
 using Cysaren.ServerSentinel.UsbLibrary.Properties;

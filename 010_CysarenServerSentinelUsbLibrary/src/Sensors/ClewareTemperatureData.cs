@@ -2,14 +2,13 @@ using System.ComponentModel;
 
 using NHibernate.Mapping.Attributes;
 
-using Cysaren.DataModel.Data;
 using Cysaren.DataModel.Attributes;
 using Cysaren.DataModel.ListView;
 
 using Cysaren.ServerSentinel.Core;
 using Cysaren.ServerSentinel.Core.Sensors;
-using Jam.TemplateEngine;
-using Jam.Utils;
+using Cysaren.TemplateEngine;
+using Cysaren.Utils;
 
 namespace Cysaren.ServerSentinel.UsbLibrary.Sensors
 {

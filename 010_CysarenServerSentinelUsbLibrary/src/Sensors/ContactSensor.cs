@@ -178,6 +178,15 @@ namespace Cysaren.ServerSentinel.UsbLibrary.Sensors
         #region Methods
 
         /// <summary>
+        /// Name of the property the expression reads (e.g. <c>PROP_NAME(c => c.SerialNumber)</c>).
+        /// </summary>
+        public static string PROP_NAME(System.Linq.Expressions.Expression<Func<ContactSensor, object>> pProperty)
+        {
+            var body = pProperty.Body as System.Linq.Expressions.UnaryExpression;
+            return ((System.Linq.Expressions.MemberExpression)(body != null ? body.Operand : pProperty.Body)).Member.Name;
+        }
+
+        /// <summary>
         /// Checks the state of the specified Sensor according
         /// to this instance.
         /// </summary>
@@ -188,7 +197,7 @@ namespace Cysaren.ServerSentinel.UsbLibrary.Sensors
 
             if( SerialNumber == 0 )
             {
-                return new CheckResult(Properties.Resources.NoDeviceDefined, SensorStatus.Unknown);
+                return new CheckResult(Properties.Resources.NoDeviceDefined, SensorStatus.Failed);
             }
 
             var sensorData = SensorData as ContactSensorData;

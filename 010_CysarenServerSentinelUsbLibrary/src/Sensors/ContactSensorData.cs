@@ -3,11 +3,10 @@ using System.ComponentModel;
 using NHibernate.Mapping.Attributes;
 
 using Cysaren.DataModel;
-using Cysaren.DataModel.Data;
 using Cysaren.DataModel.Attributes;
 using Cysaren.DataModel.ListView;
-using Jam.TemplateEngine;
-using Jam.Utils;
+using Cysaren.TemplateEngine;
+using Cysaren.Utils;
 using Cysaren.ServerSentinel.Core.Sensors;
 
 namespace Cysaren.ServerSentinel.UsbLibrary.Sensors
@@ -21,7 +20,7 @@ namespace Cysaren.ServerSentinel.UsbLibrary.Sensors
         
         [Property(Name=cContactStatus)]
         [ReadOnly(true)]
-        [Visibility(Visibility.VisibleNoEdit)]
+        [Visibility(Visibility.ListViewOnly)]
         [Browsable(false)]
         public virtual
         int ContactStatusIndex

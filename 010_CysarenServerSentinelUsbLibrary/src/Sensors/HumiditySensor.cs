@@ -9,14 +9,12 @@ using Cysaren.DataModel.Conditions;
 using Cysaren.DataModel.Sensors;
 using Cysaren.ServerSentinel.Core.Configuration;
 using Cysaren.ServerSentinel.Core.Group;
-using Cysaren.ServerSentinel.Core.Service;
 using Cysaren.ServerSentinel.Core.Sensors;
-using Cysaren.ServerSentinel.Core.Value;
 using Cysaren.ServerSentinel.UsbLibrary.Cleware;
 using Cysaren.ServerSentinel.UsbLibrary.SensorControls;
 using Cysaren.ServerSentinel.UsbLibrary.Properties;
-using Jam.TemplateEngine;
-using Jam.Utils;
+using Cysaren.TemplateEngine;
+using Cysaren.Utils;
 using NHibernate.Mapping.Attributes;
 
 namespace Cysaren.ServerSentinel.UsbLibrary.Sensors
@@ -75,7 +73,7 @@ namespace Cysaren.ServerSentinel.UsbLibrary.Sensors
             base.Check();
             if (SerialNumber == 0)
             {
-                return new CheckResult(Properties.Resources.NoDeviceDefined, SensorStatus.Unchecked);
+                return new CheckResult(Properties.Resources.NoDeviceDefined, SensorStatus.Failed);
             }
 
             SensorData.StatusFlag = SensorStatus.OK;

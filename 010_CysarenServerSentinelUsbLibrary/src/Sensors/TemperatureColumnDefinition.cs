@@ -2,7 +2,7 @@ using System;
 using System.Windows.Forms;
 using Cysaren.DataModel;
 using Cysaren.DataModel.ListView;
-using Jam.ExtensionMethods;
+using Cysaren.ExtensionMethods;
 using Cysaren.ServerSentinel.UsbLibrary.Cleware;
 
 namespace Cysaren.ServerSentinel.UsbLibrary.Sensors

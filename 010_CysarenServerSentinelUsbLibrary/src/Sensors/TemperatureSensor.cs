@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-using Jam.Utils;
+using Cysaren.Utils;
 using Cysaren.DataModel;
 using Cysaren.DataModel.Attributes;
 using Cysaren.DataModel.Conditions;
@@ -15,7 +15,7 @@ using Cysaren.DataModel.Service;
 using Cysaren.ServerSentinel.UsbLibrary.Cleware;
 using Cysaren.DataModel.Sensors;
 using Cysaren.ServerSentinel.Core.Actions;
-using Jam.TemplateEngine;
+using Cysaren.TemplateEngine;
 
 namespace Cysaren.ServerSentinel.UsbLibrary.Sensors
 {
@@ -123,7 +123,7 @@ namespace Cysaren.ServerSentinel.UsbLibrary.Sensors
 			condition.PropertyName = "Temperature";
 			condition.Operator = ConditionOperator.GreaterThan;
 			condition.Value = "65";
-			condition.AssociatedActions.Add(Configuration.DefaultConfiguration.DefaultMailAction);
+			condition.AssociatedActions.Add(Core.Configuration.DefaultConfiguration.DefaultMailAction);
 			return condition;
 		}
 		#endregion
