@@ -15,7 +15,7 @@ using NHibernate.Mapping.Attributes;
 namespace Cysaren.ServerSentinel.OSLibrary.Actions
 {
 	[JoinedSubclass(0, ExtendsType = typeof(NotificationItem))]
-	[Visibility(Visibility.Hidden)]
+	[Visibility(Visibility.Hide)]
 	[Key(1, Column = "Notification_Id")]
 	public class NotificationItemSpeechSynthesis : NotificationItem
 	{

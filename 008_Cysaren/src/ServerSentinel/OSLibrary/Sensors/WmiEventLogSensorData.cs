@@ -191,7 +191,7 @@ namespace Cysaren.ServerSentinel.OSLibrary.Sensors
 		/// Gets or sets the Time generated for this event
 		/// </summary>
 		[Property]
-		[Visibility(Visibility.Hidden)]
+		[Visibility(Visibility.Hide)]
 		[ReadOnly( true )]
 		[ListViewDisplay( typeof( TimeDefinition ) )]
 		[TemplateEngineToolStripIcon( "book16" )]

@@ -480,7 +480,7 @@ namespace Cysaren.ServerSentinel.OSLibrary.Sensors
 
             // Windows 2003 and XP hosts get a Hint state plus a hint text saying CPU load isn't
             // supported there.
-            if (OperatingSystem.OSVersion == Cysaren.DataModel.Settings.OSVersionEnum.Win2003 || OperatingSystem.OSVersion == Cysaren.DataModel.Settings.OSVersionEnum.WinXP)
+            if (OperatingSystem.OSVersion == Cysaren.DataModel.Settings.OSVersionEnum.Server2003 || OperatingSystem.OSVersion == Cysaren.DataModel.Settings.OSVersionEnum.XP)
             {
                 m_LastState = SettingsStatus.Hint;
                 hints.Add(Properties.Resources.CPULoadIsNotSupportedOnThatSystem);
