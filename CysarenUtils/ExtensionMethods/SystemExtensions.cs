@@ -84,8 +84,6 @@ namespace Cysaren.ExtensionMethods
         {
             if (pType == null || pInterface == null)
                 return false;
-            if (pType == pInterface)
-                return true;
             return pType.GetInterfaces().Any(i => i == pInterface || (pInterface.IsGenericTypeDefinition && i.IsGenericType && i.GetGenericTypeDefinition() == pInterface));
         }
 

@@ -1,0 +1,108 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using Cysaren.DataModel.Conditions;
+using Cysaren.DataModel.Logging;
+using Cysaren.DataModel.Service;
+using Cysaren.ServerSentinel.Core.Actions;
+using Cysaren.ServerSentinel.Core.Sensors;
+using Cysaren.ServerSentinel.SystemService;
+using Cysaren.Tests.Core;
+using NHibernate;
+using NHibernate.Linq;
+using Xunit;
+
+namespace Cysaren.Tests.Service
+{
+    public class ServiceLoopTests : IClassFixture<CoreDatabaseFixture>
+    {
+        private readonly CoreDatabaseFixture m_Fixture;
+
+        public ServiceLoopTests(CoreDatabaseFixture pFixture)
+        {
+            m_Fixture = pFixture;
+            Program.StoreSensorData(m_Fixture.Instance);
+        }
+
+        private T Save<T>(T pObject)
+        {
+            using (ISession lSession = m_Fixture.Instance.SessionFactory.OpenSession())
+            using (ITransaction lTransaction = lSession.BeginTransaction())
+            {
+                lSession.SaveOrUpdate(pObject);
+                lTransaction.Commit();
+            }
+            return pObject;
+        }
+
+        private static bool WaitFor(Func<bool> pCondition)
+        {
+            for (int i = 0; i < 200 && !pCondition(); i++)
+                Thread.Sleep(100);
+            return pCondition();
+        }
+
+        private int Count<T>(Func<T, bool> pWhere)
+        {
+            using (ISession lSession = m_Fixture.Instance.SessionFactory.OpenSession())
+                return lSession.Query<T>().ToList().Count(pWhere);
+        }
+
+        [Fact]
+        public void DueSensorsAreCheckedTheirDataStoredAndTheirActionRunAndLogged()
+        {
+            var lListener = new TcpListener(IPAddress.Loopback, 0);
+            lListener.Start();
+            lListener.BeginAcceptTcpClient(pResult => lListener.EndAcceptTcpClient(pResult).Close(), null);
+            string lOut = Path.Combine(m_Fixture.Directory, "action.txt");
+            var lAction = Save(new ActionWriteToFile { Name = "write", Active = true, FilePath = lOut });
+            var lCondition = new ConditionRelation { Name = "missing", PropertyName = "StatusFlag", Operator = ConditionOperator.NOT_EQUAL, Value = "OK" };
+            lCondition.AssociatedActions.Add(lAction);
+            Save(lCondition);
+            var lFile = new FileSensor { Name = "missing file", Active = true, ScanPath = Path.Combine(m_Fixture.Directory, "none.txt") };
+            lFile.Rules.Add(lCondition);
+            Save(lFile);
+            var lTcp = Save(new TCPSensor { Name = "tcp", Active = true, RemoteIp = "127.0.0.1", RemotePort = ((IPEndPoint)lListener.LocalEndpoint).Port });
+
+            var lHeld = new Dictionary<long, Sensor>();
+            Program.Reload(lHeld, WatchConfig.GetAllSensors());
+            Assert.True(Program.SpawnIfDue(lHeld[lFile.Id]));
+            Assert.True(Program.SpawnIfDue(lHeld[lTcp.Id]));
+
+            Assert.True(WaitFor(() => File.Exists(lOut)));
+            Assert.True(WaitFor(() => Count<ActionLog>(l => true) > 0));
+            Assert.True(WaitFor(() => Count<FileSensorData>(d => d.DataOrigin.Id == lFile.Id) == 1));
+            Assert.True(WaitFor(() => Count<TCPSensorData>(d => d.DataOrigin.Id == lTcp.Id) == 1));
+            lListener.Stop();
+
+            // Checked just now: not due again before its interval has passed.
+            Assert.True(WaitFor(() => !lHeld[lTcp.Id].Executing));
+            Assert.False(Program.SpawnIfDue(lHeld[lTcp.Id]));
+        }
+
+        [Fact]
+        public void ReloadReplacesChangedSensorsAndDropsInactiveOnes()
+        {
+            var lKept = Save(new FileSensor { Name = "kept", Active = true, ScanPath = "/tmp" });
+            var lChanged = Save(new FileSensor { Name = "changed", Active = true, ScanPath = "/tmp" });
+            var lHeld = new Dictionary<long, Sensor>();
+            Program.Reload(lHeld, WatchConfig.GetAllSensors());
+            Sensor lKeptBefore = lHeld[lKept.Id], lChangedBefore = lHeld[lChanged.Id];
+
+            lChanged.Name = "changed again";
+            Save(lChanged);
+            Program.Reload(lHeld, WatchConfig.GetAllSensors());
+            Assert.Same(lKeptBefore, lHeld[lKept.Id]);
+            Assert.NotSame(lChangedBefore, lHeld[lChanged.Id]);
+
+            lChanged.Active = false;
+            Save(lChanged);
+            Program.Reload(lHeld, WatchConfig.GetAllSensors());
+            Assert.False(lHeld.ContainsKey(lChanged.Id));
+        }
+    }
+}
