@@ -96,6 +96,45 @@ namespace Cysaren.Tests.Core
             }
         }
 
+        [Fact]
+        public void GetAllSensors_SpawnTask_MatchingConditionRunsItsActionAndOffersTheData()
+        {
+            string lWatched = Path.Combine(m_Fixture.Directory, "watched.txt");
+            string lActionFile = Path.Combine(m_Fixture.Directory, "action.txt");
+            File.WriteAllText(lWatched, "hello world");
+            using (ISession lSession = m_Fixture.Instance.SessionFactory.OpenSession())
+            using (ITransaction lTransaction = lSession.BeginTransaction())
+            {
+                var lAction = new ActionWriteToFile { Name = "write", FilePath = lActionFile, Active = true };
+                lSession.Save(lAction);
+                var lCondition = new ConditionRelation { Name = "bigger than 3 bytes", PropertyName = "Size", Operator = ConditionOperator.GREATER, Value = "3", Active = true };
+                lCondition.AssociatedActions.Add(lAction);
+                lSession.Save(lCondition);
+                var lSensor = new FileSensor { Name = "watched", ScanPath = lWatched, Active = true };
+                lSensor.Rules.Add(lCondition);
+                lSession.Save(lSensor);
+                lTransaction.Commit();
+            }
+
+            var lOffered = new System.Threading.ManualResetEventSlim();
+            SensorData lData = null;
+            EventHandler<Cysaren.DataModel.Utils.DataEventArgs<SensorData>> lHandler = (pSender, pArgs) => { lData = pArgs.Data; lOffered.Set(); };
+            m_Fixture.Instance.SaveSensorData += lHandler;
+            try
+            {
+                Sensor lLoaded = Assert.Single(WatchConfig.GetAllSensors(), x => x.Name == "watched");
+                lLoaded.SpawnTask();
+
+                Assert.True(lOffered.Wait(TimeSpan.FromSeconds(30)));
+                Assert.Equal(11, Assert.IsType<FileSensorData>(lData).Size);
+                Assert.True(File.Exists(lActionFile));
+            }
+            finally
+            {
+                m_Fixture.Instance.SaveSensorData -= lHandler;
+            }
+        }
+
         [Theory]
         [InlineData(ConditionDerivationOperator.RISING, "5", true)]
         [InlineData(ConditionDerivationOperator.RISING, "20", false)]

@@ -1188,6 +1188,13 @@ namespace Cysaren.DataModel.Service {
                                       select sens;
 
                         result = sensors.ToList();
+
+                        // The sensors are checked after this session is closed: their conditions and actions are loaded now.
+                        foreach (Sensor sens in result) {
+                            foreach (Condition rule in sens.Rules) {
+                                NHibernateUtil.Initialize(rule.AssociatedActions);
+                            }
+                        }
                 }
             }
 
