@@ -95,7 +95,9 @@ namespace Cysaren.DataModel.Database
         /// </summary>
         public virtual void CreateIndexes()
         {
-            foreach (Table table in this.TableMappings.ToList())
+            // The indexes of a table with union subclasses would be copied into each subclass table under other names.
+            var unionBaseTables = new HashSet<Table>(this.ClassMappings.Where(x => x.SubclassIterator.OfType<UnionSubclass>().Any()).Select(x => x.Table));
+            foreach (Table table in this.TableMappings.Where(x => !unionBaseTables.Contains(x)).ToList())
             {
                 foreach (ForeignKey foreignKey in table.ForeignKeyIterator.ToList())
                 {
