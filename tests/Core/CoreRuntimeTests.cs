@@ -15,14 +15,33 @@ using CoreApplicationSettings = Cysaren.ServerSentinel.Core.Configuration.Applic
 namespace Cysaren.Tests.Core
 {
     /// <summary>
-    /// Brings the runtime up once on a fresh SQLite database (configuration saved where WatchConfig reads it).
+    /// Brings the runtime up on a fresh SQLite database (configuration saved where WatchConfig reads it). WatchConfig is
+    /// one per process: test classes using this fixture run one after the other.
     /// </summary>
     public sealed class CoreDatabaseFixture : IDisposable
     {
+        private static readonly System.Threading.SemaphoreSlim sm_OneAtATime = new System.Threading.SemaphoreSlim(1);
+
         private readonly string m_ConfigFile;
         private readonly string m_SavedConfig;
 
         public CoreDatabaseFixture()
+        {
+            sm_OneAtATime.Wait();
+            try
+            {
+                m_ConfigFile = Path.Combine(NHibernateUtils.ConfigurationPath, "hibernate.cfg.xml");
+                m_SavedConfig = File.Exists(m_ConfigFile) ? File.ReadAllText(m_ConfigFile) : null;
+                BringUp();
+            }
+            catch
+            {
+                sm_OneAtATime.Release();
+                throw;
+            }
+        }
+
+        private void BringUp()
         {
             Directory = Path.Combine(Path.GetTempPath(), "CoreRuntimeTests-" + Guid.NewGuid().ToString("N"));
             System.IO.Directory.CreateDirectory(Directory);
@@ -33,8 +52,6 @@ namespace Cysaren.Tests.Core
                 foreach (string lFile in System.IO.Directory.GetFiles(lMappings, "ServerSentinelCore_*"))
                     File.Delete(lFile);
 
-            m_ConfigFile = Path.Combine(NHibernateUtils.ConfigurationPath, "hibernate.cfg.xml");
-            m_SavedConfig = File.Exists(m_ConfigFile) ? File.ReadAllText(m_ConfigFile) : null;
             ConfigurationFactory.Save(m_ConfigFile, new ConfigurationSQLite { Filename = Path.Combine(Directory, "sentinel.db") });
 
             WatchConfig.WatchConfigTestEnvironment = true;
@@ -47,10 +64,17 @@ namespace Cysaren.Tests.Core
 
         public void Dispose()
         {
-            if (m_SavedConfig != null)
-                File.WriteAllText(m_ConfigFile, m_SavedConfig);
-            else
-                File.Delete(m_ConfigFile);
+            try
+            {
+                if (m_SavedConfig != null)
+                    File.WriteAllText(m_ConfigFile, m_SavedConfig);
+                else
+                    File.Delete(m_ConfigFile);
+            }
+            finally
+            {
+                sm_OneAtATime.Release();
+            }
         }
     }
 
