@@ -8,7 +8,7 @@ namespace Cysaren.DataModel.UserControls
     /// <summary>
     /// Combo box for the host of a server: offers the computers of the network and, with <see cref="LowerCase"/>, keeps the name in lower case.
     /// </summary>
-    public class ServerComputerComboBox : NetComputerComboBox
+    public class ServerComputerComboBox : NetComputerComboBox, ISupportInitialize
     {
         /// <summary>
         /// Gets or sets a value indicating whether the host name is turned into lower case when the control is left.
@@ -55,6 +55,15 @@ namespace Cysaren.DataModel.UserControls
             {
                 return PC;
             }
+        }
+
+        /// <summary>The designer brackets the initialization; the combo box has nothing to defer.</summary>
+        public void BeginInit()
+        {
+        }
+
+        public void EndInit()
+        {
         }
 
         protected override void OnValidating(CancelEventArgs pArgs)
