@@ -47,6 +47,7 @@ namespace Cysaren.ServerSentinel.UsbLibrary.Cleware
 
     /// <summary>
     /// Lights of the signal light (switch 0 red, 1 yellow, 2 green); the German names are the same lights.
+    /// Rot_Blinkt (red, blinking) lights red: the device is only switched.
     /// </summary>
     [Flags]
     public enum AmpelStates
@@ -55,11 +56,11 @@ namespace Cysaren.ServerSentinel.UsbLibrary.Cleware
         Red = 1,
         Yellow = 2,
         Green = 4,
+        Blinking = 8,
 
-        Clear = None,
         Rot = Red,
-        Rot_Blinkt = Red,
         Gelb = Yellow,
         Gruen = Green,
+        Rot_Blinkt = Red | Blinking,
     }
 }
