@@ -37,6 +37,7 @@ namespace Cysaren.ServerSentinel.GUI
         private readonly ToolStripStatusLabel statusLabel;
         private readonly NotifyIcon notifyIcon;
         private readonly Timer dispatcherPump;
+        private readonly SplitContainer split;
         private bool m_Exit;
 
         public MainForm()
@@ -58,7 +59,7 @@ namespace Cysaren.ServerSentinel.GUI
             tabs.TabPages.Add(Page("Chart", userControlTChartComponent));
             tabs.TabPages.Add(Page("Action log", userControlActionLog));
 
-            SplitContainer split = new SplitContainer { Dock = DockStyle.Fill, SplitterDistance = 320 };
+            split = new SplitContainer { Dock = DockStyle.Fill };
             split.Panel1.Controls.Add(sensorTreeView);
             split.Panel2.Controls.Add(tabs);
 
@@ -147,6 +148,7 @@ namespace Cysaren.ServerSentinel.GUI
         protected override void OnShown(EventArgs pArgs)
         {
             base.OnShown(pArgs);
+            split.SplitterDistance = ClientSize.Width / 2;
             sensorTreeView.InitializeView();
             DefaultConfiguration.CreateDefaultConfiguration();
         }

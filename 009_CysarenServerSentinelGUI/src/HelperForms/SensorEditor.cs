@@ -353,7 +353,7 @@ namespace Cysaren.ServerSentinel.GUI.HelperForms
 					{
 						if (propInfo.PropertyType.IsNumeric())
 						{
-							if (relation == null || (relation.Operator != ConditionOperator.ConditionIgnore && relation.Operator != ConditionOperator.ConditionThreshold))
+							if (relation == null || relation.Operator != ConditionOperator.CHANGED && relation.Operator != ConditionOperator.NOT_CHANGED)
 							{
 								errorMsg = ValidateNumericValue(propInfo, data.Value);
 								if (!string.IsNullOrEmpty(errorMsg))

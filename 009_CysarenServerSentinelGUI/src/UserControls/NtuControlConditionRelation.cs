@@ -351,9 +351,7 @@ namespace Cysaren.ServerSentinel.GUI.UserControls
                 ConditionToEdit.Operator = (ConditionOperator)comboComparison.SelectedEnum;
                 SuppressConditionPropertyChanged = false;
 
-                if (m_TypeControl == null
-                    || ConditionToEdit.Operator == ConditionOperator.StartsWithCaseInsensitive
-                    || ConditionToEdit.Operator == ConditionOperator.EndsWithCaseInsensitive)
+                if (m_TypeControl == null)
                 {
                     AnalyzeType(this.SelectedPropertyType);
                 }
