@@ -2,6 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 
+using Mono.Unix;
+using Mono.Unix.Native;
+
 using Cysaren.DataModel.Database;
 using Cysaren.DataModel.DbSettings;
 using Cysaren.DataModel.Sensors;
@@ -25,10 +28,10 @@ namespace Cysaren.ServerSentinel.SystemService
     public static int Main(string[] pArgs)
     {
       LogHelper.InitializeServiceLoggers();
-      Console.CancelKeyPress += (pSender, pArgs2) => { pArgs2.Cancel = true; m_Stop.Set(); };
-      AppDomain.CurrentDomain.ProcessExit += (pSender, pArgs2) => m_Stop.Set();
+      var vSignals = new[] { new UnixSignal(Signum.SIGINT), new UnixSignal(Signum.SIGTERM) };
+      new Thread(() => { UnixSignal.WaitAny(vSignals); m_Stop.Set(); }) { IsBackground = true }.Start();
       UpdateMigration.RunBeforeDatabaseInitializationAsync().Wait();
-      WatchConfig.CreateInstance(null, SchemaOperation.Create | SchemaOperation.SilentSchemaChecking, 0, false);
+      WatchConfig.CreateInstance(null, SchemaOperation.None, 0, false);
       UpdateMigration.RunAfterDatabaseInitializationAsync().Wait();
       DatabaseOptimizations.CreateIndices();
       StoreSensorData(WatchConfig.Instance);
