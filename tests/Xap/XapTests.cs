@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Net;
 using System.Threading;
 using Cysaren.ServerSentinel.MiscLibrary.Sensors;
@@ -62,6 +63,29 @@ namespace Cysaren.Tests.Xap
             Assert.All(vSensor.Received, m => Assert.Equal("acme.temp.one", m.Header.Source.Value));
             Assert.DoesNotContain(vSensor.Received, m => m.Header.Target != null && m.Header.Target.Value == "other.device.x");
             Assert.Contains("acme.temp.two", vSensor.XapListener.FilterCache);
+        }
+
+        [Fact]
+        public void ClassSpecifierTypesBlockValuesSkipsAddressesAndNumbersRepeatedBlocks()
+        {
+            var vFirst = new xAPMessageBlock("temp");
+            vFirst["id"] = "CPU";
+            vFirst["curr"] = "45";
+            vFirst["warn"] = "70.5";
+            vFirst["label"] = "hot";
+            vFirst["source"] = "other.device.x";
+            var vSecond = new xAPMessageBlock("temp");
+            vSecond["id"] = "CPU";
+            vSecond["curr"] = "50";
+            var vSpecifier = XapSensor.CreateClassSpecifier(new xAPMessage("xAPBSC.info", "acme.temp.one", "FF123400", null, vFirst, vSecond));
+
+            var vProperties = vSpecifier.PropertyDefinitionData.ToDictionary(p => p.Name);
+            Assert.Equal(new[] { "tempCPU1_curr", "tempCPU_curr", "tempCPU_label", "tempCPU_warn" }, vProperties.Keys.OrderBy(k => k, System.StringComparer.Ordinal));
+            Assert.Equal(typeof(int), vProperties["tempCPU_curr"].Datatype);
+            Assert.Equal(typeof(double), vProperties["tempCPU_warn"].Datatype);
+            Assert.Equal(typeof(string), vProperties["tempCPU_label"].Datatype);
+            Assert.Equal("50", vProperties["tempCPU1_curr"].Value);
+            Assert.Equal("CPU temperature 1: current", vSpecifier.DisplayNameOf(vProperties["tempCPU1_curr"]));
         }
     }
 }
