@@ -30,7 +30,7 @@ internal static class Program {
       host.ProductName = StringLookup.ResolveString(null, 4, 83462139).Replace(StringLookup.ResolveString(null, 3, 83462125), string.Empty);
       host.Server = StringLookup.ResolveString(null, 8, 83462114);
       host.InstanceIdentifier = pArgs[0];
-      host.RemoteEndPointExe = IO.Path.Combine(IO.Path.GetDirectoryName(Sys.Reflection.Assembly.GetExecutingAssembly().Location) ?? string.Empty, StringLookup.ResolveString(null, 6, 83462104));
+      host.RemoteEndPointExe = Sys.IO.Path.Combine(Sys.IO.Path.GetDirectoryName(Sys.Reflection.Assembly.GetExecutingAssembly().Location) ?? string.Empty, StringLookup.ResolveString(null, 6, 83462104));
       host.AddService<Jsm.IApplicationControl>(typeof(Jsm.ApplicationControl));
       host.AddService<Jdm.IImpersonationExecuteHelper>(typeof(Jdm.ImpersonationExecuteHelper));
       host.StartServices();
