@@ -37,7 +37,14 @@ namespace Cysaren.Tests.OSLibrary
             Environment.SetEnvironmentVariable("ALSA_CONFIG_PATH", "/usr/share/alsa/alsa.conf:" + Path.Combine(vRoot, "stubs", "SoundDevice", "asound.conf"));
             WatchConfig.WatchConfigTestEnvironment = true;
             m_Endpoint = new TcpListener(IPAddress.Loopback, 135);
-            m_Endpoint.Start();
+            try
+            {
+                m_Endpoint.Start();
+            }
+            catch (SocketException)
+            {
+                // Port 135 is taken (an endpoint already answers) or needs rights this run does not have.
+            }
         }
 
         public void Dispose()
