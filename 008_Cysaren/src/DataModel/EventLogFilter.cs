@@ -214,9 +214,9 @@ public bool IsMatch(EventLogEntry pEventLogEntry)
 
 			if (pList.Count == 0)
 				return string.Empty;
-			result = string.Format(CultureInfo.InvariantCulture, " AND (TargetInstance.Type = '{0}'", GetWMILogEventType(pList[0]));
+			result = string.Format(CultureInfo.InvariantCulture, " AND (TargetInstance.EventType = '{0}'", GetWMILogEventType(pList[0]));
 			for (index = 1; index < pList.Count; index++)
-				result = result + string.Format(CultureInfo.InvariantCulture, " OR TargetInstance.Type = '{0}'", GetWMILogEventType(pList[index]));
+				result = result + string.Format(CultureInfo.InvariantCulture, " OR TargetInstance.EventType = '{0}'", GetWMILogEventType(pList[index]));
 			result = result + ")";
 			return result;
 		}

@@ -66,8 +66,8 @@ namespace Cysaren.SensorLibrary.ActionControls
             this.pathEditSoundFile.Button.Location = ((System.Drawing.Point)(resources.GetObject("resource")));
             this.pathEditSoundFile.Button.Name = "resource2";
             this.pathEditSoundFile.Button.Size = ((System.Drawing.Size)(resources.GetObject("resource1")));
-            this.pathEditSoundFile.Button.TabIndex = ((int)(resources.GetObject("resource")));
-            this.pathEditSoundFile.Button.Text = resources.GetString("resource");
+            this.pathEditSoundFile.Button.TabIndex = ((int)(resources.GetObject("resource3")));
+            this.pathEditSoundFile.Button.Text = resources.GetString("resource4");
             this.tableLayoutPanel1.SetColumnSpan(this.pathEditSoundFile, 2);
             this.pathEditSoundFile.DefaultExt = null;
             this.pathEditSoundFile.FileFilter = null;
