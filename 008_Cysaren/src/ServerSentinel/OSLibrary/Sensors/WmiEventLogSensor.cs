@@ -166,7 +166,6 @@ namespace Cysaren.ServerSentinel.OSLibrary.Sensors
         protected override void Dispose(bool pDisposing)
         {
             base.Dispose(pDisposing);
-            if (!pDisposing) return; // the finalizer leaves the event logs to their own finalizers
             // cleanup
             lock (m_EventLogs)
             {
