@@ -237,7 +237,8 @@ namespace Cysaren.ServerSentinel.Core.Sensors
 		public virtual void SetupInitialValues()
 		{
 			Host = ReceiveBufferSizeDefinition.Ⴓ(9, 0, 109651431, null);
-			Path = Directory.GetDirectoryRoot(Environment.GetFolderPath(Environment.SpecialFolder.System));
+			// Where there is no system folder (Mono on Linux), the disk of the program is the system disk.
+			Path = Directory.GetDirectoryRoot(Environment.GetFolderPath(Environment.SpecialFolder.System) is string lSystem && lSystem.Length > 0 ? lSystem : AppDomain.CurrentDomain.BaseDirectory);
 		}
 
 		CheckResult WMIQuery()
