@@ -6,7 +6,7 @@
  * event-log entries (Mono's local event log), USB devices (/sys/bus/usb).
  * root\wmi: SMART data of each disk drive; this machine's disks give none to a process, so the stand-in
  * stands in for the device too: attributes counted from this machine (power-on hours, power cycles) and a
- * healthy rest, with thresholds as drives report them.
+ * healthy rest, with thresholds as drives report them; a state file (WMI_SMART_STATE) may wear attributes down.
  * root\default: SystemRestore, whose restore points are recorded in the journal, not taken.
  * Methods: Win32_Process.Create starts the process here; shutdown, service control and restore points are
  * recorded in the journal (Journal.FilePath).
@@ -980,33 +980,53 @@ namespace System.Management
             return PnpId(pDevice) + "_0";
         }
 
-        private static IEnumerable<IDictionary<string, object>> Smart(bool pThresholds)
+        /// <summary>
+        /// The attributes of the device: the defaults above, changed by the lines "id current worst threshold [raw]" of the
+        /// file WMI_SMART_STATE names (a worn or failing drive for a test).
+        /// </summary>
+        private static List<ulong[]> SmartAttributes()
         {
             var lUptime = TimeSpan.FromSeconds(double.Parse((Read("/proc/uptime") ?? "0").Split(' ')[0], CultureInfo.InvariantCulture));
+            var lAttributes = new List<ulong[]>();
+            for (var i = 0; i < cAttributes.GetLength(0); i++)
+            {
+                var lId = cAttributes[i, 0];
+                var lRaw = lId == 9 ? (ulong)lUptime.TotalHours : lId == 12 ? 1ul : lId == 194 ? 36ul : 0ul;
+                lAttributes.Add(new[] { (ulong)lId, (ulong)cAttributes[i, 1], (ulong)cAttributes[i, 2], (ulong)cAttributes[i, 3], lRaw });
+            }
+            var lState = Environment.GetEnvironmentVariable("WMI_SMART_STATE");
+            foreach (var lLine in string.IsNullOrEmpty(lState) ? new string[0] : (Read(lState) ?? string.Empty).Split('\n'))
+            {
+                var lFields = lLine.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries).Select(ULong).ToArray();
+                if (lFields.Length < 4 || lFields[0] == 0 || lFields[0] > 255) continue;
+                var lValues = new[] { lFields[0], lFields[1], lFields[2], lFields[3], lFields.Length > 4 ? lFields[4] : 0ul };
+                var lIndex = lAttributes.FindIndex(x => x[0] == lFields[0]);
+                if (lIndex >= 0) lAttributes[lIndex] = lValues;
+                else if (lAttributes.Count < 30) lAttributes.Add(lValues);
+            }
+            return lAttributes;
+        }
+
+        private static IEnumerable<IDictionary<string, object>> Smart(bool pThresholds)
+        {
+            var lAttributes = SmartAttributes();
             foreach (var lDevice in BlockDevices())
             {
                 var lData = new byte[512];
                 lData[0] = 0x10; // revision
-                for (var i = 0; i < cAttributes.GetLength(0); i++)
+                for (var i = 0; i < lAttributes.Count; i++)
                 {
                     var lOffset = 2 + i * 12;
-                    lData[lOffset] = (byte)cAttributes[i, 0];
+                    lData[lOffset] = (byte)lAttributes[i][0];
                     if (pThresholds)
                     {
-                        lData[lOffset + 1] = (byte)cAttributes[i, 3];
+                        lData[lOffset + 1] = (byte)lAttributes[i][3];
                         continue;
                     }
                     lData[lOffset + 1] = 0x0F; // flags: pre-failure, online
-                    lData[lOffset + 3] = (byte)cAttributes[i, 1];
-                    lData[lOffset + 4] = (byte)cAttributes[i, 2];
-                    ulong lRaw = 0;
-                    switch (cAttributes[i, 0])
-                    {
-                        case 9: lRaw = (ulong)lUptime.TotalHours; break;
-                        case 12: lRaw = 1; break;
-                        case 194: lRaw = 36; break;
-                    }
-                    for (var b = 0; b < 6; b++) lData[lOffset + 5 + b] = (byte)(lRaw >> (8 * b));
+                    lData[lOffset + 3] = (byte)lAttributes[i][1];
+                    lData[lOffset + 4] = (byte)lAttributes[i][2];
+                    for (var b = 0; b < 6; b++) lData[lOffset + 5 + b] = (byte)(lAttributes[i][4] >> (8 * b));
                 }
                 var lValues = new Dictionary<string, object> { { "Active", true }, { "InstanceName", SmartInstance(lDevice) }, { "VendorSpecific", lData } };
                 if (!pThresholds) lValues["Length"] = 512u;
@@ -1016,10 +1036,12 @@ namespace System.Management
 
         private static IEnumerable<IDictionary<string, object>> SmartStatus()
         {
+            var lFailing = SmartAttributes().FirstOrDefault(x => x[3] > 0 && x[1] <= x[3]);
             foreach (var lDevice in BlockDevices())
                 yield return new Dictionary<string, object>
                 {
-                    { "Active", true }, { "InstanceName", SmartInstance(lDevice) }, { "PredictFailure", false }, { "Reason", 0u }
+                    { "Active", true }, { "InstanceName", SmartInstance(lDevice) }, { "PredictFailure", lFailing != null },
+                    { "Reason", lFailing == null ? 0u : (uint)lFailing[0] }
                 };
         }
 
