@@ -33,7 +33,7 @@ namespace Cysaren.DataModel.Snmp
             IList<T> result = new List<T>();
             T creator = new T();
             SnmpOid root = new SnmpOid(pOid);
-            SnmpOid current = root;
+            SnmpOid current = root.Components.Length < 2 ? new SnmpOid(root + ".0") : root; // an OID on the wire has two components at least
             int lastReport = Environment.TickCount;
             while (!creator.WalkStopped())
             {

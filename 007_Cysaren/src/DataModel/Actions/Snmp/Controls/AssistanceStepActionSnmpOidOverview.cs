@@ -70,9 +70,21 @@ namespace Cysaren.DataModel.Actions.Snmp.Controls
             Name = "AssistanceStepActionSnmpOidOverview";
         }
 
+        protected override void OnLoad(EventArgs pArgs)
+        {
+            base.OnLoad(pArgs);
+            StartWalk();
+        }
+
         protected override void OnVisibleChanged(EventArgs pArgs)
         {
             base.OnVisibleChanged(pArgs);
+            StartWalk();
+        }
+
+        /// <summary>Walks the agent the first time the step is shown.</summary>
+        private void StartWalk()
+        {
             if (!Visible || m_WalkStarted || ActionSnmp == null)
                 return;
             m_WalkStarted = true;
