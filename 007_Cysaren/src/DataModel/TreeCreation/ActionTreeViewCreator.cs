@@ -196,7 +196,7 @@ namespace Cysaren.DataModel.TreeCreation
         }
         pCreator.InitTree(data, lastData);
         LastTickCount = Environment.TickCount;
-        while (!string.IsNullOrEmpty(pList[i].Oid))
+        if (!string.IsNullOrEmpty(pList[i].Oid))
         {
           if (BWStopped())
           {
