@@ -17,8 +17,9 @@ namespace LantaTra
         {
             Mail_Message lMail = new Mail_Message();
             lMail.Subject = pSubject;
-            lMail.From = new Mail_t_MailboxList();
-            lMail.From.Add(pFrom);
+            Mail_t_MailboxList lFrom = new Mail_t_MailboxList();
+            lFrom.Add(pFrom);
+            lMail.From = lFrom;
             lMail.To = ToAddressList(pTo);
             lMail.Cc = ToAddressList(pCc);
             lMail.Bcc = ToAddressList(pBcc);
