@@ -3,9 +3,7 @@ using System.Windows.Forms;
 
 using Cysaren.Net;
 using Cysaren.Utils;
-using Cysaren.XS.Protocol;
 using Cysaren.DataModel.Service;
-using Cysaren.DataModel.Sensor;
 using Cysaren.ServerSentinel.HarddiskLibrary.Sensors;
 using Cysaren.ServerSentinel.HarddiskLibrary.Components;
 
@@ -13,6 +11,9 @@ namespace Cysaren.DataModel.Editors
 {
     public partial class EditSensorSmart : EditExtendedSensor
     {
+        internal static string Ⴗ(int p0, long p1, int p2) { return string.Empty; }
+        public const string cProperty_Host = "Host";
+        public const string cProperty_StatusFlag = "StatusFlag";
         private Control[] m_SentinelControls;
 
         public EditSensorSmart()

@@ -26,7 +26,7 @@ namespace Cysaren.DataModel.VDS
             {
                 Health nHealth;
 
-                if (GetProperties().Health != 0)
+                if (GetProperties().Health != 0 && GetProperties().Health != Health.Healthy)
                 {
                     nHealth = Health.Failed;
                 }

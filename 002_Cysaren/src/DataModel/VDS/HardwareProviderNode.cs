@@ -11,6 +11,7 @@ namespace Cysaren.DataModel.VDS
 	/// </summary>
 	internal sealed class HardwareProviderNode
 	{
+		internal static readonly byte[] Ⴅ = new byte[325];
 		internal HardwareProviderNode(IHardwareProvider pProvider)
 		{
 			Provider = pProvider;

@@ -7,6 +7,7 @@ namespace Cysaren.DataModel.VDS
 {
     internal sealed class SubSystemNode
     {
+        internal static string Ⴍ(int p0, char p1, int p2, object p3) { return string.Empty; }
         private List<LunNode> m_LunList = new List<LunNode>();
         private List<ControllerNode> m_ControllerList = new List<ControllerNode>();
         private List<DriveNode> m_DriveList = new List<DriveNode>();

@@ -17,6 +17,7 @@ namespace Cysaren.DataModel.VDS
     /// </summary>
     internal sealed class DiskNode
     {
+        internal static string Ⴄ(int p0, char p1, object p2, int p3) { return string.Empty; }
         // Any member prefixed with an "m_" denotes a member who's value is lazily initialized.
         private List<DiskExtent> m_Extents = new List<DiskExtent>();
         private Health m_Health;

@@ -5,10 +5,11 @@ using Cysaren.DataModel.VDS.COM.Enumerations;
 using System.Xml.Serialization;
 using System.Security.Permissions;
 using System.Runtime.Serialization;
-using Jam.ExtensionMethods;
+using Cysaren.ExtensionMethods;
 using NHibernate.Mapping.Attributes;
 
 namespace Cysaren.DataModel.VDS{
+    using ObjectType = Cysaren.DataModel.VDS.COM.Enumerations.ObjectType;
     /// <summary>
     /// Represents an observable in a user interface
     /// </summary>

@@ -7,6 +7,7 @@ using Cysaren.DataModel.VDS.COM.Enumerations;
 
 namespace Cysaren.DataModel.VDS
 {
+    using ObjectType = Cysaren.DataModel.VDS.COM.Enumerations.ObjectType;
     /// <summary>
     /// Represents a volume node for Storage Management Tree View.
     /// </summary>

@@ -10,9 +10,6 @@ using Cysaren.ServerSentinel.HarddiskLibrary.Resources;
 using Cysaren.ServerSentinel.HarddiskLibrary.VDS;
 using Cysaren.ServerSentinel.HarddiskLibrary.Sensors;
 using Cysaren.ServerSentinel.Management.CIMV2;
-using Cysaren.ServerSentinel.Management.CIMV2.Eventing;
-using Cysaren.ServerSentinel.Management.CIMV2.Operations;
-using Cysaren.ServerSentinel.Management.CIMV2.Types;
 using log4net;
 using Cysaren.DataModel;
 
@@ -65,7 +62,7 @@ namespace Cysaren.ServerSentinel.HarddiskLibrary.Components
                     if(host.StartsWith("\\\\", StringComparison.OrdinalIgnoreCase))
                         host = host.Substring(2);
                     var session = new WmiSession(host, WMIObject.Username, WMIObject.PasswordPlain, WMIObject.Domain);
-                    List<Win32_DiskDrive> diskDrive =
+                    IList<Win32_DiskDrive> diskDrive =
                         session.Query<Win32_DiskDrive>().Select(x => x.Caption, x => x.DeviceID, x => x.PNPDeviceID).Where(
                             x => x.InterfaceType == "IDE" || x.InterfaceType == "SCSI").ToList();
                     foreach(Win32_DiskDrive drive in diskDrive)
@@ -76,7 +73,7 @@ namespace Cysaren.ServerSentinel.HarddiskLibrary.Components
                         hi.InstanceName = drive.PNPDeviceID;
 
                         HardDiskInfo diskInfo1 = hi;
-                        List<Win32_DiskPartition> list = session.AssociatorsOf(drive).WithResultClass<Win32_DiskPartition>().
+                        IList<Win32_DiskPartition> list = session.AssociatorsOf(drive).WithResultClass<Win32_DiskPartition>().
                             ToList();
                         foreach(Win32_DiskPartition partition in list)
                         {

@@ -7,6 +7,7 @@ namespace Cysaren.ServerSentinel.HarddiskLibrary.Components
 {
 	public class HardDiskList : List<HardDiskInfo>
 	{
+		internal static string Ⴐ(System.Type p0, int p1, int p2) { return string.Empty; }
 		public void Add(HardDiskInfo pItem)
 		{
 			base.Add(pItem);

@@ -1,7 +1,7 @@
 namespace Cysaren.ServerSentinel.HarddiskLibrary.Resources
 {
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "4.0.0.0"), global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    internal sealed class VDSSensor
+    internal sealed partial class VDSSensor
     {
         private static System.Resources.ResourceManager resourceMan;
 

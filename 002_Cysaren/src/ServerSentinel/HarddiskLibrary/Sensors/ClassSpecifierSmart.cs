@@ -15,6 +15,7 @@ namespace Cysaren.ServerSentinel.HarddiskLibrary.Sensors
 	public class ClassSpecifierSmart :
 		ClassSpecifierBase
 	{
+		internal static readonly byte[] ႷႰ = new byte[204];
 		#region Constructors
 
 		/// <summary>

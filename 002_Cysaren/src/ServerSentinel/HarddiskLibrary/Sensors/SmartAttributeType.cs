@@ -15,6 +15,9 @@ namespace Cysaren.ServerSentinel.HarddiskLibrary.Sensors
         /// in.
         /// </summary>
         Invalid = 0,
+        NotSupported = Invalid,
+        Unknown = Invalid,
+        Reserved = 0xFF,
         ReadErrorRate = 0x01,
         ThroughputPerformance = 0x02,
         SpinUpTime = 0x03,

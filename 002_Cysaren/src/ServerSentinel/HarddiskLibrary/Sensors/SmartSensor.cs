@@ -6,18 +6,18 @@ using System.Runtime.InteropServices;
 using System.Text.RegularExpressions;
 using System.Xml.Serialization;
 using Cysaren.DataModel.Attributes;
+using Cysaren.DataModel.CodeGeneration;
 using Cysaren.DataModel.Conditions;
 using Cysaren.DataModel.Editors;
 using Cysaren.DataModel.VDS;
-using Cysaren.DataModel.VDS.AddIn;
-using Jam.ExtensionMethods;
+using Cysaren.ExtensionMethods;
 using Cysaren.ServerSentinel.Core.Configuration;
 using Cysaren.ServerSentinel.Core.Sensors;
 using Cysaren.ServerSentinel.HarddiskLibrary.Components;
 using Cysaren.ServerSentinel.HarddiskLibrary.WMI;
-using Jam.TemplateEngine;
+using Cysaren.TemplateEngine;
 using Cysaren.DataModel.Net;
-using Jam.WatchKernel.Utils;
+using Cysaren.DataModel.Sensors;
 using NHibernate.Mapping.Attributes;
 using Cysaren.ServerSentinel.Core.Group;
 using log4net;
@@ -108,7 +108,7 @@ namespace Cysaren.ServerSentinel.HarddiskLibrary.Sensors
 		/// <summary>
 		/// The NetworkCredentials for the remote system.
 		/// </summary>
-		[ManyToOne(Name = "NetworkCredentials", ClassType = typeof(NetworkCredentials), Lazy = Laziness.False, Cascade = "all"), Browsable(false), Visibility(Visibility.Protected)]
+		[ManyToOne(Name = "NetworkCredentials", ClassType = typeof(NetworkCredentials), Lazy = Laziness.False, Cascade = "all"), Browsable(false), Visibility(Visibility.None)]
 		protected virtual NetworkCredentials NetworkCredentials
 		{
 			get { return m_NetworkCredentials; }
@@ -292,6 +292,89 @@ namespace Cysaren.ServerSentinel.HarddiskLibrary.Sensors
 		}
 
 		/// <summary>
+		/// Prefix of the names of the generated SMART sensor data classes.
+		/// </summary>
+		public const string ClassspecifierSmartPrefix = "SmartSensorData_";
+
+		/// <summary>
+		/// Reads the SMART data, thresholds and failure prediction of the disk from WMI (root\wmi on the host)
+		/// and reports the value and status of each attribute.
+		/// </summary>
+		public override CheckResult Check()
+		{
+			byte[] data, thresholds;
+			bool predictFailure;
+			try
+			{
+				var options = new ConnectionOptions();
+				if (NetworkCredentialsAssigned)
+				{
+					options.Username = string.IsNullOrEmpty(Domain) ? Username : Domain + @"\" + Username;
+					options.Password = PasswordPlain;
+				}
+				var scope = new ManagementScope((string.IsNullOrEmpty(Host) ? @"\\." : Host) + @"\root\wmi", options);
+				data = ReadSmartObject(scope, "MSStorageDriver_ATAPISmartData")?["VendorSpecific"] as byte[];
+				thresholds = ReadSmartObject(scope, "MSStorageDriver_FailurePredictThresholds")?["VendorSpecific"] as byte[];
+				var status = ReadSmartObject(scope, "MSStorageDriver_FailurePredictStatus");
+				predictFailure = status != null && Convert.ToBoolean(status["PredictFailure"], System.Globalization.CultureInfo.InvariantCulture);
+			}
+			catch (Exception ex) when (ex is ManagementException || ex is COMException || ex is UnauthorizedAccessException)
+			{
+				return new CheckResult(ex.Message, ex, SensorStatus.Failed);
+			}
+			if (data == null || thresholds == null)
+				return new CheckResult(string.Format(System.Globalization.CultureInfo.CurrentCulture, Resources.SmartSensor.NoSmartData, DiskName, Target), SensorStatus.Failed);
+			return Evaluate(new SmartData(data, thresholds), predictFailure);
+		}
+
+		/// <summary>
+		/// The SMART object of the disk in the given class (its instance name is the disk's PNP device id and an index).
+		/// </summary>
+		private ManagementBaseObject ReadSmartObject(ManagementScope pScope, string pClassName)
+		{
+			using (var searcher = new ManagementObjectSearcher(pScope, new ObjectQuery("SELECT * FROM " + pClassName)))
+			{
+				return searcher.Get().Cast<ManagementBaseObject>().FirstOrDefault(x => !string.IsNullOrEmpty(DiskName) &&
+					Convert.ToString(x["InstanceName"], System.Globalization.CultureInfo.InvariantCulture).StartsWith(DiskName, StringComparison.OrdinalIgnoreCase));
+			}
+		}
+
+		/// <summary>
+		/// An attribute fails when its value has fallen to its threshold (a threshold of 0 never fails); the sensor is
+		/// critical when an attribute fails or the drive predicts its failure. The values and statuses become the sensor data.
+		/// </summary>
+		internal virtual CheckResult Evaluate(SmartData pData, bool pPredictFailure)
+		{
+			var list = new GeneratedValueList();
+			var failing = new System.Collections.Generic.List<string>();
+			foreach (SmartValue value in pData.Attributes)
+			{
+				string name = Enum.IsDefined(typeof(SmartAttributeType), value.AttributeType) ? value.AttributeType.ToString() : "Attribute" + (int)value.AttributeType;
+				bool fails = value.Threshold > 0 && value.Value <= value.Threshold;
+				if (fails)
+					failing.Add(name);
+				list.Add(new GeneratedValue(name, value.Value.ToString(System.Globalization.CultureInfo.InvariantCulture), typeof(int).FullName));
+				list.Add(new GeneratedValue(name + "Status", (fails ? SensorStatus.Critical : SensorStatus.Ok).ToString(), typeof(string).FullName));
+			}
+			SensorStatus result = failing.Count > 0 || pPredictFailure ? SensorStatus.Critical : SensorStatus.Ok;
+			list.Add(new GeneratedValue(EditSensorSmart.cProperty_StatusFlag, result.ToString(), typeof(string).FullName));
+
+			// the generated data class has a property per value; a plain one (code generation failed) keeps them in Result
+			ClassSpecifierSmart classSpecifier = ClassSpecifierSmart.CreateClassSpecifier(list);
+			var sensorData = CodeGenerator.Instance.CreateSensorDataInstance(classSpecifier, this) as SmartSensorData;
+			if (sensorData != null)
+				classSpecifier.ApplyData(sensorData, classSpecifier.PropertyDefinitionData);
+			else
+				sensorData = (SmartSensorData)CreateSensorData();
+			sensorData.Result = list.ToString();
+			SensorData = sensorData;
+			if (result == SensorStatus.Ok)
+				return new CheckResult(result);
+			return new CheckResult(string.Format(System.Globalization.CultureInfo.CurrentCulture, Resources.SmartSensor.AttributesFailing, DiskName, Target,
+				failing.Count > 0 ? string.Join(", ", failing) : EditSensorSmart.cProperty_StatusFlag), result);
+		}
+
+		/// <summary>
 		/// Creates the default condition for Sensors.
 		/// </summary>
 		public override Condition CreateDefaultCondition()
@@ -305,7 +388,7 @@ namespace Cysaren.ServerSentinel.HarddiskLibrary.Sensors
 				Value = SensorStatus.Ok.ToString()
 			};
 
-			result.AssociatedActions.Add(Configuration.DefaultConfiguration.DefaultMailAction);
+			result.AssociatedActions.Add(DefaultConfiguration.DefaultMailAction);
 			return result;
 		}
 

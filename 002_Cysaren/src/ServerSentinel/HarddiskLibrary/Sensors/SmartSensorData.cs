@@ -3,10 +3,10 @@ using System.ComponentModel;
 using Cysaren.DataModel.Attributes;
 using Cysaren.DataModel.CodeGeneration;
 using Cysaren.DataModel.Utils;
-using Jam.ExtensionMethods;
+using Cysaren.ExtensionMethods;
 using Cysaren.ServerSentinel.Core.Sensors;
-using Jam.TemplateEngine;
-using Jam.Utils;
+using Cysaren.TemplateEngine;
+using Cysaren.Utils;
 using NHibernate.Mapping.Attributes;
 
 namespace Cysaren.ServerSentinel.HarddiskLibrary.Sensors
@@ -20,6 +20,7 @@ namespace Cysaren.ServerSentinel.HarddiskLibrary.Sensors
 		SensorData,
 		IGenerateSubClassInterface
 	{
+		internal static readonly byte[] ႥႤ = new byte[105];
 		#region Properties
 
 		/// <summary>
@@ -30,7 +31,7 @@ namespace Cysaren.ServerSentinel.HarddiskLibrary.Sensors
 		[TemplateEngineSource(typeof(SmartSensorData), cPropertyResult, @"SensorData")]
 		[TemplateEngineToolStripIcon("book16")]
 		[ImportantProperty]
-		[Visibility(Cysaren.DataModel.Attributes.Visibility.AdministratorInternalClient)]
+		[Visibility(Cysaren.DataModel.Attributes.Visibility.Expert)]
 		[Browsable(false)]
 		[ReadOnly(true)]
 		public virtual string Result
@@ -52,7 +53,7 @@ namespace Cysaren.ServerSentinel.HarddiskLibrary.Sensors
 		/// Resultat byts från DiskCheckSmart.
 		/// </summary>
 		[PropertyAttribute(Type = "BinaryBlob")]
-		[Visibility(Cysaren.DataModel.Attributes.Visibility.AdministratorInternalClient)]
+		[Visibility(Cysaren.DataModel.Attributes.Visibility.Expert)]
 		[Browsable(false)]
 		public virtual byte[] ResultBytes
 		{
@@ -98,7 +99,7 @@ namespace Cysaren.ServerSentinel.HarddiskLibrary.Sensors
 		/// Spellagrings-strängen för dynamiskt skapad specificerare.
 		/// </summary>
 		[PropertyAttribute(Length = 1024)]
-		[Visibility(Cysaren.DataModel.Attributes.Visibility.AdministratorInternalClient)]
+		[Visibility(Cysaren.DataModel.Attributes.Visibility.Expert)]
 		[Browsable(false)]
 		public virtual string CodeGeneratorSpecification
 		{

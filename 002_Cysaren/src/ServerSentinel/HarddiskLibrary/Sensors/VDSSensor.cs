@@ -20,7 +20,6 @@ using Cysaren.ServerSentinel.Core.Group;
 using Cysaren.ServerSentinel.Core.Sensors;
 using Cysaren.ServerSentinel.HarddiskLibrary.Resources;
 using Cysaren.ServerSentinel.HarddiskLibrary.VDS;
-using Cysaren.Service.Contract;
 using Cysaren.ServiceModel;
 using Cysaren.Utils;
 using NHibernate;
@@ -47,7 +46,7 @@ namespace Cysaren.ServerSentinel.HarddiskLibrary.Sensors
 
 		[ManyToOne(Name="NetworkCredentials", ClassType = typeof(NetworkCredentials), Lazy=Laziness.Proxy, Cascade="all")]
 		[Browsable(false)]
-		[Visibility(Visibility.DesignOnly)]
+		[Visibility(Visibility.None)]
 		public virtual NetworkCredentials NetworkCredentials
 		{
 			get{ return m_NetworkCredentials; }
@@ -449,12 +448,14 @@ namespace Cysaren.ServerSentinel.HarddiskLibrary.Sensors
 							m_Result = value ;
 						}
 						break;
+#if CRITICAL_DIFFERS_FROM_FAILED // the core's SensorStatus has Critical and Failed as one value
 					case SensorStatus.Critical : 
 						if(value.Status == SensorStatus.Critical)
 						{
 							m_Result.Message += HealthType.Ⴐ(null, 1, 938923021, 20) + value.Message ;
 						}
 						break;
+#endif
 					default: 
 						m_Result = value ;
 						break;

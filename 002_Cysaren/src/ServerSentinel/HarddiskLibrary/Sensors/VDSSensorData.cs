@@ -1,7 +1,7 @@
 using System.ComponentModel;
 using Cysaren.DataModel.Attributes;
 using Cysaren.ServerSentinel.Core.Sensors;
-using Jam.Utils;
+using Cysaren.Utils;
 using NHibernate.Mapping.Attributes;
 
 namespace Cysaren.ServerSentinel.HarddiskLibrary.Sensors

@@ -7,12 +7,13 @@ using Cysaren.DataModel.VDS;
 using Cysaren.DataModel.VDS.COM.Enumerations;
 using Cysaren.DataModel.VDS.COM.Interfaces;
 using Cysaren.ServerSentinel.HarddiskLibrary.Resources;
-using Jam.Utils;
+using Cysaren.Utils;
 
 namespace Cysaren.ServerSentinel.HarddiskLibrary.VDS
 {
    internal sealed class VDSHelper
    {
+      internal static string Ⴃ(object p0, int p1, int p2, int p3) { return string.Empty; }
       #region Construction
       public VDSHelper(string pHost)
       {

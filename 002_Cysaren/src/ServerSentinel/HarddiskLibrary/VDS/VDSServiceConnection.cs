@@ -4,12 +4,12 @@ using Cysaren.DataModel.VDS;
 using Cysaren.DataModel.VDS.COM.Enumerations;
 using Cysaren.DataModel.VDS.COM.Interfaces;
 using Cysaren.DataModel.VDS.COM.Structures;
-using JamUtils;
 
 namespace Cysaren.ServerSentinel.HarddiskLibrary.VDS
 {
     internal sealed class VDSServiceConnection
     {
+        private const string LOCAL_HOST = "localhost";
         public Dictionary<string, VDSSensor_Observable> Controllers
         {
             get
@@ -86,7 +86,7 @@ namespace Cysaren.ServerSentinel.HarddiskLibrary.VDS
                     {
                         loader.LoadService(null, out m_Service);
                     }
-                    else if (Host.Equals(Health.LOCAL_HOST, StringComparison.CurrentCultureIgnoreCase))
+                    else if (Host.Equals(LOCAL_HOST, StringComparison.CurrentCultureIgnoreCase))
                     {
                         loader.LoadService(null, out m_Service);
                     }
@@ -323,7 +323,7 @@ namespace Cysaren.ServerSentinel.HarddiskLibrary.VDS
             }
             catch (System.Runtime.InteropServices.COMException)
             {
-                if (Utils.Succeeded(Service.IsServiceReady()) == false)
+                if (DataModel.VDS.Utils.Succeeded(Service.IsServiceReady()) == false)
                 {
                     throw new VDSException(Resources.VDSSensor.VDSServiceIsNotReady);
                 }
@@ -503,7 +503,7 @@ namespace Cysaren.ServerSentinel.HarddiskLibrary.VDS
                     {
                         continue;
                     }
-                    if (props.Name.Equals(Health.LOCAL_HOST, StringComparison.CurrentCultureIgnoreCase))
+                    if (props.Name.Equals(LOCAL_HOST, StringComparison.CurrentCultureIgnoreCase))
                     {
                         continue;
                     }

@@ -61,6 +61,7 @@ namespace Cysaren.DataModel.VDS.COM.Enumerations
         Unknown = 0,
         Online = 1,
         NotReady = 2,
+        NoMedia = 3,
         Offline = 4,
         Failed = 5,
         Removed = 8,
@@ -228,6 +229,7 @@ namespace Cysaren.DataModel.VDS.COM.Enumerations
         Unknown = 0,
         Online = 0x01,
         NotReady = 0x02,
+        NoMedia = 0x03,
         Offline = 0x04,
         Failed = 0x05,
         Removed = 0x08
@@ -792,4 +794,47 @@ namespace Cysaren.DataModel.VDS.COM.Enumerations
 
 
 
+
+    internal enum LunType
+    {
+        Unknown = 0,
+        Default = 1,
+        FaultTolerant = 2,
+        NonFaultTolerant = 3,
+        Simple = 10,
+        Span = 11,
+        Stripe = 12,
+        Mirror = 13,
+        Parity = 14,
+        Raid2 = 15,
+        Raid3 = 16,
+        Raid4 = 17,
+        Raid5 = 18,
+        Raid6 = 19,
+        Raid01 = 20,
+        Raid03 = 21,
+        Raid05 = 22,
+        Raid10 = 23,
+        Raid15 = 24,
+        Raid30 = 25,
+        Raid50 = 26,
+        Raid51 = 27,
+        Raid53 = 28,
+        Raid60 = 29,
+        Raid61 = 30
+    }
+
+    [Flags]
+    internal enum HintFlags : ulong
+    {
+        FastCrashRecoveryRequired = 0x1,
+        MostlyReads = 0x2,
+        OptimizeForSequentialReads = 0x4,
+        OptimizeForSequentialWrites = 0x8,
+        ReadBackVerifyEnabled = 0x10,
+        RemapEnabled = 0x20,
+        WriteThroughCachingEnabled = 0x40,
+        HardwareChecksumEnabled = 0x80,
+        IsYankable = 0x100
+    }
 }

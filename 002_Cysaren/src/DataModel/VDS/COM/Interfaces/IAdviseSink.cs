@@ -13,6 +13,6 @@ namespace Cysaren.DataModel.VDS.COM.Interfaces
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     internal interface IAdviseSink
     {
-        void OnNotify([In] UInt32 numberOfNotifications, [In][MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 0)] Notification[] notificationArray);
+        void OnNotify([In] UInt32 numberOfNotifications, [In][MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 0)] Structures.Notification[] notificationArray);
     };
 }

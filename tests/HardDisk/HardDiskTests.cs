@@ -1,0 +1,148 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Management;
+using Cysaren.DataModel.Conditions;
+using Cysaren.DataModel.Sensors;
+using Cysaren.DataModel.VDS;
+using Cysaren.ServerSentinel.HarddiskLibrary.Sensors;
+using Xunit;
+using Health = Cysaren.DataModel.VDS.COM.Enumerations.Health;
+
+namespace Cysaren.Tests.HardDisk
+{
+    public class SmartTests
+    {
+        /// <summary>
+        /// SMART data and thresholds as a drive gives them: revision, then 12-byte records from offset 2.
+        /// </summary>
+        private static void Put(byte[] pData, byte[] pThresholds, int pIndex, SmartAttributeType pType, byte pValue, byte pWorst, byte pThreshold)
+        {
+            int lOffset = 2 + pIndex * 12;
+            pData[lOffset] = (byte)pType;
+            pData[lOffset + 3] = pValue;
+            pData[lOffset + 4] = pWorst;
+            pThresholds[lOffset] = (byte)pType;
+            pThresholds[lOffset + 1] = pThreshold;
+        }
+
+        private static SmartData Data(params byte[][] pAttributes)
+        {
+            var lData = new byte[512];
+            var lThresholds = new byte[512];
+            for (int i = 0; i < pAttributes.Length; i++)
+                Put(lData, lThresholds, i, (SmartAttributeType)pAttributes[i][0], pAttributes[i][1], pAttributes[i][2], pAttributes[i][3]);
+            return new SmartData(lData, lThresholds);
+        }
+
+        [Fact]
+        public void SmartData_ParsesValueWorstAndThresholdAndSkipsEmptyRecords()
+        {
+            var lData = new byte[512];
+            var lThresholds = new byte[512];
+            Put(lData, lThresholds, 0, SmartAttributeType.ReallocatedSectorCount, 100, 98, 36);
+            Put(lData, lThresholds, 2, SmartAttributeType.Temperature, 64, 55, 0);
+            lThresholds[2 + 2 * 12] = 0; // no threshold record for the temperature
+
+            var lValues = new SmartData(lData, lThresholds).Attributes.ToList();
+
+            Assert.Equal(2, lValues.Count);
+            var lReallocated = lValues.Single(x => x.AttributeType == SmartAttributeType.ReallocatedSectorCount);
+            Assert.Equal(new[] { 100, 98, 36 }, new[] { lReallocated.Value, lReallocated.Worst, lReallocated.Threshold });
+            Assert.Equal(-1, lValues.Single(x => x.AttributeType == SmartAttributeType.Temperature).Threshold);
+        }
+
+        [Fact]
+        public void Evaluate_AttributeAtItsThresholdFailsAndIsNamed_ThresholdZeroNeverFails()
+        {
+            var lSensor = new SmartSensor { DiskName = "disk" };
+
+            CheckResult lHealthy = lSensor.Evaluate(Data(new byte[] { 5, 100, 100, 36 }, new byte[] { 194, 1, 1, 0 }), false);
+            Assert.Equal(SensorStatus.Ok, lHealthy.Status);
+            Assert.Contains("StatusFlag|VALUE|" + SensorStatus.Ok, ((SmartSensorData)lSensor.SensorData).Result);
+
+            CheckResult lFailing = lSensor.Evaluate(Data(new byte[] { 5, 36, 36, 36 }, new byte[] { 194, 1, 1, 0 }), false);
+            Assert.Equal(SensorStatus.Critical, lFailing.Status);
+            Assert.Contains("ReallocatedSectorCount", lFailing.Message);
+            Assert.DoesNotContain("Temperature", lFailing.Message);
+        }
+
+        [Fact]
+        public void Evaluate_PredictedFailureIsCriticalWithHealthyAttributes()
+        {
+            Assert.Equal(SensorStatus.Critical, new SmartSensor { DiskName = "disk" }.Evaluate(Data(new byte[] { 5, 100, 100, 36 }), true).Status);
+        }
+
+        [Fact]
+        public void Check_ReadsTheDriveThroughWmiAndReportsItHealthy()
+        {
+            string lDisk;
+            using (var lSearcher = new ManagementObjectSearcher("SELECT * FROM Win32_DiskDrive"))
+                lDisk = lSearcher.Get().Cast<ManagementBaseObject>().Select(x => (string)x["PNPDeviceID"]).FirstOrDefault();
+            Assert.NotNull(lDisk);
+            var lSensor = new SmartSensor { Host = "localhost", DiskName = lDisk };
+
+            CheckResult lResult = lSensor.Check();
+
+            Assert.Equal(SensorStatus.Ok, lResult.Status);
+            Assert.Contains("PowerOnHoursCount|VALUE|", ((SmartSensorData)lSensor.SensorData).Result);
+            Assert.Equal(SensorStatus.Failed, new SmartSensor { Host = "localhost", DiskName = "NO_SUCH_DISK" }.Check().Status);
+        }
+    }
+
+    /// <summary>
+    /// Execute persists the check result: the runtime of a fresh database is brought up.
+    /// </summary>
+    public class VdsTests : IClassFixture<Cysaren.Tests.Core.CoreDatabaseFixture>, IDisposable
+    {
+        private readonly string m_MdStat = Path.Combine(Path.GetTempPath(), "vds-mdstat-" + Guid.NewGuid().ToString("N"));
+
+        public VdsTests()
+        {
+            File.WriteAllText(m_MdStat, "Personalities : [raid1]\n" +
+                "md0 : active raid1 vdb1[1] vdc1[0]\n      1048512 blocks [2/2] [UU]\n\n" +
+                "md1 : active raid1 vdd1[1](F) vde1[0]\n      1048512 blocks [2/1] [U_]\n\n" +
+                "unused devices: <none>\n");
+            Environment.SetEnvironmentVariable("VDS_MDSTAT", m_MdStat);
+        }
+
+        public void Dispose()
+        {
+            Environment.SetEnvironmentVariable("VDS_MDSTAT", null);
+            File.Delete(m_MdStat);
+        }
+
+        private static VDSSensor Observing(string pFriendlyName)
+        {
+            var lSensor = new VDSSensor();
+            VDSSensor_Observable lObservable = lSensor.QueryAllObservableItems().Single(x => x.FriendlyName == pFriendlyName);
+            lSensor.ObservedObjects.Add(lObservable);
+            return lSensor;
+        }
+
+        [Fact]
+        public void Execute_HealthyVolumeIsOk_DegradedVolumeIsCriticalAndMeetsTheHealthCondition()
+        {
+            var lCondition = new ConditionRelation { PropertyName = VDSSensorData.cPropertyHealth, Operator = ConditionOperator.NotEqual, Value = Health.Healthy.ToString() };
+
+            VDSSensor lHealthy = Observing("md0");
+            lHealthy.Execute(false);
+            Assert.Equal(SensorStatus.Ok, lHealthy.SensorData.StatusFlag);
+            Assert.Equal(Health.Healthy, ((VDSSensorData)lHealthy.SensorData).Health);
+            Assert.False(lCondition.ActionRequired(lHealthy, lHealthy.SensorData));
+
+            VDSSensor lDegraded = Observing("md1");
+            lDegraded.Execute(false);
+            Assert.Equal(SensorStatus.Critical, lDegraded.SensorData.StatusFlag);
+            Assert.True(lCondition.ActionRequired(lDegraded, lDegraded.SensorData));
+        }
+
+        [Fact]
+        public void Check_NothingObservedFails_ControllerIsObservable()
+        {
+            var lSensor = new VDSSensor();
+            Assert.Equal(SensorStatus.Failed, lSensor.Check().Status);
+            Assert.Contains(lSensor.QueryAllObservableItems(), x => x.Type == Cysaren.DataModel.VDS.COM.Enumerations.ObjectType.Controller);
+        }
+    }
+}
