@@ -89,6 +89,42 @@ namespace Cysaren.Tests.Snmp
             Assert.Equal(ActionResultTypes.Failed, lAction.Execute(RequestSensor("public", cSysName), new ConditionRelation()).Type);
         }
 
+        /// <summary>A trap sensor that keeps what the listener hands it (its own handling generates the data class).</summary>
+        private class RecordingTrapSensor : SnmpTrapSensor
+        {
+            public SnmpEventInfo Received;
+
+            public override void AsynchronousEvent(SnmpEventInfo pEventInfo)
+            {
+                Received = pEventInfo;
+            }
+        }
+
+        [Fact]
+        public void TrapListenerHandsATrapToTheSensorsOfItsSourceOnly()
+        {
+            SnmpTrapListener.TrapPort = 16162;
+            RecordingTrapSensor lSensor = new RecordingTrapSensor { TrapSource = "127.0.0.1" };
+            RecordingTrapSensor lOther = new RecordingTrapSensor { TrapSource = "10.0.0.0/8" };
+            lSensor.StartTrap();
+            lOther.StartTrap();
+            try
+            {
+                using (Process lTrap = Process.Start(new ProcessStartInfo("snmptrap", "-v 2c -c public 127.0.0.1:16162 0 1.3.6.1.4.1.99999.2 1.3.6.1.4.1.99999.1.1.0 s alarm") { UseShellExecute = false }))
+                    lTrap.WaitForExit();
+                for (int i = 0; i < 50 && lSensor.Received == null; i++)
+                    System.Threading.Thread.Sleep(100);
+                Assert.Equal(TrapType.TrapV2, lSensor.Received.TrapType);
+                Assert.Equal("1.3.6.1.4.1.99999.2", lSensor.Received.V2Specific);
+                Assert.Null(lOther.Received);
+            }
+            finally
+            {
+                lSensor.StopTrap();
+                lOther.StopTrap();
+            }
+        }
+
         [Fact]
         public void MibParserNamesTheObjectsOfTheMib()
         {
