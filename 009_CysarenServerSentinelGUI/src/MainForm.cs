@@ -22,14 +22,14 @@ using Cysaren.ServerSentinel.Model;
 namespace Cysaren.ServerSentinel.GUI
 {
     /// <summary>
-    /// Main window: the sensor tree on the left; the sensor list, the sensor data (filter and list), the chart
-    /// and the action log on the right; a status bar fed by <see cref="ApplicationStatus"/>.
-    /// The selected sensor is the model's sensor data filter.
+    /// Main window: the sensor tree on the left; the sensor data (filter and list), the chart and the action log
+    /// on the right; a status bar fed by <see cref="ApplicationStatus"/>. The selected sensor is the model's sensor
+    /// data filter. The sensor tree is the one sensor view: SensorViewHelper keeps the columns of a single
+    /// IDisplaySensors view, which the SensorListView is not.
     /// </summary>
     public class MainForm : Form
     {
         private readonly SensorTreeView sensorTreeView;
-        private readonly SensorListView sensorListView;
         private readonly SensorDataListView sensorDataListView;
         private readonly UserControlFilterSensorData userControlFilterSensorData;
         private readonly UserControlTChartComponent userControlTChartComponent;
@@ -47,14 +47,12 @@ namespace Cysaren.ServerSentinel.GUI
             StartPosition = FormStartPosition.CenterScreen;
 
             sensorTreeView = new SensorTreeView { Dock = DockStyle.Fill };
-            sensorListView = new SensorListView { Dock = DockStyle.Fill };
             sensorDataListView = new SensorDataListView { Dock = DockStyle.Fill };
             userControlFilterSensorData = new UserControlFilterSensorData { Dock = DockStyle.Top };
             userControlTChartComponent = new UserControlTChartComponent { Dock = DockStyle.Fill };
             userControlActionLog = new UserControlActionLog { Dock = DockStyle.Fill };
 
             TabControl tabs = new TabControl { Dock = DockStyle.Fill };
-            tabs.TabPages.Add(Page("Sensors", sensorListView));
             tabs.TabPages.Add(Page("Sensor data", sensorDataListView, userControlFilterSensorData));
             tabs.TabPages.Add(Page("Chart", userControlTChartComponent));
             tabs.TabPages.Add(Page("Action log", userControlActionLog));
@@ -77,14 +75,7 @@ namespace Cysaren.ServerSentinel.GUI
             notifyIcon.ContextMenuStrip.Items.Add("Open", null, (pSender, pArgs) => RestoreFromTray());
             notifyIcon.ContextMenuStrip.Items.Add("Exit", null, (pSender, pArgs) => ExitApplication());
 
-            sensorListView.ItemList = ConfiguredObjects.Instance.Sensors;
             sensorTreeView.SelectedSensorChanged += (pSender, pArgs) => ConfiguredObjects.Instance.SensorDataFilter = sensorTreeView.SelectedSensor as Sensor;
-            sensorListView.SelectedSensorChanged += (pSender, pArgs) => ConfiguredObjects.Instance.SensorDataFilter = sensorListView.SelectedSensor;
-            sensorListView.ActionConfigure += (pSender, pArgs) => EditSensor(sensorListView.SelectedSensor);
-            sensorListView.ActionCheckNow += (pSender, pArgs) => sensorTreeView.SensorViewContextMenu.CheckNow(sensorListView.SelectedSensor);
-            sensorListView.ActionClone += (pSender, pArgs) => { if (sensorListView.SelectedSensor != null) SensorViewHelper.Duplicate(sensorListView.SelectedSensor, sensorTreeView); };
-            sensorListView.ActionDelete += (pSender, pArgs) => { if (sensorListView.SelectedSensor != null) sensorListView.SelectedSensor.Delete(sensorTreeView, false); };
-            sensorListView.ActionCreateInstance += (pSender, pArgs) => SensorViewHelper.AddSensor(pArgs.Sensor, sensorTreeView);
 
             userControlFilterSensorData.FilterDefinitionChanged += OnFilterDefinitionChanged;
             userControlFilterSensorData.LimitChanged += OnFilterDefinitionChanged;

@@ -2,10 +2,13 @@ using System;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
+using Cysaren.DataModel.Conditions;
 using Cysaren.DataModel.Management;
+using Cysaren.DataModel.Service;
 using Cysaren.ServerSentinel.Core.Sensors;
 using Cysaren.ServerSentinel.GUI.UserControls;
 using Cysaren.ServerSentinel.Model;
+using NHibernate;
 
 namespace Cysaren.ServerSentinel.GUI.components
 {
@@ -87,11 +90,26 @@ namespace Cysaren.ServerSentinel.GUI.components
             if (lSensor == null)
                 return;
 
+            // The check copies the sensor with its conditions and actions: load them as the sensor editor does.
+            using (ISession lSession = WatchConfig.Instance.SessionFactory.OpenSession())
+            {
+                lSession.Refresh(lSensor);
+                foreach (Condition lRule in lSensor.Rules)
+                {
+                    lSession.Refresh(lRule);
+                    foreach (Cysaren.ServerSentinel.Core.Actions.Action lAction in lRule.AssociatedActions)
+                        lSession.Refresh(lAction);
+                }
+            }
+
             ThreadedSensorCheck lCheck = new ThreadedSensorCheck((Control)m_View, lSensor, ThreadCheckResultBehaviour.Save);
             lCheck.CheckPerformed += (pCheckSender, pCheckArgs) =>
             {
                 if (pCheckArgs.SensorData != null)
+                {
                     Sensor.PersistCheckResult(pCheckArgs.SensorData, false);
+                    ConfiguredObjects.Instance.SensorDataForceRefiltering();
+                }
                 m_View.UpdateListView();
                 if (SensorChecked != null)
                     SensorChecked(this, pCheckArgs);
