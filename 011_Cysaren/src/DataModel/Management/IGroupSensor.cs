@@ -1,3 +1,5 @@
+using System;
+using System.Drawing;
 using Cysaren.DataModel.Sensors;
 using NHibernate;
 
@@ -13,6 +15,16 @@ namespace Cysaren.DataModel.Management
         string Name { get; set; }
 
         SensorGroup ParentGroup { get; set; }
+
+        string LastResultString { get; }
+
+        ActiveStates ActiveState { get; set; }
+
+        Image LastResultImage { get; }
+
+        DateTime? LastCheckTime { get; }
+
+        double? Availability { get; }
 
         CheckResult Check();
 

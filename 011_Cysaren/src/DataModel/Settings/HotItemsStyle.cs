@@ -7,5 +7,10 @@ namespace Cysaren.DataModel.Settings
     Border,
     Translucent,
     Lightbox,
+    FullRowSelect = TextColor,
+    DarkTranslucent = TextColor,
+    RoundRectangle = Border,
+    TransparentBlue = Translucent,
+    TransparentDarkBlue = Lightbox,
   }
 }

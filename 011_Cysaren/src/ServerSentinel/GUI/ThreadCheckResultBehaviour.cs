@@ -3,6 +3,9 @@ namespace Cysaren.ServerSentinel.GUI {
 		None = 0,
 		Show = 1,
 		Save = 2,
-		SaveAndShow = 3
+		SaveAndShow = 3,
+		ShowCheckResult = Show,
+		PersistCheckResult = Save,
+		PersistCheckResultAndShowCheckResult = SaveAndShow
 	}
 }
