@@ -71,6 +71,14 @@ namespace Cysaren.ExtensionMethods
         }
 
         /// <summary>
+        /// The entries, each as its key's text followed by its value's text, joined by the separator and closed by <paramref name="pEnd"/>.
+        /// </summary>
+        public static string ToString<TKey, TValue>(this IDictionary<TKey, TValue> pItems, Func<TKey, string> pKeyToText, Func<TValue, string> pValueToText, string pSeparator, string pEnd)
+        {
+            return string.Join(pSeparator, pItems.Select(p => pKeyToText(p.Key) + pValueToText(p.Value))) + pEnd;
+        }
+
+        /// <summary>
         /// The first item, or the default when there is none or the query provider fails on it.
         /// </summary>
         public static T FirstEX<T>(this IQueryable<T> pQuery)

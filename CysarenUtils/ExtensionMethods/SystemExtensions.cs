@@ -41,6 +41,15 @@ namespace Cysaren.ExtensionMethods
         }
 
         /// <summary>
+        /// The property of the object that the lambda reads (<c>x => x.Name</c>).
+        /// </summary>
+        public static PropertyInfo GetPropertyInfo<T, TProperty>(this T pObject, Expression<Func<T, TProperty>> pExpression)
+        {
+            return GetMember(pExpression.Body) as PropertyInfo
+                ?? throw new ArgumentException("The expression does not read a property.", "pExpression");
+        }
+
+        /// <summary>
         /// The property that the lambda reads.
         /// </summary>
         public static PropertyInfo GetPropertyInfoFromLambdaExpr<T>(this Expression<Func<T, object>> pExpression)

@@ -21,5 +21,7 @@ namespace Cysaren.DataModel.Settings
     Windows10,
     WindowsServer2012,
     WindowsServer2012R2,
+    WinXP = WindowsXP,
+    Win2003 = WindowsServer2003,
   }
 }

@@ -16,6 +16,7 @@ using System.Xml.Serialization;
 using Cysaren.DataModel;
 using Cysaren.DataModel.Attributes;
 using Cysaren.DataModel.Sensors;
+using OSVersionEnum = Cysaren.DataModel.Settings.OSVersionEnum;
 using Cysaren.ExtensionMethods;
 using Cysaren.Utils;
 using Cysaren.ServerSentinel.Core.Configuration;
@@ -480,7 +481,7 @@ namespace Cysaren.ServerSentinel.OSLibrary.Sensors
 
             // Windows 2003 and XP hosts get a Hint state plus a hint text saying CPU load isn't
             // supported there.
-            if (OperatingSystem.OSVersion == Cysaren.DataModel.Settings.OSVersionEnum.Server2003 || OperatingSystem.OSVersion == Cysaren.DataModel.Settings.OSVersionEnum.XP)
+            if (OperatingSystem.OSVersion == OSVersionEnum.Win2003 || OperatingSystem.OSVersion == OSVersionEnum.WinXP)
             {
                 m_LastState = SettingsStatus.Hint;
                 hints.Add(Properties.Resources.CPULoadIsNotSupportedOnThatSystem);

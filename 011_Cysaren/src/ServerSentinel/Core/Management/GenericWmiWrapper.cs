@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Management;
 
 namespace Cysaren.ServerSentinel.Core.Management
@@ -11,5 +12,7 @@ namespace Cysaren.ServerSentinel.Core.Management
             : base(pManagementObject, pSession)
         {
         }
+
+        public new IDictionary<string, object> Properties { get { return base.Properties; } }
     }
 }

@@ -273,7 +273,7 @@ namespace Cysaren.ServerSentinel.Core.Management
                         {
                             lResultProperties = lResultObject.Properties
                                 .Cast<PropertyData>()
-                                .ToDictionary(x => x.Name, y => y.Value);
+                                .ToDictionary(x => x.Name, y => y.Value, StringComparer.OrdinalIgnoreCase);
                         }
                     }
                 }

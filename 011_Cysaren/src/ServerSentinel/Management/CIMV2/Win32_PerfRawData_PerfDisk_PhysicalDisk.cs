@@ -250,6 +250,14 @@ namespace Cysaren.ServerSentinel.Management.CIMV2
             }
         }
         
+        public ulong PercentDiskTime
+        {
+            get
+            {
+                return ((ulong)(this.GetValue(typeof(ulong))));
+            }
+        }
+        
         public ulong PercentDiskTime_Base
         {
             get
