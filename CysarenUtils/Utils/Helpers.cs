@@ -51,7 +51,7 @@ namespace Cysaren.Utils
     }
 
     /// <summary>
-    /// An observable collection that adds a range with a single reset notification.
+    /// An observable collection that adds a range with a single Add notification carrying all added items.
     /// </summary>
     [Serializable]
     public class ObservableCollectionEx<T> : ObservableCollection<T>
@@ -69,11 +69,15 @@ namespace Cysaren.Utils
             if (pItems == null)
                 return;
             CheckReentrancy();
-            foreach (T vItem in pItems)
+            int vStart = Items.Count;
+            var vAdded = new List<T>(pItems);
+            if (vAdded.Count == 0)
+                return;
+            foreach (T vItem in vAdded)
                 Items.Add(vItem);
             OnPropertyChanged(new PropertyChangedEventArgs("Count"));
             OnPropertyChanged(new PropertyChangedEventArgs("Item[]"));
-            OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
+            OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, vAdded, vStart));
         }
     }
 

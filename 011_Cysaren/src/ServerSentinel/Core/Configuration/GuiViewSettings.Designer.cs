@@ -66,6 +66,7 @@ namespace Cysaren.ServerSentinel.Core.Configuration {
         }
         
         [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("<GridView />")]
         public GridViewConfig SensorViewConfig {
             get {
                 return ((GridViewConfig)(this["SensorViewConfig"]));
@@ -76,6 +77,7 @@ namespace Cysaren.ServerSentinel.Core.Configuration {
         }
         
         [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("<GridViews />")]
         public GridViewConfigCollection DataViewConfigs {
             get {
                 return ((GridViewConfigCollection)(this["DataViewConfigs"]));
@@ -86,6 +88,7 @@ namespace Cysaren.ServerSentinel.Core.Configuration {
         }
         
         [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("<ChartViews />")]
         public ChartViewConfigCollection ChartViewConfigs {
             get {
                 return ((ChartViewConfigCollection)(this["ChartViewConfigs"]));
