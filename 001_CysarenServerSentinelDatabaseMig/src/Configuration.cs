@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using System.Xml;
 using System.Xml.Serialization;
+using Cysaren.DataModel.Database;
 using Cysaren.DataModel.DbSettings;
 using NHibernate;
 using NHibernate.Cfg;

@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using BrightIdeasSoftware;
-using Jam.ExtensionMethods;
+using Cysaren.ExtensionMethods;
 using Cysaren.ServerSentinel.DatabaseMigration.Properties;
 
 

@@ -4,6 +4,7 @@ using System.Globalization;
 using System.Windows.Forms;
 using System.ComponentModel;
 using System.Collections.Generic;
+using Cysaren.DataModel.Database;
 using Cysaren.DataModel.DbSettings;
 using Cysaren.DataModel.Service;
 using Cysaren.Forms.Wizard;
