@@ -53,7 +53,8 @@ namespace Cysaren.Tests.OSLibrary
         }
     }
 
-    public class OSLibraryActionTests : IClassFixture<OSLibraryMachine>
+    [Collection("OSLibrary machine")]
+    public class OSLibraryActionTests
     {
         private static Sensor CheckedSensor()
         {

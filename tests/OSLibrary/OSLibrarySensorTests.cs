@@ -1,0 +1,220 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using Cysaren.DataModel.Actions;
+using Cysaren.DataModel.Conditions;
+using Cysaren.DataModel.Sensors;
+using Cysaren.ServerSentinel.Core.Sensors;
+using Cysaren.ServerSentinel.Core.Configuration;
+using Cysaren.ServerSentinel.OSLibrary.Actions;
+using Cysaren.ServerSentinel.OSLibrary.Sensors;
+using Xunit;
+
+namespace Cysaren.Tests.OSLibrary
+{
+    /// <summary>
+    /// The classes that use the machine (its port 135 is held once for all of them, and they run one after the other).
+    /// </summary>
+    [CollectionDefinition("OSLibrary machine")]
+    public class OSLibraryMachineCollection : ICollectionFixture<OSLibraryMachine>
+    {
+    }
+
+    /// <summary>
+    /// The WMI sensors of the OS library against this machine (the WMI stand-in answers from /proc, /etc/init.d and
+    /// Mono's local event log), the WMI methods of its actions, and the SMS action against a fake modem on loopback.
+    /// </summary>
+    [Collection("OSLibrary machine")]
+    public class OSLibrarySensorTests
+    {
+        /// <summary>A copy of sleep under its own name, so that the process (and the init script of that name) is found.</summary>
+        private static Process StartNamed(string pName)
+        {
+            var vPath = Path.Combine(OSLibraryMachine.Directory, pName);
+            if (!File.Exists(vPath))
+                File.Copy("/bin/sleep", vPath);
+            var vProcess = Process.Start(new ProcessStartInfo(vPath, "60") { UseShellExecute = false });
+            Thread.Sleep(200);
+            return vProcess;
+        }
+
+        [Fact]
+        public void WmiSensorListsEachPropertyOfTheResult()
+        {
+            var vPid = Process.GetCurrentProcess().Id;
+            var vSensor = new WmiSensor { UncHost = "localhost", ManagementPath = @"root\cimv2", Query = "SELECT Name, ProcessId FROM Win32_Process WHERE ProcessId = " + vPid };
+
+            Assert.Equal(SensorStatus.Okay, vSensor.Check().Status);
+
+            var vResult = ((WmiSensorData)vSensor.SensorData).Result;
+            Assert.StartsWith("{", vResult);
+            Assert.Contains("ProcessId[" + vPid + "]", vResult);
+        }
+
+        [Fact]
+        public void WmiSensorTakesASingleNumericValueAsNumber()
+        {
+            var vPid = Process.GetCurrentProcess().Id;
+            var vSensor = new WmiSensor { UncHost = "localhost", ManagementPath = @"root\cimv2", Query = "SELECT ProcessId FROM Win32_Process WHERE ProcessId = " + vPid };
+
+            vSensor.Check();
+
+            Assert.Equal(vPid, ((WmiSensorData)vSensor.SensorData).ContentNumeric);
+        }
+
+        [Fact]
+        public void ProcessSensorReadsTheRunningProcess()
+        {
+            using (var vProcess = StartNamed("sentinelsleep"))
+            {
+                var vSensor = new WmiProcessSensor { UncHost = "localhost", ProcessName = "sentinelsleep" };
+                try
+                {
+                    Assert.Equal(SensorStatus.Normal, vSensor.Check().Status);
+                    var vData = (WmiProcessSensorData)vSensor.SensorData;
+                    Assert.Equal(vProcess.Id, vData.ProcessId);
+                    Assert.True(vData.ThreadCount > 0 && vData.MemoryUsageBytes > 0);
+                }
+                finally
+                {
+                    vProcess.Kill();
+                }
+            }
+            Assert.Equal(SensorStatus.ConfigError, new WmiProcessSensor { UncHost = "localhost", ProcessName = "sentinelsleep" }.Check().Status);
+        }
+
+        [Fact]
+        public void ServiceSensorReadsTheRunningServiceAndWarnsOfAStoppedOne()
+        {
+            using (var vProcess = StartNamed("procps"))
+            {
+                var vSensor = new WmiServiceSensor { UncHost = "localhost", ServiceName = "procps" };
+                try
+                {
+                    vSensor.Check();
+                    var vData = (WmiServiceSensorData)vSensor.SensorData;
+                    Assert.True(vData.Started);
+                    Assert.Equal(vProcess.Id, vData.ProcessId);
+                }
+                finally
+                {
+                    vProcess.Kill();
+                }
+            }
+            Assert.Equal(SensorStatus.Warning, new WmiServiceSensor { UncHost = "localhost", ServiceName = "hwclock.sh" }.Check().Status);
+        }
+
+        [Fact]
+        public void EventLogSensorReportsANewErrorEntryOfItsLog()
+        {
+            Environment.SetEnvironmentVariable("MONO_EVENTLOG_TYPE", "local:" + Path.Combine(Path.GetTempPath(), "sentinel-oslibrary-eventlog-" + Environment.UserName));
+            var vMark = Guid.NewGuid().ToString("N");
+            var vSensor = new WmiEventLogSensor { UncHost = "localhost", TargetInstanceLogFiles = "Application" };
+            var vArrived = new TaskCompletionSource<WmiEventLogSensorData>();
+            vSensor.AfterCheck += (pSender, pArgs) =>
+            {
+                var vData = vSensor.SensorData as WmiEventLogSensorData;
+                if (vData != null && vData.Message != null && vData.Message.EndsWith(vMark))
+                    vArrived.TrySetResult(vData);
+            };
+            vSensor.PerformEventRegistration();
+            try
+            {
+                EventLog.WriteEntry("SentinelSensorTest", "disk failed " + vMark, EventLogEntryType.Error);
+
+                Assert.True(vArrived.Task.Wait(10000));
+                Assert.Equal(SensorStatus.Error, vArrived.Task.Result.StatusFlag);
+                Assert.Equal("SentinelSensorTest", vArrived.Task.Result.SourceName);
+            }
+            finally
+            {
+                vSensor.PerformEventLogRelease();
+            }
+        }
+
+        [Fact]
+        public void ServiceActionStartsTheStoppedService()
+        {
+            var vAction = new WindowsServiceManagementAction { UncHost = "localhost", ServiceName = "binfmt-support", TypeOfOperation = ServiceOperation.Start };
+
+            Assert.Equal(ActionResultTypes.Successful, vAction.Execute(new DNSSensor { Name = "dns" }, new ConditionRelation { Name = "condition" }).Type);
+
+            Assert.Contains(File.ReadAllLines(OSLibraryMachine.Journal), x => x.Contains("StartService") && x.Contains("binfmt-support"));
+        }
+
+        [Fact]
+        public void StartProcessActionStartsTheCommandOnTheHost()
+        {
+            var vMarker = Path.Combine(OSLibraryMachine.Directory, "started-" + Guid.NewGuid().ToString("N"));
+            var vAction = new ActionWmiStartProcess { UncHost = "localhost", CommandLine = "touch " + vMarker };
+
+            Assert.Equal(ActionResultTypes.Successful, vAction.Execute(new DNSSensor { Name = "dns" }, new ConditionRelation { Name = "condition" }).Type);
+
+            for (var i = 0; i < 50 && !File.Exists(vMarker); i++)
+                Thread.Sleep(100);
+            Assert.True(File.Exists(vMarker));
+        }
+    }
+
+    /// <summary>
+    /// The SMS action with its credit kept in the settings of a database (without one, each message would carry the low-credit warning).
+    /// </summary>
+    public class OSLibrarySmsTests : IClassFixture<Cysaren.Tests.Core.CoreDatabaseFixture>
+    {
+        [Fact]
+        public void SmsActionSendsTheMessageToEachRecipientThroughTheModem()
+        {
+            var vModem = new TcpListener(IPAddress.Loopback, 0);
+            vModem.Start();
+            Environment.SetEnvironmentVariable("GSMCOMM_COM7", "tcp://127.0.0.1:" + ((IPEndPoint)vModem.LocalEndpoint).Port);
+            var vPdus = new StringBuilder();
+            var vModemTask = Task.Run(() =>
+            {
+                using (var vClient = vModem.AcceptTcpClient())
+                {
+                    var vStream = vClient.GetStream();
+                    var vInput = new StringBuilder();
+                    var vBuffer = new byte[1024];
+                    int vCount;
+                    while ((vCount = vStream.Read(vBuffer, 0, vBuffer.Length)) > 0)
+                    {
+                        vInput.Append(Encoding.ASCII.GetString(vBuffer, 0, vCount));
+                        int vEnd;
+                        while ((vEnd = vInput.ToString().IndexOfAny(new[] { '\r', '\u001a' })) >= 0)
+                        {
+                            var vLine = vInput.ToString(0, vEnd).Trim();
+                            vInput.Remove(0, vEnd + 1);
+                            var vAnswer = vLine.StartsWith("AT+CMGS=") ? "\r\n> " : vLine.StartsWith("AT") ? "\r\nOK\r\n" : "\r\n+CMGS: 1\r\n\r\nOK\r\n";
+                            if (!vLine.StartsWith("AT"))
+                                vPdus.AppendLine(vLine);
+                            var vData = Encoding.ASCII.GetBytes(vAnswer);
+                            vStream.Write(vData, 0, vData.Length);
+                        }
+                    }
+                }
+            });
+            try
+            {
+                ApplicationSettings.Credit = 100m;
+                ApplicationSettings.Price = 0.1m;
+                var vAction = new ActionNotificationSms { ComPort = 7, Timeout = 2000, Recipients = "491701234567", Message = "disk full" };
+
+                Assert.Equal(ActionResultTypes.Successful, vAction.Execute(new DNSSensor { Name = "dns" }, new ConditionRelation { Name = "condition" }).Type);
+
+                vModemTask.Wait(5000);
+                Assert.Contains("947110325476", vPdus.ToString());
+                Assert.Equal(99.9m, ApplicationSettings.Credit);
+            }
+            finally
+            {
+                vModem.Stop();
+            }
+        }
+    }
+}
