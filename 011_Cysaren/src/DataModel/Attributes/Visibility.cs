@@ -14,6 +14,7 @@ namespace Cysaren.DataModel.Attributes
 
         Normal = Always,
         Permanent = Always,
+        Chart = Always,
         Hide = None,
         HideEverywhere = None,
         Invisible = None,
