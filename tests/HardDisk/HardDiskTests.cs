@@ -5,7 +5,10 @@ using System.Management;
 using Cysaren.DataModel.Conditions;
 using Cysaren.DataModel.Sensors;
 using Cysaren.DataModel.VDS;
+using Cysaren.ServerSentinel.Core;
+using Cysaren.ServerSentinel.Core.Libraries;
 using Cysaren.ServerSentinel.HarddiskLibrary.Sensors;
+using NHibernate;
 using Xunit;
 using Health = Cysaren.DataModel.VDS.COM.Enumerations.Health;
 
@@ -143,6 +146,50 @@ namespace Cysaren.Tests.HardDisk
             var lSensor = new VDSSensor();
             Assert.Equal(SensorStatus.Failed, lSensor.Check().Status);
             Assert.Contains(lSensor.QueryAllObservableItems(), x => x.Type == Cysaren.DataModel.VDS.COM.Enumerations.ObjectType.Controller);
+        }
+    }
+
+    public class HardDiskLibraryTests
+    {
+        /// <summary>
+        /// The library in the plug-in folder is loaded by the runtime, its sensors and sensor data map and load back.
+        /// </summary>
+        [Fact]
+        public void PluginFolder_SensorsAndTheirDataPersist()
+        {
+            string lTarget = Path.Combine(Globals.TestDirectory, Path.GetFileName(typeof(VDSSensor).Assembly.Location));
+            File.Copy(typeof(VDSSensor).Assembly.Location, lTarget, true);
+            var lFixture = new Cysaren.Tests.Core.CoreDatabaseFixture();
+            try
+            {
+                Assert.Contains(LibraryManager.LoadedLibraries, x => x == typeof(VDSSensor).Assembly || x.GetName().Name == typeof(VDSSensor).Assembly.GetName().Name);
+                long lVdsId, lSmartId;
+                using (ISession lSession = lFixture.Instance.SessionFactory.OpenSession())
+                using (ITransaction lTransaction = lSession.BeginTransaction())
+                {
+                    var lVds = new VDSSensor { Name = "vds" };
+                    lVds.ObservedObjects.Add(new VDSSensor_Observable { FriendlyName = "md1", Type = Cysaren.DataModel.VDS.COM.Enumerations.ObjectType.Lun });
+                    lSession.Save(lVds);
+                    var lSmart = new SmartSensor { Name = "smart", Host = "localhost", DiskName = "DISK", Username = "user" };
+                    lSession.Save(lSmart);
+                    ((VDSSensorData)lVds.SensorData).Health = Health.Degraded;
+                    lSession.Save(lVds.SensorData);
+                    lTransaction.Commit();
+                    lVdsId = lVds.Id;
+                    lSmartId = lSmart.Id;
+                }
+                using (ISession lSession = lFixture.Instance.SessionFactory.OpenSession())
+                {
+                    Assert.Equal("md1", lSession.Get<VDSSensor>(lVdsId).ObservedObjects.Single().FriendlyName);
+                    Assert.Equal("user", lSession.Get<SmartSensor>(lSmartId).Username);
+                    Assert.Equal(Health.Degraded, lSession.QueryOver<VDSSensorData>().List().Single().Health);
+                }
+            }
+            finally
+            {
+                lFixture.Dispose();
+                File.Delete(lTarget);
+            }
         }
     }
 }
