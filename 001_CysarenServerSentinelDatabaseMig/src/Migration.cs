@@ -286,7 +286,11 @@ namespace Cysaren.ServerSentinel.DatabaseMigration
                 List<Sensor> sensors;
 
                 using(ISession session = Configuration.SessionFactorySource.OpenSession())
+                {
                     sensors = session.GetSensors();
+                    foreach(var currentRule in sensors.SelectMany(x => x.Rules))   // load the conditions and their actions: the replication cascades only over loaded collections
+                        NHibernateUtil.Initialize(currentRule.AssociatedActions);
+                }
 
                 using(ISession session = Configuration.SessionFactoryTarget.OpenSession())
                 using(ITransaction transaction = session.BeginTransaction(IsolationLevel.ReadCommitted))
@@ -383,14 +387,14 @@ namespace Cysaren.ServerSentinel.DatabaseMigration
                     do     // For each sensor: Get the sensor data in smaller portions.
                     {
                         IList<SensorData> dataEntries;
+                        string dataType;
 
                         using(ISession sourceSession = Configuration.SessionFactorySource.OpenSession())
                         {
-                            string dataType;
                             if (typeof(IGenerateSubClassInterface).IsAssignableFrom(currentSensorFromDatabase.SensorData.GetType().BaseType))
-                                dataType = currentSensorFromDatabase.SensorData.GetType().BaseType.Name;
+                                dataType = currentSensorFromDatabase.SensorData.GetType().BaseType.FullName;
                             else
-                                dataType = currentSensorFromDatabase.SensorData.GetType().Name;
+                                dataType = currentSensorFromDatabase.SensorData.GetType().FullName;
 
                             dataEntries = sourceSession.QueryOver<SensorData>(dataType).Where(x => x.DataOrigin.Id == currentSensorFromDatabase.Id).OrderBy(x => x.CheckTime).Asc.Skip(page * cSensorDataPageSize).Take(cSensorDataPageSize).List();
 
@@ -410,16 +414,16 @@ namespace Cysaren.ServerSentinel.DatabaseMigration
                                     item.CleanUp();
 
                                     if(item2 != null)
-                                        targetSession.Save(item2.Downcast);
+                                        targetSession.Save(dataType, item2.Downcast);
                                     else
-                                        targetSession.Save(item);
+                                        targetSession.Save(dataType, item);
                                 }
                                 else
                                 {
                                     if(item2 != null)
-                                        targetSession.Replicate(item2.Downcast, ReplicationMode.Exception);
+                                        targetSession.Replicate(dataType, item2.Downcast, ReplicationMode.Exception);
                                     else
-                                        targetSession.Replicate(item, ReplicationMode.Exception);
+                                        targetSession.Replicate(dataType, item, ReplicationMode.Exception);
                                 }
                             }
 
