@@ -9,6 +9,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using Cysaren.DataModel.Actions;
 using Cysaren.DataModel.Conditions;
+using Cysaren.DataModel.GSM;
 using Cysaren.DataModel.Sensors;
 using Cysaren.ServerSentinel.Core.Sensors;
 using Cysaren.ServerSentinel.Core.Configuration;
@@ -167,38 +168,43 @@ namespace Cysaren.Tests.OSLibrary
     /// </summary>
     public class OSLibrarySmsTests : IClassFixture<Cysaren.Tests.Core.CoreDatabaseFixture>
     {
-        [Fact]
-        public void SmsActionSendsTheMessageToEachRecipientThroughTheModem()
+        /// <summary>
+        /// A fake modem on loopback as serial port 7: each command (up to CR, a PDU up to Ctrl-Z) is logged and answered.
+        /// </summary>
+        private static Task FakeModem(TcpListener pModem, Func<string, string> pAnswer, StringBuilder pLog)
         {
-            var vModem = new TcpListener(IPAddress.Loopback, 0);
-            vModem.Start();
-            Environment.SetEnvironmentVariable("GSMCOMM_COM7", "tcp://127.0.0.1:" + ((IPEndPoint)vModem.LocalEndpoint).Port);
-            var vPdus = new StringBuilder();
-            var vModemTask = Task.Run(() =>
+            pModem.Start();
+            Environment.SetEnvironmentVariable("GSMCOMM_COM7", "tcp://127.0.0.1:" + ((IPEndPoint)pModem.LocalEndpoint).Port);
+            return Task.Run(() =>
             {
-                using (var vClient = vModem.AcceptTcpClient())
+                using (var vClient = pModem.AcceptTcpClient())
                 {
                     var vStream = vClient.GetStream();
                     var vInput = new StringBuilder();
                     var vBuffer = new byte[1024];
-                    int vCount;
+                    int vCount, vEnd;
                     while ((vCount = vStream.Read(vBuffer, 0, vBuffer.Length)) > 0)
                     {
                         vInput.Append(Encoding.ASCII.GetString(vBuffer, 0, vCount));
-                        int vEnd;
                         while ((vEnd = vInput.ToString().IndexOfAny(new[] { '\r', '\u001a' })) >= 0)
                         {
                             var vLine = vInput.ToString(0, vEnd).Trim();
                             vInput.Remove(0, vEnd + 1);
-                            var vAnswer = vLine.StartsWith("AT+CMGS=") ? "\r\n> " : vLine.StartsWith("AT") ? "\r\nOK\r\n" : "\r\n+CMGS: 1\r\n\r\nOK\r\n";
-                            if (!vLine.StartsWith("AT"))
-                                vPdus.AppendLine(vLine);
-                            var vData = Encoding.ASCII.GetBytes(vAnswer);
+                            lock (pLog) pLog.AppendLine(vLine);
+                            var vData = Encoding.ASCII.GetBytes(pAnswer(vLine));
                             vStream.Write(vData, 0, vData.Length);
                         }
                     }
                 }
             });
+        }
+
+        [Fact]
+        public void SmsActionSendsTheMessageToEachRecipientThroughTheModem()
+        {
+            var vModem = new TcpListener(IPAddress.Loopback, 0);
+            var vLog = new StringBuilder();
+            var vModemTask = FakeModem(vModem, x => x.StartsWith("AT+CMGS=") ? "\r\n> " : x.StartsWith("AT") ? "\r\nOK\r\n" : "\r\n+CMGS: 1\r\n\r\nOK\r\n", vLog);
             try
             {
                 ApplicationSettings.Credit = 100m;
@@ -208,11 +214,35 @@ namespace Cysaren.Tests.OSLibrary
                 Assert.Equal(ActionResultTypes.Successful, vAction.Execute(new DNSSensor { Name = "dns" }, new ConditionRelation { Name = "condition" }).Type);
 
                 vModemTask.Wait(5000);
-                Assert.Contains("947110325476", vPdus.ToString());
+                Assert.Contains("947110325476", vLog.ToString());
                 Assert.Equal(99.9m, ApplicationSettings.Credit);
             }
             finally
             {
+                vModem.Stop();
+            }
+        }
+
+        [Fact]
+        public void CreditQueryFailsNamingTheUssdCommandWhenTheNetworkEndsTheOperation()
+        {
+            var vModem = new TcpListener(IPAddress.Loopback, 0);
+            var vLog = new StringBuilder();
+            FakeModem(vModem, x => x.StartsWith("at+cusd") ? "\r\nOK\r\n\r\n+CUSD: 3,\"\",15\r\n" : "\r\nOK\r\n", vLog);
+            var vGsm = new GsmCommImpl();
+            try
+            {
+                Assert.True(vGsm.Connect(new GsmDevice(7, Cysaren.Net.BaudRates.CBR_460800) { Timeout = 2000 }));
+
+                var vException = Assert.Throws<GsmAtCommandException>(() => vGsm.GetCredit());
+
+                Assert.Equal("at+cusd=1,\"{0}\",15", vException.AtCommand);
+                Assert.Equal("USSD operation terminated by network", vException.Message);
+                Assert.Contains("at+cusd=1,\"*133#\",15", vLog.ToString());
+            }
+            finally
+            {
+                vGsm.Disconnect();
                 vModem.Stop();
             }
         }
