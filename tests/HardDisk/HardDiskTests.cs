@@ -8,6 +8,8 @@ using Cysaren.DataModel.VDS;
 using Cysaren.ServerSentinel.Core;
 using Cysaren.ServerSentinel.Core.Libraries;
 using Cysaren.ServerSentinel.HarddiskLibrary.Sensors;
+using Cysaren.ServerSentinel.HarddiskLibrary.VDS;
+using Cysaren.ServiceModel;
 using NHibernate;
 using Xunit;
 using Health = Cysaren.DataModel.VDS.COM.Enumerations.Health;
@@ -138,6 +140,25 @@ namespace Cysaren.Tests.HardDisk
             lDegraded.Execute(false);
             Assert.Equal(SensorStatus.Critical, lDegraded.SensorData.StatusFlag);
             Assert.True(lCondition.ActionRequired(lDegraded, lDegraded.SensorData));
+        }
+
+        [Fact]
+        public void ImpersonatedCheck_ThroughTheHelpersWcfHostReportsTheHealthOfEachVolume()
+        {
+            WCFServiceHost lHost = ImpersonationVDSHelper.CreateWcfServiceInstance(4711);
+            lHost.AddService<IImpersonationVDSHelper>(typeof(ImpersonationVDSHelper));
+            lHost.StartServices();
+            try
+            {
+                VDSSensor_Observable[] lVolumes = new VDSSensor().QueryAllObservableItems().Where(x => x.FriendlyName.StartsWith("md")).OrderBy(x => x.FriendlyName).ToArray();
+                VDSCheckResult lResult = ImpersonationVDSHelper.GetWcfObject(lHost).ImpersonatedCheck(lVolumes, string.Empty);
+                Assert.Null(lResult.Exception);
+                Assert.Equal(new[] { Health.Healthy, Health.Degraded }, lResult.HealthResults);
+            }
+            finally
+            {
+                lHost.StopServices();
+            }
         }
 
         [Fact]

@@ -14,6 +14,7 @@ namespace Cysaren.DataModel.VDS{
     /// Represents an observable in a user interface
     /// </summary>
     [System.Serializable, Class]
+    [System.Runtime.Serialization.KnownType(typeof(ObjectType))] // under Mono the operation's ServiceKnownType does not reach this ISerializable payload
     public class VDSSensor_Observable : ISerializable
     {
         #region Members and Constructor
