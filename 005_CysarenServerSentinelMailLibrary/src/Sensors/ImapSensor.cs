@@ -271,10 +271,10 @@ namespace Cysaren.ServerSentinel.MailLibrary.Sensors
                     catch (IMAP_ClientException imapclientException)
                     {
                         cLogger.InfoFormat(Properties.Resources.ImapSensor_QuotaIsNotSupported, imapclientException.Message);
-                        return new CheckResult(String.Empty, imapclientException, SensorStatus.WARNING);
+                        return new CheckResult(String.Empty, imapclientException);
                     }
 
-                    return new CheckResult(SensorStatus.OK);
+                    return new CheckResult();
                 }
                 catch (IMAP_ClientException imapClientException)
                 {

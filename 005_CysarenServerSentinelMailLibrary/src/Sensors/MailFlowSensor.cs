@@ -112,7 +112,7 @@ namespace Cysaren.ServerSentinel.MailLibrary.Sensors
         [TemplateEngineSource(typeof (NetworkAuthenticateSensor), cSmtpHost, "Sensor")]
         public virtual string SmtpHost { get; set; }
        
-        [Visibility(Visibility.None)]
+        [Visibility(Visibility.PropertyEditorOnly)]
         [Browsable(false)]
         [ManyToOne(Name = "SmtpNetworkCredentials", ClassType = typeof (NetworkCredentials), Cascade = "all", Lazy = Laziness.Proxy)]
         protected virtual NetworkCredentials SmtpNetworkCredentials { get; set; }

@@ -67,7 +67,7 @@ namespace Cysaren.ServerSentinel.MailLibrary.Sensors
         public override SensorListViewGroup GroupOptions
         {
             get
-            { return SensorListViewGroup.GroupByByteSize; }
+            { return SensorListViewGroup.GroupByByteSize_Integer; }
         }
 
         /// <summary>

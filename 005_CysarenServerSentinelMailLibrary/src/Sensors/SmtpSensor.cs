@@ -134,7 +134,7 @@ namespace Cysaren.ServerSentinel.MailLibrary.Sensors
                     catch (SocketException)
                     {
                         return new CheckResult(String.Format(CultureInfo.CurrentCulture, Cysaren.ServerSentinel.MailLibrary.Properties.Resources.ServerIsNotReachable, ResourceStrings.ServerName), null,
-                            SensorStatus.WARNING);
+                            SensorStatus.UnSure);
                     }
 
                     smtpClient.EhloHelo(RegisteredDnsHostname ?? System.Net.Dns.GetHostName());
@@ -164,7 +164,7 @@ namespace Cysaren.ServerSentinel.MailLibrary.Sensors
             }
             catch (SMTP_ClientException exc)
             {
-                return new CheckResult(String.Format(CultureInfo.CurrentCulture, Cysaren.ServerSentinel.MailLibrary.Properties.Resources.UnableToCheck0ServerServerReturnsError, ResourceStrings.SmtpServerName, exc.ReplyLines[0]), exc, SensorStatus.WARNING);
+                return new CheckResult(String.Format(CultureInfo.CurrentCulture, Cysaren.ServerSentinel.MailLibrary.Properties.Resources.UnableToCheck0ServerServerReturnsError, ResourceStrings.SmtpServerName, exc.ReplyLines[0]), exc, SensorStatus.UnSure);
             }
         }
     }

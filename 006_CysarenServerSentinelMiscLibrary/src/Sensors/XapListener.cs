@@ -225,7 +225,7 @@ namespace Cysaren.ServerSentinel.MiscLibrary.Sensors
       }
 
       // check, if a message filter has been defined
-      foreach (string lVendor in ((XapSensor)pEventData).EventDataFilter)
+      foreach (string lVendor in pEventData.EventDataFilter)
       {
         if (lVendor.Equals(lMessage.Header.Source.VendorDeviceInstance))
         {

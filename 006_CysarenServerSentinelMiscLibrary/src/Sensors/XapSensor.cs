@@ -104,7 +104,7 @@ namespace Cysaren.ServerSentinel.MiscLibrary.Sensors
     #region ClassSpecification
 
     private const string cPropertyClassSpecification = "ClassSpecification";
-    [Visibility(Visibility.Hide)]
+    [Visibility(Visibility.Hidden)]
     [Browsable(false)]
     public virtual string ClassSpecification
     {

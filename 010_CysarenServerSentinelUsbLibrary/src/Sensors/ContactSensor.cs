@@ -197,7 +197,7 @@ namespace Cysaren.ServerSentinel.UsbLibrary.Sensors
 
             if( SerialNumber == 0 )
             {
-                return new CheckResult(Properties.Resources.NoDeviceDefined, SensorStatus.Failed);
+                return new CheckResult(Properties.Resources.NoDeviceDefined, SensorStatus.Unknown);
             }
 
             var sensorData = SensorData as ContactSensorData;

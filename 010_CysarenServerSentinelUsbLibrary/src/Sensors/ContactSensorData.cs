@@ -20,7 +20,7 @@ namespace Cysaren.ServerSentinel.UsbLibrary.Sensors
         
         [Property(Name=cContactStatus)]
         [ReadOnly(true)]
-        [Visibility(Visibility.ListViewOnly)]
+        [Visibility(Visibility.VisibleNoEdit)]
         [Browsable(false)]
         public virtual
         int ContactStatusIndex

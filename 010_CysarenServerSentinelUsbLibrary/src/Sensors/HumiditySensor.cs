@@ -73,7 +73,7 @@ namespace Cysaren.ServerSentinel.UsbLibrary.Sensors
             base.Check();
             if (SerialNumber == 0)
             {
-                return new CheckResult(Properties.Resources.NoDeviceDefined, SensorStatus.Failed);
+                return new CheckResult(Properties.Resources.NoDeviceDefined, SensorStatus.Unchecked);
             }
 
             SensorData.StatusFlag = SensorStatus.OK;

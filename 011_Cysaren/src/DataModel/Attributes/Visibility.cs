@@ -16,11 +16,16 @@ namespace Cysaren.DataModel.Attributes
         Permanent = Always,
         Chart = Always,
         Hide = None,
+        Hidden = None,
         HideEverywhere = None,
         Invisible = None,
         Never = None,
         NeverVisible = None,
         NotVisible = None,
+        PropertyEditorOnly = None,
+        DesignOnly = None,
+        Protected = None,
         ShowInDetailsViewAndHideFromSensorEdit = ListViewOnly,
+        VisibleNoEdit = ListViewOnly,
     }
 }

@@ -20,5 +20,6 @@ namespace Cysaren.DataModel.ListView
         Always = Default,
         ByValue = DifferentValuesInAscendingOrder,
         Value = DifferentValuesInAscendingOrder,
+        GroupByByteSize_Integer = GroupByByteSize,
     }
 }

@@ -44,6 +44,16 @@ namespace Cysaren.DataModel.Sensors
             }
         }
 
+        public CheckResult ()
+            : this ( SensorStatus.OK )
+        {
+        }
+
+        public CheckResult ( String pMessage, Exception pException )
+            : this ( pMessage, pException, SensorStatus.WARNING )
+        {
+        }
+
         public CheckResult ( SensorStatus pStatus )
             : this ( String.Empty, null, pStatus )
         {

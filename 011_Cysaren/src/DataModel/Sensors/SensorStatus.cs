@@ -18,6 +18,7 @@ namespace Cysaren.DataModel.Sensors
         Warning = WARNING,
         WARN = WARNING,
         AttentionRequired = WARNING,
+        UnSure = WARNING,
         Error = ERROR,
         Failed = ERROR,
         Critical = ERROR,
@@ -25,5 +26,8 @@ namespace Cysaren.DataModel.Sensors
         ConfigError = ERROR,
         UNREACH = ERROR,
         Unavailable = ERROR,
+        Invalid = ERROR,
+        Unknown = ERROR,
+        Unchecked = ERROR,
     }
 }

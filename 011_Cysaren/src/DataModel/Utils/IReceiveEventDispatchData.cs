@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace Cysaren.DataModel.Utils
 {
     /// <summary>
@@ -5,6 +7,12 @@ namespace Cysaren.DataModel.Utils
     /// </summary>
     public interface IReceiveEventDispatchData<T>
     {
+        /// <summary>The source whose events the receiver takes (the dispatcher's filter matches it).</summary>
+        string EventDataSource { get; }
+
+        /// <summary>The filter entries the dispatcher matches an event against.</summary>
+        IList<string> EventDataFilter { get; }
+
         void AsynchronousEvent(T pEventInfo);
     }
 }

@@ -260,7 +260,7 @@ namespace Cysaren.DataModel.Sensors.Snmp
 
         #endregion
 
-        [Visibility(Visibility.Hide)]
+        [Visibility(Visibility.Hidden)]
         [LocalizedDescription(typeof(NotificationItemSnmp), "Result")]
         [LocalizedDisplayName(typeof(NotificationItemSnmp), "Result")]
         [ReadOnly(true)]
@@ -278,7 +278,7 @@ namespace Cysaren.DataModel.Sensors.Snmp
         #region ResultBytes
 
         [Property(Type = "BinaryBlob")]
-        [Visibility(Visibility.Hide)]
+        [Visibility(Visibility.Hidden)]
         public virtual Byte[] ResultBytes { get { return m_ResultBytes; } set { m_ResultBytes = value; } }
 
         #endregion

@@ -21,7 +21,7 @@ using Cysaren.DataModel.Sensors;
 namespace Cysaren.ServerSentinel.NetworkLibrary.Sensors
 {
     [JoinedSubclass(0, ExtendsType = typeof(Cysaren.ServerSentinel.Core.Sensors.Sensor))]
-    [Visibility(Visibility.Hide)]
+    [Visibility(Visibility.Hidden)]
     [Key(1, Column = "Sensor_Id")]
     public partial class SnmpSensor : Cysaren.ServerSentinel.Core.Sensors.Sensor, INotifyPropertyChanged, IPerformCheckToCreateData, IUseCodeGeneration
     {
@@ -225,7 +225,7 @@ namespace Cysaren.ServerSentinel.NetworkLibrary.Sensors
             set { base.SensorData = value; }
         }
 
-        [Visibility(Visibility.Hide)]
+        [Visibility(Visibility.Hidden)]
         [Property(Length = 1024)]
         [Browsable(false)]
         public virtual string ClassSpecification

@@ -34,7 +34,7 @@ namespace Cysaren.ServerSentinel.NetworkLibrary.Sensors
         /// <summary>
         /// Snmp result
         /// </summary>
-        [Browsable(false), Visibility(Visibility.Hide)]
+        [Browsable(false), Visibility(Visibility.Hidden)]
         [LocalizedDescription(typeof(SnmpSensorData), cPropertyResult)]
         [LocalizedDisplayName(typeof(SnmpSensorData), cPropertyResult)]
         [ReadOnly(true)]
@@ -52,7 +52,7 @@ namespace Cysaren.ServerSentinel.NetworkLibrary.Sensors
         }
 
         [Property(Type = "BinaryBlob")]
-        [Visibility(Visibility.Hide)]
+        [Visibility(Visibility.Hidden)]
         [Browsable(false)]
         public virtual Byte[] ResultBytes { get; set; }
 
@@ -60,7 +60,7 @@ namespace Cysaren.ServerSentinel.NetworkLibrary.Sensors
         /// <summary>
         /// Contains the command for the sensor code generation
         /// </summary>
-        [Browsable(false), Visibility(Visibility.Hide)]
+        [Browsable(false), Visibility(Visibility.Hidden)]
         [Property(Length = 1024)]
         public virtual string CodeGeneratorSpecification
         {

@@ -193,14 +193,14 @@ namespace Cysaren.ServerSentinel.NetworkLibrary.Sensors
         /// <returns></returns>
         public override bool MatchFilter(IReceiveEventDispatchData<SnmpEventInfo> pEventData, SnmpEventInfo pEventInfo)
         {
-            if(!MatchSource(((SnmpTrapSensor)pEventData).EventDataSource, pEventInfo.IPSource))
+            if(!MatchSource(pEventData.EventDataSource, pEventInfo.IPSource))
                 return false;
 
             /*******************    Trapcheck      ********************************/
-            if (((SnmpTrapSensor)pEventData).EventDataFilter.Count == 0)      // no filter is define -> valid
+            if (pEventData.EventDataFilter.Count == 0)      // no filter is define -> valid
                 return true;
 
-            foreach (string lfilterstring in ((SnmpTrapSensor)pEventData).EventDataFilter)
+            foreach (string lfilterstring in pEventData.EventDataFilter)
             {
                 if (pEventInfo.TrapType == TrapType.TrapV1)
                 {   // FilterCheck for SNMP V1 Traps
