@@ -51,6 +51,16 @@ namespace Cysaren.Tests.Snmp
         }
 
         [Fact]
+        public void RequestSensorCheckStoresItsValuesInAGeneratedDataClass()
+        {
+            SnmpRequestSensor lSensor = RequestSensor("public", cSysLocation);
+            Assert.Equal(Cysaren.DataModel.Sensors.SensorStatus.OK, lSensor.Check().Status);
+            Type lGenerated = lSensor.SensorData.GetType();
+            Assert.True(lGenerated.IsSubclassOf(typeof(SnmpSensorData)));
+            Assert.Contains(lGenerated.GetProperties(), p => p.DeclaringType == lGenerated && "sentinel lab".Equals(p.GetValue(lSensor.SensorData)));
+        }
+
+        [Fact]
         public void RequestSensorFailsOnAnUnknownOid()
         {
             Assert.Throws<SnmpException>(() => SnmpMethods.GetValueByOidList(RequestSensor("public", cSysLocation, "1.3.6.1.2.1.1.99.0")));

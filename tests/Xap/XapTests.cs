@@ -66,6 +66,15 @@ namespace Cysaren.Tests.Xap
         }
 
         [Fact]
+        public void SensorStoresAMessageInAGeneratedDataClass()
+        {
+            var vSensor = new XapSensor { MessageFilter = "acme.temp.one" };
+            vSensor.AsynchronousEvent(new xAPMessageEventArgs(Temperatures("acme.temp.one", null), cListenerPort));
+            Assert.True(vSensor.SensorData.GetType().IsSubclassOf(typeof(XapSensorData)));
+            Assert.Equal(45, vSensor.SensorData.GetType().GetProperty("temp1CPU_curr").GetValue(vSensor.SensorData));
+        }
+
+        [Fact]
         public void ClassSpecifierTypesBlockValuesSkipsAddressesAndNumbersRepeatedBlocks()
         {
             var vFirst = new xAPMessageBlock("temp");

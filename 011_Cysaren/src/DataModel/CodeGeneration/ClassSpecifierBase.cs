@@ -33,7 +33,7 @@ namespace Cysaren.DataModel.CodeGeneration
 
     private readonly string m_TypeName;
 
-    private string m_TypeNamespace = string.Empty;
+    private string m_TypeNamespace = cDefaultTypeNamespace;
 
     private Assembly m_Assembly;
 

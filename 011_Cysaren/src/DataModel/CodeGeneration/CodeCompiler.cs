@@ -157,7 +157,6 @@ namespace Cysaren.DataModel.CodeGeneration
             mNamespace.Imports.Add(new CodeNamespaceImport(typeof (TemplateEngineSourceAttribute).Namespace));
             mNamespace.Imports.Add(new CodeNamespaceImport(typeof (ListViewCodeGenerationAttribute).Namespace));
             mNamespace.Imports.Add(new CodeNamespaceImport("Cysaren.ServerSentinel"));
-            mNamespace.Imports.Add(new CodeNamespaceImport("Cysaren.DataModel.Framework"));
             mNamespace.Imports.Add(new CodeNamespaceImport(pClassSpecifier.BaseType.Namespace));
 
             mCompileUnit.Namespaces.Add(mNamespace);
@@ -222,8 +221,8 @@ namespace Cysaren.DataModel.CodeGeneration
                 };
 
             mParameters.ReferencedAssemblies.Add("System.dll");
-            mParameters.ReferencedAssemblies.Add("System.XML.dll");
-            mParameters.ReferencedAssemblies.Add("CysarenUtils.dll");
+            mParameters.ReferencedAssemblies.Add("System.Xml.dll");
+            mParameters.ReferencedAssemblies.Add(typeof (CodeCompiler).Assembly.Location);
             mParameters.ReferencedAssemblies.Add(typeof (LocalizedDisplayNameAttribute).Assembly.Location);
 
             if (pClassSpecifier.BaseType != null)

@@ -279,6 +279,7 @@ namespace Cysaren.DataModel.Management
             codeNamespace.Imports.Add(new CodeNamespaceImport("System.Collections.Generic"));
 
             codeNamespace.Imports.Add(new CodeNamespaceImport("NHibernate"));
+            codeNamespace.Imports.Add(new CodeNamespaceImport(typeof(SensorData).Namespace));
 
             compileUnit.Namespaces.Add(codeNamespace);
 
@@ -289,7 +290,7 @@ namespace Cysaren.DataModel.Management
 
             //Method Execute
             CodeMemberMethod executeMethod = new CodeMemberMethod();
-            executeMethod.Name = "Execute";
+            executeMethod.Name = "QuerySensorData";
             executeMethod.Attributes = MemberAttributes.Public;
             executeMethod.ReturnType = new CodeTypeReference(typeof(IOrderedQueryable));
             
@@ -310,7 +311,7 @@ namespace Cysaren.DataModel.Management
             executeMethod.Statements.Add(snippetExecute);
             
             CodeMemberMethod executeSensorListMethod = new CodeMemberMethod();
-            executeSensorListMethod.Name = "Execute";
+            executeSensorListMethod.Name = "QuerySensorDataAsList";
             executeSensorListMethod.Attributes = MemberAttributes.Public;
             executeSensorListMethod.ReturnType = new CodeTypeReference(typeof(List<SensorData>));
 
@@ -357,7 +358,8 @@ namespace Cysaren.DataModel.Management
             compilerParameters.ReferencedAssemblies.Add(typeof(System.ComponentModel.INotifyPropertyChanged).Assembly.Location);
             compilerParameters.ReferencedAssemblies.Add(typeof(IQuerySensorData).Assembly.Location);
             compilerParameters.ReferencedAssemblies.Add("System.dll");
-            compilerParameters.ReferencedAssemblies.Add("ServerSentinelCore.dll");
+            compilerParameters.ReferencedAssemblies.Add(typeof(QuerySensorData).Assembly.Location);
+            compilerParameters.ReferencedAssemblies.Add(typeof(NHibernate.ISession).Assembly.Location);
 
             CSharpCodeProvider codeProvider = new CSharpCodeProvider(providerOptions);
 
@@ -370,7 +372,7 @@ namespace Cysaren.DataModel.Management
 
             //return the assembly
             Assembly compiledAssembly = null;
-            if (compilerResults.Errors.Count == 0)
+            if (!compilerResults.Errors.HasErrors)
             {
                 compiledAssembly = compilerResults.CompiledAssembly;
             }
