@@ -24,7 +24,7 @@ namespace Cysaren.Tests.Migration
             m_Fixture = pFixture;
         }
 
-        [Fact(Skip = "needs ExtendedConfiguration.AddInputStream without auto-import in 011 (duplicate import of ApplicationSettings)")]
+        [Fact]
         public void StartMigration_SQLiteToNewSQLite_CopiesSensorsActionsGroupsDataAndLogs()
         {
             using (ISession lSession = m_Fixture.Instance.SessionFactory.OpenSession())

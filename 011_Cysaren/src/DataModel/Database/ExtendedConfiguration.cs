@@ -71,6 +71,17 @@ namespace Cysaren.DataModel.Database
         }
 
         /// <summary>
+        /// Adds a mapping document from a stream, not auto-imported (see <see cref="AddFile(string, int)"/>).
+        /// </summary>
+        public new NHibernate.Cfg.Configuration AddInputStream(System.IO.Stream pStream)
+        {
+            var mapping = new NHibernate.Cfg.MappingSchema.MappingDocumentParser().Parse(pStream);
+            mapping.autoimport = false;
+            this.AddDeserializedMapping(mapping, null);
+            return this;
+        }
+
+        /// <summary>
         /// Gets the mapped tables.
         /// </summary>
         public virtual IEnumerable<Table> TableMappings

@@ -9,7 +9,7 @@ namespace Cysaren.DataModel.DbSettings
     {
         bool SettingsValid { get; }
 
-        bool CreateEnabled { get; }
+        bool CreateEnabled { get; set; }
 
         string HintText { get; }
 
