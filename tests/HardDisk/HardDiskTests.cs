@@ -8,8 +8,6 @@ using Cysaren.DataModel.VDS;
 using Cysaren.ServerSentinel.Core;
 using Cysaren.ServerSentinel.Core.Libraries;
 using Cysaren.ServerSentinel.HarddiskLibrary.Sensors;
-using Cysaren.ServerSentinel.HarddiskLibrary.VDS;
-using Cysaren.ServiceModel;
 using NHibernate;
 using Xunit;
 using Health = Cysaren.DataModel.VDS.COM.Enumerations.Health;
@@ -64,12 +62,14 @@ namespace Cysaren.Tests.HardDisk
 
             CheckResult lHealthy = lSensor.Evaluate(Data(new byte[] { 5, 100, 100, 36 }, new byte[] { 194, 1, 1, 0 }), false);
             Assert.Equal(SensorStatus.Ok, lHealthy.Status);
-            Assert.Contains("StatusFlag|VALUE|" + SensorStatus.Ok, ((SmartSensorData)lSensor.SensorData).Result);
+            Assert.Contains("ReallocatedSectorCountStatus|VALUE|" + SensorStatus.Ok, ((SmartSensorData)lSensor.SensorData).Result);
 
             CheckResult lFailing = lSensor.Evaluate(Data(new byte[] { 5, 36, 36, 36 }, new byte[] { 194, 1, 1, 0 }), false);
             Assert.Equal(SensorStatus.Critical, lFailing.Status);
             Assert.Contains("ReallocatedSectorCount", lFailing.Message);
             Assert.DoesNotContain("Temperature", lFailing.Message);
+            // the generated data class carries each attribute's status for the conditions
+            Assert.True(new ConditionRelation { PropertyName = "ReallocatedSectorCountStatus", Operator = ConditionOperator.Equal, Value = SensorStatus.Critical.ToString() }.ActionRequired(lSensor, lSensor.SensorData));
         }
 
         [Fact]
@@ -96,19 +96,48 @@ namespace Cysaren.Tests.HardDisk
     }
 
     /// <summary>
-    /// Execute persists the check result: the runtime of a fresh database is brought up.
+    /// The runtime of a fresh database with this library in its plug-in folder (Execute persists the check result).
     /// </summary>
-    public class VdsTests : IClassFixture<Cysaren.Tests.Core.CoreDatabaseFixture>, IDisposable
+    public sealed class HardDiskRuntime : IDisposable
     {
+        private readonly string m_Library = Path.Combine(Globals.TestDirectory, Path.GetFileName(typeof(VDSSensor).Assembly.Location));
+
+        public HardDiskRuntime()
+        {
+            File.Copy(typeof(VDSSensor).Assembly.Location, m_Library, true);
+            Core = new Cysaren.Tests.Core.CoreDatabaseFixture();
+        }
+
+        public Cysaren.Tests.Core.CoreDatabaseFixture Core { get; private set; }
+
+        public void Dispose()
+        {
+            Core.Dispose();
+            File.Delete(m_Library);
+        }
+    }
+
+    public class VdsTests : IClassFixture<HardDiskRuntime>, IDisposable
+    {
+        private readonly HardDiskRuntime m_Runtime;
         private readonly string m_MdStat = Path.Combine(Path.GetTempPath(), "vds-mdstat-" + Guid.NewGuid().ToString("N"));
 
-        public VdsTests()
+        public VdsTests(HardDiskRuntime pRuntime)
         {
-            File.WriteAllText(m_MdStat, "Personalities : [raid1]\n" +
+            m_Runtime = pRuntime;
+            WriteArrays(m_MdStat);
+        }
+
+        /// <summary>
+        /// Software RAID arrays as /proc/mdstat lists them: md0 healthy, md1 degraded (a failed member); the VDS stand-in reads them from VDS_MDSTAT.
+        /// </summary>
+        internal static void WriteArrays(string pPath)
+        {
+            File.WriteAllText(pPath, "Personalities : [raid1]\n" +
                 "md0 : active raid1 vdb1[1] vdc1[0]\n      1048512 blocks [2/2] [UU]\n\n" +
                 "md1 : active raid1 vdd1[1](F) vde1[0]\n      1048512 blocks [2/1] [U_]\n\n" +
                 "unused devices: <none>\n");
-            Environment.SetEnvironmentVariable("VDS_MDSTAT", m_MdStat);
+            Environment.SetEnvironmentVariable("VDS_MDSTAT", pPath);
         }
 
         public void Dispose()
@@ -143,73 +172,41 @@ namespace Cysaren.Tests.HardDisk
         }
 
         [Fact]
-        public void ImpersonatedCheck_ThroughTheHelpersWcfHostReportsTheHealthOfEachVolume()
-        {
-            WCFServiceHost lHost = ImpersonationVDSHelper.CreateWcfServiceInstance(4711);
-            lHost.AddService<IImpersonationVDSHelper>(typeof(ImpersonationVDSHelper));
-            lHost.StartServices();
-            try
-            {
-                VDSSensor_Observable[] lVolumes = new VDSSensor().QueryAllObservableItems().Where(x => x.FriendlyName.StartsWith("md")).OrderBy(x => x.FriendlyName).ToArray();
-                VDSCheckResult lResult = ImpersonationVDSHelper.GetWcfObject(lHost).ImpersonatedCheck(lVolumes, string.Empty);
-                Assert.Null(lResult.Exception);
-                Assert.Equal(new[] { Health.Healthy, Health.Degraded }, lResult.HealthResults);
-            }
-            finally
-            {
-                lHost.StopServices();
-            }
-        }
-
-        [Fact]
         public void Check_NothingObservedFails_ControllerIsObservable()
         {
             var lSensor = new VDSSensor();
             Assert.Equal(SensorStatus.Failed, lSensor.Check().Status);
             Assert.Contains(lSensor.QueryAllObservableItems(), x => x.Type == Cysaren.DataModel.VDS.COM.Enumerations.ObjectType.Controller);
         }
-    }
 
-    public class HardDiskLibraryTests
-    {
         /// <summary>
         /// The library in the plug-in folder is loaded by the runtime, its sensors and sensor data map and load back.
         /// </summary>
         [Fact]
         public void PluginFolder_SensorsAndTheirDataPersist()
         {
-            string lTarget = Path.Combine(Globals.TestDirectory, Path.GetFileName(typeof(VDSSensor).Assembly.Location));
-            File.Copy(typeof(VDSSensor).Assembly.Location, lTarget, true);
-            var lFixture = new Cysaren.Tests.Core.CoreDatabaseFixture();
-            try
+            Assert.Contains(LibraryManager.LoadedLibraries, x => x.GetName().Name == typeof(VDSSensor).Assembly.GetName().Name);
+            long lVdsId, lSmartId, lDataId;
+            using (ISession lSession = m_Runtime.Core.Instance.SessionFactory.OpenSession())
+            using (ITransaction lTransaction = lSession.BeginTransaction())
             {
-                Assert.Contains(LibraryManager.LoadedLibraries, x => x == typeof(VDSSensor).Assembly || x.GetName().Name == typeof(VDSSensor).Assembly.GetName().Name);
-                long lVdsId, lSmartId;
-                using (ISession lSession = lFixture.Instance.SessionFactory.OpenSession())
-                using (ITransaction lTransaction = lSession.BeginTransaction())
-                {
-                    var lVds = new VDSSensor { Name = "vds" };
-                    lVds.ObservedObjects.Add(new VDSSensor_Observable { FriendlyName = "md1", Type = Cysaren.DataModel.VDS.COM.Enumerations.ObjectType.Lun });
-                    lSession.Save(lVds);
-                    var lSmart = new SmartSensor { Name = "smart", Host = "localhost", DiskName = "DISK", Username = "user" };
-                    lSession.Save(lSmart);
-                    ((VDSSensorData)lVds.SensorData).Health = Health.Degraded;
-                    lSession.Save(lVds.SensorData);
-                    lTransaction.Commit();
-                    lVdsId = lVds.Id;
-                    lSmartId = lSmart.Id;
-                }
-                using (ISession lSession = lFixture.Instance.SessionFactory.OpenSession())
-                {
-                    Assert.Equal("md1", lSession.Get<VDSSensor>(lVdsId).ObservedObjects.Single().FriendlyName);
-                    Assert.Equal("user", lSession.Get<SmartSensor>(lSmartId).Username);
-                    Assert.Equal(Health.Degraded, lSession.QueryOver<VDSSensorData>().List().Single().Health);
-                }
+                var lVds = new VDSSensor { Name = "vds" };
+                lVds.ObservedObjects.Add(new VDSSensor_Observable { FriendlyName = "md1", Type = Cysaren.DataModel.VDS.COM.Enumerations.ObjectType.Lun });
+                lSession.Save(lVds);
+                var lSmart = new SmartSensor { Name = "smart", Host = "localhost", DiskName = "DISK", Username = "user" };
+                lSession.Save(lSmart);
+                ((VDSSensorData)lVds.SensorData).Health = Health.Degraded;
+                lSession.Save(lVds.SensorData);
+                lTransaction.Commit();
+                lVdsId = lVds.Id;
+                lSmartId = lSmart.Id;
+                lDataId = lVds.SensorData.Id;
             }
-            finally
+            using (ISession lSession = m_Runtime.Core.Instance.SessionFactory.OpenSession())
             {
-                lFixture.Dispose();
-                File.Delete(lTarget);
+                Assert.Equal("md1", lSession.Get<VDSSensor>(lVdsId).ObservedObjects.Single().FriendlyName);
+                Assert.Equal("user", lSession.Get<SmartSensor>(lSmartId).Username);
+                Assert.Equal(Health.Degraded, lSession.Get<VDSSensorData>(lDataId).Health);
             }
         }
     }

@@ -108,7 +108,7 @@ namespace Cysaren.ServerSentinel.HarddiskLibrary.Sensors
 		/// <summary>
 		/// The NetworkCredentials for the remote system.
 		/// </summary>
-		[ManyToOne(Name = "NetworkCredentials", ClassType = typeof(NetworkCredentials), Lazy = Laziness.False, Cascade = "all"), Browsable(false), Visibility(Visibility.None)]
+		[ManyToOne(Name = "NetworkCredentials", ClassType = typeof(NetworkCredentials), Lazy = Laziness.False, Cascade = "all"), Browsable(false), Visibility(Visibility.Protected)]
 		protected virtual NetworkCredentials NetworkCredentials
 		{
 			get { return m_NetworkCredentials; }
@@ -341,7 +341,8 @@ namespace Cysaren.ServerSentinel.HarddiskLibrary.Sensors
 
 		/// <summary>
 		/// An attribute fails when its value has fallen to its threshold (a threshold of 0 never fails); the sensor is
-		/// critical when an attribute fails or the drive predicts its failure. The values and statuses become the sensor data.
+		/// critical when an attribute fails or the drive predicts its failure (the check's status becomes the data's StatusFlag).
+		/// The values and statuses of the attributes become the sensor data.
 		/// </summary>
 		internal virtual CheckResult Evaluate(SmartData pData, bool pPredictFailure)
 		{
@@ -357,7 +358,6 @@ namespace Cysaren.ServerSentinel.HarddiskLibrary.Sensors
 				list.Add(new GeneratedValue(name + "Status", (fails ? SensorStatus.Critical : SensorStatus.Ok).ToString(), typeof(string).FullName));
 			}
 			SensorStatus result = failing.Count > 0 || pPredictFailure ? SensorStatus.Critical : SensorStatus.Ok;
-			list.Add(new GeneratedValue(EditSensorSmart.cProperty_StatusFlag, result.ToString(), typeof(string).FullName));
 
 			// the generated data class has a property per value; a plain one (code generation failed) keeps them in Result
 			ClassSpecifierSmart classSpecifier = ClassSpecifierSmart.CreateClassSpecifier(list);
@@ -371,7 +371,7 @@ namespace Cysaren.ServerSentinel.HarddiskLibrary.Sensors
 			if (result == SensorStatus.Ok)
 				return new CheckResult(result);
 			return new CheckResult(string.Format(System.Globalization.CultureInfo.CurrentCulture, Resources.SmartSensor.AttributesFailing, DiskName, Target,
-				failing.Count > 0 ? string.Join(", ", failing) : EditSensorSmart.cProperty_StatusFlag), result);
+				failing.Count > 0 ? string.Join(", ", failing) : "PredictFailure"), result);
 		}
 
 		/// <summary>

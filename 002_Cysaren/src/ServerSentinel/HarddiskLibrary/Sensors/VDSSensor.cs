@@ -46,7 +46,7 @@ namespace Cysaren.ServerSentinel.HarddiskLibrary.Sensors
 
 		[ManyToOne(Name="NetworkCredentials", ClassType = typeof(NetworkCredentials), Lazy=Laziness.Proxy, Cascade="all")]
 		[Browsable(false)]
-		[Visibility(Visibility.None)]
+		[Visibility(Visibility.DesignOnly)]
 		public virtual NetworkCredentials NetworkCredentials
 		{
 			get{ return m_NetworkCredentials; }
