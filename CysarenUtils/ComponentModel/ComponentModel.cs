@@ -90,6 +90,8 @@ namespace Cysaren.ComponentModel
                 vBody = vUnary.Operand;
             if (vBody is MemberExpression vMember)
                 return vMember.Member.Name;
+            if (vBody is ConstantExpression vConstant)
+                return Convert.ToString(vConstant.Value, System.Globalization.CultureInfo.InvariantCulture);
             throw new ArgumentException("The expression does not read a member.", "pExpression");
         }
     }
