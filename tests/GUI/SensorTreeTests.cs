@@ -4,12 +4,13 @@ using System.Windows.Forms;
 using Cysaren.DataModel.Management;
 using Cysaren.ServerSentinel.Core.Sensors;
 using Cysaren.ServerSentinel.GUI.components;
+using Cysaren.Tests.Core;
 using Xunit;
 
 namespace Cysaren.Tests.GUI
 {
     [Collection("WinForms")]
-    public class SensorTreeTests
+    public class SensorTreeTests : IClassFixture<CoreDatabaseFixture>
     {
         [Fact]
         public void SensorsAddedAsARangeAllAppearInTheTree()
