@@ -69,6 +69,7 @@ namespace Cysaren.Tests.Xap
         public void SensorStoresAMessageInAGeneratedDataClass()
         {
             var vSensor = new XapSensor { MessageFilter = "acme.temp.one" };
+            vSensor.AfterCheck += (pSender, pArgs) => pArgs.PersistResult = false; // a runtime left by another test has no xAP mapping
             vSensor.AsynchronousEvent(new xAPMessageEventArgs(Temperatures("acme.temp.one", null), cListenerPort));
             Assert.True(vSensor.SensorData.GetType().IsSubclassOf(typeof(XapSensorData)));
             Assert.Equal(45, vSensor.SensorData.GetType().GetProperty("temp1CPU_curr").GetValue(vSensor.SensorData));
