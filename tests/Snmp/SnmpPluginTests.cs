@@ -23,7 +23,30 @@ using Xunit;
 
 namespace Cysaren.Tests.Snmp
 {
-    public class SnmpPluginTests
+    /// <summary>The agent of snmpd.sh, started for these tests unless one already answers.</summary>
+    public sealed class SnmpAgent : IDisposable
+    {
+        private readonly string m_Dir = Path.Combine(Path.GetTempPath(), "sentinel-snmp-tests");
+
+        public SnmpAgent()
+        {
+            Run("start");
+        }
+
+        private void Run(string pCommand, [CallerFilePath] string pPath = null)
+        {
+            string lScript = Path.Combine(Path.GetDirectoryName(pPath), "snmpd.sh");
+            using (Process lProcess = Process.Start(new ProcessStartInfo("sh", "\"" + lScript + "\" " + pCommand + " \"" + m_Dir + "\"") { UseShellExecute = false }))
+                lProcess.WaitForExit();
+        }
+
+        public void Dispose()
+        {
+            Run("stop");
+        }
+    }
+
+    public class SnmpPluginTests : IClassFixture<SnmpAgent>
     {
         private const string cAgent = "127.0.0.1";
         private const int cPort = 16161;

@@ -13,6 +13,10 @@ if [ "$CMD" = stop ]; then
   exit 0
 fi
 
+if snmpget -v2c -c public -t 1 -r 0 127.0.0.1:16161 1.3.6.1.2.1.1.6.0 >/dev/null 2>&1; then
+  rm -f "$DIR/snmpd.pid"   # an agent already runs: not ours to stop
+  exit 0
+fi
 mkdir -p "$DIR/persist"
 cat > "$DIR/snmpd.conf" <<CONF
 agentAddress udp:127.0.0.1:16161
