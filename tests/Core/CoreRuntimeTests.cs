@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using Cysaren.DataModel.Conditions;
 using Cysaren.DataModel.DbSettings;
+using Cysaren.DataModel.Sensors;
 using Cysaren.DataModel.Service;
 using Cysaren.ServerSentinel.Core;
 using Cysaren.ServerSentinel.Core.Actions;
@@ -157,6 +158,24 @@ namespace Cysaren.Tests.Core
             {
                 m_Fixture.Instance.SaveSensorData -= lHandler;
             }
+        }
+
+        [Fact]
+        public void SaveSensorData_StatusIsStoredUnderTheSpellingThatFitsItsColumn()
+        {
+            var lSensor = new FileSensor { Name = "status" };
+            var lData = (FileSensorData)lSensor.SensorData;
+            lData.StatusFlag = SensorStatus.CheckFailed;
+            using (ISession lSession = m_Fixture.Instance.SessionFactory.OpenSession())
+            using (ITransaction lTransaction = lSession.BeginTransaction())
+            {
+                lSession.Save(lSensor);
+                lSession.Save(lData);
+                lTransaction.Commit();
+            }
+
+            using (ISession lSession = m_Fixture.Instance.SessionFactory.OpenSession())
+                Assert.Contains("ERROR", lSession.CreateSQLQuery("select StatusFlag from FileSensorData").List<string>());
         }
 
         [Theory]
