@@ -187,5 +187,15 @@ namespace Cysaren.Tests.Snmp
                 Assert.Equal(new byte[] { 0x00, 0x11, 0x22, 0xAA, 0xBB, 0xCC }, lPacket.Skip(6 + 15 * 6).ToArray());
             }
         }
+
+        [Fact]
+        public void AssistantConfigStepTakesTheHostOfTheAction()
+        {
+            using (var lStep = new Cysaren.DataModel.Actions.Snmp.Controls.AssistanceStepActionSnmpConfig())
+            {
+                lStep.EditObject = new ActionSnmp { IP = cAgent, Port = cPort, Community = "private", SnmpVersion = SnmpVersion.v2 };
+                Assert.True(lStep.ValidToGoOn);
+            }
+        }
     }
 }

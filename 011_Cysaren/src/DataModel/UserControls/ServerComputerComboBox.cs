@@ -10,6 +10,12 @@ namespace Cysaren.DataModel.UserControls
     /// </summary>
     public class ServerComputerComboBox : NetComputerComboBox, ISupportInitialize
     {
+        /// <summary>The local computer is the first entry (the editors select it for an empty host).</summary>
+        public ServerComputerComboBox()
+        {
+            Items.Add(LocalHostItem);
+        }
+
         /// <summary>
         /// Gets or sets a value indicating whether the host name is turned into lower case when the control is left.
         /// </summary>
