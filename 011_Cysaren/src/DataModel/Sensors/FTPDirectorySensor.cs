@@ -93,7 +93,7 @@ namespace Cysaren.DataModel.Sensors
 
                     if (!String.IsNullOrEmpty(Username))
                     {
-                        vClient.Authenticate(Username, Password);
+                        vClient.Authenticate(Username, PasswordPlain);
                     }
                     vClient.TransferMode = TransferMode;
                 }

@@ -70,7 +70,7 @@ namespace Cysaren.DataModel.Sensors
                     lClient.Connect(Host, Port, UseSSL);
                     if (!string.IsNullOrEmpty(Username))
                     {
-                        lClient.Authenticate(Username, Password);
+                        lClient.Authenticate(Username, PasswordPlain);
                     }
 
                     lClient.TransferMode = TransferMode;
