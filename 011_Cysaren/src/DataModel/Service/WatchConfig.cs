@@ -1189,11 +1189,15 @@ namespace Cysaren.DataModel.Service {
 
                         result = sensors.ToList();
 
-                        // The sensors are checked after this session is closed: their conditions and actions are loaded now.
+                        // The sensors are checked after this session is closed: their conditions and actions, and their own
+                        // collections (patterns, XPaths, parsers), are loaded now.
                         foreach (Sensor sens in result) {
                             foreach (Condition rule in sens.Rules) {
                                 NHibernateUtil.Initialize(rule.AssociatedActions);
                             }
+                            var meta = s.SessionFactory.GetClassMetadata(sens.GetType());
+                            foreach (string name in meta.PropertyNames.Where(n => meta.GetPropertyType(n).IsCollectionType))
+                                NHibernateUtil.Initialize(meta.GetPropertyValue(sens, name));
                         }
                 }
             }
