@@ -1,0 +1,257 @@
+/*
+ * The core's sensors (011) against local servers on 127.0.0.1: dnsmasq and an FTP server (servers.sh), an HTTP
+ * listener in the test, local files and programs, SQLite through ODBC, and a watched directory started by the service.
+ */
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Runtime.CompilerServices;
+using System.Threading;
+using Cysaren.DataModel.Sensors;
+using Cysaren.ServerSentinel.Core.Sensors;
+using Cysaren.DataModel.Service;
+using Cysaren.ServerSentinel.Core.Text.PatternMatching;
+using Cysaren.ServerSentinel.SystemService;
+using Cysaren.Tests.Core;
+using LumiSoft.Net.DNS;
+using Xunit;
+
+namespace Cysaren.Tests.CoreSensors
+{
+    /// <summary>The DNS and FTP servers of servers.sh, started for these tests.</summary>
+    public sealed class CoreSensorServers : IDisposable
+    {
+        public const string Host = "127.0.0.1";
+        public const int FtpPort = 12021;
+        private readonly string m_Dir = Path.Combine(Path.GetTempPath(), "sentinel-core-sensors");
+
+        public CoreSensorServers()
+        {
+            Run("start");
+        }
+
+        private void Run(string pCommand, [CallerFilePath] string pPath = null)
+        {
+            string lScript = Path.Combine(Path.GetDirectoryName(pPath), "servers.sh");
+            using (Process lProcess = Process.Start(new ProcessStartInfo("sh", "\"" + lScript + "\" " + pCommand + " \"" + m_Dir + "\"") { UseShellExecute = false }))
+                lProcess.WaitForExit();
+        }
+
+        public void Dispose()
+        {
+            Run("stop");
+        }
+    }
+
+    public class CoreSensorTests : IClassFixture<CoreSensorServers>
+    {
+        private static string NewDirectory()
+        {
+            string lDir = Path.Combine(Path.GetTempPath(), "CoreSensorTests-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(lDir);
+            return lDir;
+        }
+
+        [Fact]
+        public void DnsSensorAsksTheLocalServerAndReportsAMissingName()
+        {
+            var lSensor = new DNSSensor { ServerIps = CoreSensorServers.Host, QueryText = "www.test.lan", QueryType = DNS_QType.A };
+            Assert.Equal(SettingsStatus.Valid, lSensor.SettingsInvalid);
+            Assert.Equal(SensorStatus.OK, lSensor.Check().Status);
+            var lData = (DNSSensorData)lSensor.SensorData;
+            Assert.Equal(DNS_RCode.NO_ERROR, lData.DnsResponseCode);
+            Assert.Contains("127.0.0.1", lData.Records);
+
+            lSensor.SensorData = null;
+            lSensor.QueryText = "missing.test.lan";
+            lSensor.Check();
+            Assert.Equal(DNS_RCode.NAME_ERROR, ((DNSSensorData)lSensor.SensorData).DnsResponseCode);
+            Assert.Equal(SensorStatus.ERROR, lSensor.SensorData.StatusFlag);
+        }
+
+        private static T FtpSensor<T>(string pPath) where T : FTPSensor, new()
+        {
+            return new T { Host = CoreSensorServers.Host, Port = CoreSensorServers.FtpPort, Username = "sentinel", PasswordPlain = "secret", Path = pPath };
+        }
+
+        [Fact]
+        public void FtpSizeSensorReadsAFileAndFailsOnAMissingOne()
+        {
+            FTPSizeSensor lSensor = FtpSensor<FTPSizeSensor>("/file.txt");
+            CheckResult lResult = lSensor.Check();
+            Assert.True(lResult.Status == SensorStatus.OK, lResult.Message);
+            Assert.Equal(2, lSensor.FTPSensorData.Size);
+            Assert.Equal(42d, lSensor.FTPSensorData.ContentNumeric);
+
+            lSensor = FtpSensor<FTPSizeSensor>("/missing.txt");
+            Assert.Equal(SensorStatus.ERROR, lSensor.Check().Status);
+        }
+
+        [Fact]
+        public void FtpDirectorySensorSumsTheFilesBelowItsPath()
+        {
+            FTPDirectorySensor lSensor = FtpSensor<FTPDirectorySensor>("/sub");
+            CheckResult lResult = lSensor.Check();
+            Assert.True(lResult.Status == SensorStatus.OK, lResult.Message);
+            Assert.Equal(8, lSensor.FTPSensorData.Size);
+            Assert.Equal(2, lSensor.FTPSensorData.FileCount);
+
+            lSensor = FtpSensor<FTPDirectorySensor>("/sub");
+            lSensor.Port = 1;
+            Assert.Equal(SensorStatus.WARNING, lSensor.Check().Status);
+        }
+
+        [Fact]
+        public void FtpFileSensorReadsAFileAndRefusesADirectory()
+        {
+            FTPFileSensor lSensor = FtpSensor<FTPFileSensor>("/file.txt");
+            CheckResult lResult = lSensor.Check();
+            Assert.True(lResult.Status == SensorStatus.OK, lResult.Message);
+            Assert.Equal("42", ((FTPFileSensorData)lSensor.SensorData).Content);
+
+            lSensor = FtpSensor<FTPFileSensor>("/sub");
+            Assert.Equal(SensorStatus.WARNING, lSensor.Check().Status);
+        }
+
+        /// <summary>Answers every request with 404 and a short page, until disposed.</summary>
+        private sealed class HttpServer : IDisposable
+        {
+            private readonly HttpListener m_Listener = new HttpListener();
+
+            public HttpServer(int pPort)
+            {
+                m_Listener.Prefixes.Add("http://127.0.0.1:" + pPort + "/");
+                m_Listener.Start();
+                new Thread(Serve) { IsBackground = true }.Start();
+            }
+
+            private void Serve()
+            {
+                try
+                {
+                    while (true)
+                    {
+                        HttpListenerContext lContext = m_Listener.GetContext();
+                        byte[] lBody = System.Text.Encoding.UTF8.GetBytes("<html>free: 17 GB</html>");
+                        lContext.Response.StatusCode = 404;
+                        lContext.Response.ContentType = "text/html; charset=utf-8";
+                        lContext.Response.OutputStream.Write(lBody, 0, lBody.Length);
+                        lContext.Response.Close();
+                    }
+                }
+                catch (HttpListenerException)
+                {
+                    // stopped
+                }
+                catch (ObjectDisposedException)
+                {
+                    // stopped
+                }
+            }
+
+            public void Dispose()
+            {
+                m_Listener.Close();
+            }
+        }
+
+        // HTTP, XML, execute program and database: the good check stops on the hidden class-specifier prefix (README);
+        // what the sensor reports a failure on runs.
+        [Fact]
+        public void HttpSensorReportsTheStatusOfAFailedRequest()
+        {
+            using (new HttpServer(12080))
+            {
+                var lSensor = new HttpSensor { URL = "http://127.0.0.1:12080/missing" };
+                Assert.Equal(SensorStatus.ERROR, lSensor.Check().Status);
+                Assert.Equal(HttpStatusCode.NotFound, ((HttpSensorData)lSensor.SensorData).HttpStatusCode);
+                Assert.Contains("free: 17", ((HttpSensorData)lSensor.SensorData).Content);
+            }
+        }
+
+        [Fact]
+        public void XmlSensorReportsAMalformedFile()
+        {
+            string lFile = Path.Combine(NewDirectory(), "status.xml");
+            File.WriteAllText(lFile, "<status><disk free=\"17\"></status>");
+            var lSensor = new XmlSensor { XmlPath = lFile };
+            lSensor.XPaths.Add(new XPath("Free", "/status/disk/@free"));
+            CheckResult lResult = lSensor.Check();
+            Assert.Equal(SensorStatus.ERROR, lResult.Status);
+            Assert.IsType<System.Xml.XmlException>(lResult.Exception);
+        }
+
+        [Fact]
+        public void ExecSensorReportsAProgramThatCannotStart()
+        {
+            var lSensor = new ExecSensor { Filename = Path.Combine(NewDirectory(), "missing-program") };
+            CheckResult lResult = lSensor.Check();
+            Assert.Equal(SensorStatus.ERROR, lResult.Status);
+            Assert.IsType<Cysaren.DataModel.ExecutionException>(lResult.Exception);
+        }
+
+        [Fact]
+        public void DatabaseSensorQueriesSQLiteThroughOdbcAndReportsAFailedQuery()
+        {
+            // OLE DB is not there under Mono: a connection string with DBQ goes to ODBC (Debian's SQLite ODBC driver).
+            string lDb = Path.Combine(NewDirectory(), "data.db");
+            var lSensor = new DatabaseSensor { ConnectionString = "Driver=SQLite3;Database=" + lDb + ";DBQ=" + lDb, SqlStatement = "select Free from Missing" };
+            CheckResult lResult = lSensor.Check();
+            Assert.Equal(SensorStatus.ERROR, lResult.Status);
+            Assert.Contains("no such table: Missing", Assert.IsType<System.Data.Odbc.OdbcException>(lResult.Exception).Message);
+        }
+    }
+
+    /// <summary>The file-system watcher, started as the service starts an event collector, on the runtime's own database.</summary>
+    public class FileSystemSensorTests : IClassFixture<CoreDatabaseFixture>
+    {
+        private readonly CoreDatabaseFixture m_Fixture;
+
+        public FileSystemSensorTests(CoreDatabaseFixture pFixture)
+        {
+            m_Fixture = pFixture;
+        }
+
+        [Fact]
+        public void FileSystemSensorOffersTheCreationOfAMatchingFile()
+        {
+            string lDir = Path.Combine(m_Fixture.Directory, "watched");
+            Directory.CreateDirectory(lDir);
+            var lSensor = new FileSystemSensor { Name = "watcher", Active = true, Path = lDir, TriggerOnCreate = true, NotifyFilters = NotifyFilters.FileName };
+            lSensor.FilterPatterns.Add(new WildcardPattern { Pattern = "*.log" });
+            using (NHibernate.ISession lSession = m_Fixture.Instance.SessionFactory.OpenSession())
+            using (NHibernate.ITransaction lTransaction = lSession.BeginTransaction())
+            {
+                lSession.Save(lSensor);
+                lTransaction.Commit();
+            }
+
+            var lOffered = new BlockingCollection<SensorData>();
+            EventHandler<Cysaren.DataModel.Utils.DataEventArgs<SensorData>> lHandler = (pSender, pArgs) => lOffered.Add(pArgs.Data);
+            m_Fixture.Instance.SaveSensorData += lHandler;
+            var lHeld = new Dictionary<long, Sensor>();
+            try
+            {
+                Program.Reload(lHeld, WatchConfig.GetAllSensors());
+                Assert.True(lHeld[lSensor.Id].LifetimeInitialized);
+                File.WriteAllText(Path.Combine(lDir, "skipped.txt"), "x");
+                File.WriteAllText(Path.Combine(lDir, "new.log"), "x");
+
+                SensorData lData;
+                Assert.True(lOffered.TryTake(out lData, TimeSpan.FromSeconds(30)));
+                var lEvent = Assert.IsType<FileSystemSensorData>(lData);
+                Assert.Equal("Created", lEvent.Event);
+                Assert.Equal(Path.Combine(lDir, "new.log"), lEvent.Path);
+                Assert.False(lOffered.TryTake(out lData, TimeSpan.FromSeconds(2)));
+            }
+            finally
+            {
+                m_Fixture.Instance.SaveSensorData -= lHandler;
+                Program.Reload(lHeld, new List<Sensor>());
+            }
+        }
+    }
+}
