@@ -93,7 +93,11 @@ namespace Cysaren.ServiceModel
                 lBinding.SendTimeout = TimeSpan.FromSeconds(pTimeoutSeconds);
                 lBinding.ReceiveTimeout = TimeSpan.FromSeconds(pTimeoutSeconds);
             }
-            return lBinding;
+            // Mono adds a transaction-flow element even with TransactionFlow off; opening it leaves an undisposed
+            // TransactionScope as Transaction.Current on the opening thread (later database connections enlist in it)
+            CustomBinding lResult = new CustomBinding(lBinding);
+            lResult.Elements.Remove<TransactionFlowBindingElement>();
+            return lResult;
         }
 
         internal string GetAddress(Type pContract)
