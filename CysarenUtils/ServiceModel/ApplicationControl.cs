@@ -31,9 +31,9 @@ namespace Cysaren.ServiceModel
 
         public void ShutdownApplication()
         {
-            Application.Exit();
-            // a host without message loop ends all the same once the reply has gone
+            // a host without message loop (or without display, where Application.Exit throws) ends all the same once the reply has gone
             new Thread(() => { Thread.Sleep(500); System.Environment.Exit(0); }) { IsBackground = true }.Start();
+            Application.Exit();
         }
     }
 }
