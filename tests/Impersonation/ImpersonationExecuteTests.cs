@@ -1,5 +1,8 @@
 using System;
+using System.Diagnostics;
+using System.IO;
 using Cysaren.DataModel;
+using Cysaren.ServerSentinel.HarddiskLibrary.VDS;
 using Cysaren.ServiceModel;
 using Xunit;
 
@@ -33,6 +36,46 @@ namespace Cysaren.Tests.Impersonation
             finally
             {
                 lHost.StopServices();
+            }
+        }
+
+        [Fact]
+        public void ShutdownApplicationEndsAHostProcessWithoutDisplay()
+        {
+            // The VDS service host started as the VDS sensor starts it (the impersonation service's Main stops on hidden
+            // strings), without a display as under the service.
+            string lBin = AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar);
+            long lId = new Random().Next(1, int.MaxValue);
+            var lInfo = new ImpersonationInfo(string.Empty, "user", "password")
+            {
+                Application = Path.Combine(lBin, "../../../002_Cysaren/VDSServiceHost/bin", Path.GetFileName(lBin), "ServerSentinel.VDSServiceHost.exe"),
+                Commandline = lId.ToString(System.Globalization.CultureInfo.InvariantCulture)
+            };
+            string lDisplay = Environment.GetEnvironmentVariable("DISPLAY");
+            Environment.SetEnvironmentVariable("DISPLAY", null);
+            Process lProcess;
+            try
+            {
+                lProcess = ImpersonatedProcess.CreateProcess(lInfo);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("DISPLAY", lDisplay);
+            }
+            using (lProcess)
+            {
+                try
+                {
+                    WCFServiceHost lHost = ImpersonationVDSHelper.CreateWcfServiceInstance(lId);
+                    ImpersonationVDSHelper.GetWcfObject(lHost);
+                    ImpersonationVDSHelper.GetWcfControlObject(lHost).ShutdownApplication();
+                    Assert.True(lProcess.WaitForExit(10000));
+                }
+                finally
+                {
+                    if (!lProcess.HasExited)
+                        lProcess.Kill();
+                }
             }
         }
     }
