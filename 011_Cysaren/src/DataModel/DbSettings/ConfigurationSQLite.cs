@@ -5,6 +5,7 @@ using System.Globalization;
 using System.Linq;
 using Cysaren.DataModel.Database;
 using Cysaren.ServerSentinel.Core.Properties;
+using Cysaren.ServerSentinel.GUI.dbsettings;
 
 namespace Cysaren.DataModel.DbSettings
 {
@@ -57,7 +58,7 @@ namespace Cysaren.DataModel.DbSettings
 
         public override IConfigureDbSettings GetSettingsConfigurator()
         {
-            return null;
+            return new ConfigureSqLiteSettings();
         }
 
         public override void CreateIndexIfNotExists(IDbConnection pConnection, IndexInfo pInfo)
