@@ -24,7 +24,7 @@ namespace Cysaren.ServerSentinel.DatabaseMigration.Forms
   {
     #region Private/protected fields and properties
     private const string cMigrationSuccessful = "MigrationSuccessful";
-    private const string cSourceConfiguration = "configuration.xml";
+    private const string cSourceConfiguration = "hibernate.cfg.xml";
     private static readonly log4net.ILog cLogger = log4net.LogManager.GetLogger(typeof(MigrationForm));
 
     private BackgroundWorker m_Worker;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Xml;
 using System.Xml.Serialization;
@@ -8,7 +9,8 @@ using Cysaren.ServerSentinel.Core.Properties;
 namespace Cysaren.DataModel.DbSettings
 {
     /// <summary>
-    /// Loads and saves the database <see cref="Configuration"/> of the sentinel as an XML file.
+    /// Loads and saves the database <see cref="Configuration"/> of the sentinel as an XML file: a list of
+    /// configurations, the first of which is used, as the migration tool saves it.
     /// Without a file the configuration is a SQLite database in the program's data folder.
     /// </summary>
     public static class ConfigurationFactory
@@ -17,7 +19,7 @@ namespace Cysaren.DataModel.DbSettings
 
         private static XmlSerializer Serializer
         {
-            get { return new XmlSerializer(typeof(Configuration), new[] { typeof(ConfigurationSQLite), typeof(ConfigurationMySQL), typeof(ConfigurationMsSQL), typeof(ConfigurationFirebird) }); }
+            get { return new XmlSerializer(typeof(List<Configuration>), new[] { typeof(ConfigurationSQLite), typeof(ConfigurationMySQL), typeof(ConfigurationMsSQL), typeof(ConfigurationFirebird) }); }
         }
 
         /// <summary>
@@ -43,7 +45,7 @@ namespace Cysaren.DataModel.DbSettings
             {
                 using (var reader = XmlReader.Create(pFilename))
                 {
-                    return (Configuration)Serializer.Deserialize(reader);
+                    return ((List<Configuration>)Serializer.Deserialize(reader))[0];
                 }
             }
             catch (InvalidOperationException e)
@@ -60,7 +62,7 @@ namespace Cysaren.DataModel.DbSettings
         {
             using (var writer = XmlWriter.Create(pFilename, new XmlWriterSettings { Indent = true }))
             {
-                Serializer.Serialize(writer, pConfiguration);
+                Serializer.Serialize(writer, new List<Configuration> { pConfiguration });
             }
         }
     }
