@@ -8,6 +8,7 @@ using Cysaren.DataModel.Management;
 using Cysaren.ServerSentinel.Core.Actions;
 using Cysaren.ServerSentinel.Core.Sensors;
 using Cysaren.ServerSentinel.DatabaseMigration;
+using Cysaren.ServerSentinel.GUI.UserControls;
 using Cysaren.Tests.Core;
 using NHibernate;
 using Xunit;
@@ -59,6 +60,29 @@ namespace Cysaren.Tests.Migration
                 Assert.Contains(lSession.GetGroups(), x => x.Name == "group");
                 Assert.Contains(lSession.GetActionLogs(), x => x.SensorName == "migrated");
                 Assert.Contains(lSession.GetActions(), x => x.Name == "write");
+            }
+
+            // The wizard saves the target as the configuration the runtime reads.
+            string lConfigFile = Path.Combine(m_Fixture.Directory, "hibernate.cfg.xml");
+            MigrationConfiguration.Save(lConfigFile, lTarget);
+            Assert.Equal(lTarget.Filename, Assert.IsType<ConfigurationSQLite>(ConfigurationFactory.CreateConfigurator(lConfigFile)).Filename);
+        }
+
+        [Fact]
+        public void DatabaseConfig_SQLite_SourceMustExistWhereCreationIsOff()
+        {
+            using (var lControl = new UserControlDatabaseConfig())
+            {
+                string lMissing = Path.Combine(m_Fixture.Directory, "missing.db");
+                lControl.CurrentConfiguration = new ConfigurationSQLite { Filename = lMissing };
+                lControl.SelectedSettingsConfigurator.CreateEnabled = false;
+                Assert.False(lControl.SelectedSettingsConfigurator.SettingsValid);
+                Assert.False(File.Exists(lMissing));
+
+                lControl.CurrentConfiguration = new ConfigurationSQLite { Filename = Path.Combine(m_Fixture.Directory, "sentinel.db") };
+                lControl.SelectedSettingsConfigurator.CreateEnabled = false;
+                Assert.True(lControl.SelectedSettingsConfigurator.SettingsValid);
+                Assert.Equal(Path.Combine(m_Fixture.Directory, "sentinel.db"), ((ConfigurationSQLite)lControl.CurrentConfiguration).Filename);
             }
         }
     }
