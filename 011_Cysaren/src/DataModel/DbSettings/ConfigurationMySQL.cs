@@ -79,7 +79,8 @@ namespace Cysaren.DataModel.DbSettings
 				// The same host fills both Data Source and Server, and pooling is turned off.
 				// Semicolons in the password are escaped with a backslash so they are not read as
 				// key separators, so password "a;b" is written as "a\;b".
-				return String.Format(CultureInfo.InvariantCulture, "Data Source={0}; Server={0}; port={1}; Database={2}; User={3}; pooling=false; password={4}; Charset=utf8;",
+				// NHibernate's MySQL dialect makes Guid columns BINARY(16): OldGuids has the driver write and read them so.
+				return String.Format(CultureInfo.InvariantCulture, "Data Source={0}; Server={0}; port={1}; Database={2}; User={3}; pooling=false; password={4}; Charset=utf8; OldGuids=true;",
 				new Object[] { Server, ServerPort, Database, Username, Password.Replace(";", @"\;") });
 			}
 		}
