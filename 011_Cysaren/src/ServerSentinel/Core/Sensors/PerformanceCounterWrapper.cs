@@ -16,9 +16,11 @@ namespace Cysaren.ServerSentinel.Core.Sensors
     {
       float? result;
 
-      if (StartPerfMonServices(pMachineName))
+      // This machine's counters are read directly ("."), without the remote registry and counter host services.
+      var lLocal = Network.IsLocalHost(pMachineName);
+      if (lLocal || StartPerfMonServices(pMachineName))
       {
-        using (var performanceCounter = new PerformanceCounter(pCategory, pCounter, pInstance, pMachineName))
+        using (var performanceCounter = new PerformanceCounter(pCategory, pCounter, pInstance, lLocal ? "." : pMachineName))
         {
           float? res = performanceCounter.NextValue();
           if (res == 0)
