@@ -6,8 +6,8 @@ using System.ServiceProcess;
 namespace Cysaren.ServiceProcess
 {
     /// <summary>
-    /// Service control helpers over the service control manager. Where there is none (not Windows), a service counts as
-    /// not installed and stopped, and starting or stopping it throws <see cref="InvalidOperationException"/>.
+    /// Service control helpers over the service control manager. A service it does not know counts as stopped, and
+    /// starting or stopping it throws <see cref="InvalidOperationException"/>.
     /// </summary>
     public static class Service
     {
