@@ -1189,10 +1189,13 @@ namespace Cysaren.DataModel.Service {
 
                         result = sensors.ToList();
 
-                        // The sensors are checked after this session is closed: their conditions and actions are loaded now.
+                        // The sensors are checked after this session is closed: their conditions and actions (with what these refer to) are loaded now.
                         foreach (Sensor sens in result) {
                             foreach (Condition rule in sens.Rules) {
                                 NHibernateUtil.Initialize(rule.AssociatedActions);
+                                foreach (var action in rule.AssociatedActions)
+                                    foreach (object value in s.SessionFactory.GetClassMetadata(NHibernateUtil.GetClass(action)).GetPropertyValues(action))
+                                        NHibernateUtil.Initialize(value);
                             }
                         }
                 }
