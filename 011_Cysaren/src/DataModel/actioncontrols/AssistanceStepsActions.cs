@@ -9,12 +9,19 @@ namespace Cysaren.DataModel.actioncontrols
     /// <summary>The name and description of the "don't save" operation.</summary>
     public class AssistanceStepOperationDontSaveNameDescription : AssistanceStepActionNameDescription
     {
+        public override string Title { get { return Cysaren.ServerSentinel.Core.Properties.Resources.AssistanceStepActionDontSaveNameDescriptionTitle; } }
+
+        public override string SubTitle { get { return Cysaren.ServerSentinel.Core.Properties.Resources.AssistanceStepActionDontSaveNameDescriptionSubTitle; } }
     }
 
     /// <summary>The status the "set status" action sets.</summary>
     public class AssistenceStepActionSetStatus : AssistanceStep
     {
         private readonly UserControlSetStatus userControlSetStatus = new UserControlSetStatus { Dock = DockStyle.Top };
+
+        public override string Title { get { return Cysaren.ServerSentinel.Core.Properties.Resources.AssistanceStepActionSetStatusTitle; } }
+
+        public override string SubTitle { get { return Cysaren.ServerSentinel.Core.Properties.Resources.AssistanceStepActionSetStatusSubTitle; } }
 
         public AssistenceStepActionSetStatus()
         {
@@ -49,6 +56,10 @@ namespace Cysaren.DataModel.actioncontrols
     public class AssistanceStepActionOpenWebsite : AssistanceStep
     {
         private readonly UserControlCallUrl userControlCallUrl = new UserControlCallUrl { Dock = DockStyle.Top, AdditionalOptions = false };
+
+        public override string Title { get { return Cysaren.ServerSentinel.Core.Properties.Resources.AssistanceStepOpenWebsiteTitle; } }
+
+        public override string SubTitle { get { return Cysaren.ServerSentinel.Core.Properties.Resources.AssistanceStepOpenWebsiteSubTitle; } }
 
         public AssistanceStepActionOpenWebsite()
         {
@@ -97,6 +108,10 @@ namespace Cysaren.DataModel.actioncontrols
         private readonly TextBox textBoxPassword = new TextBox { Dock = DockStyle.Top, Name = "textBoxPassword", UseSystemPasswordChar = true };
 
         private readonly NumericUpDown numericInterruptDelay = new NumericUpDown { Dock = DockStyle.Top, Maximum = 3600000, Name = "numericInterruptDelay" };
+
+        public override string Title { get { return Cysaren.ServerSentinel.Core.Properties.Resources.AssistanceStepActionNetworkPowerSocketTitle; } }
+
+        public override string SubTitle { get { return Cysaren.ServerSentinel.Core.Properties.Resources.AssistanceStepActionNetworkPowerSocketSettingsSubTitle; } }
 
         public AssistanceStepActionNetworkPowerSocketSettings()
         {
@@ -154,6 +169,7 @@ namespace Cysaren.DataModel.actioncontrols
     {
         private readonly AssistanceStep[] m_AssistanceSteps = new AssistanceStep[]
         {
+            new AssistanceStepNotificationTemplate(),
             new AssistanceStepNetSendTarget(),
         };
 
