@@ -287,8 +287,42 @@ namespace Cysaren.Tests.CoreActions
             Assert.Contains("console01 <- " + Dns.GetHostName() + ": " + lRun.Sensor.Description + " needs a look", File.ReadAllText(lSpool));
         }
 
+        /// <summary>Answers every MX query on 127.0.0.1:53 with "localhost" (the mail exchanger of any domain), other queries with no record.</summary>
+        private static UdpClient MailExchangerDns()
+        {
+            var lDns = new UdpClient(new IPEndPoint(IPAddress.Loopback, 53));
+            Task.Run(() =>
+            {
+                try
+                {
+                    while (true)
+                    {
+                        var lFrom = new IPEndPoint(IPAddress.Any, 0);
+                        byte[] lQuery = lDns.Receive(ref lFrom);
+                        int lEnd = 12;
+                        while (lQuery[lEnd] != 0)
+                            lEnd += lQuery[lEnd] + 1;
+                        lEnd += 5;
+                        bool lMx = lQuery[lEnd - 3] == 15;
+                        var lAnswer = new List<byte>(lQuery.Take(2)) { 0x81, 0x80, 0, 1, 0, (byte)(lMx ? 1 : 0), 0, 0, 0, 0 };
+                        lAnswer.AddRange(lQuery.Skip(12).Take(lEnd - 12));
+                        if (lMx)
+                            lAnswer.AddRange(new byte[] { 0xC0, 12, 0, 15, 0, 1, 0, 0, 0, 60, 0, 13, 0, 10, 9 }.Concat(System.Text.Encoding.ASCII.GetBytes("localhost")).Concat(new byte[] { 0 }));
+                        lDns.Send(lAnswer.ToArray(), lAnswer.Count, lFrom);
+                    }
+                }
+                catch (ObjectDisposedException)
+                {
+                }
+                catch (SocketException)
+                {
+                }
+            });
+            return lDns;
+        }
+
         [Fact]
-        public void Email_SendsTheRenderedTemplatesThroughTheSmtpServer()
+        public void Email_SendsTheRenderedTemplatesThroughTheSmtpServerOrDirectlyToTheMailExchanger()
         {
             string lRoot = AppDomain.CurrentDomain.BaseDirectory;
             while (lRoot != null && !File.Exists(Path.Combine(lRoot, "Mail", "smtp_server.py")))
@@ -298,7 +332,9 @@ namespace Cysaren.Tests.CoreActions
             lPort.Start();
             int lSmtpPort = ((IPEndPoint)lPort.LocalEndpoint).Port;
             lPort.Stop();
+            string[] lDnsServers = LumiSoft.Net.DNS.Client.Dns_Client.DnsServers;
             using (Process lServer = Process.Start(new ProcessStartInfo("python3", "\"" + Path.Combine(lRoot, "Mail", "smtp_server.py") + "\" --port " + lSmtpPort + " --maildir \"" + lMaildir + "\"") { UseShellExecute = false }))
+            using (UdpClient lDns = MailExchangerDns())
             {
                 try
                 {
@@ -319,12 +355,25 @@ namespace Cysaren.Tests.CoreActions
                     Assert.Contains("Subject: Server Sentinel - " + lRun.Sensor.Description + " alert", lMail);
                     Assert.Contains("The sensor " + lRun.Sensor.Description + " matched its condition.", lMail);
                     Assert.Contains("To: admin@localhost", lMail);
+
+                    LumiSoft.Net.DNS.Client.Dns_Client.DnsServers = new[] { "127.0.0.1" };
+                    var lDirect = new ActionNotificationEmail
+                    {
+                        Name = "direct", DirectSMTPDelivery = true, SMTPServer = "no-relay.invalid", SMTPPort = lSmtpPort,
+                        MailFrom = "sentinel@localhost", Recipients = "ops@example.test", SubjectTemplate = "direct", MessageTemplate = "direct delivery",
+                    };
+
+                    Check(lDirect);
+
+                    Assert.Equal(ActionResultTypes.Successful, Logged(lDirect).ResultType);
+                    Assert.Contains(Directory.GetFiles(Path.Combine(lMaildir, "new")), x => File.ReadAllText(x).Contains("To: ops@example.test"));
                 }
                 finally
                 {
+                    LumiSoft.Net.DNS.Client.Dns_Client.DnsServers = lDnsServers;
                     lServer.Kill();
                 }
             }
         }
-}
+    }
 }
