@@ -1280,6 +1280,7 @@ namespace Cysaren.DataModel.Service {
 
             executingAssembly = Assembly.GetExecutingAssembly();
             WatchConfig.CachedUserAssemblies.Add(executingAssembly.FullName, new CachedUserAssembly(executingAssembly, false));
+            TemplateEngineWrapper.Initialize();
 
             List<Type> pluginLibraryTypes = new List<Type>();
             retVal = this.RecreateSessionFactory(pluginLibraryTypes, true);
