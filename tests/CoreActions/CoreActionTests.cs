@@ -100,6 +100,22 @@ namespace Cysaren.Tests.CoreActions
         }
 
         [Fact]
+        public void Templates_TakeTheValuesOfSensorAndTimeKeepUnknownVariablesAndBreakLinesInHtml()
+        {
+            var lSensor = new FileSensor { Name = "watched", Description = "disk of web01", ScanPath = "/tmp" };
+            lSensor.ResetSensorData();
+            var lCondition = new ConditionRelation { Name = "bigger", PropertyName = "Size", Operator = ConditionOperator.GREATER, Value = "3" };
+            var lAction = new ActionNotificationNetSend { Name = "net send" };
+            const string cTemplate = "[$Sensor.Description$] on [$Time.Date$]\n[$Nope.Nothing$]";
+
+            string lText = Cysaren.DataModel.TemplateEngineWrapper.AccessibleEvents(cTemplate.Replace("\n", Environment.NewLine), lSensor, lSensor.SensorData, lCondition, lAction);
+            string lHtml = Cysaren.DataModel.TemplateEngineWrapper.AccessibleEvents(cTemplate.Replace("\n", Environment.NewLine), lSensor, lSensor.SensorData, lCondition, lAction, true);
+
+            Assert.Equal("disk of web01 on " + DateTime.Now.ToShortDateString() + Environment.NewLine + "[$Nope.Nothing$]", lText);
+            Assert.Contains("disk of web01 on " + DateTime.Now.ToShortDateString() + "<BR>[$Nope.Nothing$]", lHtml);
+        }
+
+        [Fact]
         public void DontExecute_StopsTheActionsAfterIt()
         {
             var lStop = new ActionDontExecute { Name = "stop" };
