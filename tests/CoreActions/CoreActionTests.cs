@@ -106,10 +106,10 @@ namespace Cysaren.Tests.CoreActions
             lSensor.ResetSensorData();
             var lCondition = new ConditionRelation { Name = "bigger", PropertyName = "Size", Operator = ConditionOperator.GREATER, Value = "3" };
             var lAction = new ActionNotificationNetSend { Name = "net send" };
-            const string cTemplate = "[$Sensor.Description$] on [$Time.Date$]\n[$Nope.Nothing$]";
+            string lTemplate = "[$Sensor.Description$] on [$Time.Date$]" + Environment.NewLine + "[$Nope.Nothing$]";
 
-            string lText = Cysaren.DataModel.TemplateEngineWrapper.AccessibleEvents(cTemplate.Replace("\n", Environment.NewLine), lSensor, lSensor.SensorData, lCondition, lAction);
-            string lHtml = Cysaren.DataModel.TemplateEngineWrapper.AccessibleEvents(cTemplate.Replace("\n", Environment.NewLine), lSensor, lSensor.SensorData, lCondition, lAction, true);
+            string lText = Cysaren.DataModel.TemplateEngineWrapper.AccessibleEvents(lTemplate, lSensor, lSensor.SensorData, lCondition, lAction);
+            string lHtml = Cysaren.DataModel.TemplateEngineWrapper.AccessibleEvents(lTemplate, lSensor, lSensor.SensorData, lCondition, lAction, true);
 
             Assert.Equal("disk of web01 on " + DateTime.Now.ToShortDateString() + Environment.NewLine + "[$Nope.Nothing$]", lText);
             Assert.Contains("disk of web01 on " + DateTime.Now.ToShortDateString() + "<BR>[$Nope.Nothing$]", lHtml);
@@ -161,8 +161,8 @@ namespace Cysaren.Tests.CoreActions
             Assert.Equal(lRun.Sensor.Description, File.ReadAllText(lOut).Trim());
             Assert.Equal(ActionResultTypes.Successful, Logged(lAction).ResultType);
         }
-    
-        /// <summary>Accepts one connection on a loopback port and collects the lines sent, answering each with "ok".</summary>
+
+        /// <summary>Accepts one connection on a loopback port, greets, collects the lines sent and answers each as told.</summary>
         private static Task<List<string>> ReceiveLines(TcpListener pListener, string pGreeting, Func<string, string> pAnswer)
         {
             return Task.Run(() =>
@@ -195,7 +195,7 @@ namespace Cysaren.Tests.CoreActions
             int lPort = ((IPEndPoint)lListener.LocalEndpoint).Port;
             try
             {
-                Task<List<string>> lReceived = ReceiveLines(lListener, "220 ready", x => "250 ok");
+                Task<List<string>> lReceived = ReceiveLines(lListener, "220 ready", pLine => "250 ok");
                 var lAction = new ActionTCP { Name = "tcp", Host = "127.0.0.1", Port = lPort, Delay = 50, Commands = "HELLO\r\nRESTART service" };
 
                 Check(lAction);
@@ -245,10 +245,9 @@ namespace Cysaren.Tests.CoreActions
             try
             {
                 Task<List<string>> lState = ReceiveLines(lListener, "100 HELLO", lDevice);
-                Task<List<string>> lCommands = lState.ContinueWith(t => ReceiveLines(lListener, "100 HELLO", lDevice).Result);
+                Task<List<string>> lCommands = lState.ContinueWith(pDone => ReceiveLines(lListener, "100 HELLO", lDevice).Result);
                 var lAction = new ActionNetworkPowerSocket { Name = "power", Host = "127.0.0.1", Port = ((IPEndPoint)lListener.LocalEndpoint).Port, Username = "admin", Password = "secret",
-                                                             PowerSocket1 = SwitchPowerOperations.On, PowerSocket2 = SwitchPowerOperations.Off, PowerSocket3 = SwitchPowerOperations.Interrupt, InterruptDelay = 0 };
-                lAction.Delay = 50;
+                                                             PowerSocket1 = SwitchPowerOperations.On, PowerSocket2 = SwitchPowerOperations.Off, PowerSocket3 = SwitchPowerOperations.Interrupt, InterruptDelay = 0, Delay = 50 };
 
                 Check(lAction);
 
@@ -354,9 +353,19 @@ namespace Cysaren.Tests.CoreActions
             {
                 try
                 {
-                    for (int i = 0; i < 100 && !Directory.Exists(Path.Combine(lMaildir, "new")); i++)
-                        Thread.Sleep(100);
-                    Thread.Sleep(500);
+                    bool lUp = false;
+                    for (int i = 0; i < 100 && !lUp; i++)
+                    {
+                        try
+                        {
+                            using (new TcpClient("127.0.0.1", lSmtpPort))
+                                lUp = true;
+                        }
+                        catch (SocketException)
+                        {
+                            Thread.Sleep(100);
+                        }
+                    }
                     var lAction = new ActionNotificationEmail
                     {
                         Name = "mail", SMTPServer = "127.0.0.1", SMTPPort = lSmtpPort, SMTPUsername = "sentinel", Password = "secret",
@@ -382,7 +391,7 @@ namespace Cysaren.Tests.CoreActions
                     Check(lDirect);
 
                     Assert.Equal(ActionResultTypes.Successful, Logged(lDirect).ResultType);
-                    Assert.Contains(Directory.GetFiles(Path.Combine(lMaildir, "new")), x => File.ReadAllText(x).Contains("To: ops@example.test"));
+                    Assert.Contains(Directory.GetFiles(Path.Combine(lMaildir, "new")), pFile => File.ReadAllText(pFile).Contains("To: ops@example.test"));
                 }
                 finally
                 {
