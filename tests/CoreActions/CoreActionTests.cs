@@ -262,7 +262,7 @@ namespace Cysaren.Tests.CoreActions
         }
 
         [Fact]
-        public void OpenWebsite_RequestsTheTemplateAddress()
+        public void OpenWebsite_RequestsTheTemplateAddressEachTimeItRuns()
         {
             var lPort = new TcpListener(IPAddress.Loopback, 0);
             lPort.Start();
@@ -272,20 +272,31 @@ namespace Cysaren.Tests.CoreActions
             {
                 lListener.Prefixes.Add(lPrefix);
                 lListener.Start();
-                Task<string> lRequested = Task.Run(() =>
+                var lRequested = new List<string>();
+                Task.Run(() =>
                 {
-                    HttpListenerContext lContext = lListener.GetContext();
-                    string lPath = Uri.UnescapeDataString(lContext.Request.Url.AbsolutePath);
-                    lContext.Response.Close();
-                    return lPath;
+                    while (lListener.IsListening)
+                    {
+                        HttpListenerContext lContext = lListener.GetContext();
+                        lock (lRequested)
+                            lRequested.Add(Uri.UnescapeDataString(lContext.Request.Url.AbsolutePath));
+                        byte[] lPage = new byte[100000];
+                        lContext.Response.OutputStream.Write(lPage, 0, lPage.Length);
+                        lContext.Response.Close();
+                    }
                 });
-                var lAction = new ActionOpenWebsite { Name = "web", Url = lPrefix + "alert/[$Sensor.Description$]" };
 
-                CheckRun lRun = Check(lAction);
+                // a page with a body each time: every run must hand its connection back
+                foreach (string lRound in new[] { "1", "2", "3" })
+                {
+                    var lAction = new ActionOpenWebsite { Name = "web " + lRound, Url = lPrefix + "alert/[$Sensor.Description$]" };
 
-                Assert.True(lRequested.Wait(TimeSpan.FromSeconds(20)));
-                Assert.Equal("/alert/" + lRun.Sensor.Description + "/", lRequested.Result);
-                Assert.Equal(ActionResultTypes.Successful, Logged(lAction).ResultType);
+                    CheckRun lRun = Check(lAction);
+
+                    Assert.Equal(ActionResultTypes.Successful, Logged(lAction).ResultType);
+                    lock (lRequested)
+                        Assert.Equal("/alert/" + lRun.Sensor.Description + "/", lRequested.Last());
+                }
             }
         }
 

@@ -259,12 +259,12 @@ namespace Cysaren.ServerSentinel.Core.Actions
                 {
                     using (CertificateValidationLock tValidationLock = new CertificateValidationLock(ValidateServerCertificate))
                     {
-                        tWebRequestObject.GetResponse();
+                        tWebRequestObject.GetResponse().Close();
                     }
                 }
                 else
                 {
-                    tWebRequestObject.GetResponse();
+                    tWebRequestObject.GetResponse().Close();
                 }
 
                 return ActionResult.Successful();
