@@ -1189,11 +1189,14 @@ namespace Cysaren.DataModel.Service {
 
                         result = sensors.ToList();
 
-                        // The sensors are checked after this session is closed: their conditions and actions, and their own
-                        // collections (patterns, XPaths, parsers), are loaded now.
+                        // The sensors are checked after this session is closed: their conditions and actions (with what these
+                        // refer to), and their own collections (patterns, XPaths, parsers), are loaded now.
                         foreach (Sensor sens in result) {
                             foreach (Condition rule in sens.Rules) {
                                 NHibernateUtil.Initialize(rule.AssociatedActions);
+                                foreach (var action in rule.AssociatedActions)
+                                    foreach (object value in s.SessionFactory.GetClassMetadata(NHibernateUtil.GetClass(action)).GetPropertyValues(action))
+                                        NHibernateUtil.Initialize(value);
                             }
                             var meta = s.SessionFactory.GetClassMetadata(sens.GetType());
                             foreach (string name in meta.PropertyNames.Where(n => meta.GetPropertyType(n).IsCollectionType))
@@ -1281,6 +1284,7 @@ namespace Cysaren.DataModel.Service {
 
             executingAssembly = Assembly.GetExecutingAssembly();
             WatchConfig.CachedUserAssemblies.Add(executingAssembly.FullName, new CachedUserAssembly(executingAssembly, false));
+            TemplateEngineWrapper.Initialize();
 
             List<Type> pluginLibraryTypes = new List<Type>();
             retVal = this.RecreateSessionFactory(pluginLibraryTypes, true);
