@@ -27,6 +27,7 @@ namespace Cysaren.DataModel.ActionControls
 		public AssistanceStepActionWriteEventLog()
 		{
 			InitializeComponent();
+			tableLayoutPanel1.SetColumnSpan(variableTextEditor, 2);
 			enumComboBoxEntryType.RemoteResource = Cysaren.DataModel.Utils.RemoteResourceHelper.RemoteResourceInstance;
 		}
 		
