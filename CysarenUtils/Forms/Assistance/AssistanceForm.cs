@@ -154,6 +154,7 @@ namespace Cysaren.Utils.Forms
             if (m_CurrentStep != null)
             {
                 m_CurrentStep.PropertyChanged -= OnStepPropertyChanged;
+                m_CurrentStep.Validated -= OnStepValidated;
                 IRequireReturnKey lOld = m_CurrentStep as IRequireReturnKey;
                 if (lOld != null)
                 {
@@ -169,6 +170,7 @@ namespace Cysaren.Utils.Forms
                 pStep.Dock = DockStyle.Fill;
                 m_PanelStep.Controls.Add(pStep);
                 pStep.PropertyChanged += OnStepPropertyChanged;
+                pStep.Validated += OnStepValidated;
                 IRequireReturnKey lNew = pStep as IRequireReturnKey;
                 if (lNew != null)
                 {
@@ -260,6 +262,14 @@ namespace Cysaren.Utils.Forms
                 m_LabelTitle.Text = m_CurrentStep.Title;
                 m_LabelSubTitle.Text = m_CurrentStep.SubTitle;
             }
+            UpdateButtons();
+        }
+
+        /// <summary>
+        /// Steps that check their input on a key or on leaving a field raise Validated (OnValidated).
+        /// </summary>
+        private void OnStepValidated(object pSender, EventArgs pArgs)
+        {
             UpdateButtons();
         }
 
