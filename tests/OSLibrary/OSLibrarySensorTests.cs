@@ -246,5 +246,24 @@ namespace Cysaren.Tests.OSLibrary
                 vModem.Stop();
             }
         }
+
+        [Fact]
+        public void CreditQueryReadsTheCreditFromTheNetworksAnswer()
+        {
+            var vModem = new TcpListener(IPAddress.Loopback, 0);
+            FakeModem(vModem, x => x.StartsWith("at+cusd") ? "\r\nOK\r\n\r\n+CUSD: 0,\"Guthaben 12,50 EUR\",15\r\n" : "\r\nOK\r\n", new StringBuilder());
+            var vGsm = new GsmCommImpl();
+            try
+            {
+                Assert.True(vGsm.Connect(new GsmDevice(7, Cysaren.Net.BaudRates.CBR_460800) { Timeout = 2000 }));
+
+                Assert.Equal(12.50m, vGsm.GetCredit());
+            }
+            finally
+            {
+                vGsm.Disconnect();
+                vModem.Stop();
+            }
+        }
     }
 }

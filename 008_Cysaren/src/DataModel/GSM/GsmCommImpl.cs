@@ -14,7 +14,7 @@ namespace Cysaren.DataModel.GSM {
 
 		static GsmCommImpl() {
 			cErrorResponseRegex   = new Regex(@"\+CME ERROR:", RegexOptions.Compiled);
-			cUssdResponseRegex    = new Regex(@"^\+CUSD:\s+(?<status>\d+)\s*,\s*(,(""(?<content>.*?)"")|,)?(\s*,\s*(?<DCS>\d+))?", RegexOptions.ExplicitCapture | RegexOptions.Compiled);
+			cUssdResponseRegex    = new Regex(@"^\+CUSD:\s+(?<status>\d+)(,(""(?<content>.*?)"")|,)?(\s*,\s*(?<DCS>\d+))?", RegexOptions.ExplicitCapture | RegexOptions.Compiled);
 			cCreditExtractRegex   = new Regex(@"(?<number>\d+)([.,](?<decimal>\d+))?", RegexOptions.ExplicitCapture | RegexOptions.Compiled);
 		}
 
