@@ -57,7 +57,7 @@ namespace Cysaren.Utils.Forms
             m_PanelHeader = new Panel();
             m_PanelHeader.BackColor = Color.White;
             m_PanelHeader.Dock = DockStyle.Top;
-            m_PanelHeader.Height = 60;
+            m_PanelHeader.Size = new Size(484, 60);
             m_PanelHeader.Name = "panelHeader";
             m_PanelHeader.Controls.Add(m_LabelSubTitle);
             m_PanelHeader.Controls.Add(m_LabelTitle);
