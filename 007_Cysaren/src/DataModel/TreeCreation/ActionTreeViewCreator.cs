@@ -193,8 +193,8 @@ namespace Cysaren.DataModel.TreeCreation
           snmpData.Accessibility = pList[i].Accessibility;
           snmpData.Oid = TreeUtils.GetParentOid(oid);
           lastData = new ActionNodeData<T>(snmpData, TreeNodeType.Folder);
+          pCreator.SetData(lastData);
         }
-        pCreator.InitTree(data, lastData);
         LastTickCount = Environment.TickCount;
         if (!string.IsNullOrEmpty(pList[i].Oid))
         {
@@ -207,32 +207,16 @@ namespace Cysaren.DataModel.TreeCreation
             UpdateProgress(TreeUtils.CalculatePercent(i, Response.Count), Cysaren.ServerSentinel.NetworkLibrary.Properties.Resources.CreateTree);
             LastTickCount = Environment.TickCount;
           }
-          switch (pCreator.KindOfNewNode(data, lastData))
+          // up from the last node to the nearest one above this OID (a new root above the top), then down to the OID
+          while (pCreator.KindOfNewNode(data, lastData) != Cysaren.DataModel.Snmp.NodeType.Child)
           {
-            case Cysaren.DataModel.Snmp.NodeType.Sibling:
-            case Cysaren.DataModel.Snmp.NodeType.Child:
-              data = CreateData<T>(oid, pList[i].Accessibility, TreeNodeType.Data, pList[i].Description,
-              pList[i].Value, pList[i].Name, pList[i].DataType);
-              AddLowerNode<T>(ref pCreator, data, ref lastData);
-              oid = pList[i].Oid;
-              break;
-            case Cysaren.DataModel.Snmp.NodeType.Parent:
-              string parentOid = TreeUtils.GetParentOid(oid);
-              data = CreateData<T>(parentOid, pList[i].Accessibility, pList[i].Name, pList[i].DataType);
-              pCreator.AddParentNode(lastData);
-              if (pCreator.IsParentChanged())
-              {
-                lastData = CreateData<T>(data.Oid.Substring(0, data.Oid.Length)
-                  , pList[i].Accessibility, pList[i].Name, pList[i].DataType);
-                i--;
-              }
-              else
-              {
-                   lastData = CreateData<T>(TreeUtils.GetParentOid(lastData.Oid),pList[i].Accessibility, pList[i].Name, pList[i].DataType);
-                data = CreateData<T>(lastData.Oid.Substring(0, lastData.Oid.Length - 2), pList[i].Accessibility, pList[i].Name, pList[i].DataType);
-              }
-              break;
+            if (!pCreator.SelectParent())
+              pCreator.AddRootNodeAtCurrentPosition();
+            lastData = CreateData<T>(TreeUtils.GetParentOid(lastData.Oid), pList[i].Accessibility, pList[i].Name, pList[i].DataType);
           }
+          data = CreateData<T>(oid, pList[i].Accessibility, TreeNodeType.Data, pList[i].Description,
+          pList[i].Value, pList[i].Name, pList[i].DataType);
+          AddLowerNode<T>(ref pCreator, data, ref lastData);
         }
       }
       pCreator.SelectRoot();
