@@ -58,7 +58,7 @@ namespace Cysaren.DataModel.Actions.Snmp.Controls
             this.tableLayoutPanelMain.Controls.Add(this.panelOid, 0, 0);
             this.tableLayoutPanelMain.Controls.Add(this.panelNewValue, 4, 1);
             this.tableLayoutPanelMain.Controls.Add(this.panelCurrentValue, 0, 1);
-            this.tableLayoutPanelMain.Controls.Add(this.buttonOK, 2, 3);
+            this.tableLayoutPanelMain.Controls.Add(this.buttonOK, 3, 3);
             this.tableLayoutPanelMain.Controls.Add(this.buttonNext, 8, 3);
             this.tableLayoutPanelMain.Controls.Add(this.buttonRemove, 1, 3);
             this.tableLayoutPanelMain.Controls.Add(this.buttonPrev, 0, 3);
