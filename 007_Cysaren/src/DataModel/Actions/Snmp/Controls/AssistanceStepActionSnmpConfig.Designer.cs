@@ -133,7 +133,6 @@ namespace Cysaren.DataModel.Actions.Snmp.Controls
             this.netComputerComboBoxHost.Name = "netComputerComboBoxHost";
             this.netComputerComboBoxHost.Size = new System.Drawing.Size(130, 21);
             this.netComputerComboBoxHost.TabIndex = 1;
-            this.netComputerComboBoxHost.TextChanged += new System.EventHandler(this.OnUserChangeThroughUI);
             // 
             // panelPort
             // 
@@ -331,7 +330,6 @@ namespace Cysaren.DataModel.Actions.Snmp.Controls
             this.textBoxCommunity.Name = "textBoxCommunity";
             this.textBoxCommunity.Size = new System.Drawing.Size(266, 20);
             this.textBoxCommunity.TabIndex = 0;
-            this.textBoxCommunity.TextChanged += new System.EventHandler(this.OnUserChangeThroughUI);
             // 
             // labelCommunity
             // 

@@ -165,6 +165,8 @@ namespace Cysaren.DataModel.Actions.Snmp.Controls
             : this()
         {
             AssistanceParent = pForm;
+            netComputerComboBoxHost.TextChanged += OnUserChangeThroughUI;
+            textBoxCommunity.TextChanged += OnUserChangeThroughUI;
         }
 
         /// <summary>
