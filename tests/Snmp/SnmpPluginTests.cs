@@ -189,6 +189,55 @@ namespace Cysaren.Tests.Snmp
         }
 
         [Fact]
+        public void AssistantOidOverviewShowsTheWholeWalkAndAddsTheCheckedOid()
+        {
+            // community "system" of snmpd.sh sees the system group only: a short walk
+            ActionSnmp lAction = new ActionSnmp { IP = cAgent, Port = cPort, Community = "system", SnmpVersion = SnmpVersion.v2 };
+            using (var lForm = lAction.AssistanceForm)
+            {
+                lForm.SnmpConfig.EditObject = lAction;
+                Assert.True(lForm.SnmpConfig.OnNextStep()); // Next on the first step, as the assistant goes on
+                var lStep = lForm.OidOverview;
+                lStep.CreateControl(); // loaded as the assistant shows it: walks the agent, then builds the tree
+                var lTree = (System.Windows.Forms.TreeView)lStep.Controls["treeViewOid"];
+                for (int i = 0; i < 400 && (lTree.Nodes.Count == 0 || lAction.SuppressClickEvent); i++)
+                {
+                    System.Windows.Forms.Application.DoEvents();
+                    System.Threading.Thread.Sleep(50);
+                }
+                var lNodes = new List<System.Windows.Forms.TreeNode>();
+                Action<System.Windows.Forms.TreeNodeCollection> lCollect = null;
+                lCollect = pNodes => { foreach (System.Windows.Forms.TreeNode lNode in pNodes) { lNodes.Add(lNode); lCollect(lNode.Nodes); } };
+                lCollect(lTree.Nodes);
+                Func<string, System.Windows.Forms.TreeNode> lFind = pOid => lNodes.SingleOrDefault(n => ((Cysaren.DataModel.TreeCreation.SnmpActionTreeData)n.Tag).Oid == pOid);
+                Assert.NotNull(lFind("1.3.6.1.2.1.1.1.0"));
+                Assert.NotNull(lFind("1.3.6.1.2.1.1.9.1.3.1"));
+                Assert.Same(lFind("1.3.6.1.2.1.1"), lFind(cSysLocation).Parent.Parent);
+                lFind(cSysName).Checked = true;
+                Assert.Equal(cSysName, lAction.ActionOIDList.Single().Oid);
+            }
+        }
+
+        [Fact]
+        public void WakeOnLanAssistantWritesTheMacAddressAndPortBack()
+        {
+            using (var lForm = new Cysaren.ServerSentinel.NetworkLibrary.Actions.Controls.AssistanceFormWoLAction())
+            {
+                var lStep = lForm.AssistanceSteps[0];
+                WolAction lAction = new WolAction { MacAddress = "00-11-22-33-44-55", Port = 9 };
+                lStep.EditObject = lAction;
+                Assert.True(lStep.ValidToGoOn);
+                lStep.Controls["textBoxMacAddress"].Text = "0a-1b-2c-3d-4e";
+                Assert.False(lStep.ValidToGoOn);
+                lStep.Controls["textBoxMacAddress"].Text = "0a-1b-2c-3d-4e-5f";
+                ((System.Windows.Forms.NumericUpDown)lStep.Controls["numericUpDownPort"]).Value = 40000;
+                lStep.ApplySettings(lAction);
+                Assert.Equal("0A-1B-2C-3D-4E-5F", lAction.MacAddress);
+                Assert.Equal(40000, lAction.Port);
+            }
+        }
+
+        [Fact]
         public void AssistantConfigStepTakesTheHostOfTheAction()
         {
             using (var lStep = new Cysaren.DataModel.Actions.Snmp.Controls.AssistanceStepActionSnmpConfig())

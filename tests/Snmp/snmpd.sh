@@ -1,7 +1,8 @@
 #!/bin/sh
 # Local SNMP agent for the SNMP plug-in tests (007) on 127.0.0.1:16161: Debian's snmpd with its own
-# configuration, community "public" read-only and "private" read-write; sysName is left to the agent
-# so it can be set, sysLocation is "sentinel lab".
+# configuration, community "public" read-only and "private" read-write, "system" read-write on the
+# system group only (a short walk); sysName is left to the agent so it can be set, sysLocation is
+# "sentinel lab".
 # usage: snmpd.sh start|stop [DIR]   (DIR defaults to /tmp/sentinel-snmp; needs snmpd, and snmp for
 # snmptrap in the trap test)
 set -e
@@ -22,6 +23,7 @@ cat > "$DIR/snmpd.conf" <<CONF
 agentAddress udp:127.0.0.1:16161
 rocommunity public 127.0.0.1
 rwcommunity private 127.0.0.1
+rwcommunity system 127.0.0.1 .1.3.6.1.2.1.1
 sysLocation sentinel lab
 sysServices 72
 CONF
