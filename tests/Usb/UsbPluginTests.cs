@@ -184,5 +184,42 @@ namespace Cysaren.Tests.Usb
                 Settings.Service.General.SignalLightNotification = false;
             }
         }
+
+        [Fact]
+        public void SwitchableSocketAssistantShowsTheActionAndWritesTheChoiceBack()
+        {
+            using (var vForm = new Cysaren.ServerSentinel.UsbLibrary.ActionControls.AssistanceFormSwitchableSocket())
+            {
+                var vStep = vForm.AssistanceSteps[0];
+                var vAction = new ActionSwitchableSocket { SerialNumber = 2004, AdvancedState = SwitchPowerOperations.Off, InterruptDelay = 3 };
+                vStep.EditObject = vAction;
+                Assert.Equal(2004, ((ComboBoxClewareDevices)vStep.Controls.Find("comboBoxClewareDevices", true)[0]).SelectedDevice.SerialNumber);
+                Assert.True(((System.Windows.Forms.RadioButton)vStep.Controls.Find("radioButtonOff", true)[0]).Checked);
+                ((System.Windows.Forms.RadioButton)vStep.Controls.Find("radioButtonInterrupt", true)[0]).Checked = true;
+                vAction.SerialNumber = 0;
+                vStep.ApplySettings(vAction);
+                Assert.Equal(2004, vAction.SerialNumber);
+                Assert.Equal(SwitchPowerOperations.Interrupt, vAction.AdvancedState);
+                Assert.Equal(3, vAction.InterruptDelay);
+            }
+        }
+
+        [Fact]
+        public void SignalLightAssistantShowsTheActionAndWritesTheChoiceBack()
+        {
+            using (var vForm = new Cysaren.ServerSentinel.UsbLibrary.ActionControls.AssistanceFormSignalLight())
+            {
+                var vStep = vForm.AssistanceSteps[0];
+                var vAction = new ActionSignalLight { SerialNumber = 2006, SetStatus = AmpelStates.Red };
+                vStep.EditObject = vAction;
+                var vStatus = (System.Windows.Forms.ComboBox)vStep.Controls.Find("comboBoxStatus", true)[0];
+                Assert.StartsWith("Red", vStatus.Text);
+                vStatus.SelectedIndex = 0;
+                vAction.SerialNumber = 0;
+                vStep.ApplySettings(vAction);
+                Assert.Equal(2006, vAction.SerialNumber);
+                Assert.Equal(AmpelStates.Yellow, vAction.SetStatus);
+            }
+        }
     }
 }
