@@ -104,7 +104,7 @@ namespace Cysaren.ServerSentinel.GUI.Controls.ChartView
                             }
 
                             double lPropertyValueAsDouble = 0;
-                            if (double.TryParse(lObjProperty.GetValue(lSensorDataObj, null).ToString(), out lPropertyValueAsDouble))
+                            if (double.TryParse(Convert.ToString(lObjProperty.GetValue(lSensorDataObj, null)), out lPropertyValueAsDouble))
                             {
                                 if (ChartViewHelper.UnitFormatterDictionary[lProperty].MaxValue < lPropertyValueAsDouble)
                                 {
@@ -120,7 +120,7 @@ namespace Cysaren.ServerSentinel.GUI.Controls.ChartView
                             }
 
                             double lPropertyValueAsDouble = 0;
-                            if (double.TryParse(lProperty.GetValue(lSensorDataObj, null).ToString(), out lPropertyValueAsDouble))
+                            if (double.TryParse(Convert.ToString(lProperty.GetValue(lSensorDataObj, null)), out lPropertyValueAsDouble))
                             {
                                 if (ChartViewHelper.UnitFormatterDictionary[lProperty].MaxValue < lPropertyValueAsDouble)
                                 {
@@ -140,7 +140,7 @@ namespace Cysaren.ServerSentinel.GUI.Controls.ChartView
                         }
 
                         double lPropertyValueAsDouble = 0;
-                        if (double.TryParse(lObjProperty.GetValue(lSensorDataObj, null).ToString(), out lPropertyValueAsDouble))
+                        if (double.TryParse(Convert.ToString(lObjProperty.GetValue(lSensorDataObj, null)), out lPropertyValueAsDouble))
                         {
                             if (ChartViewHelper.UnitFormatterDictionary[lProperty].MaxValue < lPropertyValueAsDouble)
                             {

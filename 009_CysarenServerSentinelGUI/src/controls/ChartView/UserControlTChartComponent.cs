@@ -497,7 +497,7 @@ namespace Cysaren.ServerSentinel.GUI.Controls.ChartView
 
                 Type dataType;
                 if (SensorDataCollection.Count > 0)
-                    dataType = SensorDataCollection[0].GetType();
+                    dataType = NHibernate.Proxy.NHibernateProxyHelper.GuessClass(SensorDataCollection[0]);
                 else
                     dataType = m_CurrentSensor.CreateSensorData().GetType();
                 m_ChartContentFactory = SensorDataChartContentFactoryTChart.GetSensorDataListViewItemFactory(dataType);
