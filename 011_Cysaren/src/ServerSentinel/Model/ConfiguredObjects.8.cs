@@ -67,6 +67,8 @@ namespace Cysaren.ServerSentinel.Model
                             pSensorDataList.Add(lSensorData);
                         }
 
+                        // The lists show the check's exception message after the session is closed.
+                        NHibernateUtil.Initialize(lSensorData.CheckExceptionMessage);
                         pSession.Evict(lSensorData);
                     }
                 }
