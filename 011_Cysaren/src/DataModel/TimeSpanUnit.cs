@@ -5,9 +5,9 @@ namespace Cysaren.DataModel
     /// </summary>
     public enum TimeSpanUnit
     {
-        Days,
-        Hours,
-        Minutes,
         Seconds,
+        Minutes,
+        Hours,
+        Days,
     }
 }
