@@ -140,8 +140,8 @@ namespace Cysaren.ServerSentinel.GUI
         {
             base.OnShown(pArgs);
             split.SplitterDistance = ClientSize.Width / 2;
-            sensorTreeView.InitializeView();
             DefaultConfiguration.CreateDefaultConfiguration();
+            sensorTreeView.InitializeView();
         }
 
         private void OnApplicationStatusMessageChanged(object pSender, ApplicationStatusEventArgs pArgs)
