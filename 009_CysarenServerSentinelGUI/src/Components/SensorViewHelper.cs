@@ -1036,7 +1036,12 @@ namespace Cysaren.ServerSentinel.GUI.components
 				throw new ArgumentNullException( System.Reflection.MethodBase.GetCurrentMethod().GetParameters()[ 0 ].Name );
 			}
 			Sensor lNewSensor = DataOperation.InstantiateType<Sensor>( pSensor.GetType() );
-			pSensor.CopyTo( lNewSensor );
+			// The copy takes the conditions and their actions: load them, as the check does.
+			using ( ISession lSession = WatchConfig.Instance.SessionFactory.OpenSession() )
+			{
+				lSession.Refresh( pSensor );
+				pSensor.CopyTo( lNewSensor );
+			}
 			lNewSensor.CleanUp();
 			m_View = pView;
 			Int32 lCounter = 0;
