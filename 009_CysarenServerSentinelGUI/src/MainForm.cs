@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using System.Windows.Threading;
 using Cysaren.DataModel;
@@ -18,6 +19,8 @@ using Cysaren.ServerSentinel.GUI.HelperForms;
 using Cysaren.ServerSentinel.GUI.Properties;
 using Cysaren.ServerSentinel.GUI.UserControls;
 using Cysaren.ServerSentinel.Model;
+using NHibernate;
+using NHibernate.Linq;
 
 namespace Cysaren.ServerSentinel.GUI
 {
@@ -110,8 +113,8 @@ namespace Cysaren.ServerSentinel.GUI
             MenuStrip menu = new MenuStrip();
 
             ToolStripMenuItem file = new ToolStripMenuItem("&File");
-            file.DropDownItems.Add("Export all sensors...", null, (pSender, pArgs) => Exporter.ExportSensors(false, ConfiguredObjects.Instance.Sensors, sensorTreeView.SelectedObjects));
-            file.DropDownItems.Add("Export selected sensors...", null, (pSender, pArgs) => Exporter.ExportSensors(true, ConfiguredObjects.Instance.Sensors, sensorTreeView.SelectedObjects));
+            file.DropDownItems.Add("Export all sensors...", null, (pSender, pArgs) => ExportSensors(false));
+            file.DropDownItems.Add("Export selected sensors...", null, (pSender, pArgs) => ExportSensors(true));
             file.DropDownItems.Add("Import sensors...", null, (pSender, pArgs) => Exporter.ImportSensors());
             file.DropDownItems.Add(new ToolStripSeparator());
             file.DropDownItems.Add("Add plug-in library...", null, (pSender, pArgs) => AddPluginLibrary());
@@ -187,6 +190,17 @@ namespace Cysaren.ServerSentinel.GUI
                 return;
             if (pSensor.Configure(sensorTreeView) == DialogResult.OK)
                 sensorTreeView.UpdateListView();
+        }
+
+        private void ExportSensors(bool pSelectedOnly)
+        {
+            // The export writes the sensors with their conditions and actions, which load while this session is open.
+            using (ISession lSession = WatchConfig.Instance.SessionFactory.OpenSession())
+            {
+                foreach (object lSelected in sensorTreeView.SelectedObjects)
+                    lSession.Refresh(lSelected);
+                Exporter.ExportSensors(pSelectedOnly, lSession.Query<Sensor>().ToList(), sensorTreeView.SelectedObjects);
+            }
         }
 
         private void AddPluginLibrary()
