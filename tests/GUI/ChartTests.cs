@@ -1,0 +1,79 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using System.Windows.Threading;
+using Cysaren.DataModel;
+using Cysaren.Forms;
+using Cysaren.ServerSentinel.Core.Sensors;
+using Cysaren.ServerSentinel.GUI.controls.Condition;
+using Cysaren.ServerSentinel.GUI.Controls.ChartView;
+using Cysaren.ServerSentinel.Model;
+using Cysaren.Tests.Core;
+using NHibernate;
+using Steema.TeeChart;
+using Xunit;
+
+namespace Cysaren.Tests.GUI
+{
+    [Collection("WinForms")]
+    public class ChartTests : IClassFixture<CoreDatabaseFixture>
+    {
+        private readonly CoreDatabaseFixture m_Fixture;
+
+        public ChartTests(CoreDatabaseFixture pFixture)
+        {
+            m_Fixture = pFixture;
+        }
+
+        [Fact]
+        public void ChartOfLoadedFileSensorDataHasALinePerNumber()
+        {
+            // File sensor data have a lazily loaded content: NHibernate loads them as a subclass of its own.
+            var lSensor = new FileSensor { Name = "chart" };
+            var lFirst = (FileSensorData)lSensor.SensorData;
+            lFirst.Size = 100;
+            lFirst.CheckTime = DateTime.Now.AddMinutes(-1);
+            lSensor.SensorData = null;
+            var lLast = (FileSensorData)lSensor.SensorData;
+            lLast.Size = 200;
+            lLast.CheckTime = DateTime.Now;
+            using (ISession lSession = m_Fixture.Instance.SessionFactory.OpenSession())
+            using (ITransaction lTransaction = lSession.BeginTransaction())
+            {
+                lSession.Save(lSensor);
+                lSession.Save(lFirst);
+                lSession.Save(lLast);
+                lTransaction.Commit();
+            }
+
+            ConfiguredObjects.InstanceSetup(Dispatcher.CurrentDispatcher);
+            ConfiguredObjects.Instance.SuppresChangeEvent = true;
+            ConfiguredObjects.Instance.Sensors.Add(lSensor);
+            ConfiguredObjects.Instance.SensorDataFilter = lSensor;
+            using (ISession lSession = m_Fixture.Instance.SessionFactory.OpenSession())
+                foreach (SensorData lData in lSession.Query<SensorData>().Where(x => x.DataOrigin == lSensor).OrderBy(x => x.CheckTime))
+                    ConfiguredObjects.Instance.SensorDataCollection.Add(lData);
+
+            using (var vForm = new Form())
+            {
+                var vChart = new UserControlTChartComponent { Dock = DockStyle.Fill };
+                vForm.Controls.Add(vChart);
+                vForm.Shown += (s, e) => { vChart.RefreshChartView(null, null, 1000); vForm.Close(); };
+                vForm.ShowDialog();
+
+                Assert.Contains(MainWindowTests.Find<TChart>(vChart).Series.Cast<Steema.TeeChart.Styles.Series>(), x => x.Title.StartsWith("Size", StringComparison.Ordinal));
+            }
+        }
+
+        [Fact]
+        public void TimeInputOfTheDataFilterShowsTheUnitOfItsValue()
+        {
+            using (var vInput = new DateTimeInput())
+            {
+                vInput.Text = TimeSpan.FromMinutes(5).Ticks.ToString();
+                Assert.Equal(TimeSpanUnit.Minutes, MainWindowTests.Find<EnumComboBox>(vInput).SelectedEnum);
+                Assert.Equal(TimeSpan.FromMinutes(5).Ticks.ToString(), vInput.Value);
+            }
+        }
+    }
+}
