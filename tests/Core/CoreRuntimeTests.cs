@@ -16,24 +16,28 @@ using CoreApplicationSettings = Cysaren.ServerSentinel.Core.Configuration.Applic
 namespace Cysaren.Tests.Core
 {
     /// <summary>
-    /// Brings the runtime up on a fresh SQLite database (configuration saved where WatchConfig reads it). WatchConfig is
-    /// one per process: test classes using this fixture run one after the other.
+    /// Brings the runtime up on a fresh SQLite database, or the given configuration (saved where WatchConfig reads it).
+    /// WatchConfig is one per process: test classes using this fixture run one after the other.
     /// </summary>
-    public sealed class CoreDatabaseFixture : IDisposable
+    public class CoreDatabaseFixture : IDisposable
     {
         private static readonly System.Threading.SemaphoreSlim sm_OneAtATime = new System.Threading.SemaphoreSlim(1);
 
         private readonly string m_ConfigFile;
         private readonly string m_SavedConfig;
 
-        public CoreDatabaseFixture()
+        public CoreDatabaseFixture() : this(null)
+        {
+        }
+
+        protected CoreDatabaseFixture(DataModel.DbSettings.Configuration pConfiguration)
         {
             sm_OneAtATime.Wait();
             try
             {
                 m_ConfigFile = Path.Combine(NHibernateUtils.ConfigurationPath, "hibernate.cfg.xml");
                 m_SavedConfig = File.Exists(m_ConfigFile) ? File.ReadAllText(m_ConfigFile) : null;
-                BringUp();
+                BringUp(pConfiguration);
             }
             catch
             {
@@ -42,7 +46,7 @@ namespace Cysaren.Tests.Core
             }
         }
 
-        private void BringUp()
+        private void BringUp(DataModel.DbSettings.Configuration pConfiguration)
         {
             Directory = Path.Combine(Path.GetTempPath(), "CoreRuntimeTests-" + Guid.NewGuid().ToString("N"));
             System.IO.Directory.CreateDirectory(Directory);
@@ -53,7 +57,7 @@ namespace Cysaren.Tests.Core
                 foreach (string lFile in System.IO.Directory.GetFiles(lMappings, "ServerSentinelCore_*"))
                     File.Delete(lFile);
 
-            ConfigurationFactory.Save(m_ConfigFile, new ConfigurationSQLite { Filename = Path.Combine(Directory, "sentinel.db") });
+            ConfigurationFactory.Save(m_ConfigFile, pConfiguration ?? new ConfigurationSQLite { Filename = Path.Combine(Directory, "sentinel.db") });
 
             WatchConfig.WatchConfigTestEnvironment = true;
             Instance = WatchConfig.CreateInstance(null, SchemaOperation.Create, 1, false);
@@ -63,7 +67,7 @@ namespace Cysaren.Tests.Core
 
         public WatchConfig Instance { get; private set; }
 
-        public void Dispose()
+        public virtual void Dispose()
         {
             try
             {

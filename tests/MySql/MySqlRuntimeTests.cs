@@ -1,0 +1,141 @@
+/*
+ * The runtime on the MySQL configuration (011 ConfigurationMySQL) against Debian's MariaDB on 127.0.0.1:13306
+ * (tests/MySql/mariadb.sh): schema, a sensor with condition and action, a check's stored data.
+ */
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using System.Threading;
+using Cysaren.DataModel.Conditions;
+using Cysaren.DataModel.DbSettings;
+using Cysaren.DataModel.Service;
+using Cysaren.ServerSentinel.Core;
+using Cysaren.ServerSentinel.Core.Actions;
+using Cysaren.ServerSentinel.Core.Sensors;
+using Cysaren.ServerSentinel.SystemService;
+using Cysaren.ServerSentinel.UsbLibrary.Sensors;
+using Cysaren.Tests.Core;
+using NHibernate;
+using Xunit;
+
+namespace Cysaren.Tests.MySql
+{
+    /// <summary>
+    /// The runtime brought up on the MariaDB of mariadb.sh, started for these tests and stopped after them, with a
+    /// plug-in library in its plug-in folder as the service has (its tables are added to the existing schema).
+    /// </summary>
+    public sealed class MariaDbFixture : CoreDatabaseFixture
+    {
+        private static readonly string sm_Dir = Path.Combine(Path.GetTempPath(), "sentinel-mariadb-tests");
+        private static readonly string sm_Library = Path.Combine(Globals.TestDirectory, Path.GetFileName(typeof(ContactSensor).Assembly.Location));
+
+        public MariaDbFixture() : base(Start())
+        {
+        }
+
+        private static ConfigurationMySQL Start()
+        {
+            File.Copy(typeof(ContactSensor).Assembly.Location, sm_Library, true);
+            Run("start");
+            return new ConfigurationMySQL { Server = "127.0.0.1", ServerPort = "13306", Database = "sentinel", Username = "sentinel", Password = "secret" };
+        }
+
+        private static void Run(string pCommand, [CallerFilePath] string pPath = null)
+        {
+            string lScript = Path.Combine(Path.GetDirectoryName(pPath), "mariadb.sh");
+            using (Process lProcess = Process.Start(new ProcessStartInfo("sh", "\"" + lScript + "\" " + pCommand + " \"" + sm_Dir + "\"") { UseShellExecute = false }))
+            {
+                lProcess.WaitForExit();
+                Assert.Equal(0, lProcess.ExitCode);
+            }
+        }
+
+        public override void Dispose()
+        {
+            try
+            {
+                base.Dispose();
+            }
+            finally
+            {
+                File.Delete(sm_Library);
+                Run("stop");
+            }
+        }
+    }
+
+    public class MySqlRuntimeTests : IClassFixture<MariaDbFixture>
+    {
+        private readonly MariaDbFixture m_Fixture;
+
+        public MySqlRuntimeTests(MariaDbFixture pFixture)
+        {
+            m_Fixture = pFixture;
+        }
+
+        private T Save<T>(T pObject)
+        {
+            using (ISession lSession = m_Fixture.Instance.SessionFactory.OpenSession())
+            using (ITransaction lTransaction = lSession.BeginTransaction())
+            {
+                lSession.Save(pObject);
+                lTransaction.Commit();
+            }
+            return pObject;
+        }
+
+        private FileSensor SaveFileSensor(string pScanPath, string pActionFile)
+        {
+            var lAction = Save(new ActionWriteToFile { Name = "write", FilePath = pActionFile, Active = true });
+            var lCondition = new ConditionRelation { Name = "bigger than 3 bytes", PropertyName = "Size", Operator = ConditionOperator.GREATER, Value = "3", Active = true };
+            lCondition.AssociatedActions.Add(lAction);
+            Save(lCondition);
+            var lSensor = new FileSensor { Name = "file", ScanPath = pScanPath, Active = true };
+            lSensor.Rules.Add(lCondition);
+            return Save(lSensor);
+        }
+
+        [Fact]
+        public void CreateInstance_MySQL_SchemaIsCreatedAndASensorWithConditionAndActionLoadsBack()
+        {
+            Assert.IsType<ConfigurationMySQL>(m_Fixture.Instance.HibernateConfigurator);
+            long lId = SaveFileSensor("/tmp", "/tmp/out.txt").Id;
+
+            using (ISession lSession = m_Fixture.Instance.SessionFactory.OpenSession())
+            {
+                Sensor lSensor = lSession.Get<Sensor>(lId);
+                Assert.Equal("/tmp", Assert.IsType<FileSensor>(lSensor).ScanPath);
+                Condition lCondition = Assert.Single(lSensor.Rules);
+                Assert.Equal(ConditionOperator.GREATER, ((ConditionRelation)lSession.GetSessionImplementation().PersistenceContext.Unproxy(lCondition)).Operator);
+                Assert.Equal("/tmp/out.txt", Assert.IsType<ActionWriteToFile>(Assert.Single(lCondition.AssociatedActions)).FilePath);
+            }
+        }
+
+        [Fact]
+        public void CheckOfADueSensor_RunsItsActionAndStoresItsData()
+        {
+            string lWatched = Path.Combine(m_Fixture.Directory, "watched.txt");
+            string lActionFile = Path.Combine(m_Fixture.Directory, "action.txt");
+            File.WriteAllText(lWatched, "hello world");
+            long lId = SaveFileSensor(lWatched, lActionFile).Id;
+            Program.StoreSensorData(m_Fixture.Instance);
+
+            var lHeld = new Dictionary<long, Sensor>();
+            Program.Reload(lHeld, WatchConfig.GetAllSensors());
+            Assert.True(Program.SpawnIfDue(lHeld[lId]));
+
+            IList<object[]> lRows = null;
+            for (int i = 0; i < 200 && (lRows == null || lRows.Count == 0); i++, Thread.Sleep(100))
+                using (ISession lSession = m_Fixture.Instance.SessionFactory.OpenSession())
+                    lRows = lSession.CreateSQLQuery("select Size, StatusFlag from FileSensorData where DataOrigin = :id")
+                        .SetParameter("id", lId).List<object[]>();
+            object[] lRow = Assert.Single(lRows);
+            Assert.Equal(11L, Convert.ToInt64(lRow[0]));
+            Assert.Equal("OK", lRow[1]);
+            Assert.True(File.Exists(lActionFile));
+        }
+    }
+}
