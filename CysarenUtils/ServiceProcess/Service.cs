@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel;
 using System.Linq;
 using System.ServiceProcess;
 
@@ -32,7 +31,7 @@ namespace Cysaren.ServiceProcess
                 var vServices = string.IsNullOrEmpty(pMachineName) || pMachineName == "." ? ServiceController.GetServices() : ServiceController.GetServices(pMachineName);
                 return vServices.Any(s => string.Equals(s.ServiceName, pServiceName, StringComparison.OrdinalIgnoreCase));
             }
-            catch (Exception e) when (IsNoServiceManager(e))
+            catch (InvalidOperationException)
             {
                 return false;
             }
@@ -50,7 +49,7 @@ namespace Cysaren.ServiceProcess
                 using (var vController = Open(pServiceName, pMachineName))
                     return vController.Status;
             }
-            catch (Exception e) when (IsNoServiceManager(e))
+            catch (InvalidOperationException)
             {
                 return ServiceControllerStatus.Stopped;
             }
@@ -86,44 +85,30 @@ namespace Cysaren.ServiceProcess
 
         private static bool ChangeStatus(string pServiceName, string pMachineName, ServiceControllerStatus pStatus, int pTimeout)
         {
-            try
+            using (var vController = Open(pServiceName, pMachineName))
             {
-                using (var vController = Open(pServiceName, pMachineName))
+                if (vController.Status == pStatus)
+                    return true;
+                switch (pStatus)
                 {
-                    if (vController.Status == pStatus)
-                        return true;
-                    switch (pStatus)
-                    {
-                        case ServiceControllerStatus.Running:
-                            if (vController.Status == ServiceControllerStatus.Paused)
-                                vController.Continue();
-                            else
-                                vController.Start();
-                            break;
-                        case ServiceControllerStatus.Stopped:
-                            vController.Stop();
-                            break;
-                        case ServiceControllerStatus.Paused:
-                            vController.Pause();
-                            break;
-                        default:
-                            throw new ArgumentOutOfRangeException("pStatus");
-                    }
-                    vController.WaitForStatus(pStatus, TimeSpan.FromMilliseconds(pTimeout > 0 ? pTimeout : cDefaultTimeout));
-                    return vController.Status == pStatus;
+                    case ServiceControllerStatus.Running:
+                        if (vController.Status == ServiceControllerStatus.Paused)
+                            vController.Continue();
+                        else
+                            vController.Start();
+                        break;
+                    case ServiceControllerStatus.Stopped:
+                        vController.Stop();
+                        break;
+                    case ServiceControllerStatus.Paused:
+                        vController.Pause();
+                        break;
+                    default:
+                        throw new ArgumentOutOfRangeException("pStatus");
                 }
+                vController.WaitForStatus(pStatus, TimeSpan.FromMilliseconds(pTimeout > 0 ? pTimeout : cDefaultTimeout));
+                return vController.Status == pStatus;
             }
-            catch (Exception e) when (IsNoServiceManager(e))
-            {
-                throw new InvalidOperationException("There is no service control manager on this machine to control " + pServiceName + ".", e);
-            }
-        }
-
-        private static bool IsNoServiceManager(Exception pException)
-        {
-            return pException is PlatformNotSupportedException || pException is NotImplementedException || pException is TypeInitializationException
-                || pException is DllNotFoundException || pException is EntryPointNotFoundException
-                || (pException is InvalidOperationException && Environment.OSVersion.Platform == PlatformID.Unix);
         }
     }
 }
