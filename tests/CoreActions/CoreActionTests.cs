@@ -29,7 +29,7 @@ namespace Cysaren.Tests.CoreActions
     /// the condition's actions execute and each leaves its entry in the action log. The counterparts are local: a program,
     /// a loopback TCP listener, a fake power socket, an HTTP listener, the SMTP server of tests/Mail, the net send stand-in.
     /// </summary>
-    public class CoreActionTests : IClassFixture<CoreDatabaseFixture>
+    public class CoreActionTests : IClassFixture<CoreDatabaseFixture>, IClassFixture<CoreSensors.CoreSensorServers>
     {
         private readonly CoreDatabaseFixture m_Fixture;
 
@@ -313,40 +313,6 @@ namespace Cysaren.Tests.CoreActions
             Assert.Contains("console01 <- " + Dns.GetHostName() + ": " + lRun.Sensor.Description + " needs a look", File.ReadAllText(lSpool));
         }
 
-        /// <summary>Answers every MX query on 127.0.0.1:53 with "localhost" (the mail exchanger of any domain), other queries with no record.</summary>
-        private static UdpClient MailExchangerDns()
-        {
-            var lDns = new UdpClient(new IPEndPoint(IPAddress.Loopback, 53));
-            Task.Run(() =>
-            {
-                try
-                {
-                    while (true)
-                    {
-                        var lFrom = new IPEndPoint(IPAddress.Any, 0);
-                        byte[] lQuery = lDns.Receive(ref lFrom);
-                        int lEnd = 12;
-                        while (lQuery[lEnd] != 0)
-                            lEnd += lQuery[lEnd] + 1;
-                        lEnd += 5;
-                        bool lMx = lQuery[lEnd - 3] == 15;
-                        var lAnswer = new List<byte>(lQuery.Take(2)) { 0x81, 0x80, 0, 1, 0, (byte)(lMx ? 1 : 0), 0, 0, 0, 0 };
-                        lAnswer.AddRange(lQuery.Skip(12).Take(lEnd - 12));
-                        if (lMx)
-                            lAnswer.AddRange(new byte[] { 0xC0, 12, 0, 15, 0, 1, 0, 0, 0, 60, 0, 13, 0, 10, 9 }.Concat(System.Text.Encoding.ASCII.GetBytes("localhost")).Concat(new byte[] { 0 }));
-                        lDns.Send(lAnswer.ToArray(), lAnswer.Count, lFrom);
-                    }
-                }
-                catch (ObjectDisposedException)
-                {
-                }
-                catch (SocketException)
-                {
-                }
-            });
-            return lDns;
-        }
-
         [Fact]
         public void Email_SendsTheRenderedTemplatesThroughTheSmtpServerOrDirectlyToTheMailExchanger()
         {
@@ -360,7 +326,6 @@ namespace Cysaren.Tests.CoreActions
             lPort.Stop();
             string[] lDnsServers = LumiSoft.Net.DNS.Client.Dns_Client.DnsServers;
             using (Process lServer = Process.Start(new ProcessStartInfo("python3", "\"" + Path.Combine(lRoot, "Mail", "smtp_server.py") + "\" --port " + lSmtpPort + " --maildir \"" + lMaildir + "\"") { UseShellExecute = false }))
-            using (UdpClient lDns = MailExchangerDns())
             {
                 try
                 {

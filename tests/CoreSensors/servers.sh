@@ -1,6 +1,7 @@
 #!/bin/sh
 # Local DNS and FTP servers for the core sensor tests (011), on 127.0.0.1 only:
-#   DNS  dnsmasq   127.0.0.1:53     www.test.lan A 127.0.0.1 (the DNS sensor asks port 53 of the addresses it is given)
+#   DNS  dnsmasq   127.0.0.1:53     www.test.lan A 127.0.0.1 (the DNS sensor asks port 53 of the addresses it is given),
+#                                    example.test MX localhost (the e-mail action's direct delivery)
 #   FTP  pyftpdlib 127.0.0.1:12021  user sentinel / secret; file.txt ("42"), sub/a.txt, sub/b.txt
 # usage: servers.sh start|stop [DIR]   (DIR defaults to /tmp/sentinel-core-sensors; needs dnsmasq-base, python3-pyftpdlib)
 set -e
@@ -15,7 +16,7 @@ fi
 mkdir -p "$DIR/ftproot/sub"
 printf 42 > "$DIR/ftproot/file.txt"; printf abc > "$DIR/ftproot/sub/a.txt"; printf defgh > "$DIR/ftproot/sub/b.txt"
 dnsmasq --port=53 --listen-address=127.0.0.1 --bind-interfaces --no-resolv --no-hosts --pid-file="$DIR/dnsmasq.pid" \
-  --local=/test.lan/ --host-record=www.test.lan,127.0.0.1 --log-facility="$DIR/dnsmasq.log" ||
+  --local=/test.lan/ --host-record=www.test.lan,127.0.0.1 --mx-host=example.test,localhost,10 --log-facility="$DIR/dnsmasq.log" ||
   echo "dnsmasq did not start: port 53 taken? (stubs/LumiSoft.Net/test-servers.sh serves the same names)" >&2
 nohup /usr/bin/python3 - "$DIR" > "$DIR/ftp.log" 2>&1 <<'PY' &
 import sys
