@@ -30,19 +30,12 @@ namespace Cysaren.Tests.CoreSensors
 
         public CoreSensorServers()
         {
-            Run("start");
-        }
-
-        private void Run(string pCommand, [CallerFilePath] string pPath = null)
-        {
-            string lScript = Path.Combine(Path.GetDirectoryName(pPath), "servers.sh");
-            using (Process lProcess = Process.Start(new ProcessStartInfo("sh", "\"" + lScript + "\" " + pCommand + " \"" + m_Dir + "\"") { UseShellExecute = false }))
-                lProcess.WaitForExit();
+            ServerScript.Run("servers.sh", "start", m_Dir);
         }
 
         public void Dispose()
         {
-            Run("stop");
+            ServerScript.Run("servers.sh", "stop", m_Dir);
         }
     }
 

@@ -25,18 +25,7 @@ namespace Cysaren.Tests.Mail
             if (Answers(11143) && Answers(11025))
                 return;
             m_Dir = Path.Combine(Path.GetTempPath(), "sentinel-mail-tests");
-            Run("start");
-        }
-
-        // tests/Mail/mailservers.sh, found above the test assembly
-        private void Run(string pCommand)
-        {
-            string vDir = AppDomain.CurrentDomain.BaseDirectory;
-            while (vDir != null && !File.Exists(Path.Combine(vDir, "Mail", "mailservers.sh")))
-                vDir = Path.GetDirectoryName(vDir.TrimEnd(Path.DirectorySeparatorChar));
-            string vScript = Path.Combine(vDir ?? ".", "Mail", "mailservers.sh");
-            using (var vProcess = Process.Start(new ProcessStartInfo("sh", "\"" + vScript + "\" " + pCommand + " \"" + m_Dir + "\"") { UseShellExecute = false }))
-                vProcess.WaitForExit();
+            ServerScript.Run("mailservers.sh", "start", m_Dir);
         }
 
         private static bool Answers(int pPort)
@@ -56,7 +45,7 @@ namespace Cysaren.Tests.Mail
         {
             if (m_Dir == null)
                 return;
-            Run("stop");
+            ServerScript.Run("mailservers.sh", "stop", m_Dir);
         }
     }
 

@@ -39,18 +39,8 @@ namespace Cysaren.Tests.MySql
         private static ConfigurationMySQL Start()
         {
             File.Copy(typeof(ContactSensor).Assembly.Location, sm_Library, true);
-            Run("start");
+            Assert.Equal(0, ServerScript.Run("mariadb.sh", "start", sm_Dir));
             return new ConfigurationMySQL { Server = "127.0.0.1", ServerPort = "13306", Database = "sentinel", Username = "sentinel", Password = "secret" };
-        }
-
-        private static void Run(string pCommand, [CallerFilePath] string pPath = null)
-        {
-            string lScript = Path.Combine(Path.GetDirectoryName(pPath), "mariadb.sh");
-            using (Process lProcess = Process.Start(new ProcessStartInfo("sh", "\"" + lScript + "\" " + pCommand + " \"" + sm_Dir + "\"") { UseShellExecute = false }))
-            {
-                lProcess.WaitForExit();
-                Assert.Equal(0, lProcess.ExitCode);
-            }
         }
 
         public override void Dispose()
@@ -62,7 +52,7 @@ namespace Cysaren.Tests.MySql
             finally
             {
                 File.Delete(sm_Library);
-                Run("stop");
+                Assert.Equal(0, ServerScript.Run("mariadb.sh", "stop", sm_Dir));
             }
         }
     }

@@ -30,19 +30,12 @@ namespace Cysaren.Tests.Snmp
 
         public SnmpAgent()
         {
-            Run("start");
-        }
-
-        private void Run(string pCommand, [CallerFilePath] string pPath = null)
-        {
-            string lScript = Path.Combine(Path.GetDirectoryName(pPath), "snmpd.sh");
-            using (Process lProcess = Process.Start(new ProcessStartInfo("sh", "\"" + lScript + "\" " + pCommand + " \"" + m_Dir + "\"") { UseShellExecute = false }))
-                lProcess.WaitForExit();
+            ServerScript.Run("snmpd.sh", "start", m_Dir);
         }
 
         public void Dispose()
         {
-            Run("stop");
+            ServerScript.Run("snmpd.sh", "stop", m_Dir);
         }
     }
 
