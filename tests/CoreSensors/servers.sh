@@ -17,7 +17,7 @@ mkdir -p "$DIR/ftproot/sub"
 printf 42 > "$DIR/ftproot/file.txt"; printf abc > "$DIR/ftproot/sub/a.txt"; printf defgh > "$DIR/ftproot/sub/b.txt"
 dnsmasq --port=53 --listen-address=127.0.0.1 --bind-interfaces --no-resolv --no-hosts --pid-file="$DIR/dnsmasq.pid" \
   --local=/test.lan/ --host-record=www.test.lan,127.0.0.1 --mx-host=example.test,localhost,10 --log-facility="$DIR/dnsmasq.log" ||
-  echo "dnsmasq did not start: port 53 taken? (stubs/LumiSoft.Net/test-servers.sh serves the same names)" >&2
+  echo "dnsmasq did not start: port 53 taken?" >&2
 nohup /usr/bin/python3 - "$DIR" > "$DIR/ftp.log" 2>&1 <<'PY' &
 import sys
 from pyftpdlib.authorizers import DummyAuthorizer
