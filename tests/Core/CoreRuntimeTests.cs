@@ -67,6 +67,18 @@ namespace Cysaren.Tests.Core
 
         public WatchConfig Instance { get; private set; }
 
+        /// <summary>Saves (or updates) the object in a session of its own.</summary>
+        public T Save<T>(T pObject)
+        {
+            using (ISession lSession = Instance.SessionFactory.OpenSession())
+            using (ITransaction lTransaction = lSession.BeginTransaction())
+            {
+                lSession.SaveOrUpdate(pObject);
+                lTransaction.Commit();
+            }
+            return pObject;
+        }
+
         public virtual void Dispose()
         {
             try

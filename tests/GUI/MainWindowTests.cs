@@ -48,17 +48,6 @@ namespace Cysaren.Tests.GUI
             return null;
         }
 
-        private T Save<T>(T pItem)
-        {
-            using (ISession lSession = m_Fixture.Instance.SessionFactory.OpenSession())
-            using (ITransaction lTransaction = lSession.BeginTransaction())
-            {
-                lSession.Save(pItem);
-                lTransaction.Commit();
-            }
-            return pItem;
-        }
-
         /// <summary>
         /// Shows the main window (no first-run dialog: recipients are set) and runs the steps one after the other on its
         /// UI thread; a step is repeated until it answers true. Exits after the last step or a minute.
@@ -108,7 +97,7 @@ namespace Cysaren.Tests.GUI
             lListener.Start();
             int lClosedPort = ((IPEndPoint)lListener.LocalEndpoint).Port;
             lListener.Stop();
-            Save(new TCPSensor { Name = "closed port", Active = true, RemoteIp = "127.0.0.1", RemotePort = lClosedPort });
+            m_Fixture.Save(new TCPSensor { Name = "closed port", Active = true, RemoteIp = "127.0.0.1", RemotePort = lClosedPort });
 
             SensorData lShown = null;
             int lSeries = 0;
@@ -174,13 +163,13 @@ namespace Cysaren.Tests.GUI
         [Fact]
         public void ClonedSensorTakesItsConditionAndActionAlong()
         {
-            var lAction = Save(new ActionWriteToFile { Name = "write", FilePath = Path.Combine(m_Fixture.Directory, "clone.txt") });
+            var lAction = m_Fixture.Save(new ActionWriteToFile { Name = "write", FilePath = Path.Combine(m_Fixture.Directory, "clone.txt") });
             var lCondition = new ConditionRelation { Name = "slow", PropertyName = "ResponseTime", Operator = ConditionOperator.GREATER, Value = "1000" };
             lCondition.AssociatedActions.Add(lAction);
-            Save(lCondition);
+            m_Fixture.Save(lCondition);
             var lSensor = new TCPSensor { Name = "to clone", RemoteIp = "127.0.0.1", RemotePort = 9 };
             lSensor.Rules.Add(lCondition);
-            Save(lSensor);
+            m_Fixture.Save(lSensor);
 
             Sensor lCopy = null;
             RunMainWindow(

@@ -66,26 +66,15 @@ namespace Cysaren.Tests.MySql
             m_Fixture = pFixture;
         }
 
-        private T Save<T>(T pObject)
-        {
-            using (ISession lSession = m_Fixture.Instance.SessionFactory.OpenSession())
-            using (ITransaction lTransaction = lSession.BeginTransaction())
-            {
-                lSession.Save(pObject);
-                lTransaction.Commit();
-            }
-            return pObject;
-        }
-
         private FileSensor SaveFileSensor(string pScanPath, string pActionFile)
         {
-            var lAction = Save(new ActionWriteToFile { Name = "write", FilePath = pActionFile, Active = true });
+            var lAction = m_Fixture.Save(new ActionWriteToFile { Name = "write", FilePath = pActionFile, Active = true });
             var lCondition = new ConditionRelation { Name = "bigger than 3 bytes", PropertyName = "Size", Operator = ConditionOperator.GREATER, Value = "3", Active = true };
             lCondition.AssociatedActions.Add(lAction);
-            Save(lCondition);
+            m_Fixture.Save(lCondition);
             var lSensor = new FileSensor { Name = "file", ScanPath = pScanPath, Active = true };
             lSensor.Rules.Add(lCondition);
-            return Save(lSensor);
+            return m_Fixture.Save(lSensor);
         }
 
         [Fact]

@@ -28,17 +28,6 @@ namespace Cysaren.Tests.Service
             Program.StoreSensorData(m_Fixture.Instance);
         }
 
-        private T Save<T>(T pObject)
-        {
-            using (ISession lSession = m_Fixture.Instance.SessionFactory.OpenSession())
-            using (ITransaction lTransaction = lSession.BeginTransaction())
-            {
-                lSession.SaveOrUpdate(pObject);
-                lTransaction.Commit();
-            }
-            return pObject;
-        }
-
         private static bool WaitFor(Func<bool> pCondition)
         {
             for (int i = 0; i < 200 && !pCondition(); i++)
@@ -59,14 +48,14 @@ namespace Cysaren.Tests.Service
             lListener.Start();
             lListener.BeginAcceptTcpClient(pResult => lListener.EndAcceptTcpClient(pResult).Close(), null);
             string lOut = Path.Combine(m_Fixture.Directory, "action.txt");
-            var lAction = Save(new ActionWriteToFile { Name = "write", Active = true, FilePath = lOut });
+            var lAction = m_Fixture.Save(new ActionWriteToFile { Name = "write", Active = true, FilePath = lOut });
             var lCondition = new ConditionRelation { Name = "missing", PropertyName = "StatusFlag", Operator = ConditionOperator.NOT_EQUAL, Value = "OK" };
             lCondition.AssociatedActions.Add(lAction);
-            Save(lCondition);
+            m_Fixture.Save(lCondition);
             var lFile = new FileSensor { Name = "missing file", Active = true, ScanPath = Path.Combine(m_Fixture.Directory, "none.txt") };
             lFile.Rules.Add(lCondition);
-            Save(lFile);
-            var lTcp = Save(new TCPSensor { Name = "tcp", Active = true, RemoteIp = "127.0.0.1", RemotePort = ((IPEndPoint)lListener.LocalEndpoint).Port });
+            m_Fixture.Save(lFile);
+            var lTcp = m_Fixture.Save(new TCPSensor { Name = "tcp", Active = true, RemoteIp = "127.0.0.1", RemotePort = ((IPEndPoint)lListener.LocalEndpoint).Port });
 
             var lHeld = new Dictionary<long, Sensor>();
             Program.Reload(lHeld, WatchConfig.GetAllSensors());
@@ -87,20 +76,20 @@ namespace Cysaren.Tests.Service
         [Fact]
         public void ReloadReplacesChangedSensorsAndDropsInactiveOnes()
         {
-            var lKept = Save(new FileSensor { Name = "kept", Active = true, ScanPath = "/tmp" });
-            var lChanged = Save(new FileSensor { Name = "changed", Active = true, ScanPath = "/tmp" });
+            var lKept = m_Fixture.Save(new FileSensor { Name = "kept", Active = true, ScanPath = "/tmp" });
+            var lChanged = m_Fixture.Save(new FileSensor { Name = "changed", Active = true, ScanPath = "/tmp" });
             var lHeld = new Dictionary<long, Sensor>();
             Program.Reload(lHeld, WatchConfig.GetAllSensors());
             Sensor lKeptBefore = lHeld[lKept.Id], lChangedBefore = lHeld[lChanged.Id];
 
             lChanged.Name = "changed again";
-            Save(lChanged);
+            m_Fixture.Save(lChanged);
             Program.Reload(lHeld, WatchConfig.GetAllSensors());
             Assert.Same(lKeptBefore, lHeld[lKept.Id]);
             Assert.NotSame(lChangedBefore, lHeld[lChanged.Id]);
 
             lChanged.Active = false;
-            Save(lChanged);
+            m_Fixture.Save(lChanged);
             Program.Reload(lHeld, WatchConfig.GetAllSensors());
             Assert.False(lHeld.ContainsKey(lChanged.Id));
         }
