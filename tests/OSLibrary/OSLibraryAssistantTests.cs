@@ -15,10 +15,11 @@ namespace Cysaren.Tests.OSLibrary
 {
     /// <summary>
     /// The assistants of the OS library's actions, opened as the program opens them (ShowAssistant): each step filled in as a
-    /// user would, Next to the name step, Finish; the action then holds what was entered.
+    /// user would, Next to the name step, Finish; the action then holds what was entered. Some steps read the settings
+    /// from the database (the SMS step its credit), so the class has one of its own.
     /// </summary>
     [Collection("OSLibrary machine")]
-    public class OSLibraryAssistantTests
+    public class OSLibraryAssistantTests : IClassFixture<Cysaren.Tests.Core.CoreDatabaseFixture>
     {
         /// <summary>Runs the script on the shown assistant; it closes the assistant unless the script finished it.</summary>
         private static DialogResult Assist(object pAction, Action<Form> pScript)
