@@ -79,13 +79,13 @@ namespace Cysaren.ServerSentinel.UsbLibrary
 
             switch (pOldStatus)
             {
-                case SensorStatus.Ok:
+                case SensorStatus.OK:
                     cSensorsOk.Remove(pSensor.GUID);
                     break;
-                case SensorStatus.Warning:
+                case SensorStatus.WARNING:
                     cSensorsWarning.Remove(pSensor.GUID);
                     break;
-                case SensorStatus.Error:
+                case SensorStatus.ERROR:
                     cSensorsError.Remove(pSensor.GUID);
                     break;
                 default:
@@ -97,13 +97,13 @@ namespace Cysaren.ServerSentinel.UsbLibrary
 
             switch (pNewStatus)
             {
-                case SensorStatus.Ok:
+                case SensorStatus.OK:
                     cSensorsOk.Add(pSensor.GUID);
                     break;
-                case SensorStatus.Warning:
+                case SensorStatus.WARNING:
                     cSensorsWarning.Add(pSensor.GUID);
                     break;
-                case SensorStatus.Error:
+                case SensorStatus.ERROR:
                     cSensorsError.Add(pSensor.GUID);
                     break;
             }

@@ -61,21 +61,21 @@ namespace Cysaren.Tests.HardDisk
             var lSensor = new SmartSensor { DiskName = "disk" };
 
             CheckResult lHealthy = lSensor.Evaluate(Data(new byte[] { 5, 100, 100, 36 }, new byte[] { 194, 1, 1, 0 }), false);
-            Assert.Equal(SensorStatus.Ok, lHealthy.Status);
-            Assert.Contains("ReallocatedSectorCountStatus|VALUE|" + SensorStatus.Ok, ((SmartSensorData)lSensor.SensorData).Result);
+            Assert.Equal(SensorStatus.OK, lHealthy.Status);
+            Assert.Contains("ReallocatedSectorCountStatus|VALUE|" + SensorStatus.OK, ((SmartSensorData)lSensor.SensorData).Result);
 
             CheckResult lFailing = lSensor.Evaluate(Data(new byte[] { 5, 36, 36, 36 }, new byte[] { 194, 1, 1, 0 }), false);
-            Assert.Equal(SensorStatus.Critical, lFailing.Status);
+            Assert.Equal(SensorStatus.ERROR, lFailing.Status);
             Assert.Contains("ReallocatedSectorCount", lFailing.Message);
             Assert.DoesNotContain("Temperature", lFailing.Message);
             // the generated data class carries each attribute's status for the conditions
-            Assert.True(new ConditionRelation { PropertyName = "ReallocatedSectorCountStatus", Operator = ConditionOperator.Equal, Value = SensorStatus.Critical.ToString() }.ActionRequired(lSensor, lSensor.SensorData));
+            Assert.True(new ConditionRelation { PropertyName = "ReallocatedSectorCountStatus", Operator = ConditionOperator.Equal, Value = SensorStatus.ERROR.ToString() }.ActionRequired(lSensor, lSensor.SensorData));
         }
 
         [Fact]
         public void Evaluate_PredictedFailureIsCriticalWithHealthyAttributes()
         {
-            Assert.Equal(SensorStatus.Critical, new SmartSensor { DiskName = "disk" }.Evaluate(Data(new byte[] { 5, 100, 100, 36 }), true).Status);
+            Assert.Equal(SensorStatus.ERROR, new SmartSensor { DiskName = "disk" }.Evaluate(Data(new byte[] { 5, 100, 100, 36 }), true).Status);
         }
 
         [Fact]
@@ -89,9 +89,9 @@ namespace Cysaren.Tests.HardDisk
 
             CheckResult lResult = lSensor.Check();
 
-            Assert.Equal(SensorStatus.Ok, lResult.Status);
+            Assert.Equal(SensorStatus.OK, lResult.Status);
             Assert.Contains("PowerOnHoursCount|VALUE|", ((SmartSensorData)lSensor.SensorData).Result);
-            Assert.Equal(SensorStatus.Failed, new SmartSensor { Host = "localhost", DiskName = "NO_SUCH_DISK" }.Check().Status);
+            Assert.Equal(SensorStatus.ERROR, new SmartSensor { Host = "localhost", DiskName = "NO_SUCH_DISK" }.Check().Status);
         }
     }
 
@@ -161,13 +161,13 @@ namespace Cysaren.Tests.HardDisk
 
             VDSSensor lHealthy = Observing("md0");
             lHealthy.Execute(false);
-            Assert.Equal(SensorStatus.Ok, lHealthy.SensorData.StatusFlag);
+            Assert.Equal(SensorStatus.OK, lHealthy.SensorData.StatusFlag);
             Assert.Equal(Health.Healthy, ((VDSSensorData)lHealthy.SensorData).Health);
             Assert.False(lCondition.ActionRequired(lHealthy, lHealthy.SensorData));
 
             VDSSensor lDegraded = Observing("md1");
             lDegraded.Execute(false);
-            Assert.Equal(SensorStatus.Critical, lDegraded.SensorData.StatusFlag);
+            Assert.Equal(SensorStatus.ERROR, lDegraded.SensorData.StatusFlag);
             Assert.True(lCondition.ActionRequired(lDegraded, lDegraded.SensorData));
         }
 
@@ -175,7 +175,7 @@ namespace Cysaren.Tests.HardDisk
         public void Check_NothingObservedFails_ControllerIsObservable()
         {
             var lSensor = new VDSSensor();
-            Assert.Equal(SensorStatus.Failed, lSensor.Check().Status);
+            Assert.Equal(SensorStatus.ERROR, lSensor.Check().Status);
             Assert.Contains(lSensor.QueryAllObservableItems(), x => x.Type == Cysaren.DataModel.VDS.COM.Enumerations.ObjectType.Controller);
         }
 

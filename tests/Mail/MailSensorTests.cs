@@ -86,7 +86,7 @@ namespace Cysaren.Tests.Mail
         public void MailFlowSensorFailsOnAWrongInboxPassword()
         {
             MailFlowSensor vSensor = NewMailFlowSensor(InboxProtocol.IMAP, "wrong");
-            Assert.Equal(SensorStatus.Failed, vSensor.Check().Status);
+            Assert.Equal(SensorStatus.ERROR, vSensor.Check().Status);
             Assert.False(((MailFlowSensorData)vSensor.SensorData).EmailArrived);
         }
 
@@ -106,7 +106,7 @@ namespace Cysaren.Tests.Mail
         public void ImapSensorFailsOnAWrongPassword()
         {
             var vSensor = new ImapSensor { RemoteHost = MailServers.Host, RemotePort = 11143, Username = MailServers.User, PasswordPlain = "wrong", ImapFolder = "INBOX" };
-            Assert.Equal(SensorStatus.CheckFailed, vSensor.Check().Status);
+            Assert.Equal(SensorStatus.ERROR, vSensor.Check().Status);
         }
 
         [Fact]
@@ -125,7 +125,7 @@ namespace Cysaren.Tests.Mail
         public void Pop3SensorFailsOnAWrongPassword()
         {
             var vSensor = new Pop3Sensor { RemoteHost = MailServers.Host, RemotePort = 11110, Username = MailServers.User, PasswordPlain = "wrong" };
-            Assert.Equal(SensorStatus.UNREACH, vSensor.Check().Status);
+            Assert.Equal(SensorStatus.ERROR, vSensor.Check().Status);
         }
 
         [Fact]

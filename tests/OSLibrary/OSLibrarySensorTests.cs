@@ -51,7 +51,7 @@ namespace Cysaren.Tests.OSLibrary
             var vPid = Process.GetCurrentProcess().Id;
             var vSensor = new WmiSensor { UncHost = "localhost", ManagementPath = @"root\cimv2", Query = "SELECT Name, ProcessId FROM Win32_Process WHERE ProcessId = " + vPid };
 
-            Assert.Equal(SensorStatus.Okay, vSensor.Check().Status);
+            Assert.Equal(SensorStatus.OK, vSensor.Check().Status);
 
             var vResult = ((WmiSensorData)vSensor.SensorData).Result;
             Assert.StartsWith("{", vResult);
@@ -77,7 +77,7 @@ namespace Cysaren.Tests.OSLibrary
                 var vSensor = new WmiProcessSensor { UncHost = "localhost", ProcessName = "sentinelsleep" };
                 try
                 {
-                    Assert.Equal(SensorStatus.Normal, vSensor.Check().Status);
+                    Assert.Equal(SensorStatus.OK, vSensor.Check().Status);
                     var vData = (WmiProcessSensorData)vSensor.SensorData;
                     Assert.Equal(vProcess.Id, vData.ProcessId);
                     Assert.True(vData.ThreadCount > 0 && vData.MemoryUsageBytes > 0);
@@ -87,7 +87,7 @@ namespace Cysaren.Tests.OSLibrary
                     vProcess.Kill();
                 }
             }
-            Assert.Equal(SensorStatus.ConfigError, new WmiProcessSensor { UncHost = "localhost", ProcessName = "sentinelsleep" }.Check().Status);
+            Assert.Equal(SensorStatus.ERROR, new WmiProcessSensor { UncHost = "localhost", ProcessName = "sentinelsleep" }.Check().Status);
         }
 
         [Fact]
@@ -108,7 +108,7 @@ namespace Cysaren.Tests.OSLibrary
                     vProcess.Kill();
                 }
             }
-            Assert.Equal(SensorStatus.Warning, new WmiServiceSensor { UncHost = "localhost", ServiceName = "hwclock.sh" }.Check().Status);
+            Assert.Equal(SensorStatus.WARNING, new WmiServiceSensor { UncHost = "localhost", ServiceName = "hwclock.sh" }.Check().Status);
         }
 
         [Fact]
@@ -130,7 +130,7 @@ namespace Cysaren.Tests.OSLibrary
                 EventLog.WriteEntry("SentinelSensorTest", "disk failed " + vMark, EventLogEntryType.Error);
 
                 Assert.True(vArrived.Task.Wait(10000));
-                Assert.Equal(SensorStatus.Error, vArrived.Task.Result.StatusFlag);
+                Assert.Equal(SensorStatus.ERROR, vArrived.Task.Result.StatusFlag);
                 Assert.Equal("SentinelSensorTest", vArrived.Task.Result.SourceName);
             }
             finally

@@ -62,7 +62,7 @@ namespace Cysaren.Tests.Usb
             var vSensor = new TemperatureSensor { SerialNumber = 2001 };
             var vCondition = new ConditionRelation { PropertyName = "Temperature", Operator = ConditionOperator.GreaterThan, Value = "65" };
             ClewareDevices.Write(true, 70.25, 0);
-            Assert.Equal(SensorStatus.Ok, vSensor.Check().Status);
+            Assert.Equal(SensorStatus.OK, vSensor.Check().Status);
             Assert.Equal(70.25, ((ClewareTemperatureData)vSensor.SensorData).Temperature, 2);
             Assert.True(vCondition.ActionRequired(vSensor, vSensor.SensorData));
             ClewareDevices.Write(true, 21.5, 0);
@@ -78,7 +78,7 @@ namespace Cysaren.Tests.Usb
             try
             {
                 CheckResult vResult = vSensor.Check();
-                Assert.Equal(SensorStatus.Error, vResult.Status);
+                Assert.Equal(SensorStatus.ERROR, vResult.Status);
                 Assert.False(string.IsNullOrEmpty(vResult.Message));
             }
             finally
@@ -91,7 +91,7 @@ namespace Cysaren.Tests.Usb
         public void HumiditySensorReadsHumidityAndTemperature()
         {
             var vSensor = new HumiditySensor { SerialNumber = 2002 };
-            Assert.Equal(SensorStatus.Ok, vSensor.Check().Status);
+            Assert.Equal(SensorStatus.OK, vSensor.Check().Status);
             var vData = (HardwareHumidityData)vSensor.SensorData;
             Assert.Equal(61.25, vData.Humidity, 2);
             Assert.Equal(23.5, vData.Temperature, 2);
@@ -102,7 +102,7 @@ namespace Cysaren.Tests.Usb
         {
             ClewareDevices.Write(true, 21.5, 0x0005);
             var vContact = new ContactSensor { SerialNumber = 2003 };
-            Assert.Equal(SensorStatus.Ok, vContact.Check().Status);
+            Assert.Equal(SensorStatus.OK, vContact.Check().Status);
             Assert.Equal(ContactStatusEnumeration.True, ((ContactSensorData)vContact.SensorData).ContactStatus);
 
             var vIo16 = new ContactSensor { SerialNumber = 2007, ContactPort = 1 };
@@ -172,11 +172,11 @@ namespace Cysaren.Tests.Usb
             {
                 var vSensor = new TemperatureSensor { SerialNumber = 2001 };
                 var vLight = ClewareApi.Instance.GetDevice<ClewareAmpelDevice>(2006);
-                StatusChangedNotifier.Notify(vSensor, SensorStatus.Ok, SensorStatus.Error);
+                StatusChangedNotifier.Notify(vSensor, SensorStatus.OK, SensorStatus.ERROR);
                 Assert.Equal(AmpelStates.Red, vLight.State);
-                StatusChangedNotifier.Notify(vSensor, SensorStatus.Error, SensorStatus.Warning);
+                StatusChangedNotifier.Notify(vSensor, SensorStatus.ERROR, SensorStatus.WARNING);
                 Assert.Equal(AmpelStates.Yellow, vLight.State);
-                StatusChangedNotifier.Notify(vSensor, SensorStatus.Warning, SensorStatus.Ok);
+                StatusChangedNotifier.Notify(vSensor, SensorStatus.WARNING, SensorStatus.OK);
                 Assert.Equal(AmpelStates.Green, vLight.State);
             }
             finally

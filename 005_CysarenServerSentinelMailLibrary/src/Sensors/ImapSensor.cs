@@ -202,7 +202,7 @@ namespace Cysaren.ServerSentinel.MailLibrary.Sensors
                     }
                     catch (System.Net.Sockets.SocketException)
                     {
-                        return new CheckResult(string.Format(CultureInfo.CurrentCulture, Properties.Resources.ServerIsNotReachable, Properties.Resources.Pop3Sensor_Imap), SensorStatus.CheckFailed);
+                        return new CheckResult(string.Format(CultureInfo.CurrentCulture, Properties.Resources.ServerIsNotReachable, Properties.Resources.Pop3Sensor_Imap), SensorStatus.ERROR);
                     }
 
                     if (UseTLS)
@@ -217,7 +217,7 @@ namespace Cysaren.ServerSentinel.MailLibrary.Sensors
 
                     if (string.IsNullOrEmpty(ImapFolder))
                     {
-                        return new CheckResult(Properties.Resources.NoImapFolderHasBeenConfigured, SensorStatus.CheckFailed);
+                        return new CheckResult(Properties.Resources.NoImapFolderHasBeenConfigured, SensorStatus.ERROR);
                     }
 
                     // grab the requested information
@@ -279,7 +279,7 @@ namespace Cysaren.ServerSentinel.MailLibrary.Sensors
                 catch (IMAP_ClientException imapClientException)
                 {
                     return new CheckResult(string.Format(CultureInfo.CurrentCulture, Properties.Resources.UnableToCheck0ServerServerReturnsError,
-                      Properties.Resources.Pop3Sensor_Imap, imapClientException.ResponseText), imapClientException, SensorStatus.CheckFailed);
+                      Properties.Resources.Pop3Sensor_Imap, imapClientException.ResponseText), imapClientException, SensorStatus.ERROR);
                 }
                 finally
                 {

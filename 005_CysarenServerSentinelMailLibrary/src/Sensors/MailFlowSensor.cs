@@ -170,7 +170,7 @@ namespace Cysaren.ServerSentinel.MailLibrary.Sensors
 
         public override CheckResult Check()
         {
-            CheckResult lCheckResult = new CheckResult(SensorStatus.Successful);
+            CheckResult lCheckResult = new CheckResult(SensorStatus.OK);
 
             string lSubject = Resources.MailFlowSensor.Q + Guid.NewGuid();
 
@@ -195,23 +195,23 @@ namespace Cysaren.ServerSentinel.MailLibrary.Sensors
 
             catch (SendMailFailedException ex)
             {
-                lCheckResult = new CheckResult(ex.Message, ex, SensorStatus.Failed);
+                lCheckResult = new CheckResult(ex.Message, ex, SensorStatus.ERROR);
             }
             catch (LumiSoft.Net.SMTP.Client.SMTP_ClientException ex)
             {
-                lCheckResult = new CheckResult(ex.Message, ex, SensorStatus.Failed);
+                lCheckResult = new CheckResult(ex.Message, ex, SensorStatus.ERROR);
             }
             catch (IOException ex)
             {
-                lCheckResult = new CheckResult(ex.Message, ex, SensorStatus.Failed);
+                lCheckResult = new CheckResult(ex.Message, ex, SensorStatus.ERROR);
             }
             catch (SocketException ex)
             {
-                lCheckResult = new CheckResult(ex.Message, ex, SensorStatus.Failed);
+                lCheckResult = new CheckResult(ex.Message, ex, SensorStatus.ERROR);
             }
             catch (ArgumentException ex)
             {
-                lCheckResult = new CheckResult(ex.Message, ex, SensorStatus.Failed);
+                lCheckResult = new CheckResult(ex.Message, ex, SensorStatus.ERROR);
             }
 
             SensorData.StatusFlag = lCheckResult.Status;
@@ -287,7 +287,7 @@ namespace Cysaren.ServerSentinel.MailLibrary.Sensors
                         TimeSpan lTimeSpan = DateTime.UtcNow - lStartTime;
                         if (lTimeSpan.TotalMilliseconds > IncomingMailServerTimeout * 1000)
                         {
-                            return new CheckResult(Properties.Resources.EMailHasNotArrived, SensorStatus.Failed);
+                            return new CheckResult(Properties.Resources.EMailHasNotArrived, SensorStatus.ERROR);
                         }
 
                         lClient.SelectFolder(Resources.MailFlowSensor.T);
@@ -308,12 +308,12 @@ namespace Cysaren.ServerSentinel.MailLibrary.Sensors
 
                     (SensorData as MailFlowSensorData).EmailArrived = true;
 
-                    return new CheckResult(SensorStatus.Successful);
+                    return new CheckResult(SensorStatus.OK);
                 }
             }
             catch (IMAP_ClientException ex)
             {
-                return new CheckResult(ex.Message, ex, SensorStatus.Failed);
+                return new CheckResult(ex.Message, ex, SensorStatus.ERROR);
             }
         }
 
@@ -329,7 +329,7 @@ namespace Cysaren.ServerSentinel.MailLibrary.Sensors
                     TimeSpan lTimeSpan = DateTime.UtcNow - lStartTime;
                     if (lTimeSpan.TotalMilliseconds > IncomingMailServerTimeout * 1000)
                     {
-                        return new CheckResult(Properties.Resources.EMailHasNotArrived, SensorStatus.Failed);
+                        return new CheckResult(Properties.Resources.EMailHasNotArrived, SensorStatus.ERROR);
                     }
 
                     using (POP3_Client lClient = new POP3_Client())
@@ -348,7 +348,7 @@ namespace Cysaren.ServerSentinel.MailLibrary.Sensors
                             }
                             else
                             {
-                                return new CheckResult(Properties.Resources.Pop3SensorNoSupportOfTLS, SensorStatus.Failed);
+                                return new CheckResult(Properties.Resources.Pop3SensorNoSupportOfTLS, SensorStatus.ERROR);
                             }
                         }
 
@@ -369,7 +369,7 @@ namespace Cysaren.ServerSentinel.MailLibrary.Sensors
 
                                     (SensorData as MailFlowSensorData).EmailArrived = true;
 
-                                    return new CheckResult(SensorStatus.Successful);
+                                    return new CheckResult(SensorStatus.OK);
                                 }
                             }
                         }
@@ -381,11 +381,11 @@ namespace Cysaren.ServerSentinel.MailLibrary.Sensors
             }
             catch (POP3_ClientException ex)
             {
-                return new CheckResult(ex.Message, ex, SensorStatus.Failed);
+                return new CheckResult(ex.Message, ex, SensorStatus.ERROR);
             }
             catch (ArgumentException ex)
             {
-                return new CheckResult(ex.Message, ex, SensorStatus.Failed);
+                return new CheckResult(ex.Message, ex, SensorStatus.ERROR);
             }
         }
         #endregion

@@ -112,7 +112,7 @@ namespace Cysaren.ServerSentinel.MailLibrary.Sensors
 					}
 					catch (SocketException)
 					{
-						return new CheckResult(Properties.Resources.Pop3Sensor_Error_IncomingMailServerIsNotReachable, null, SensorStatus.UNREACH);
+						return new CheckResult(Properties.Resources.Pop3Sensor_Error_IncomingMailServerIsNotReachable, null, SensorStatus.ERROR);
 					}
 					lData.GreetingsText = lClient.GreetingText;
 					try
@@ -133,7 +133,7 @@ namespace Cysaren.ServerSentinel.MailLibrary.Sensors
 						}
 						catch (POP3_ClientException)
 						{
-							return new CheckResult(Properties.Resources.Pop3SensorNoSupportOfTLS, null, SensorStatus.UNREACH);
+							return new CheckResult(Properties.Resources.Pop3SensorNoSupportOfTLS, null, SensorStatus.ERROR);
 						}
 					}
 					if (!string.IsNullOrEmpty(Username))
@@ -142,8 +142,8 @@ namespace Cysaren.ServerSentinel.MailLibrary.Sensors
                     lData.SizeMessagesTotal = lClient.Messages.TotalSize;
 					if (lError.IsNotNullOrEmpty())
 					{
-						SensorData.StatusFlag = SensorStatus.WARN;
-						return new CheckResult(lError, SensorStatus.WARN);
+						SensorData.StatusFlag = SensorStatus.WARNING;
+						return new CheckResult(lError, SensorStatus.WARNING);
 					}
 
 					SensorData.StatusFlag = SensorStatus.OK;
@@ -152,7 +152,7 @@ namespace Cysaren.ServerSentinel.MailLibrary.Sensors
 			}
 			catch (POP3_ClientException lEx)
 			{
-				return new CheckResult(string.Format(CultureInfo.CurrentCulture, Properties.Resources.UnableToCheck0ServerServerReturnsError, Properties.Resources.Pop3Sensor_RefServer, lEx.ResponseText), lEx, SensorStatus.UNREACH);
+				return new CheckResult(string.Format(CultureInfo.CurrentCulture, Properties.Resources.UnableToCheck0ServerServerReturnsError, Properties.Resources.Pop3Sensor_RefServer, lEx.ResponseText), lEx, SensorStatus.ERROR);
 			}
 		}
 

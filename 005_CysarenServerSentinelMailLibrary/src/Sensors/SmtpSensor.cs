@@ -104,7 +104,7 @@ namespace Cysaren.ServerSentinel.MailLibrary.Sensors
 
             retValue.PropertyName = nameof(SensorData.StatusFlag);
             retValue.Operator = ConditionOperator.EqualValue;
-            retValue.Value = SensorStatus.Ok.ToString();
+            retValue.Value = SensorStatus.OK.ToString();
 
             retValue.AssociatedActions.Add(Core.Configuration.DefaultConfiguration.DefaultMailAction);
 
@@ -134,7 +134,7 @@ namespace Cysaren.ServerSentinel.MailLibrary.Sensors
                     catch (SocketException)
                     {
                         return new CheckResult(String.Format(CultureInfo.CurrentCulture, Cysaren.ServerSentinel.MailLibrary.Properties.Resources.ServerIsNotReachable, ResourceStrings.ServerName), null,
-                            SensorStatus.UnSure);
+                            SensorStatus.WARNING);
                     }
 
                     smtpClient.EhloHelo(RegisteredDnsHostname ?? System.Net.Dns.GetHostName());
@@ -157,14 +157,14 @@ namespace Cysaren.ServerSentinel.MailLibrary.Sensors
                     sensorData.MaxAllowedMessageSize = (int)smtpClient.MaxAllowedMessageSize;
                     sensorData.SaslAuthMethods = smtpClient.SaslAuthMethods.Shrink(Environment.NewLine);
 
-                    sensorData.StatusFlag = SensorStatus.Ok;
+                    sensorData.StatusFlag = SensorStatus.OK;
                 }
 
-                return new CheckResult(SensorStatus.Ok);
+                return new CheckResult(SensorStatus.OK);
             }
             catch (SMTP_ClientException exc)
             {
-                return new CheckResult(String.Format(CultureInfo.CurrentCulture, Cysaren.ServerSentinel.MailLibrary.Properties.Resources.UnableToCheck0ServerServerReturnsError, ResourceStrings.SmtpServerName, exc.ReplyLines[0]), exc, SensorStatus.UnSure);
+                return new CheckResult(String.Format(CultureInfo.CurrentCulture, Cysaren.ServerSentinel.MailLibrary.Properties.Resources.UnableToCheck0ServerServerReturnsError, ResourceStrings.SmtpServerName, exc.ReplyLines[0]), exc, SensorStatus.WARNING);
             }
         }
     }

@@ -320,7 +320,7 @@ namespace Cysaren.ServerSentinel.MiscLibrary.Sensors
             Condition.DefaultConditionDescription, Name, GetType().Name),
           PropertyName = "Result",
           Operator = ConditionOperator.Different,
-          Value = SensorStatus.Ok.ToString()
+          Value = SensorStatus.OK.ToString()
         };
       lResult.AssociatedActions.Add(DefaultConfiguration.DefaultMailAction);
       return lResult;
@@ -543,7 +543,7 @@ namespace Cysaren.ServerSentinel.MiscLibrary.Sensors
     #region Check
     public override CheckResult Check()
     {
-      return new CheckResult(SensorStatus.Ok);
+      return new CheckResult(SensorStatus.OK);
     }
     #endregion
 

@@ -198,11 +198,11 @@ namespace Cysaren.ServerSentinel.GUI.Components
 
                         switch (lSensorData.StatusFlag)
                         {
-                            case SensorStatus.Ok:
+                            case SensorStatus.OK:
                                 return Resources.green;
-                            case SensorStatus.Error:
+                            case SensorStatus.ERROR:
                                 return Resources.red;
-                            case SensorStatus.Warning:
+                            case SensorStatus.WARNING:
                                 return Resources.orange;
                             default:
                                 return null;
@@ -235,7 +235,7 @@ namespace Cysaren.ServerSentinel.GUI.Components
 
         if (ListViewSettings.ColoredListViewMode)
         {
-            if (lSensorData.StatusFlag == SensorStatus.Error)
+            if (lSensorData.StatusFlag == SensorStatus.ERROR)
             {
                 if (!this.m_ColorError.HasValue)
                 {
@@ -246,7 +246,7 @@ namespace Cysaren.ServerSentinel.GUI.Components
                 return;
             }
 
-            if (lSensorData.StatusFlag == SensorStatus.Warning)
+            if (lSensorData.StatusFlag == SensorStatus.WARNING)
             {
                 if (!this.m_ColorWarning.HasValue)
                 {
@@ -255,7 +255,7 @@ namespace Cysaren.ServerSentinel.GUI.Components
 
                 pItem.BackColor = this.m_ColorWarning.HasValue ? this.m_ColorWarning.Value : Color.Orange;
             }
-            else if(lSensorData.StatusFlag == SensorStatus.Ok)
+            else if(lSensorData.StatusFlag == SensorStatus.OK)
             {
                 if (!this.m_ColorOK.HasValue)
                 {

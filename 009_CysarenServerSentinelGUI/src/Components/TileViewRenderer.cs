@@ -129,8 +129,8 @@ namespace Cysaren.ServerSentinel.GUI.components
                 switch(pSensor.LastStatus)
                 {
                     case SensorStatus.OK: backColor = ListViewSettings.SensorDataColorOK; break;
-                    case SensorStatus.Warning: backColor = ListViewSettings.SensorDataColorWarning; break;
-                    case SensorStatus.Error: backColor = ListViewSettings.SensorDataColorError; break;
+                    case SensorStatus.WARNING: backColor = ListViewSettings.SensorDataColorWarning; break;
+                    case SensorStatus.ERROR: backColor = ListViewSettings.SensorDataColorError; break;
                 }
             }
             else

@@ -197,7 +197,7 @@ namespace Cysaren.ServerSentinel.UsbLibrary.Sensors
 
             if( SerialNumber == 0 )
             {
-                return new CheckResult(Properties.Resources.NoDeviceDefined, SensorStatus.Unknown);
+                return new CheckResult(Properties.Resources.NoDeviceDefined, SensorStatus.ERROR);
             }
 
             var sensorData = SensorData as ContactSensorData;
@@ -211,12 +211,12 @@ namespace Cysaren.ServerSentinel.UsbLibrary.Sensors
                     sensorData.ContactStatus = contactDevice.State == ContactState.Closed
                                                    ? ContactStatusEnumeration.True
                                                    : ContactStatusEnumeration.False;
-                    return new CheckResult(SensorStatus.Ok);
+                    return new CheckResult(SensorStatus.OK);
                 }
 
                 var device = Device as ClewareIo16Device;
                 if( device == null )
-                    return new CheckResult("Got impossible value for AggregationMode", SensorStatus.Error);
+                    return new CheckResult("Got impossible value for AggregationMode", SensorStatus.ERROR);
 
                 switch( AggregationMode )
                 {
@@ -242,15 +242,15 @@ namespace Cysaren.ServerSentinel.UsbLibrary.Sensors
                         }
                         break;
                     default:
-                        return new CheckResult("Got impossible value for AggregationMode", SensorStatus.Error);
+                        return new CheckResult("Got impossible value for AggregationMode", SensorStatus.ERROR);
                 }
             }
             catch (ClewareException exception)
             {
-                return new CheckResult(exception.Message, exception, SensorStatus.Error);
+                return new CheckResult(exception.Message, exception, SensorStatus.ERROR);
             }
             
-            return new CheckResult(SensorStatus.Ok);
+            return new CheckResult(SensorStatus.OK);
         }
 
         /// <summary>

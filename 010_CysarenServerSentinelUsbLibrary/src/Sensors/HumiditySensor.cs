@@ -73,7 +73,7 @@ namespace Cysaren.ServerSentinel.UsbLibrary.Sensors
             base.Check();
             if (SerialNumber == 0)
             {
-                return new CheckResult(Properties.Resources.NoDeviceDefined, SensorStatus.Unchecked);
+                return new CheckResult(Properties.Resources.NoDeviceDefined, SensorStatus.ERROR);
             }
 
             SensorData.StatusFlag = SensorStatus.OK;
@@ -89,7 +89,7 @@ namespace Cysaren.ServerSentinel.UsbLibrary.Sensors
             }
             catch (ClewareException ex)
             {
-                result = new CheckResult(ex.Message, ex, SensorStatus.Failed);
+                result = new CheckResult(ex.Message, ex, SensorStatus.ERROR);
             }
 
             return result;

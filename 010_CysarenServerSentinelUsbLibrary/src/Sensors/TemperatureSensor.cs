@@ -83,20 +83,20 @@ namespace Cysaren.ServerSentinel.UsbLibrary.Sensors
 			base.Check();
 
 			if (SerialNumber == 0)
-				return new CheckResult(Properties.Resources.NoDeviceDefined, SensorStatus.Failed);
+				return new CheckResult(Properties.Resources.NoDeviceDefined, SensorStatus.ERROR);
 			else
-				SensorData.StatusFlag = SensorStatus.Ok;
+				SensorData.StatusFlag = SensorStatus.OK;
 
 			ResetSensorData();
 			var sensorData = SensorData as ClewareTemperatureData;
 			try
 			{
 				sensorData.Temperature = Device.Temperature;
-				return new CheckResult(SensorStatus.Ok);
+				return new CheckResult(SensorStatus.OK);
 			}
 			catch (ClewareException ex)
 			{
-				return new CheckResult(ex.Message, ex, SensorStatus.Error);
+				return new CheckResult(ex.Message, ex, SensorStatus.ERROR);
 			}
 		}
 		#endregion

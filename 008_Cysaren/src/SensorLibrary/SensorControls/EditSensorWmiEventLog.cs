@@ -41,7 +41,7 @@ namespace Cysaren.SensorLibrary.SensorControls
 			if(lEventHandler == null)
 				lEventHandler = delegate
 				{
-					if(SentinelObject.SensorData.StatusFlag == DataModel.Sensors.SensorStatus.Ok)
+					if(SentinelObject.SensorData.StatusFlag == DataModel.Sensors.SensorStatus.OK)
 						propertyGrid.SelectedObject = SentinelObject.SensorData;
 				};
 			lHostControl.BeginInvoke(lEventHandler);

@@ -222,7 +222,7 @@ namespace Cysaren.ServerSentinel.GUI.Controls.ChartView
                             }
 
                             // Определим группу данных, только для тревожного события.
-                            if (lSensorData.StatusFlag != SensorStatus.Ok)
+                            if (lSensorData.StatusFlag != SensorStatus.OK)
                             {
                                 // Создадим новую запись.
                                 lRectangleRegionTool = new RectangleRegionTool(lFirstActiveSeries);
@@ -240,10 +240,10 @@ namespace Cysaren.ServerSentinel.GUI.Controls.ChartView
 
                                 switch (lSensorData.StatusFlag)
                                 {
-                                    case SensorStatus.Warning:
+                                    case SensorStatus.WARNING:
                                         lWarningRectList.Add(lRectangleRegionTool);
                                         break;
-                                    case SensorStatus.Error:
+                                    case SensorStatus.ERROR:
                                         lErrorRectList.Add(lRectangleRegionTool);
                                         break;
                                 }

@@ -12,16 +12,5 @@ namespace Cysaren.DataModel.Sensors
         }
 
         #endregion
-
-        // the spellings of SensorStatus share their values: store the first one, which fits the column
-        public override object GetValue(object code)
-        {
-            switch ((SensorStatus)code)
-            {
-                case SensorStatus.OK: return nameof(SensorStatus.OK);
-                case SensorStatus.WARNING: return nameof(SensorStatus.WARNING);
-                default: return nameof(SensorStatus.ERROR);
-            }
-        }
     }
 }

@@ -320,10 +320,10 @@ namespace Cysaren.ServerSentinel.HarddiskLibrary.Sensors
 			}
 			catch (Exception ex) when (ex is ManagementException || ex is COMException || ex is UnauthorizedAccessException)
 			{
-				return new CheckResult(ex.Message, ex, SensorStatus.Failed);
+				return new CheckResult(ex.Message, ex, SensorStatus.ERROR);
 			}
 			if (data == null || thresholds == null)
-				return new CheckResult(string.Format(System.Globalization.CultureInfo.CurrentCulture, Resources.SmartSensor.NoSmartData, DiskName, Target), SensorStatus.Failed);
+				return new CheckResult(string.Format(System.Globalization.CultureInfo.CurrentCulture, Resources.SmartSensor.NoSmartData, DiskName, Target), SensorStatus.ERROR);
 			return Evaluate(new SmartData(data, thresholds), predictFailure);
 		}
 
@@ -355,9 +355,9 @@ namespace Cysaren.ServerSentinel.HarddiskLibrary.Sensors
 				if (fails)
 					failing.Add(name);
 				list.Add(new GeneratedValue(name, value.Value.ToString(System.Globalization.CultureInfo.InvariantCulture), typeof(int).FullName));
-				list.Add(new GeneratedValue(name + "Status", (fails ? SensorStatus.Critical : SensorStatus.Ok).ToString(), typeof(string).FullName));
+				list.Add(new GeneratedValue(name + "Status", (fails ? SensorStatus.ERROR : SensorStatus.OK).ToString(), typeof(string).FullName));
 			}
-			SensorStatus result = failing.Count > 0 || pPredictFailure ? SensorStatus.Critical : SensorStatus.Ok;
+			SensorStatus result = failing.Count > 0 || pPredictFailure ? SensorStatus.ERROR : SensorStatus.OK;
 
 			// the generated data class has a property per value; a plain one (code generation failed) keeps them in Result
 			ClassSpecifierSmart classSpecifier = ClassSpecifierSmart.CreateClassSpecifier(list);
@@ -368,7 +368,7 @@ namespace Cysaren.ServerSentinel.HarddiskLibrary.Sensors
 				sensorData = (SmartSensorData)CreateSensorData();
 			sensorData.Result = list.ToString();
 			SensorData = sensorData;
-			if (result == SensorStatus.Ok)
+			if (result == SensorStatus.OK)
 				return new CheckResult(result);
 			return new CheckResult(string.Format(System.Globalization.CultureInfo.CurrentCulture, Resources.SmartSensor.AttributesFailing, DiskName, Target,
 				failing.Count > 0 ? string.Join(", ", failing) : "PredictFailure"), result);
@@ -385,7 +385,7 @@ namespace Cysaren.ServerSentinel.HarddiskLibrary.Sensors
 				Description = string.Format(System.Globalization.CultureInfo.CurrentCulture, Condition.DefaultConditionDescription, Name, GetType().Name),
 				PropertyName = EditSensorSmart.cProperty_StatusFlag,
 				Operator = ConditionOperator.Equal,
-				Value = SensorStatus.Ok.ToString()
+				Value = SensorStatus.OK.ToString()
 			};
 
 			result.AssociatedActions.Add(DefaultConfiguration.DefaultMailAction);

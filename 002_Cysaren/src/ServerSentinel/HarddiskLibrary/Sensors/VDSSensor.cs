@@ -277,7 +277,7 @@ namespace Cysaren.ServerSentinel.HarddiskLibrary.Sensors
 			m_Result = new CheckResult(SensorStatus.OK);
 			if(ObservedObjects.Count == 0)
 			{
-				Result.Status = SensorStatus.Failed ;
+				Result.Status = SensorStatus.ERROR ;
 				Result.Message = Resources.VDSSensor.NothingToCheck ;
 				return Result ;
 			}
@@ -321,9 +321,9 @@ namespace Cysaren.ServerSentinel.HarddiskLibrary.Sensors
 						Result.Exception = ex;
 						Result.Message = ex.Message;
 						if (ex is ImpersonationException)
-							Result.Status = SensorStatus.Critical;
+							Result.Status = SensorStatus.ERROR;
 						else
-							Result.Status = SensorStatus.Failed;
+							Result.Status = SensorStatus.ERROR;
 					}
 				}
 			}
@@ -348,7 +348,7 @@ namespace Cysaren.ServerSentinel.HarddiskLibrary.Sensors
 				{
 					Result.Exception = checkResult.Exception;
 					Result.Message = checkResult.Exception.Message;
-					Result.Status = SensorStatus.Critical;
+					Result.Status = SensorStatus.ERROR;
 				}
 				else
 					for(int i=0; i < ObservedObjects.Count; i++)
@@ -382,13 +382,13 @@ namespace Cysaren.ServerSentinel.HarddiskLibrary.Sensors
 			switch (pHealth)
 			{
 				case COM.Enumerations.Health.Unknown : 
-					checkResult = new CheckResult(Resources.VDSSensor.NoValidObject, SensorStatus.Failed); 
+					checkResult = new CheckResult(Resources.VDSSensor.NoValidObject, SensorStatus.ERROR); 
 					break;
 				case COM.Enumerations.Health.Healthy : 
 				case COM.Enumerations.Health.Rebuilding : 
 					break;
 				case COM.Enumerations.Health.Stale :
-					checkResult = new CheckResult(Resources.VDSSensor.StaleHealth, SensorStatus.Failed); 
+					checkResult = new CheckResult(Resources.VDSSensor.StaleHealth, SensorStatus.ERROR); 
 
 					break;
 				case COM.Enumerations.Health.Failing : 
@@ -406,7 +406,7 @@ namespace Cysaren.ServerSentinel.HarddiskLibrary.Sensors
 						Resources.VDSSensor.CheckObject, 
 						pObservable.FriendlyName, 
 						this.Host), 
-						SensorStatus.Critical); 
+						SensorStatus.ERROR); 
 
 					break;
                 default:
@@ -414,7 +414,7 @@ namespace Cysaren.ServerSentinel.HarddiskLibrary.Sensors
 						System.Globalization.CultureInfo.InvariantCulture, 
 						Resources.VDSSensor.NotClassifiedHealth, 
 						pHealth), 
-						SensorStatus.Failed); 
+						SensorStatus.ERROR); 
 					break;
 			}
 
@@ -441,16 +441,16 @@ namespace Cysaren.ServerSentinel.HarddiskLibrary.Sensors
 			{
 				switch(m_Result.Status)
 				{
-					case SensorStatus.Failed : 
+					case SensorStatus.ERROR : 
 						m_Result.Message += HealthType.Ⴐ(null, 5, 938923017, 14) + value.Message ;
-						if(value.Status == SensorStatus.Critical) 
+						if(value.Status == SensorStatus.ERROR) 
 						{
 							m_Result = value ;
 						}
 						break;
-#if CRITICAL_DIFFERS_FROM_FAILED // the core's SensorStatus has Critical and Failed as one value
-					case SensorStatus.Critical : 
-						if(value.Status == SensorStatus.Critical)
+#if CRITICAL_DIFFERS_FROM_FAILED // Critical and Failed are both SensorStatus.ERROR, handled by the case above
+					case SensorStatus.ERROR : 
+						if(value.Status == SensorStatus.ERROR)
 						{
 							m_Result.Message += HealthType.Ⴐ(null, 1, 938923021, 20) + value.Message ;
 						}

@@ -345,7 +345,7 @@ namespace Cysaren.ServerSentinel.NetworkLibrary.Sensors
             // SensorData is left untouched.
             if (OidList.Count == 0)
             {
-                return new DataModel.Sensors.CheckResult(Cysaren.ServerSentinel.NetworkLibrary.Properties.Resources.EmptyList, SensorStatus.Failed);
+                return new DataModel.Sensors.CheckResult(Cysaren.ServerSentinel.NetworkLibrary.Properties.Resources.EmptyList, SensorStatus.ERROR);
             }
             try
             {
@@ -356,7 +356,7 @@ namespace Cysaren.ServerSentinel.NetworkLibrary.Sensors
             }
             catch (SnmpException ex)
             {
-                return new DataModel.Sensors.CheckResult(ex.Message, ex.InnerException, SensorStatus.Failed);
+                return new DataModel.Sensors.CheckResult(ex.Message, ex.InnerException, SensorStatus.ERROR);
             }
             // Clears the Result of the current data before the new list is built; the fresh
             // instance created below then replaces SensorData.
@@ -413,7 +413,7 @@ namespace Cysaren.ServerSentinel.NetworkLibrary.Sensors
             // SensorData is swapped only on success; the failed paths above leave the previous
             // data in place.
             SensorData = lResultingSnmpSensorData;
-            return new DataModel.Sensors.CheckResult(SensorStatus.Ok);
+            return new DataModel.Sensors.CheckResult(SensorStatus.OK);
         }
 
         /// <summary>

@@ -127,7 +127,7 @@ namespace Cysaren.ServerSentinel.NetworkLibrary.Sensors
                                                  this.Name, GetType().Name);
             relation.PropertyName = Cysaren.ServerSentinel.Core.Sensors.SensorData.cPropertySensorStatus;
             relation.Operator = ConditionOperator.LessEqualThan;
-            relation.Value = SensorStatus.Warning.ToString();
+            relation.Value = SensorStatus.WARNING.ToString();
             relation.AssociatedActions.Add(DefaultConfiguration.DefaultMailAction);
             return relation;
         }

@@ -697,7 +697,7 @@ namespace Cysaren.ServerSentinel.NetworkLibrary.Sensors
 					Sensor.PersistCheckResult(this.SnmpSensorData, true);
 				}
 				this.StartTrap();
-				return new CheckResult(Resources.UnableToOpenPort, AsynchronousException, SensorStatus.Invalid);
+				return new CheckResult(Resources.UnableToOpenPort, AsynchronousException, SensorStatus.ERROR);
 			}
 			return new CheckResult(SensorStatus.OK);
 		}

@@ -184,32 +184,32 @@ namespace Cysaren.DataModel.Sensors.Sys
                 if (localDisks == null)
                 {
                     return new CheckResult(Resources.ConfiguredDiskWasNotFoundOnTheHost,
-                                           SensorStatus.AttentionRequired);
+                                           SensorStatus.WARNING);
                 }
                 sensorData.SpaceFree = Convert.ToInt64(localDisks.FreeSpace);
                 sensorData.SpaceTotal = Convert.ToInt64(localDisks.Size);
             }
             catch (SocketException x)
             {
-                return new CheckResult(x.Message, SensorStatus.Failed);
+                return new CheckResult(x.Message, SensorStatus.ERROR);
             }
             catch (UnauthorizedAccessException)
             {
-                return new CheckResult(Resources.UnableToLoginOnTheHost, SensorStatus.AttentionRequired);
+                return new CheckResult(Resources.UnableToLoginOnTheHost, SensorStatus.WARNING);
             }
             catch (ManagementException x)
             {
                 sensorData.Status = x.ErrorCode.ToString();
                 sensorData.SevereException = x;
 
-                return new CheckResult(Resources.ErrorWmiDiskSensorCheck, SensorStatus.Failed);
+                return new CheckResult(Resources.ErrorWmiDiskSensorCheck, SensorStatus.ERROR);
 
             }
 
             #endregion main method: check
 
 
-            return new CheckResult(SensorStatus.Ok);
+            return new CheckResult(SensorStatus.OK);
         }
 
         #endregion

@@ -185,13 +185,13 @@ namespace Cysaren.ServerSentinel.OSLibrary.Sensors
             }
             catch (SocketException ex)
             {
-                return new CheckResult(ex.Message, SensorStatus.Warning);
+                return new CheckResult(ex.Message, SensorStatus.WARNING);
             }
             catch (UnauthorizedAccessException)
             {
-                return new CheckResult(Properties.Resources.UnableToLoginOnTheHost, SensorStatus.Error);
+                return new CheckResult(Properties.Resources.UnableToLoginOnTheHost, SensorStatus.ERROR);
             }
-            return new CheckResult(SensorStatus.Ok);
+            return new CheckResult(SensorStatus.OK);
         }
 
         private double PerformanceCheck(string pCategory, string pCounter, string pInstance)

@@ -111,11 +111,11 @@ namespace Cysaren.ServerSentinel.OSLibrary.Sensors
             {
                 if (lException is SocketException)
                 {
-                    lSensorData.StatusFlag = SensorStatus.Warning;
+                    lSensorData.StatusFlag = SensorStatus.WARNING;
                 }
                 else
                 {
-                    lSensorData.StatusFlag = SensorStatus.Error;
+                    lSensorData.StatusFlag = SensorStatus.ERROR;
                 }
                 lSensorData.CheckExceptionMessage = new SensorCheckExceptionMessage(lException);
                 ProcessSensorData(lSensorData);
@@ -132,7 +132,7 @@ namespace Cysaren.ServerSentinel.OSLibrary.Sensors
         public override CheckResult Check()
         {
             base.Check();
-            return new CheckResult(SensorStatus.Ok);
+            return new CheckResult(SensorStatus.OK);
         }
 
         #endregion
@@ -289,7 +289,7 @@ namespace Cysaren.ServerSentinel.OSLibrary.Sensors
             ResetSensorData();
             var lSensorData = (WmiEventLogSensorData)SensorData;
             lSensorData.CheckExceptionMessage = new SensorCheckExceptionMessage(pException);
-            lSensorData.StatusFlag = SensorStatus.Error;
+            lSensorData.StatusFlag = SensorStatus.ERROR;
             ProcessSensorData(lSensorData);
         }
 
@@ -322,15 +322,15 @@ namespace Cysaren.ServerSentinel.OSLibrary.Sensors
             switch (lSensorData.EventType)
             {
                 case EventLogEntryType.Error:
-                    lSensorData.StatusFlag = SensorStatus.Error;
+                    lSensorData.StatusFlag = SensorStatus.ERROR;
                     break;
                 case EventLogEntryType.Warning:
-                    lSensorData.StatusFlag = SensorStatus.Warning;
+                    lSensorData.StatusFlag = SensorStatus.WARNING;
                     break;
                 default:
                     if (lSensorData.EventType == EventLogEntryType.FailureAudit)
                     {
-                        lSensorData.StatusFlag = SensorStatus.Error;
+                        lSensorData.StatusFlag = SensorStatus.ERROR;
                     }
                     break;
             }

@@ -107,11 +107,11 @@ namespace Cysaren.ServerSentinel.OSLibrary.Sensors
 			switch ( pEntry.EntryType )
 			{
 				case EventLogEntryType.Warning:
-					StatusFlag = SensorStatus.Warning;
+					StatusFlag = SensorStatus.WARNING;
 					break;
 				case EventLogEntryType.Error:
 				case EventLogEntryType.FailureAudit:
-					StatusFlag = SensorStatus.Error;
+					StatusFlag = SensorStatus.ERROR;
 					break;
 			}
 		}

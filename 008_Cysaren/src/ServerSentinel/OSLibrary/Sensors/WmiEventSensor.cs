@@ -182,7 +182,7 @@ namespace Cysaren.ServerSentinel.OSLibrary.Sensors
 			// check leave the count at 3, and after this call it is 0.
 			ResetSensorData();
 			m_EventCount = 0;
-			return new CheckResult(SensorStatus.Good);
+			return new CheckResult(SensorStatus.OK);
 		}
 
 		/// <summary>
@@ -275,7 +275,7 @@ namespace Cysaren.ServerSentinel.OSLibrary.Sensors
 
 				//	When an exception occurs, we post a status message to the user:
 				SensorData LocalSensorData = CreateSensorData();
-				LocalSensorData.StatusFlag = SensorStatus.Unavailable;
+				LocalSensorData.StatusFlag = SensorStatus.ERROR;
 				LocalSensorData.Status = Properties.Resources.RegistrationException;
 				// Sends the failure through the normal pipeline so conditions and persistence
 				// record the sensor as unavailable.

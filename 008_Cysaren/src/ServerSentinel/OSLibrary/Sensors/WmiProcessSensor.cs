@@ -2,7 +2,7 @@
  * Watches one process by name on a local or remote Windows host over WMI and fills a
  * WmiProcessSensorData record on each check. Check resets the sensor data, reads the process's
  * Win32_Process properties through QueryProcess, then samples raw performance counters twice in
- * QueryCpuLoad to derive CPU load and private bytes. Failures are mapped to Error or ConfigError
+ * QueryCpuLoad to derive CPU load and private bytes. Failures are mapped to ERROR
  * results. Separately, reading SettingsInvalid starts a BackgroundWorker that connects to the host
  * and flags old systems where CPU load is unsupported, caching the outcome per host in fields
  * shared between the caller's thread and the worker. MigrateSchema adds the columns these readings
@@ -146,7 +146,7 @@ namespace Cysaren.ServerSentinel.OSLibrary.Sensors
         public override Cysaren.DataModel.Conditions.Condition CreateDefaultCondition()
         {
             // Builds a relation condition on the working-set property using greater-or-equal
-            // against the text of SensorStatus.Normal, and attaches the default mail action so a
+            // against the text of SensorStatus.OK, and attaches the default mail action so a
             // match triggers mail.
             var result = new Cysaren.DataModel.Conditions.ConditionRelation();
             result.Name = Cysaren.DataModel.Conditions.Condition.DefaultConditionName;
@@ -154,7 +154,7 @@ namespace Cysaren.ServerSentinel.OSLibrary.Sensors
 
             result.PropertyName = WmiProcessSensorData.WorkingSetSizePropertyName;
             result.Operator = Cysaren.DataModel.Conditions.ConditionOperator.GreaterThanOrEqualSign;
-            result.Value = SensorStatus.Normal.ToString();
+            result.Value = SensorStatus.OK.ToString();
 
             result.AssociatedActions.Add(DefaultConfiguration.DefaultMailAction);
 
@@ -171,7 +171,7 @@ namespace Cysaren.ServerSentinel.OSLibrary.Sensors
         private SettingsStatus m_LastState;
         
         /// <summary>
-        /// Returns SensorStatus.Normal if the query is successful. Otherwise SensorStatus.Error or SensorStatus.ConfigError is returned depending on the exception that occured
+        /// Returns SensorStatus.OK if the query is successful. Otherwise SensorStatus.ERROR is returned
         /// </summary>
         public override CheckResult Check()
         {
@@ -179,7 +179,7 @@ namespace Cysaren.ServerSentinel.OSLibrary.Sensors
             // process name keeps its previous readings.
             if(String.IsNullOrEmpty(ProcessName))
             {
-                return new CheckResult(Properties.Resources.NoProcessSelected, SensorStatus.Error);
+                return new CheckResult(Properties.Resources.NoProcessSelected, SensorStatus.ERROR);
             }
 
             // Reset comes first so no value from an earlier check survives into this one.
@@ -190,21 +190,21 @@ namespace Cysaren.ServerSentinel.OSLibrary.Sensors
             
             try
             {
-                // A socket failure means the host is unreachable (Error); an access failure or a
-                // missing process is treated as a configuration problem (ConfigError).
+                // A socket failure means the host is unreachable (ERROR); an access failure or a
+                // missing process is treated as a configuration problem (ERROR).
                 QueryProcess(ProcessName, sensorData, session);
             }
             catch (System.Net.Sockets.SocketException ex)
             {
-                return new CheckResult(ex.Message, SensorStatus.Error);
+                return new CheckResult(ex.Message, SensorStatus.ERROR);
             }
             catch (UnauthorizedAccessException)
             {
-                return new CheckResult(Properties.Resources.UnableToLoginOnTheHost, SensorStatus.ConfigError);
+                return new CheckResult(Properties.Resources.UnableToLoginOnTheHost, SensorStatus.ERROR);
             }
             catch (SensorCheckException exc)
             {
-                return new CheckResult(exc.Message, SensorStatus.ConfigError);
+                return new CheckResult(exc.Message, SensorStatus.ERROR);
             }
 
             // Runs outside the try block, so any exception from the CPU sampling reaches the
@@ -214,7 +214,7 @@ namespace Cysaren.ServerSentinel.OSLibrary.Sensors
             sensorData.CpuLoad = result.CpuLoad;
             sensorData.MemoryUsagePrivateBytes = result.PrivateBytes;
 
-            return new CheckResult(SensorStatus.Normal);
+            return new CheckResult(SensorStatus.OK);
         }
 
         public static void QueryProcess(String pProcessName, WmiProcessSensorData pSensorData, WmiSession pSession)

@@ -242,7 +242,7 @@ namespace Cysaren.ServerSentinel.OSLibrary.Sensors
 				Description = string.Format(CultureInfo.CurrentCulture, Condition.DefaultConditionDescription, Name, GetType().Name),
 				PropertyName = WmiProcessSensorData.C_PROCESS_EXIT_CODE,
 				Operator = ConditionOperator.NotEqual,
-				Value = SensorStatus.Okay.ToString()
+				Value = SensorStatus.OK.ToString()
 			};
 
 			cr.AssociatedActions.Add(DefaultConfiguration.DefaultMailAction);
@@ -281,15 +281,15 @@ namespace Cysaren.ServerSentinel.OSLibrary.Sensors
 			}
 			catch (ManagementException e)
 			{
-				return new CheckResult(Properties.Resources.InvalidWQLStatement, e, SensorStatus.Error);
+				return new CheckResult(Properties.Resources.InvalidWQLStatement, e, SensorStatus.ERROR);
 			}
 			catch (UnauthorizedAccessException e)
 			{
-				return new CheckResult(e.Message, SensorStatus.Error);
+				return new CheckResult(e.Message, SensorStatus.ERROR);
 			}
 			catch (SocketException e)
 			{
-				return new CheckResult(e.Message, SensorStatus.Error);
+				return new CheckResult(e.Message, SensorStatus.ERROR);
 			}
 			var result = new StringBuilder();
 			if (resultWmi.Any())
@@ -315,7 +315,7 @@ namespace Cysaren.ServerSentinel.OSLibrary.Sensors
 			{
 				data.ContentNumeric = numericResult;
 			}
-			return new CheckResult(SensorStatus.Okay);
+			return new CheckResult(SensorStatus.OK);
 		}
 
 		public override void CleanUp()

@@ -112,7 +112,7 @@ namespace Cysaren.ServerSentinel.OSLibrary.Sensors
 
             //---
             condition.Operator = ConditionOperator.NotEqual;
-            condition.Value = SensorStatus.Ok.ToString();
+            condition.Value = SensorStatus.OK.ToString();
 
             //---
             condition.AssociatedActions.Add(DefaultConfiguration.DefaultMailAction);
@@ -153,7 +153,7 @@ namespace Cysaren.ServerSentinel.OSLibrary.Sensors
 
                 if (service == null)
                 {
-                    return new CheckResult(Properties.Resources.ServiceIsNotInstalledOnTheHost, SensorStatus.Error);
+                    return new CheckResult(Properties.Resources.ServiceIsNotInstalledOnTheHost, SensorStatus.ERROR);
                 }
 
                 myData.DisplayName = service.DisplayName;
@@ -165,17 +165,17 @@ namespace Cysaren.ServerSentinel.OSLibrary.Sensors
             }
             catch (SocketException ex)
             {
-                return new CheckResult(ex.Message, SensorStatus.Warning);
+                return new CheckResult(ex.Message, SensorStatus.WARNING);
             }
             catch (UnauthorizedAccessException)
             {
-                return new CheckResult(Properties.Resources.UnableToLoginOnTheHost, SensorStatus.Error);
+                return new CheckResult(Properties.Resources.UnableToLoginOnTheHost, SensorStatus.ERROR);
             }
 
             myData.State = service.State;
 
             if(!myData.Started)
-                return new CheckResult(Properties.Resources.ServiceIsNotStartet, SensorStatus.Warning);
+                return new CheckResult(Properties.Resources.ServiceIsNotStartet, SensorStatus.WARNING);
 
 
             WmiProcessSensor.QueryProcess(myData.ProcessId, myData, wmi);
@@ -184,7 +184,7 @@ namespace Cysaren.ServerSentinel.OSLibrary.Sensors
             myData.CpuLoad = cpu.CpuLoad;
             myData.MemoryUsagePrivateBytes = cpu.PrivateBytes;
 
-            return new CheckResult(SensorStatus.Ok);
+            return new CheckResult(SensorStatus.OK);
         }
 
         //**********************************************************
