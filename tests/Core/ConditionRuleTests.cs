@@ -1,5 +1,6 @@
 using System;
 using Cysaren.DataModel.Conditions;
+using Cysaren.DataModel.Sensors;
 using Cysaren.DataModel.Time;
 using Cysaren.ServerSentinel.Core.Actions;
 using Cysaren.ServerSentinel.Core.Sensors;
@@ -49,6 +50,18 @@ namespace Cysaren.Tests.Core
             lList.Conditions.Add(new ConditionRelation { PropertyName = "Size", Operator = ConditionOperator.GREATER, Value = "200" });
 
             Assert.Equal(pExpected, lList.ActionRequired(lSensor, lData));
+        }
+
+        [Theory]
+        [InlineData(SensorStatus.OK, "OK")]
+        [InlineData(SensorStatus.WARNING, "WARNING")]
+        [InlineData(SensorStatus.ERROR, "ERROR")]
+        public void ConditionRelation_StatusFlag_MatchesTheStoredName(SensorStatus pStatus, string pValue)
+        {
+            var lSensor = new FileSensor { Name = "status" };
+            lSensor.SensorData.StatusFlag = pStatus;
+
+            Assert.True(new ConditionRelation { PropertyName = "StatusFlag", Operator = ConditionOperator.EQUAL, Value = pValue }.ActionRequired(lSensor, lSensor.SensorData));
         }
 
         [Theory]

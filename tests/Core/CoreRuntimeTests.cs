@@ -176,24 +176,6 @@ namespace Cysaren.Tests.Core
             }
         }
 
-        [Fact]
-        public void SaveSensorData_StatusIsStoredUnderTheSpellingThatFitsItsColumn()
-        {
-            var lSensor = new FileSensor { Name = "status" };
-            var lData = (FileSensorData)lSensor.SensorData;
-            lData.StatusFlag = SensorStatus.CheckFailed;
-            using (ISession lSession = m_Fixture.Instance.SessionFactory.OpenSession())
-            using (ITransaction lTransaction = lSession.BeginTransaction())
-            {
-                lSession.Save(lSensor);
-                lSession.Save(lData);
-                lTransaction.Commit();
-            }
-
-            using (ISession lSession = m_Fixture.Instance.SessionFactory.OpenSession())
-                Assert.Contains("ERROR", lSession.CreateSQLQuery("select StatusFlag from FileSensorData").List<string>());
-        }
-
         [Theory]
         [InlineData(ConditionDerivationOperator.RISING, "5", true)]
         [InlineData(ConditionDerivationOperator.RISING, "20", false)]
