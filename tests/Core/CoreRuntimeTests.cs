@@ -95,6 +95,31 @@ namespace Cysaren.Tests.Core
         }
     }
 
+    /// <summary>
+    /// The runtime of a fresh SQLite database with the plug-in library of <typeparamref name="T"/> in its plug-in folder, as
+    /// the service has it (the library's classes are mapped).
+    /// </summary>
+    public sealed class PluginDatabaseFixture<T> : CoreDatabaseFixture
+    {
+        private static readonly string sm_Library = Path.Combine(Globals.TestDirectory, Path.GetFileName(typeof(T).Assembly.Location));
+
+        public PluginDatabaseFixture() : base(CopyLibrary())
+        {
+        }
+
+        private static DataModel.DbSettings.Configuration CopyLibrary()
+        {
+            File.Copy(typeof(T).Assembly.Location, sm_Library, true);
+            return null;
+        }
+
+        public override void Dispose()
+        {
+            base.Dispose();
+            File.Delete(sm_Library);
+        }
+    }
+
     public class CoreRuntimeTests : IClassFixture<CoreDatabaseFixture>
     {
         private readonly CoreDatabaseFixture m_Fixture;

@@ -9,6 +9,7 @@ using Cysaren.DataModel.Conditions;
 using Cysaren.DataModel.Service;
 using Cysaren.ServerSentinel.Core.Sensors;
 using Cysaren.ServerSentinel.OSLibrary.Actions;
+using Cysaren.Tests.Core;
 using Xunit;
 
 namespace Cysaren.Tests.OSLibrary
@@ -114,6 +115,32 @@ namespace Cysaren.Tests.OSLibrary
                 vWriter.Flush();
                 return vStream.ToArray();
             }
+        }
+    }
+
+    /// <summary>The service-management action stored in the runtime's database (the OS library in its plug-in folder).</summary>
+    [Collection("OSLibrary machine")]
+    public class OSLibraryStoredActionTests : IClassFixture<PluginDatabaseFixture<WindowsServiceManagementAction>>
+    {
+        private readonly PluginDatabaseFixture<WindowsServiceManagementAction> m_Fixture;
+
+        public OSLibraryStoredActionTests(PluginDatabaseFixture<WindowsServiceManagementAction> pFixture)
+        {
+            m_Fixture = pFixture;
+        }
+
+        [Fact]
+        public void StoredServiceActionLoadsBackAndStartsTheStoppedService()
+        {
+            var vId = m_Fixture.Save(new WindowsServiceManagementAction { Name = "start", UncHost = "localhost", ServiceName = "binfmt-support", TypeOfOperation = ServiceOperation.Start }).Id;
+
+            using (var vSession = m_Fixture.Instance.SessionFactory.OpenSession())
+            {
+                var vAction = Assert.IsType<WindowsServiceManagementAction>(vSession.Get<Cysaren.ServerSentinel.Core.Actions.Action>(vId));
+                Assert.Equal(ActionResultTypes.Successful, vAction.Execute(new DNSSensor { Name = "dns" }, new ConditionRelation { Name = "condition" }).Type);
+            }
+
+            Assert.Contains(File.ReadAllLines(OSLibraryMachine.Journal), x => x.Contains("StartService") && x.Contains("binfmt-support"));
         }
     }
 }

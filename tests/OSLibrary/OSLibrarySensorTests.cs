@@ -140,16 +140,6 @@ namespace Cysaren.Tests.OSLibrary
         }
 
         [Fact]
-        public void ServiceActionStartsTheStoppedService()
-        {
-            var vAction = new WindowsServiceManagementAction { UncHost = "localhost", ServiceName = "binfmt-support", TypeOfOperation = ServiceOperation.Start };
-
-            Assert.Equal(ActionResultTypes.Successful, vAction.Execute(new DNSSensor { Name = "dns" }, new ConditionRelation { Name = "condition" }).Type);
-
-            Assert.Contains(File.ReadAllLines(OSLibraryMachine.Journal), x => x.Contains("StartService") && x.Contains("binfmt-support"));
-        }
-
-        [Fact]
         public void StartProcessActionStartsTheCommandOnTheHost()
         {
             var vMarker = Path.Combine(OSLibraryMachine.Directory, "started-" + Guid.NewGuid().ToString("N"));

@@ -24,27 +24,27 @@ namespace Cysaren.ServerSentinel.OSLibrary.Actions
 		{
 			pDatabaseValue = pDatabaseValue.ToString().ToUpperInvariant();
 
-			if (ServiceOperation.Start.ToString().Equals(pDatabaseValue))
+			if (ServiceOperation.Start.ToString().ToUpperInvariant().Equals(pDatabaseValue))
 			{
 				return ServiceOperation.Start;
 			}
 
-			if (ServiceOperation.Stop.ToString().Equals(pDatabaseValue))
+			if (ServiceOperation.Stop.ToString().ToUpperInvariant().Equals(pDatabaseValue))
 			{
 				return ServiceOperation.Stop;
 			}
 
-			if (ServiceOperation.Pause.ToString().Equals(pDatabaseValue))
+			if (ServiceOperation.Pause.ToString().ToUpperInvariant().Equals(pDatabaseValue))
 			{
 				return ServiceOperation.Pause;
 			}
 
-			if (ServiceOperation.Resume.ToString().Equals(pDatabaseValue))
+			if (ServiceOperation.Resume.ToString().ToUpperInvariant().Equals(pDatabaseValue))
 			{
 				return ServiceOperation.Resume;
 			}
 
-			if (ServiceOperation.Restart.ToString().Equals(pDatabaseValue))
+			if (ServiceOperation.Restart.ToString().ToUpperInvariant().Equals(pDatabaseValue))
 			{
 				return ServiceOperation.Restart;
 			}
