@@ -7,6 +7,7 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Runtime.CompilerServices;
 using System.Threading;
@@ -17,6 +18,7 @@ using Cysaren.ServerSentinel.Core.Text.PatternMatching;
 using Cysaren.ServerSentinel.SystemService;
 using Cysaren.Tests.Core;
 using LumiSoft.Net.DNS;
+using NHibernate.Linq;
 using Xunit;
 
 namespace Cysaren.Tests.CoreSensors
@@ -245,6 +247,63 @@ namespace Cysaren.Tests.CoreSensors
                 m_Fixture.Instance.SaveSensorData -= lHandler;
                 Program.Reload(lHeld, new List<Sensor>());
             }
+        }
+    }
+
+    /// <summary>
+    /// The service, started as the program, on the runtime's database with a database sensor (ODBC to SQLite) beside a TCP
+    /// sensor. Run as the program: this test host only notes what ends the service's process (its configuration sets the
+    /// legacy unhandled-exception policy, under which an exception escaping a finalizer is dropped).
+    /// </summary>
+    public class DatabaseSensorServiceTests : IClassFixture<CoreDatabaseFixture>
+    {
+        private readonly CoreDatabaseFixture m_Fixture;
+
+        public DatabaseSensorServiceTests(CoreDatabaseFixture pFixture)
+        {
+            m_Fixture = pFixture;
+        }
+
+        private int Stored<T>(long pSensorId) where T : SensorData
+        {
+            using (NHibernate.ISession lSession = m_Fixture.Instance.SessionFactory.OpenSession())
+                return lSession.Query<T>().ToList().Count(x => x.DataOrigin.Id == pSensorId);
+        }
+
+        /// <summary>What is stored so far; nothing while the service holds the database.</summary>
+        private int StoredWhileServiceWrites<T>(long pSensorId) where T : SensorData
+        {
+            try
+            {
+                return Stored<T>(pSensorId);
+            }
+            catch (NHibernate.ADOException)
+            {
+                return 0;
+            }
+        }
+
+        [Fact]
+        public void ServiceGoesOnCheckingPastADatabaseSensor()
+        {
+            string lDb = Path.Combine(m_Fixture.Directory, "inventory.db");
+            var lDatabase = m_Fixture.Save(new DatabaseSensor { Name = "inventory", Active = true, CheckIntervalMillis = 5000, ConnectionString = "Driver=SQLite3;Database=" + lDb + ";DBQ=" + lDb, SqlStatement = "select 42 as Free" });
+            var lTcp = m_Fixture.Save(new TCPSensor { Name = "tcp", Active = true, CheckIntervalMillis = 5000, RemoteIp = "127.0.0.1", RemotePort = 9 });
+
+            bool lRunning;
+            using (Process lService = Process.Start(new ProcessStartInfo("mono", "\"" + typeof(Program).Assembly.Location + "\"") { UseShellExecute = false, WorkingDirectory = m_Fixture.Directory }))
+            {
+                for (int i = 0; i < 180 && !lService.HasExited && !(StoredWhileServiceWrites<DatabaseSensorData>(lDatabase.Id) >= 2 && StoredWhileServiceWrites<TCPSensorData>(lTcp.Id) >= 2); i++)
+                    Thread.Sleep(500);
+                lRunning = !lService.HasExited;
+                if (lRunning)
+                    lService.Kill();
+                lService.WaitForExit();
+            }
+
+            Assert.True(lRunning);
+            Assert.True(Stored<DatabaseSensorData>(lDatabase.Id) >= 2);
+            Assert.True(Stored<TCPSensorData>(lTcp.Id) >= 2);
         }
     }
 }
