@@ -290,6 +290,10 @@ namespace Cysaren.Tests.CoreSensors
             var lDatabase = m_Fixture.Save(new DatabaseSensor { Name = "inventory", Active = true, CheckIntervalMillis = 5000, ConnectionString = "Driver=SQLite3;Database=" + lDb + ";DBQ=" + lDb, SqlStatement = "select 42 as Free" });
             var lTcp = m_Fixture.Save(new TCPSensor { Name = "tcp", Active = true, CheckIntervalMillis = 5000, RemoteIp = "127.0.0.1", RemotePort = 9 });
 
+            // The database carries the program's version, as one the program made does (the process keeps the first it saw).
+            using (NHibernate.ISession lSession = m_Fixture.Instance.SessionFactory.OpenSession())
+                Cysaren.ServerSentinel.Core.Configuration.ApplicationSettings.SetDatabaseVersion(lSession, Cysaren.ServerSentinel.Core.Configuration.RegistrySettings.Version);
+
             bool lRunning;
             using (Process lService = Process.Start(new ProcessStartInfo("mono", "\"" + typeof(Program).Assembly.Location + "\"") { UseShellExecute = false, WorkingDirectory = m_Fixture.Directory }))
             {
