@@ -1,8 +1,9 @@
+extern alias OleDbStandIn;
 using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
-using System.Data.OleDb;
+using OleDbStandIn::System.Data.OleDb;
 using System.Diagnostics;
 using System.IO;
 using System.Globalization;
@@ -309,7 +310,7 @@ namespace Cysaren.Data
         }
         if(!disposeThis) // if no connection was created, then default to System.Data.OleDb.OleDbConnection.
         {
-            retObj = new System.Data.OleDb.OleDbConnection();
+            retObj = new OleDbStandIn::System.Data.OleDb.OleDbConnection();
             retObj.ConnectionString = connectionString;
         }
 

@@ -1,3 +1,4 @@
+extern alias OleDbStandIn;
 using System;
 using System.Data.Common;
 using System.Drawing;
@@ -12,7 +13,7 @@ using Cysaren.Data;
 using System.Resources;
 using System.Globalization;
 using System.Data;
-using System.Data.OleDb;
+using OleDbStandIn::System.Data.OleDb;
 using System.Collections.Generic;
 using System.Threading;
 using log4net;
