@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -28,9 +29,9 @@ namespace Cysaren.Tests.Service
             Program.StoreSensorData(m_Fixture.Instance);
         }
 
-        private static bool WaitFor(Func<bool> pCondition)
+        private static bool WaitFor(Func<bool> pCondition, int pTenths = 200)
         {
-            for (int i = 0; i < 200 && !pCondition(); i++)
+            for (int i = 0; i < pTenths && !pCondition(); i++)
                 Thread.Sleep(100);
             return pCondition();
         }
@@ -71,6 +72,34 @@ namespace Cysaren.Tests.Service
             // Checked just now: not due again before its interval has passed.
             Assert.True(WaitFor(() => !lHeld[lTcp.Id].Executing));
             Assert.False(Program.SpawnIfDue(lHeld[lTcp.Id]));
+        }
+
+        /// <summary>Runs the service program until the condition holds (a minute at most), then stops it with SIGTERM.</summary>
+        private void RunService(Func<bool> pUntil)
+        {
+            using (Process lService = Process.Start(new ProcessStartInfo("mono", "\"" + typeof(Program).Assembly.Location + "\"") { UseShellExecute = false, WorkingDirectory = m_Fixture.Directory }))
+            {
+                try
+                {
+                    WaitFor(pUntil, 600);
+                }
+                finally
+                {
+                    Process.Start("kill", "-TERM " + lService.Id).WaitForExit();
+                    lService.WaitForExit();
+                }
+            }
+        }
+
+        [Fact]
+        public void SecondServiceRunOnTheDatabaseStoresTheResultOfEachCheck()
+        {
+            var lIds = Enumerable.Range(0, 40).Select(i => m_Fixture.Save(new TCPSensor { Name = "run " + i, Active = true, RemoteIp = "127.0.0.1", RemotePort = 9, CheckIntervalMillis = 3600000 }).Id).ToList();
+
+            // Each run checks every sensor once, at its start, while the purges of that start run.
+            RunService(() => Count<TCPSensorData>(d => lIds.Contains(d.DataOrigin.Id)) == lIds.Count);
+            RunService(() => Count<TCPSensorData>(d => lIds.Contains(d.DataOrigin.Id)) == 2 * lIds.Count);
+            Assert.All(lIds, pId => Assert.Equal(2, Count<TCPSensorData>(d => d.DataOrigin.Id == pId)));
         }
 
         [Fact]

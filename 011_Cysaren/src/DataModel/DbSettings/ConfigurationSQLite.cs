@@ -39,7 +39,12 @@ namespace Cysaren.DataModel.DbSettings
 
         public override string ConnectionString
         {
-            get { return string.Format(CultureInfo.InvariantCulture, "Data Source={0};Version=3;", this.Filename); }
+            get { return string.Format(CultureInfo.InvariantCulture, "Data Source={0};Version=3;BusyTimeout=30000;", this.Filename); }
+        }
+
+        public override ISynchronizeSession SessionAccess
+        {
+            get { return new SQLiteMutex(System.IO.Path.GetFullPath(this.Filename)); }
         }
 
         public override string ToString()
