@@ -35,6 +35,7 @@ namespace Cysaren.ServerSentinel.SystemService
       UpdateMigration.RunAfterDatabaseInitializationAsync().Wait();
       DatabaseOptimizations.CreateIndices();
       StoreSensorData(WatchConfig.Instance);
+      WatchConfig.Instance.PerformDatabaseOperation += (pSender, pArgs) => { using (var vSession = WatchConfig.Instance.SessionFactory.OpenSession()) pArgs.Data.PerformOperation(vSession); };
       var vSensors = new Dictionary<long, Sensor>();
       do
       {

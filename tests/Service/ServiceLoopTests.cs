@@ -8,6 +8,7 @@ using System.Net.Sockets;
 using System.Threading;
 using Cysaren.DataModel.Conditions;
 using Cysaren.DataModel.Logging;
+using Cysaren.DataModel.Management;
 using Cysaren.DataModel.Service;
 using Cysaren.ServerSentinel.Core.Actions;
 using Cysaren.ServerSentinel.Core.Sensors;
@@ -42,6 +43,17 @@ namespace Cysaren.Tests.Service
                 return lSession.Query<T>().ToList().Count(pWhere);
         }
 
+        /// <summary>Saves an active file sensor on a missing file whose condition (status not OK) runs the action.</summary>
+        private FileSensor SaveMissingFileSensor(string pName, ActionWriteToFile pAction)
+        {
+            var lCondition = new ConditionRelation { Name = "missing", PropertyName = "StatusFlag", Operator = ConditionOperator.NOT_EQUAL, Value = "OK" };
+            lCondition.AssociatedActions.Add(m_Fixture.Save(pAction));
+            m_Fixture.Save(lCondition);
+            var lFile = new FileSensor { Name = pName, Active = true, ScanPath = Path.Combine(m_Fixture.Directory, "none.txt") };
+            lFile.Rules.Add(lCondition);
+            return m_Fixture.Save(lFile);
+        }
+
         [Fact]
         public void DueSensorsAreCheckedTheirDataStoredAndTheirActionRunAndLogged()
         {
@@ -49,13 +61,7 @@ namespace Cysaren.Tests.Service
             lListener.Start();
             lListener.BeginAcceptTcpClient(pResult => lListener.EndAcceptTcpClient(pResult).Close(), null);
             string lOut = Path.Combine(m_Fixture.Directory, "action.txt");
-            var lAction = m_Fixture.Save(new ActionWriteToFile { Name = "write", Active = true, FilePath = lOut });
-            var lCondition = new ConditionRelation { Name = "missing", PropertyName = "StatusFlag", Operator = ConditionOperator.NOT_EQUAL, Value = "OK" };
-            lCondition.AssociatedActions.Add(lAction);
-            m_Fixture.Save(lCondition);
-            var lFile = new FileSensor { Name = "missing file", Active = true, ScanPath = Path.Combine(m_Fixture.Directory, "none.txt") };
-            lFile.Rules.Add(lCondition);
-            m_Fixture.Save(lFile);
+            var lFile = SaveMissingFileSensor("missing file", new ActionWriteToFile { Name = "write", Active = true, FilePath = lOut });
             var lTcp = m_Fixture.Save(new TCPSensor { Name = "tcp", Active = true, RemoteIp = "127.0.0.1", RemotePort = ((IPEndPoint)lListener.LocalEndpoint).Port });
 
             var lHeld = new Dictionary<long, Sensor>();
@@ -100,6 +106,17 @@ namespace Cysaren.Tests.Service
             RunService(() => Count<TCPSensorData>(d => lIds.Contains(d.DataOrigin.Id)) == lIds.Count);
             RunService(() => Count<TCPSensorData>(d => lIds.Contains(d.DataOrigin.Id)) == 2 * lIds.Count);
             Assert.All(lIds, pId => Assert.Equal(2, Count<TCPSensorData>(d => d.DataOrigin.Id == pId)));
+        }
+
+        [Fact]
+        public void ServiceStoresTheNotificationItemThatAnActionHandsOn()
+        {
+            var lAction = new ActionWriteToFile { Name = "noted", Active = true, FilePath = Path.Combine(m_Fixture.Directory, "noted.txt") };
+            SaveMissingFileSensor("noted file", lAction);
+            Func<NotificationItemAction, bool> lOfTheAction = x => x.AssociatedAction.Id == lAction.Id;
+
+            RunService(() => Count(lOfTheAction) > 0);
+            Assert.True(Count(lOfTheAction) > 0);
         }
 
         [Fact]
