@@ -1,8 +1,12 @@
 // Written for the project (missing from the repo): the desktop window of a NotificationItem, and the places where the
 // next windows show (stacked from the top left of the working area), as ConfiguredObjects shows notifications.
 using System.Drawing;
+using System.Reflection;
 using System.Windows.Forms;
 using Cysaren.DataModel.Database;
+using Cysaren.DataModel.Service;
+using NHibernate;
+using NHibernate.Proxy;
 
 namespace Cysaren.DataModel.Management
 {
@@ -12,8 +16,11 @@ namespace Cysaren.DataModel.Management
         private const int cHeight = 100;
         private const int cShowMilliseconds = 8000;
 
+        private readonly NotificationItem m_Item;
+
         public NotificationWindow(NotificationItem pItem)
         {
+            m_Item = pItem;
             FormBorderStyle = FormBorderStyle.FixedToolWindow;
             ShowInTaskbar = false;
             TopMost = true;
@@ -29,11 +36,20 @@ namespace Cysaren.DataModel.Management
             set { Bounds = value; }
         }
 
-        /// <summary>Loaded: shows the window on the calling thread until it is closed or its time is up.</summary>
+        /// <summary>Loaded: does what the item does (speaks, plays its sound), then shows the window on the calling thread
+        /// until it is closed or its time is up.</summary>
         public void ChangeState(State pState)
         {
             if (pState != State.Loaded)
                 return;
+            using (ISession lSession = WatchConfig.Instance.SessionFactory.OpenSession())
+            {
+                // The item was read in the model's session, closed by now: what it refers to loads in this one.
+                foreach (PropertyInfo lProperty in m_Item.GetType().GetProperties())
+                    if (lProperty.GetValue(m_Item, null) is INHibernateProxy lProxy)
+                        lSession.Lock(lProxy, LockMode.None);
+                m_Item.Notify();
+            }
             Timer lTimer = new Timer { Interval = cShowMilliseconds };
             lTimer.Tick += (pSender, pArgs) => { lTimer.Stop(); Close(); };
             lTimer.Start();
