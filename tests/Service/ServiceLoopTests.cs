@@ -11,6 +11,7 @@ using Cysaren.DataModel.Logging;
 using Cysaren.DataModel.Management;
 using Cysaren.DataModel.Service;
 using Cysaren.ServerSentinel.Core.Actions;
+using Cysaren.ServerSentinel.Core.Configuration;
 using Cysaren.ServerSentinel.Core.Sensors;
 using Cysaren.ServerSentinel.SystemService;
 using Cysaren.Tests.Core;
@@ -80,21 +81,43 @@ namespace Cysaren.Tests.Service
             Assert.False(Program.SpawnIfDue(lHeld[lTcp.Id]));
         }
 
-        /// <summary>Runs the service program until the condition holds (a minute at most), then stops it with SIGTERM.</summary>
-        private void RunService(Func<bool> pUntil)
+        /// <summary>
+        /// Runs the service program until the condition holds (a minute at most), then stops it with SIGTERM; true when it was
+        /// still running then. Run as the program: this test host drops what ends the service's process (an exception escaping
+        /// a finalizer, under its configuration's legacy unhandled-exception policy).
+        /// </summary>
+        private bool RunService(Func<bool> pUntil)
         {
+            // The database carries the program's version, as one the program made does (the test process keeps the first it saw).
+            using (ISession lSession = m_Fixture.Instance.SessionFactory.OpenSession())
+                ApplicationSettings.SetDatabaseVersion(lSession, RegistrySettings.Version);
             using (Process lService = Process.Start(new ProcessStartInfo("mono", "\"" + typeof(Program).Assembly.Location + "\"") { UseShellExecute = false, WorkingDirectory = m_Fixture.Directory }))
             {
                 try
                 {
-                    WaitFor(pUntil, 600);
+                    WaitFor(() => lService.HasExited || pUntil(), 600);
+                    return !lService.HasExited;
                 }
                 finally
                 {
-                    Process.Start("kill", "-TERM " + lService.Id).WaitForExit();
+                    if (!lService.HasExited)
+                        Process.Start("kill", "-TERM " + lService.Id).WaitForExit();
                     lService.WaitForExit();
                 }
             }
+        }
+
+        [Fact]
+        public void ServiceGoesOnCheckingPastADatabaseSensor()
+        {
+            string lDb = Path.Combine(m_Fixture.Directory, "inventory.db");
+            var lDatabase = m_Fixture.Save(new DatabaseSensor { Name = "inventory", Active = true, CheckIntervalMillis = 5000, ConnectionString = "Driver=SQLite3;Database=" + lDb + ";DBQ=" + lDb, SqlStatement = "select 42 as Free" });
+            var lTcp = m_Fixture.Save(new TCPSensor { Name = "tcp", Active = true, CheckIntervalMillis = 5000, RemoteIp = "127.0.0.1", RemotePort = 9 });
+
+            Func<bool> lBothCheckedTwice = () => Count<DatabaseSensorData>(x => x.DataOrigin.Id == lDatabase.Id) >= 2 && Count<TCPSensorData>(x => x.DataOrigin.Id == lTcp.Id) >= 2;
+
+            Assert.True(RunService(lBothCheckedTwice));
+            Assert.True(lBothCheckedTwice());
         }
 
         [Fact]
