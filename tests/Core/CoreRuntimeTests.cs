@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using Cysaren.DataModel.Conditions;
 using Cysaren.DataModel.DbSettings;
+using Cysaren.DataModel.Management;
 using Cysaren.DataModel.Sensors;
 using Cysaren.DataModel.Service;
 using Cysaren.ServerSentinel.Core;
@@ -174,6 +175,17 @@ namespace Cysaren.Tests.Core
             {
                 m_Fixture.Instance.SaveSensorData -= lHandler;
             }
+        }
+
+        [Fact]
+        public void ActiveState_StoredSensorSetInactive_IsSaved()
+        {
+            Sensor lSensor = m_Fixture.Save(new FileSensor { Name = "toggled", Active = true });
+
+            lSensor.ActiveState = ActiveStates.Inactive;
+
+            using (ISession lSession = m_Fixture.Instance.SessionFactory.OpenSession())
+                Assert.False(lSession.Get<Sensor>(lSensor.Id).Active);
         }
 
         [Fact]

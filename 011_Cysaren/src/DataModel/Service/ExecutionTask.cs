@@ -20,6 +20,7 @@ namespace Cysaren.DataModel.Service
   /// object creation. The task is stored after spawn.
   /// </summary>
   [Class(
+    Table="TASKS",
     Polymorphism=PolymorphismType.Implicit,
     OptimisticLock=OptimisticLockMode.Version)]
   public abstract class ExecutionTask : Interfaces.IActivatable, Interfaces.IVersioned, Interfaces.IIdentifiable, INotifyPropertyChanged
