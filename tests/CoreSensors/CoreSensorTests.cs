@@ -65,7 +65,7 @@ namespace Cysaren.Tests.CoreSensors
             Assert.Equal(SensorStatus.ERROR, lSensor.SensorData.StatusFlag);
         }
 
-        private static T FtpSensor<T>(string pPath) where T : FTPSensor, new()
+        internal static T FtpSensor<T>(string pPath) where T : FTPSensor, new()
         {
             return new T { Host = CoreSensorServers.Host, Port = CoreSensorServers.FtpPort, Username = "sentinel", PasswordPlain = "secret", Path = pPath };
         }
@@ -195,6 +195,31 @@ namespace Cysaren.Tests.CoreSensors
             CheckResult lResult = lSensor.Check();
             Assert.Equal(SensorStatus.ERROR, lResult.Status);
             Assert.Contains("no such table: Missing", Assert.IsType<System.Data.Odbc.OdbcException>(lResult.Exception).Message);
+        }
+    }
+
+    /// <summary>A sensor with credentials, stored, loaded as the service loads it and checked after that session closed.</summary>
+    public class StoredFtpSensorTests : IClassFixture<CoreSensorServers>, IClassFixture<CoreDatabaseFixture>
+    {
+        private readonly CoreDatabaseFixture m_Fixture;
+
+        public StoredFtpSensorTests(CoreDatabaseFixture pFixture)
+        {
+            m_Fixture = pFixture;
+        }
+
+        [Fact]
+        public void FtpSizeSensorLoadedThroughGetAllSensorsReadsItsCredentials()
+        {
+            FTPSizeSensor lStored = CoreSensorTests.FtpSensor<FTPSizeSensor>("/file.txt");
+            lStored.Name = "stored";
+            lStored.Active = true;
+            m_Fixture.Save(lStored);
+
+            var lLoaded = Assert.IsType<FTPSizeSensor>(Assert.Single(WatchConfig.GetAllSensors(), x => x.Id == lStored.Id));
+            lLoaded.Check();
+
+            Assert.Equal(2, lLoaded.FTPSensorData.Size);
         }
     }
 

@@ -90,10 +90,13 @@ namespace Cysaren.ServerSentinel.GUI.components
             if (lSensor == null)
                 return;
 
-            // The check copies the sensor with its conditions and actions: load them as the sensor editor does.
+            // The check copies the sensor with its conditions and actions: load them as the sensor editor does, and the
+            // sensor's own collections and references (e.g. OIDs, credentials).
             using (ISession lSession = WatchConfig.Instance.SessionFactory.OpenSession())
             {
                 lSession.Refresh(lSensor);
+                foreach (object lValue in lSession.SessionFactory.GetClassMetadata(lSensor.GetType()).GetPropertyValues(lSensor))
+                    NHibernateUtil.Initialize(lValue);
                 foreach (Condition lRule in lSensor.Rules)
                 {
                     lSession.Refresh(lRule);

@@ -1190,7 +1190,7 @@ namespace Cysaren.DataModel.Service {
                         result = sensors.ToList();
 
                         // The sensors are checked after this session is closed: their conditions and actions (with what these
-                        // refer to), and their own collections (patterns, XPaths, parsers), are loaded now.
+                        // refer to), and their own collections and references (patterns, XPaths, parsers, credentials), are loaded now.
                         foreach (Sensor sens in result) {
                             foreach (Condition rule in sens.Rules) {
                                 NHibernateUtil.Initialize(rule.AssociatedActions);
@@ -1198,9 +1198,8 @@ namespace Cysaren.DataModel.Service {
                                     foreach (object value in s.SessionFactory.GetClassMetadata(NHibernateUtil.GetClass(action)).GetPropertyValues(action))
                                         NHibernateUtil.Initialize(value);
                             }
-                            var meta = s.SessionFactory.GetClassMetadata(sens.GetType());
-                            foreach (string name in meta.PropertyNames.Where(n => meta.GetPropertyType(n).IsCollectionType))
-                                NHibernateUtil.Initialize(meta.GetPropertyValue(sens, name));
+                            foreach (object value in s.SessionFactory.GetClassMetadata(sens.GetType()).GetPropertyValues(sens))
+                                NHibernateUtil.Initialize(value);
                         }
                 }
             }
