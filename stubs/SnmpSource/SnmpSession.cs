@@ -96,7 +96,8 @@ namespace SnmpSource
                     int lLeft = (int)(lEnd - DateTime.UtcNow).TotalMilliseconds;
                     if (lLeft <= 0)
                         throw new SnmpRequestException(string.Format(CultureInfo.InvariantCulture, "No answer from {0}:{1} within {2} ms.", pIP, pPort, Timeout), 0, 0);
-                    lClient.Client.ReceiveTimeout = lLeft;
+                    if (!lClient.Client.Poll(lLeft * 1000, SelectMode.SelectRead))
+                        continue; // nothing in time; Mono restarts a receive timeout whenever a GC interrupts the call, a poll keeps its deadline
                     IPEndPoint lFrom = null;
                     byte[] lAnswer;
                     try
