@@ -13,6 +13,7 @@ using System.Runtime.CompilerServices;
 using Cysaren.DataModel.Actions;
 using Cysaren.DataModel.Actions.Snmp;
 using Cysaren.DataModel.Conditions;
+using Cysaren.DataModel.Sensors;
 using Cysaren.DataModel.Sensors.Snmp;
 using Cysaren.DataModel.Snmp;
 using Cysaren.DataModel.Utils;
@@ -74,6 +75,17 @@ namespace Cysaren.Tests.Snmp
             Type lGenerated = lSensor.SensorData.GetType();
             Assert.True(lGenerated.IsSubclassOf(typeof(SnmpSensorData)));
             Assert.Contains(lGenerated.GetProperties(), p => p.DeclaringType == lGenerated && "sentinel lab".Equals(p.GetValue(lSensor.SensorData)));
+        }
+
+        [Fact]
+        public void DataListColumnsOfTheGeneratedDataClassShowTheirOwnValues()
+        {
+            SnmpRequestSensor lSensor = RequestSensor("public", cSysName, cSysLocation);
+            Assert.Equal(Cysaren.DataModel.Sensors.SensorStatus.OK, lSensor.Check().Status);
+            // keyed by aspect name, as the data list saves its column layout
+            Dictionary<string, object> lCells = SensorDataItemFactory.GetSensorDataItemFactory(lSensor.SensorData.GetType()).ColumnData
+                .Select(SensorDataItemFactory.CreateColumnHeader).ToDictionary(c => c.AspectName, c => c.AspectGetter(lSensor.SensorData));
+            Assert.Contains("sentinel lab", lCells.Values);
         }
 
         [Fact]

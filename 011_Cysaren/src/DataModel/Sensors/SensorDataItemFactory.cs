@@ -532,8 +532,8 @@ namespace Cysaren.DataModel.Sensors
         #region helper
 
         /// <summary>
-        /// Returns the attribute's Name, falling back to the property name when that Name is empty;
-        /// without a ListViewDisplayAttribute the aspect name is empty.
+        /// Returns the attribute's Name, falling back to the property name when that Name is empty or
+        /// there is no ListViewDisplayAttribute (generated data classes have none).
         /// </summary>
         private static string GetAspectName(PropertyInfo pPropertyInfo)
         {
@@ -542,7 +542,7 @@ namespace Cysaren.DataModel.Sensors
             var lListViewDisplayAttribute = ListViewDisplayAttribute.FindListViewDisplayAttribute(pPropertyInfo);
             if (lListViewDisplayAttribute == null)
             {
-                lName = string.Empty;
+                lName = pPropertyInfo.Name;
             }
             else
             {
