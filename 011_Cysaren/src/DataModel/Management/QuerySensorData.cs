@@ -61,6 +61,8 @@ namespace Cysaren.DataModel.Management
 
         public static IQuerySensorData CachedFactory(Type pSensorDataDatatype)
         {
+            if (typeof(ICompilerServiceGenerated).IsAssignableFrom(pSensorDataDatatype)) // a generated class is stored as the class it extends
+                pSensorDataDatatype = pSensorDataDatatype.BaseType;
             Type senDatDatatype = pSensorDataDatatype;
             
             if (!typeof(IGenerateSubClassInterface).IsAssignableFrom(senDatDatatype)) //no Cysaren.DataModel interface support?
