@@ -9,6 +9,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Net.Sockets;
 using System.Runtime.CompilerServices;
 using System.Threading;
 using Cysaren.DataModel.Sensors;
@@ -197,6 +198,40 @@ namespace Cysaren.Tests.CoreSensors
             CheckResult lResult = lSensor.Check();
             Assert.Equal(SensorStatus.ERROR, lResult.Status);
             Assert.Contains("no such table: Missing", Assert.IsType<System.Data.Odbc.OdbcException>(lResult.Exception).Message);
+        }
+
+        [Fact]
+        public void IcmpSensorPingsTheLoopbackAndGivesUpOnAPeerThatNeverAnswersWhileCollectionsRun()
+        {
+            var lSensor = new ICMPSensor { RemoteHost = "127.0.0.1", NumSamples = 2, IntermediateTime = 10 };
+            Assert.Equal(SensorStatus.OK, lSensor.Check().Status);
+            var lData = (ICMPSensorData)lSensor.SensorData;
+            Assert.Equal(2, lData.AnswerPackages);
+
+            // Every loopback address answers an echo, so the unanswered ping goes to a UDP peer that stays silent, while
+            // collections interrupt the wait (under Mono each restarted a receive timeout).
+            using (var lPeer = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp))
+            using (var lSocket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp))
+            {
+                lPeer.Bind(new IPEndPoint(IPAddress.Loopback, 0));
+                lSocket.Connect(lPeer.LocalEndPoint);
+                long lMin = 0, lMax = 0, lSum = 0, lSquares = 0;
+                Exception lError = null;
+                var lPing = new Thread(() =>
+                {
+                    try { lSensor.PingHost(lData, lSocket, lPeer.LocalEndPoint, null, 3, ref lMin, ref lMax, ref lSum, ref lSquares); }
+                    catch (Exception ex) { lError = ex; }
+                });
+                lPing.Start();
+                for (int i = 0; i < 40 && lPing.IsAlive; i++)
+                {
+                    Thread.Sleep(250);
+                    GC.Collect();
+                }
+                Assert.False(lPing.IsAlive, "the ping still waits for an answer after 10 s");
+                Assert.NotNull(lError);
+                Assert.Equal(1, lData.LostPackages);
+            }
         }
     }
 

@@ -470,7 +470,9 @@ namespace Cysaren.ServerSentinel.Core.Sensors
           }
           var receiveBuffer = new byte[256];
           ret = 0;
-          pSocket.ReceiveTimeout = 2000;
+          DateTime deadline = DateTime.UtcNow.AddMilliseconds (2000); // Mono restarts a receive timeout whenever a GC interrupts the call: poll up to a deadline
+          while (!pSocket.Poll (Math.Max (0, (int) (deadline - DateTime.UtcNow).TotalMilliseconds) * 1000, SelectMode.SelectRead))
+            if (DateTime.UtcNow >= deadline) throw new SocketException ((int) SocketError.TimedOut);
           ret = pSocket.Receive (receiveBuffer, 256, SocketFlags.None);
           if (ret is SOCKET_ERROR)
           {
