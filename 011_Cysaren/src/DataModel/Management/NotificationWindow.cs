@@ -50,8 +50,9 @@ namespace Cysaren.DataModel.Management
                         lSession.Lock(lProxy, LockMode.None);
                 m_Item.Notify();
             }
+            // The timer ticks until the window has closed: while a modal dialog disables it, Mono ignores the close.
             Timer lTimer = new Timer { Interval = cShowMilliseconds };
-            lTimer.Tick += (pSender, pArgs) => { lTimer.Stop(); Close(); };
+            lTimer.Tick += (pSender, pArgs) => Close();
             lTimer.Start();
             Application.Run(this);
             lTimer.Dispose();
