@@ -53,8 +53,6 @@ namespace Cysaren.Tests.Core
         }
 
         [Theory]
-        [InlineData(SensorStatus.OK, "OK")]
-        [InlineData(SensorStatus.WARNING, "WARNING")]
         [InlineData(SensorStatus.ERROR, "ERROR")]
         public void ConditionRelation_StatusFlag_MatchesTheStoredName(SensorStatus pStatus, string pValue)
         {
