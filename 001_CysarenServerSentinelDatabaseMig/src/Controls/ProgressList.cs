@@ -213,6 +213,11 @@ namespace Cysaren.ServerSentinel.DatabaseMigration.Controls
 
 			if (m_DotWitdh <= 0)
 			{
+				OnFontChanged(this, EventArgs.Empty);
+			}
+
+			if (m_DotWitdh <= 0)
+			{
 				return lDescription;
 			}
 
@@ -260,7 +265,12 @@ namespace Cysaren.ServerSentinel.DatabaseMigration.Controls
 		/// <param name="pSize">The size of the icons to use.</param>
 		private void InitializeSmallImageList(Size pSize)
 		{
+			var lOldImageList = objectListView.SmallImageList;
 			objectListView.SmallImageList = new ImageList{ ImageSize = pSize };
+			if (lOldImageList != null)
+			{
+				lOldImageList.Dispose();
+			}
 			objectListView.SmallImageList.Images.Add(ProgressListItemStates.Idle.ToString(), Resources.checkmark_empty);
 			objectListView.SmallImageList.Images.Add(ProgressListItemStates.Successful.ToString(), Resources.checkmark_ok);
 			objectListView.SmallImageList.Images.Add(ProgressListItemStates.Failed.ToString(), Resources.checkmark_error);
@@ -288,6 +298,10 @@ namespace Cysaren.ServerSentinel.DatabaseMigration.Controls
 
 				lRegions 	= pGraphics.MeasureCharacterRanges(pString, pFont, lWidth, lStringFormat);
 				lWidth		= lRegions[0].GetBounds(pGraphics);
+				foreach (var lRegion in lRegions)
+				{
+					lRegion.Dispose();
+				}
 			}
 
 			return lWidth.Right + 1.0f;
