@@ -299,7 +299,7 @@ namespace Cysaren.ServerSentinel.DatabaseMigration.Forms
                              progressPage.ErrorLabel.Text = pEventArgs.Error.Message;
                            }
                            
-                           wizard.CancelEnabled = true;
+                           wizard.CancelEnabled = !m_Worker.IsBusy;
                          } );
     }
 
@@ -322,6 +322,9 @@ namespace Cysaren.ServerSentinel.DatabaseMigration.Forms
 
     private void OnWorkerRunWorkerCompleted(object pSender, RunWorkerCompletedEventArgs pEventArgs)
     {
+      Migration.MigrationStageChanged -= OnMigrationStageChanged;
+      Migration.ProgressChanged -= OnMigrationProgressChanged;
+
       //Exceptions
       if (pEventArgs.Error != null)
       {
