@@ -430,7 +430,7 @@ namespace Cysaren.ServerSentinel.DatabaseMigration
                             targetSession.Transaction.Commit();
                         }
 
-                        current += cSensorDataPageSize;
+                        current += dataEntries.Count;
                         page++;
                         OnProgressChanged(max, current);
                     }
