@@ -47,7 +47,8 @@ namespace Cysaren.DataModel.Editors
             this.m_ComboBoxUncHost = new Cysaren.DataModel.UserControls.ServerComputerComboBox();
             this.textBoxUsername = new System.Windows.Forms.TextBox();
             this.labelUsername = new System.Windows.Forms.Label();
-            this.toolTipWmiDisk = new System.Windows.Forms.ToolTip();
+            this.components = new System.ComponentModel.Container();
+            this.toolTipWmiDisk = new System.Windows.Forms.ToolTip(this.components);
             this.extendedPanelWmiDiskOptions.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.m_ComboBoxUncHost)).BeginInit();
             this.SuspendLayout();
