@@ -33,6 +33,8 @@ namespace Cysaren.DataModel.Editors
 
         #region private properties
 
+        private bool requeryPending;
+
         private VDSSensor Sensor {
             get { return SentinelObject as VDSSensor; }
         }
@@ -64,6 +66,8 @@ namespace Cysaren.DataModel.Editors
                     ListView.Items.Clear();
                     if (!backgroundWorkerQueryObservables.IsBusy)
                         backgroundWorkerQueryObservables.RunWorkerAsync();
+                    else
+                        requeryPending = true;
                 }
 
                 if (pEventArgs.PropertyName.Equals("username",
@@ -76,7 +80,7 @@ namespace Cysaren.DataModel.Editors
                     }
                     else
                     {
-                        usernameTextBox.Text = string.Empty;
+                        usernameTextBox.Text = Sensor.Username;
                         passwordTextBox.Text = string.Empty;
                     }
                 }
@@ -151,6 +155,13 @@ namespace Cysaren.DataModel.Editors
 
         private void BackgroundQueryCompleted(object pSender, System.ComponentModel.RunWorkerCompletedEventArgs pEventArgs)
         {
+            if (requeryPending)
+            {
+                requeryPending = false;
+                backgroundWorkerQueryObservables.RunWorkerAsync();
+                return;
+            }
+
             SuppressUiChangeEvents = true;
             try
             {
