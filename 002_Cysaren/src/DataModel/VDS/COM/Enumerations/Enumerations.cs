@@ -617,8 +617,8 @@ namespace Cysaren.DataModel.VDS.COM.Enumerations
     };
 
     /// <summary>
-    /// The base type is ulong, matching the 64-bit literals. SupportRaid5 jumps to 0x2000, which
-    /// leaves 0x200 through 0x1000 unnamed.
+    /// The base type is ulong, matching the 64-bit literals. SupportRaid5 follows SupportMirror at
+    /// 0x200.
     /// </summary>
     [Flags]
     internal enum ServiceFlags : ulong
@@ -633,7 +633,7 @@ namespace Cysaren.DataModel.VDS.COM.Enumerations
         OsUninstallValid = 0x0000000000000040,
         Efi = 0x0000000000000080,
         SupportMirror = 0x0000000000000100,
-        SupportRaid5 = 0x0000000000002000,
+        SupportRaid5 = 0x0000000000000200,
     };
 
     internal enum ServiceRecoverAction
