@@ -15,8 +15,8 @@ namespace Cysaren.DataModel.VDS.COM.Interfaces
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     internal interface IHardwwareProviderStoragePools
     {
+        void QueryStoragePools(UInt32 flags, UInt64 remainingFreeSpace, ref PoolAttributes poolAttributes, out IEnumVdsObject ppEnum);
         void CreateLunInStoragePool(LunType type, UInt64 ullSizeInBytes, Guid DStoragePoolId, [MarshalAs(UnmanagedType.LPWStr)] String pwszUnmaskingList, ref Hints pHints, out IAsync async);
         void QueryMaxLunCreateSizeInStoragePool(LunType type, Guid StoragePoolId, ref Hints pHints, out UInt64 ullMaxLunSize);
-        void QueryStoragePools(UInt64 flags, UInt64 remainingFreeSpace, ref PoolAttributes poolAttributes, out IEnumVdsObject ppEnum);
     };
 }
