@@ -114,11 +114,11 @@ namespace Cysaren.DataModel.VDS.COM.Interfaces
         #region IStoragePool Members
 
         /// <summary>
-        /// Fills a PoolAttributes record from the native call; because that struct is sequential,
-        /// its field order and widths decide which native bytes each field receives.
+        /// Gets the storage pool provider object that manages the storage pool.
         /// </summary>
-        void GetAttributes(out PoolAttributes attributes);
-        
+        /// <param name="provider"></param>
+        void GetProvider(out IProvider provider);
+
         /// <summary>
         /// Copies the pool's descriptive record into a StoragePoolProperties value through the out
         /// parameter.
@@ -126,22 +126,10 @@ namespace Cysaren.DataModel.VDS.COM.Interfaces
         void GetProperties(out StoragePoolProperties properties);
 
         /// <summary>
-        /// Gets the storage pool provider object that manages the storage pool.
+        /// Fills a PoolAttributes record from the native call; because that struct is sequential,
+        /// its field order and widths decide which native bytes each field receives.
         /// </summary>
-        /// <param name="provider"></param>
-        void GetProvider(IProvider provider);
-
-        /// <summary>
-        /// Gets the set of LUNs that are allocated from the storage pool.
-        /// </summary>
-        /// <param name="luns"></param>
-        void QueryAllocatedLuns(IEnumVdsObject luns);
-
-        /// <summary>
-        /// Gets the set of storage pools that are allocated from the storage pool.
-        /// </summary>
-        /// <param name="pools"></param>
-        void QueryAllocatedStoragePools(IEnumVdsObject pools);
+        void GetAttributes(out PoolAttributes attributes);
 
         /// <summary>
         /// Returns an unmanaged pointer to a block of extent records plus the record count. The
@@ -149,7 +137,19 @@ namespace Cysaren.DataModel.VDS.COM.Interfaces
         /// the caller must read each record itself. For example, record 2 starts at diskExtents + 2
         /// * Marshal.SizeOf of the record type, and a count of 0 means there is nothing to read.
         /// </summary>
-        void QueryDriveExtents(out IntPtr diskExtents, out Int64 numberOfExtents);
+        void QueryDriveExtents(out IntPtr diskExtents, out Int32 numberOfExtents);
+
+        /// <summary>
+        /// Gets the set of LUNs that are allocated from the storage pool.
+        /// </summary>
+        /// <param name="luns"></param>
+        void QueryAllocatedLuns(out IEnumVdsObject luns);
+
+        /// <summary>
+        /// Gets the set of storage pools that are allocated from the storage pool.
+        /// </summary>
+        /// <param name="pools"></param>
+        void QueryAllocatedStoragePools(out IEnumVdsObject pools);
         #endregion
     }
     #endregion
