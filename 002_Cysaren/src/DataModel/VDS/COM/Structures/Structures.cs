@@ -1021,118 +1021,118 @@ namespace Cysaren.DataModel.VDS.COM.Structures
         /// <summary>
         /// Upper bound of data redundancy; it is one of a max, min and default triple.
         /// </summary>
-        private UInt64 ulDataRedundancyMax;
+        private UInt32 ulDataRedundancyMax;
 
         /// <summary>
         /// Lower bound of data redundancy.
         /// </summary>
-        private UInt64 ulDataRedundancyMin;
+        private UInt32 ulDataRedundancyMin;
 
         /// <summary>
         /// Default data redundancy.
         /// </summary>
-        private UInt64 ulDataRedundancyDefault;
+        private UInt32 ulDataRedundancyDefault;
 
         /// <summary>
         /// Upper bound of package redundancy; it is one of a second max, min and default triple.
         /// </summary>
-        private UInt64 ulPackageRedundancyMax;
+        private UInt32 ulPackageRedundancyMax;
 
         /// <summary>
         /// Lower bound of package redundancy.
         /// </summary>
-        private UInt64 ulPackageRedundancyMin;
+        private UInt32 ulPackageRedundancyMin;
 
         /// <summary>
         /// Default package redundancy.
         /// </summary>
-        private UInt64 ulPackageRedundancyDefault;
+        private UInt32 ulPackageRedundancyDefault;
 
         /// <summary>
         /// Requested stripe size, followed by its maximum, minimum and default.
         /// </summary>
-        private UInt64 ulStripeSize;
+        private UInt32 ulStripeSize;
 
         /// <summary>
         /// Largest stripe size.
         /// </summary>
-        private UInt64 ulStripeSizeMax;
+        private UInt32 ulStripeSizeMax;
 
         /// <summary>
         /// Smallest stripe size.
         /// </summary>
-        private UInt64 ulStripeSizeMin;
+        private UInt32 ulStripeSizeMin;
 
         /// <summary>
         /// Default stripe size.
         /// </summary>
-        private UInt64 ulDefaultStripeSize;
+        private UInt32 ulDefaultStripeSize;
 
         /// <summary>
         /// Requested number of columns, followed by its maximum, minimum and default.
         /// </summary>
-        private UInt64 ulNumberOfColumns;
+        private UInt32 ulNumberOfColumns;
 
         /// <summary>
         /// Largest number of columns.
         /// </summary>
-        private UInt64 ulNumberOfColumnsMax;
+        private UInt32 ulNumberOfColumnsMax;
 
         /// <summary>
         /// Smallest number of columns.
         /// </summary>
-        private UInt64 ulNumberOfColumnsMin;
+        private UInt32 ulNumberOfColumnsMin;
 
         /// <summary>
         /// Default number of columns.
         /// </summary>
-        private UInt64 ulDefaultNumberofColumns;
+        private UInt32 ulDefaultNumberofColumns;
 
         /// <summary>
         /// First of the usage hints, which run through ulStorageEfficiencyHint; each one is a
-        /// 64-bit slot in fixed order.
+        /// 32-bit slot in fixed order.
         /// </summary>
-        private UInt64 ulDataAvailabilityHint;
+        private UInt32 ulDataAvailabilityHint;
 
         /// <summary>
         /// Hint about how random the access is.
         /// </summary>
-        private UInt64 ulAccessRandomnessHint;
+        private UInt32 ulAccessRandomnessHint;
 
         /// <summary>
         /// Hint about the direction of access.
         /// </summary>
-        private UInt64 ulAccessDirectionHint;
+        private UInt32 ulAccessDirectionHint;
 
         /// <summary>
         /// Hint about the size of accesses.
         /// </summary>
-        private UInt64 ulAccessSizeHint;
+        private UInt32 ulAccessSizeHint;
 
         /// <summary>
         /// Hint about access latency.
         /// </summary>
-        private UInt64 ulAccessLatencyHint;
+        private UInt32 ulAccessLatencyHint;
 
         /// <summary>
         /// Hint about the weight given to bandwidth.
         /// </summary>
-        private UInt64 ulAccessBandwidthWeightHint;
+        private UInt32 ulAccessBandwidthWeightHint;
 
         /// <summary>
         /// Hint about storage cost.
         /// </summary>
-        private UInt64 ulStorageCostHint;
+        private UInt32 ulStorageCostHint;
 
         /// <summary>
         /// Hint about storage efficiency.
         /// </summary>
-        private UInt64 ulStorageEfficiencyHint;
+        private UInt32 ulStorageEfficiencyHint;
 
         /// <summary>
         /// Number of custom attribute pairs reported for the pool.
         /// </summary>
-        private UInt64 ulNumOfCustomAttributes;
+        private UInt32 ulNumOfCustomAttributes;
 
         /// <summary>
         /// One name and value pair held inline, so it is two string pointers wide within the
@@ -1152,14 +1152,14 @@ namespace Cysaren.DataModel.VDS.COM.Structures
         private bool bReserved2;
 
         /// <summary>
-        /// Reserved 64-bit slot.
+        /// Reserved 32-bit slot.
         /// </summary>
-        private UInt64 ulReserved1;
+        private UInt32 ulReserved1;
 
         /// <summary>
-        /// Reserved 64-bit slot.
+        /// Reserved 32-bit slot.
         /// </summary>
-        private UInt64 ulReserved2;
+        private UInt32 ulReserved2;
 
         /// <summary>
         /// Reserved 64-bit slot.
