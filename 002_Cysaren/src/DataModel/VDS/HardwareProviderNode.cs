@@ -51,6 +51,10 @@ namespace Cysaren.DataModel.VDS
 		{
 			var prov = Provider as IHardwareProviderType;
 			HardwareProviderType type;
+			if (prov == null)
+			{
+				return HardwareProviderType.Unknown;
+			}
 			try
 			{
 				prov.GetProviderType(out type);
