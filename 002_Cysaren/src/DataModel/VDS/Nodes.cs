@@ -316,7 +316,7 @@ namespace Cysaren.DataModel.VDS
                     PackProperties packProperties;
                     pack.GetProperties(out packProperties);
 
-                    if (packProperties.Flags == PackFlags.Foreign)
+                    if ((packProperties.Flags & PackFlags.Foreign) == PackFlags.Foreign)
                     {
                         continue;
                     }
