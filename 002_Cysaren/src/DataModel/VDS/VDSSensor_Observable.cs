@@ -57,6 +57,10 @@ namespace Cysaren.DataModel.VDS{
             get { return m_ParentObservable; }
             set
             {
+                if (m_ParentObservable == value)
+                    return;
+                if (m_ParentObservable != null)
+                    m_ParentObservable.ChildObservables.Remove(this);
                 m_ParentObservable = value;
                 if (m_ParentObservable != null)
                     m_ParentObservable.ChildObservables.Add(this);
@@ -115,7 +119,7 @@ namespace Cysaren.DataModel.VDS{
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return this.Type.GetHashCode() ^ (this.AdditionalInformation == null ? 0 : this.AdditionalInformation.GetHashCode());
         }
 
         public override string ToString()
