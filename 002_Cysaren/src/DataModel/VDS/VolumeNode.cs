@@ -95,6 +95,12 @@ namespace Cysaren.DataModel.VDS
                     }
                     if (pNumberOfAccessPaths != 0)
                     {
+                        for (Int32 i = 1; i < pNumberOfAccessPaths; i++)
+                        {
+                            IntPtr extra = Marshal.ReadIntPtr(ptre, i * IntPtr.Size);
+                            if (extra != IntPtr.Zero)
+                                Marshal.FreeCoTaskMem(extra);
+                        }
                         ptr = Marshal.ReadIntPtr(ptre);
                         m_DrivePath = Marshal.PtrToStringAuto(ptr);
                     }
