@@ -500,8 +500,9 @@ namespace Cysaren.ServerSentinel.HarddiskLibrary.Sensors
 		{
 			get 
 			{
-				m_Hints.AddRange(base.SettingsHints);
-				return m_Hints;
+				List<string> hints = new List<string>(m_Hints);
+				hints.AddRange(base.SettingsHints);
+				return hints;
 			}
 		}
 
