@@ -152,7 +152,8 @@ namespace Cysaren.ServerSentinel.HarddiskLibrary.VDS
 
                 if (Luns.ContainsKey(observable.AdditionalInformation))
                 {
-                    // Should not happen
+                    // Refresh the cached entry
+                    Luns[observable.AdditionalInformation] = observable;
                 }
                 else
                 {
@@ -175,7 +176,8 @@ namespace Cysaren.ServerSentinel.HarddiskLibrary.VDS
 
                 if (m_Controllers.ContainsKey(props.FriendlyName))
                 {
-                    // Should not happen...
+                    // Refresh the cached entry
+                    m_Controllers[props.FriendlyName] = observable;
                 }
                 else
                     m_Controllers.Add(props.FriendlyName, observable);
@@ -196,7 +198,7 @@ namespace Cysaren.ServerSentinel.HarddiskLibrary.VDS
 
                 if (m_Drives.ContainsKey(observable.AdditionalInformation))
                 {
-                    continue;
+                    m_Drives.Remove(observable.AdditionalInformation);
                 }
                 m_Drives.Add(observable.AdditionalInformation, observable);
             }
@@ -343,9 +345,10 @@ namespace Cysaren.ServerSentinel.HarddiskLibrary.VDS
                     m_Logger.Debug(Cysaren.ServerSentinel.HarddiskLibrary.Resources.VDSSensor.EnumeratingMember + pObservable.FriendlyName + Cysaren.ServerSentinel.HarddiskLibrary.Resources.VDSSensor.NoEnumerationEntryOnHost + Host);
                 }
 
-                pObservable.Guid = GetUpdatedGuidForObservable(pObservable);
-                if (pObservable.Guid != System.Guid.Empty)
+                System.Guid updatedGuid = GetUpdatedGuidForObservable(pObservable);
+                if (updatedGuid != System.Guid.Empty)
                 {
+                    pObservable.Guid = updatedGuid;
                     ret = GetObjectFromService(pObservable.Guid, pObservable.Type);
                 }
             }
@@ -361,7 +364,13 @@ namespace Cysaren.ServerSentinel.HarddiskLibrary.VDS
             switch (pOldObservable.Type)
             {
                 case ObjectType.Disk:
+                    QuerySWProviderData(pOldObservable.Type);
                     Disks.TryGetValue(pOldObservable.AdditionalInformation, out observable);
+                    break;
+
+                case ObjectType.Volume:
+                    QuerySWProviderData(pOldObservable.Type);
+                    Volumes.TryGetValue(pOldObservable.FriendlyName, out observable);
                     break;
 
                 case ObjectType.Controller:
@@ -491,7 +500,7 @@ namespace Cysaren.ServerSentinel.HarddiskLibrary.VDS
                 foreach (PackNode pack in provider.Packs)
                 {
                     PackProperties props = pack.Properties;
-                    if (props.Flags == PackFlags.Foreign)
+                    if ((props.Flags & PackFlags.Foreign) == PackFlags.Foreign)
                     {
                         continue;
                     }
@@ -559,7 +568,7 @@ namespace Cysaren.ServerSentinel.HarddiskLibrary.VDS
                 observable.AdditionalInformation = diskProps.Name;
                 if (m_Disks.ContainsKey(observable.AdditionalInformation))
                 {
-                    continue;
+                    m_Disks.Remove(observable.AdditionalInformation);
                 }
                 m_Disks.Add(observable.AdditionalInformation, observable);
             }
@@ -598,7 +607,7 @@ namespace Cysaren.ServerSentinel.HarddiskLibrary.VDS
                 observable.AdditionalInformation = volume.Properties.Name;
                 if (m_Volumes.ContainsKey(observable.FriendlyName))
                 {
-                    continue;
+                    m_Volumes.Remove(observable.FriendlyName);
                 }
                 m_Volumes.Add(observable.FriendlyName, observable);
 
