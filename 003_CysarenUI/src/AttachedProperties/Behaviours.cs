@@ -36,6 +36,7 @@ namespace Cysaren.UI.AttachedProperties
 
 			if (pEvent.NewValue != null)
 			{
+				lDataGridRow.RemoveHandler(Control.MouseDoubleClickEvent, new RoutedEventHandler(DataGridMouseDoubleClick));
 				lDataGridRow.AddHandler(Control.MouseDoubleClickEvent, new RoutedEventHandler(DataGridMouseDoubleClick));
 			}
 			else
