@@ -161,7 +161,7 @@ namespace Cysaren.UI.AttachedProperties
 
 					double lValue;
 
-					if (Width.EndsWith("*", StringComparison.OrdinalIgnoreCase) &&
+					if (Width != null && Width.EndsWith("*", StringComparison.OrdinalIgnoreCase) &&
 						Double.TryParse(Width.Substring(0, Width.Length - 1), out lValue))
 					{
 						return lValue;
