@@ -24,6 +24,7 @@ namespace Cysaren.UI.AttachedProperties
 		{
 			// Key.Return and Key.Enter are the same value, so either name matches.
 			if ((pKeyEventArgs.Key == Key.Return) &&
+				(Command != null) &&
 				(Command.CanExecute(null)))
 			{
 				Command.Execute(null);
