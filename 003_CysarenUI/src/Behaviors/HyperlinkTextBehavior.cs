@@ -15,7 +15,18 @@ namespace Cysaren.UI.Behaviors {
         private readonly Regex m_PathRegex = new Regex(@"(?:[a-zA-Z]\:|\\\\[\w\.]+\\[\w.$]+)\\(?:[\w]+\\)*([\w.])*");
 
         public static readonly DependencyProperty cTextProperty =
-            DependencyProperty.Register("Text", typeof(string), typeof(HyperlinkTextBehavior), null);
+            DependencyProperty.Register("Text", typeof(string), typeof(HyperlinkTextBehavior), new PropertyMetadata(null, OnTextChanged));
+
+        private bool m_LinksBuilt;
+
+        private static void OnTextChanged(DependencyObject pSender, DependencyPropertyChangedEventArgs pEvent) {
+            HyperlinkTextBehavior behavior = (HyperlinkTextBehavior)pSender;
+            behavior.m_LinksBuilt = false;
+            if (behavior.AssociatedObject != null && behavior.AssociatedObject.IsVisible) {
+                behavior.SearchHyperLinks();
+                behavior.m_LinksBuilt = true;
+            }
+        }
 
         protected override void OnAttached() {
             base.OnAttached();
@@ -23,10 +34,10 @@ namespace Cysaren.UI.Behaviors {
         }
 
         private void AssociatedObject_IsVisibleChanged(object sender, DependencyPropertyChangedEventArgs e) {
-            if ((bool)e.NewValue && AssociatedObject.Tag == null) {
+            if ((bool)e.NewValue && !m_LinksBuilt) {
                 SearchHyperLinks();
 
-                AssociatedObject.Tag = new object();
+                m_LinksBuilt = true;
             }
         }
 
