@@ -47,10 +47,16 @@ namespace Cysaren.UI.Behaviors {
                 behavior.AssociatedObject.SelectionChanged -= behavior.MultiSelectorSelectionChanged;
             }
             if (newValue != null) {
-                behavior.AssociatedObject.SelectedItems.Clear();
-                foreach (object item in (IEnumerable)newValue)
-                    behavior.AssociatedObject.SelectedItems.Add(item);
+                try {
+                    behavior.m_IsUpdatingTarget = true;
+                    behavior.AssociatedObject.SelectedItems.Clear();
+                    foreach (object item in (IEnumerable)newValue)
+                        behavior.AssociatedObject.SelectedItems.Add(item);
+                } finally {
+                    behavior.m_IsUpdatingTarget = false;
+                }
 
+                behavior.AssociatedObject.SelectionChanged -= behavior.MultiSelectorSelectionChanged;
                 behavior.AssociatedObject.SelectionChanged += behavior.MultiSelectorSelectionChanged;
                 newValue.CollectionChanged += behavior.SourceCollectionChanged;
             }
@@ -62,6 +68,13 @@ namespace Cysaren.UI.Behaviors {
 
             try {
                 m_IsUpdatingTarget = true;
+
+                if (pEvent.Action == NotifyCollectionChangedAction.Reset) {
+                    AssociatedObject.SelectedItems.Clear();
+                    foreach (object item in (IEnumerable)pSender)
+                        AssociatedObject.SelectedItems.Add(item);
+                    return;
+                }
 
                 if (pEvent.OldItems != null) {
                     foreach (object item in pEvent.OldItems)
