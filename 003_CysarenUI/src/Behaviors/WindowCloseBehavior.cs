@@ -17,9 +17,18 @@ namespace Cysaren.UI.Behaviors {
         }
 
         private static void OnButtonChanged(DependencyObject d, DependencyPropertyChangedEventArgs e) {
-            Window window = ((WindowCloseBehavior)d).AssociatedObject;
+            WindowCloseBehavior behavior = (WindowCloseBehavior)d;
+            Button button = e.NewValue as Button;
+            if (button == null) {
+                return;
+            }
 
-            ((Button)e.NewValue).Click += (s, e1) => window.Close();
+            button.Click += (s, e1) => {
+                Window window = behavior.AssociatedObject;
+                if (window != null) {
+                    window.Close();
+                }
+            };
         }
     }
 }
