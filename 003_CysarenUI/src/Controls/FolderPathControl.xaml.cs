@@ -161,20 +161,21 @@ namespace Cysaren.UI.Controls
 
 		public void OpenFolderDialogButtonClick(object pSender, RoutedEventArgs pEvent)
 		{
-			var dialog = new Forms.FolderBrowserDialog
+			using (var dialog = new Forms.FolderBrowserDialog
 			             	{
 			             		Description = FolderDialogDescription,
 			             		SelectedPath = FolderDialogRoot,
 			             		ShowNewFolderButton = false
-			             	};
-
-			Forms.DialogResult result = dialog.ShowDialog();
-
-			if (result == Forms.DialogResult.OK)
+			             	})
 			{
-				// On Cancel nothing changes. On OK, the setter also moves the dialog root to the
-				// chosen folder.
-				FilePath = dialog.SelectedPath;
+				Forms.DialogResult result = dialog.ShowDialog();
+
+				if (result == Forms.DialogResult.OK)
+				{
+					// On Cancel nothing changes. On OK, the setter also moves the dialog root to the
+					// chosen folder.
+					FilePath = dialog.SelectedPath;
+				}
 			}
 		}
 
@@ -216,14 +217,14 @@ namespace Cysaren.UI.Controls
 						if (String.IsNullOrEmpty(post) && (m_DirCandidatesCounter == 0))
 						{
 							m_DirCandidatesCounter = 0;
-							m_DirCandidates = Directory.GetDirectories(pre);
+							m_DirCandidates = ListDirectories(pre, "*");
 						}
 						// Any text after the last separator restarts the list with the folders
 						// whose names start with that text.
 						if (pre != FilePath)
 						{
 							m_DirCandidatesCounter = 0;
-							m_DirCandidates = Directory.GetDirectories(pre, post + "*");
+							m_DirCandidates = ListDirectories(pre, post + "*");
 						}
 						if (m_DirCandidatesCounter < m_DirCandidates.Length)
 						{
@@ -255,6 +256,26 @@ namespace Cysaren.UI.Controls
 			// GotFocus bubbles up from the text box and the button, so focusing either one clears
 			// the error flag.
 			HasError = false;
+		}
+
+		private static string[] ListDirectories(string pPath, string pPattern)
+		{
+			try
+			{
+				return Directory.GetDirectories(pPath, pPattern);
+			}
+			catch (UnauthorizedAccessException)
+			{
+				return new string[0];
+			}
+			catch (IOException)
+			{
+				return new string[0];
+			}
+			catch (ArgumentException)
+			{
+				return new string[0];
+			}
 		}
 	}
 }
