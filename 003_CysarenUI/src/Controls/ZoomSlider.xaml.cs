@@ -509,6 +509,7 @@ namespace Cysaren.UI.Controls
       FrameworkElement lElement = ControlToOverlay as FrameworkElement;
       if ( lElement != null )
       {
+        lElement.SizeChanged -= ControlOnSizeChanged;
         lElement.SizeChanged += ControlOnSizeChanged;
       }
     }
