@@ -34,11 +34,11 @@ namespace Cysaren.UI.Converters
                 {
                     // Inputs of any other type, such as DependencyProperty.UnsetValue, are skipped
                     // before the test.
-                    return pValue.Where(x => x.GetType() == typeof(Visibility)).Any(x => (Visibility)x == Visibility.Visible) ? Visibility.Visible : Visibility.Hidden;
+                    return pValue.Where(x => x is Visibility).Any(x => (Visibility)x == Visibility.Visible) ? Visibility.Visible : Visibility.Hidden;
                 }
                 // If no input is a Visibility, All returns true and the result is Visible; for the
                 // inputs Visible and Collapsed the result is Hidden.
-                return pValue.Where(x => x.GetType() == typeof(Visibility)).All(x => (Visibility)x == Visibility.Visible) ? Visibility.Visible : Visibility.Hidden;
+                return pValue.Where(x => x is Visibility).All(x => (Visibility)x == Visibility.Visible) ? Visibility.Visible : Visibility.Hidden;
             }
             throw new System.InvalidOperationException("Converter can only convert to value of type Visibility.");
         }
