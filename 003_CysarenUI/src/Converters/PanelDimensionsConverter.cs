@@ -1,6 +1,6 @@
 /*
  * Adds up several bound values and negates the total, for a multi-binding that offsets a panel by
- * the combined size of other elements. Each value is parsed from its text as a whole number, and
+ * the combined size of other elements. Each value is parsed from its text as a number, and
  * values that do not parse are skipped. The result comes back as a boxed nullable double, and
  * ConvertBack always throws.
  */
@@ -31,18 +31,18 @@ namespace Cysaren.UI.Converters
 
 			foreach (var lValue in pValues)
 			{
-				int lConvertedValue;
-				// Parses the ToString text with int.TryParse, so only whole-number text counts:
-				// 120 adds 120, a fractional double such as 12.5 does not parse and is skipped,
-				// and a null element throws on ToString.
-				var lParsedSucceeded = int.TryParse(lValue.ToString(), out lConvertedValue);
+				double lConvertedValue;
+				// Parses the ToString text with double.TryParse, so numeric text counts:
+				// 120 adds 120, a fractional double such as 12.5 adds 12.5, text that does not parse
+				// is skipped, and a null element throws on ToString.
+				var lParsedSucceeded = double.TryParse(lValue.ToString(), out lConvertedValue);
 				if (lParsedSucceeded)
 				{
 					lDimensionsValue += lConvertedValue;
 				}
 			}
 
-			// For example, inputs 100, "50" and 12.5 add up to 150, and -150 is returned.
+			// For example, inputs 100, "50" and 12.5 add up to 162.5, and -162.5 is returned.
 			lDimensionsValue = lDimensionsValue*-1;
 
 			return lDimensionsValue;
