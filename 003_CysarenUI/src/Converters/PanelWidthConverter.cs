@@ -1,6 +1,6 @@
 /*
- * Negates a bound width for a sliding panel and returns the result as a boxed int. The incoming
- * value is unboxed as int, so the binding source must supply a boxed int. The target type and the
+ * Negates a bound width for a sliding panel and returns the result as a boxed double. The incoming
+ * value is converted to double, so the binding source may supply any numeric value. The target type and the
  * parameter are ignored, and ConvertBack always throws.
  */
 using System;
@@ -26,10 +26,10 @@ namespace Cysaren.UI.Converters
 		/// </returns>
 		public object Convert(object pValue, Type pTargetType, object pPArameter, CultureInfo pCulture)
 		{
-			// A direct unbox: a boxed double or null throws here instead of being converted.
-			var lValue = (int)pValue;
+			// Converts any numeric value (boxed double or int) to double.
+			var lValue = System.Convert.ToDouble(pValue, pCulture);
 			// Multiplying by -1 flips the sign, so 250 becomes -250 and -40 becomes 40; the result
-			// is an int.
+			// is a double.
 			var lDoubleValue = lValue * -1;
 			return lDoubleValue;
 		}
