@@ -58,10 +58,12 @@ namespace Cysaren.UI.ErrorReporting.Mock
 				// bitmap can read.
 				lBitmapEncoder.Save(lMemoryStream);
 
-				Bitmap lBitmap = new Bitmap(lMemoryStream);
-				// The copy gives a bitmap that no longer depends on the memory stream, which is
-				// disposed when the using block ends.
-				return new Bitmap(lBitmap);
+				using (Bitmap lBitmap = new Bitmap(lMemoryStream))
+				{
+					// The copy gives a bitmap that no longer depends on the memory stream, which is
+					// disposed when the using block ends.
+					return new Bitmap(lBitmap);
+				}
 			}
 		}
 
