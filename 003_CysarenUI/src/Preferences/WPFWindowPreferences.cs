@@ -131,18 +131,18 @@ namespace Cysaren.UI.Preferences
         protected sealed override void MoveIntoView()
         {
             // A window more than half below the bottom is moved up so its bottom edge meets the
-            // screen height. For example, with a screen height of 1080, a window height of 600 and
-            // a top of 900: 900 + 300 > 1080, so the top becomes 480.
-            if (WindowLocation.WindowTop + (WindowLocation.WindowHeight/2) > SystemParameters.VirtualScreenHeight)
+            // screen's bottom edge. For example, with a screen top of 0, a screen height of 1080,
+            // a window height of 600 and a top of 900: 900 + 300 > 1080, so the top becomes 480.
+            if (WindowLocation.WindowTop + (WindowLocation.WindowHeight/2) > SystemParameters.VirtualScreenTop + SystemParameters.VirtualScreenHeight)
             {
-                WindowLocation.WindowTop = (int) (SystemParameters.VirtualScreenHeight - WindowLocation.WindowHeight);
+                WindowLocation.WindowTop = (int) (SystemParameters.VirtualScreenTop + SystemParameters.VirtualScreenHeight - WindowLocation.WindowHeight);
             }
 
             // The same rule applies horizontally: a window more than half past the right edge is
-            // moved left so its right edge meets the screen width.
-            if (WindowLocation.WindowLeft + (WindowLocation.WindowWidth / 2) > SystemParameters.VirtualScreenWidth)
+            // moved left so its right edge meets the screen's right edge.
+            if (WindowLocation.WindowLeft + (WindowLocation.WindowWidth / 2) > SystemParameters.VirtualScreenLeft + SystemParameters.VirtualScreenWidth)
             {
-                WindowLocation.WindowLeft = (int) (SystemParameters.VirtualScreenWidth - WindowLocation.WindowWidth);
+                WindowLocation.WindowLeft = (int) (SystemParameters.VirtualScreenLeft + SystemParameters.VirtualScreenWidth - WindowLocation.WindowWidth);
             }
 
             // A top above the virtual screen's top edge is reset to 0.
