@@ -120,12 +120,12 @@ namespace Cysaren.UI.Preferences
         {
             System.Drawing.Rectangle aSysRes = SystemInformation.VirtualScreen;
             // A window is pulled back once its middle passes the bottom or right edge. Example:
-            // with screen height 1080, top 900 and height 400, 900 + 200 = 1100 > 1080, so top
+            // with screen bottom 1080, top 900 and height 400, 900 + 200 = 1100 > 1080, so top
             // becomes 1080 - 400 = 680.
-            if (WindowLocation.WindowTop + (WindowLocation.WindowHeight / 2) > aSysRes.Height)
-                WindowLocation.WindowTop = aSysRes.Height - WindowLocation.WindowHeight;
-            if (WindowLocation.WindowLeft + (WindowLocation.WindowWidth / 2) > aSysRes.Width)
-                WindowLocation.WindowLeft = aSysRes.Width - WindowLocation.WindowWidth;
+            if (WindowLocation.WindowTop + (WindowLocation.WindowHeight / 2) > aSysRes.Bottom)
+                WindowLocation.WindowTop = aSysRes.Bottom - WindowLocation.WindowHeight;
+            if (WindowLocation.WindowLeft + (WindowLocation.WindowWidth / 2) > aSysRes.Right)
+                WindowLocation.WindowLeft = aSysRes.Right - WindowLocation.WindowWidth;
 
             // A coordinate before the virtual screen's top or left edge is reset to 0.
             if (WindowLocation.WindowTop < aSysRes.Top)
