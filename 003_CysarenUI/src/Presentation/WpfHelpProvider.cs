@@ -103,7 +103,7 @@ namespace Cysaren.UI.Presentation
             // Only a period at the very end is stripped. Example: "Save file: now." becomes "Save
             // file: now", then "Save_file__now", and since it holds no ".html" the result is
             // "Save_file__now.html"; a topic already containing ".html" gets nothing appended.
-            if (pHelpTopic.IndexOf(".", StringComparison.OrdinalIgnoreCase) == pHelpTopic.Length - 1)
+            if (pHelpTopic.EndsWith(".", StringComparison.Ordinal))
                 // if there's a trailling period (e.g. HelpTopic="Some text.") remove it
                 pHelpTopic = pHelpTopic.Substring(0, pHelpTopic.Length - 1);
 
