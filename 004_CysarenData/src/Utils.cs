@@ -102,7 +102,7 @@ namespace Cysaren.Data
 				{
 					while (dr.Read())
 					{
-						sRetVal.Add(dr.GetString(0));
+						sRetVal.Add(dr.GetString(1));
 					}
 				}
 			}
@@ -234,7 +234,7 @@ namespace Cysaren.Data
                {
                   while(dr.Read())
                   {
-                     sRetVal.Add(dr.GetString(0), dr.GetString(1));
+                     sRetVal[dr.GetString(0)] = dr.GetString(1);
                   }
                }
             }
@@ -252,7 +252,7 @@ namespace Cysaren.Data
                {
                   while(dr.Read())
                   {
-                     sRetVal.Add(dr.GetString(0), dr.GetString(1));
+                     sRetVal[dr.GetString(0)] = dr.GetString(1);
                   }
                }
             }
@@ -269,7 +269,7 @@ namespace Cysaren.Data
                {
                   while(dr.Read())
                   {
-                     sRetVal.Add(dr.GetString(0), dr.GetString(1));
+                     sRetVal[dr.GetString(0)] = dr.GetString(1);
                   }
                }
             }
@@ -656,16 +656,16 @@ namespace Cysaren.Data
          if(0 < retVal.Length)
          {
             // since we have data in the string...
-            if(retVal[0] == quoteBegin)
-            {
-               // do nothing
-            } else if(retVal[retVal.Length - 1] == quoteEnd)
+            if(1 < retVal.Length && retVal[0] == quoteBegin && retVal[retVal.Length - 1] == quoteEnd)
             {
                // do nothing
             } else
             {
                // Replace all carriage returns, double quotes, backslashes and line feeds so that they are escaped as following: \$0
-               retVal = quoteBegin + System.Text.RegularExpressions.Regex.Replace(retVal, quoted, replaceWith) + quoteEnd;
+               retVal = System.Text.RegularExpressions.Regex.Replace(retVal, quoted, replaceWith);
+               if(!System.Text.RegularExpressions.Regex.IsMatch(quoteBegin.ToString(), quoted))
+                  retVal = retVal.Replace(quoteBegin.ToString(), new String(quoteBegin, 2));
+               retVal = quoteBegin + retVal + quoteEnd;
             }
          }
          return retVal;
@@ -739,7 +739,7 @@ namespace Cysaren.Data
             try
             {
                Object scalar = cmd.ExecuteScalar();
-               retVal = (Int32)scalar;
+               retVal = scalar is DBNull ? 0 : (Int32)scalar;
             } catch(DbException db)
             {
                LastDbException = db;
@@ -773,7 +773,7 @@ namespace Cysaren.Data
             try
             {
                Object minValue = cmd.ExecuteScalar();
-               retVal = (Int32)minValue;
+               retVal = minValue is DBNull ? 0 : (Int32)minValue;
             } catch(DbException db)
             {
                LastDbException = db;
@@ -881,7 +881,7 @@ namespace Cysaren.Data
 
       private static class SchemaIds
       {
-         public const String Table = "Table";
+         public const String Table = "Tables";
          public const String Table_Name = "Table_Name";
          public const String Table_Type = "Table_Type";
          public const String Table_Type_Key = "TABLE";
