@@ -200,7 +200,7 @@ namespace Cysaren.ServerSentinel.MailLibrary.SensorControls
 			// 
 			resources.ApplyResources( this.numericUpDownRemotePort, Cysaren.ServerSentinel.MailLibrary.ResourcesConstants.Constants.RemotePort);
 			this.numericUpDownRemotePort.Maximum = new decimal( new int[] {
-            65536,
+            65535,
             0,
             0,
             0});
