@@ -297,7 +297,7 @@ namespace Cysaren.ServerSentinel.MailLibrary.SensorControls
             // 
             resources.ApplyResources(this.numericUpDownRemotePort, "numericUpDownRemotePort");
             this.numericUpDownRemotePort.Maximum = new decimal(new int[] {
-            65536,
+            65535,
             0,
             0,
             0});
