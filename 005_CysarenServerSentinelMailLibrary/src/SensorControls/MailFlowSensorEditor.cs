@@ -129,6 +129,8 @@ namespace Cysaren.ServerSentinel.MailLibrary.SensorControls
                 {
                     bool flag = (this.textBoxSMTPUsername.Enabled = this.checkBoxSMTPUseAuthentication.Checked);
                     this.textBoxSMTPPassword.Enabled = flag;
+                    vMailFlowSensor.SmtpUsername = flag ? this.textBoxSMTPUsername.Text : string.Empty;
+                    vMailFlowSensor.SmtpPasswordPlain = flag ? this.textBoxSMTPPassword.Text : string.Empty;
                 }
                 if (pSender == this.textBoxSMTPUsername)
                 {
@@ -322,7 +324,7 @@ namespace Cysaren.ServerSentinel.MailLibrary.SensorControls
             this.toolTip.SetToolTip(this.textBoxInboxUsername, componentResourceManager.GetString(Pop3Sensor.Ⴀ(null, 8, 1333388262)));
             this.textBoxInboxUsername.TextChanged += new System.EventHandler(this.OnUserChangeThroughUIControl);
             componentResourceManager.ApplyResources(this.numericUpDownInboxPort, Pop3Sensor.Ⴀ(null, 8, 1333388225));
-            this.numericUpDownInboxPort.Maximum = new decimal(new int[] { 65536, 0, 0, 0 });
+            this.numericUpDownInboxPort.Maximum = new decimal(new int[] { 65535, 0, 0, 0 });
             this.numericUpDownInboxPort.Name = Pop3Sensor.Ⴀ(null, 0, 1333388233);
             this.toolTip.SetToolTip(this.numericUpDownInboxPort, componentResourceManager.GetString(Pop3Sensor.Ⴀ(null, 0, 1333387302)));
             this.numericUpDownInboxPort.ValueChanged += new System.EventHandler(this.OnUserChangeThroughUIControl);
@@ -422,7 +424,7 @@ namespace Cysaren.ServerSentinel.MailLibrary.SensorControls
             componentResourceManager.ApplyResources(this.labelRemotePort, Pop3Sensor.Ⴀ(null, 2, 1333388487));
             this.labelRemotePort.Name = Pop3Sensor.Ⴀ(null, 7, 1333388482);
             componentResourceManager.ApplyResources(this.numericUpDownSMTPPort, Pop3Sensor.Ⴀ(null, 6, 1333390926));
-            this.numericUpDownSMTPPort.Maximum = new decimal(new int[] { 65536, 0, 0, 0 });
+            this.numericUpDownSMTPPort.Maximum = new decimal(new int[] { 65535, 0, 0, 0 });
             this.numericUpDownSMTPPort.Name = Pop3Sensor.Ⴀ(null, 1, 1333390921);
             this.toolTip.SetToolTip(this.numericUpDownSMTPPort, componentResourceManager.GetString(Pop3Sensor.Ⴀ(null, 8, 1333391016)));
             this.numericUpDownSMTPPort.ValueChanged += new System.EventHandler(this.OnUserChangeThroughUIControl);
