@@ -136,9 +136,15 @@ namespace Cysaren.ServerSentinel.MailLibrary.Sensors
                 catch(IMAP_ClientException)
                 {
                 }
+                catch(System.Net.Sockets.SocketException)
+                {
+                }
                 finally
                 {
-                  imapClient.Disconnect();
+                  if (imapClient.IsConnected)
+                  {
+                    imapClient.Disconnect();
+                  }
                 }
               }
               return folders;
