@@ -359,11 +359,11 @@ namespace Cysaren.ServerSentinel.MailLibrary.Sensors
 
                         foreach(var lMessage in lMessages)
                         {
-                            var mail = Mail_Message.ParseFromByte(lMessage.MessageToByte());
+                            using (var mail = Mail_Message.ParseFromByte(lMessage.MessageToByte()))
                             
                             if(pSendTime <= mail.Date)
                             {
-                                if(mail.Subject.Equals(pSubject, StringComparison.Ordinal))
+                                if(string.Equals(mail.Subject, pSubject, StringComparison.Ordinal))
                                 {
                                     lMessage.MarkForDeletion();
 
