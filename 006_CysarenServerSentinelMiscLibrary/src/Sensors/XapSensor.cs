@@ -109,7 +109,7 @@ namespace Cysaren.ServerSentinel.MiscLibrary.Sensors
     public virtual string ClassSpecification
     {
 			get { return m_ClassSpecification; }
-			set { m_ClassSpecification = value.Truncate(512); }
+			set { m_ClassSpecification = value; }
     } // ClassSpecification
 
     #endregion
