@@ -82,16 +82,18 @@ namespace Cysaren.DataModel.Actions.Snmp.Controls
             get { return ActionSnmp.ActionOIDList; }
             set
             {
-                if (ActionSnmp.ActionOIDList == null)
+                if (value == null)
                 {
                     buttonRemove.Enabled = false;
                     buttonOK.Enabled = false;
+                    ActionSnmp.ActionOIDList = value;
                     return;
                 }
-                if (ActionSnmp.ActionOIDList.Count == 0)
+                if (value.Count == 0)
                 {
                     buttonRemove.Enabled = false;
                     buttonOK.Enabled = false;
+                    ActionSnmp.ActionOIDList = value;
                     return;
                 }
 
@@ -191,6 +193,7 @@ namespace Cysaren.DataModel.Actions.Snmp.Controls
                 lNewItem.NewValue = List[lExists].NewValue;
                 lOidSet.Add(lItem);
             }
+            ActionSnmp.ActionOIDList = lOidSet;
         }
 
         private void SetValue(String pValue)
