@@ -12,7 +12,7 @@ namespace Cysaren.DataModel.Actions.Snmp.Controls
 
         public AssistanceStepContainer(AssistanceFormActionSnmp pParent) : this()
         {
-            Parent = pParent;
+            AssistanceParent = pParent;
         }
 
         #region Private Fields
