@@ -10,7 +10,7 @@ namespace Cysaren.DataModel.Snmp
         /// <summary>SNMP trap version 1</summary>
         V1Generic = 1,
         /// <summary>SNMP trap version 1</summary>
-        V1Specific = 1,
+        V1Specific = 2,
         /// <summary>SNMP trap version 2 or 3</summary>
         V2 = 3
     }
