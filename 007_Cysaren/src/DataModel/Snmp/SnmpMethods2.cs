@@ -440,7 +440,7 @@ namespace Cysaren.DataModel.Snmp
             {
               try
               {
-                SnmpPdu pduSecParameter = ReceiveSecurityParameter(pIP, pPort, pCommunity);                
+                SnmpPdu pduSecParameter = ReceiveSecurityParameter(pIP, pPort, pUserName);                
 
                 setPdu.Version = pVersion;
                 setPdu.V3AuthoritativeEngineBoots = pduSecParameter.V3AuthoritativeEngineBoots;
