@@ -97,7 +97,7 @@ namespace Cysaren.DataModel.TreeCreation
 				tempOutFormat = tempSnmpTreeData.Oid;
 
 			pNode.Name = pNodeData.Oid;
-			pNode.Text = pNodeData.Oid;
+			pNode.Text = tempOutFormat;
 
 			AddImage(ref pNode, pNodeData.NodeType);
 		}
