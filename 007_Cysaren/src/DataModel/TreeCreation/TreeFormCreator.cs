@@ -69,14 +69,6 @@ namespace Cysaren.DataModel.TreeCreation
         {
             get
             {
-                if (!m_ResetParent)
-                {
-                    m_ResetParent = true;
-                }
-                else
-                {
-                    m_ResetParent = false;
-                }
                 return m_ResetParent;
                 }
             set
@@ -192,7 +184,8 @@ namespace Cysaren.DataModel.TreeCreation
                 catch (SnmpTreeCreationException ex)
                 {
                 logger.ErrorFormat("{0}", ex.Message);
-                logger.DebugFormat("{0}", ex.InnerException.ToString());
+                logger.DebugFormat("{0}", ex.ToString());
+                return;
                 }
             }
 
@@ -286,9 +279,13 @@ namespace Cysaren.DataModel.TreeCreation
                 SetData(GetParentData(pCurrentNode), ref parentNodeF);
 
                 AddChildToNode(parentNodeF, newNodeF);
+                AddChildToNode(parentNodeF, siblingNodeF);
+            }
+            else
+            {
+                AddChildToNode(parentNodeF, newNodeF);
             }
         
-            AddChildToNode(parentNodeF, siblingNodeF);
             
             CurrentNode = parentNodeF;
         }
@@ -328,7 +325,7 @@ namespace Cysaren.DataModel.TreeCreation
 
         public NodeType KindOfNewNode(T pCurrent, T pParent)
         {
-            if (pCurrent.Oid.Contains(pParent.Oid.ToString()))
+            if (pCurrent.Oid.Equals(pParent.Oid.ToString()) || pCurrent.Oid.StartsWith(pParent.Oid.ToString() + ".", StringComparison.Ordinal))
             {
                 //Parent ist kleiner
                 int pLength = pParent.Oid.ToString().Split('.').Length;
