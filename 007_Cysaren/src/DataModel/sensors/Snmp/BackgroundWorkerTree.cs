@@ -185,8 +185,14 @@ namespace Cysaren.DataModel.Sensors.Snmp
         private void OnBackgroundWorkerTreeRunWorkerCompleted(object pSender, RunWorkerCompletedEventArgs pArgs)
         {
             SensorTreeViewCreator.TreeView.InvokeToDefaultCursor();
-            // Private mode is decided by the root node, not by the tree that was built.
-            if (this.PrivadeMode)
+            // A failed build leaves no usable node, so it is reported like an empty result.
+            if (pArgs.Error != null)
+            {
+                this.Node = null;
+            }
+            // Private mode is decided by the root node, not by the tree that was built; a missing
+            // node is reported through the no-data path.
+            if (this.PrivadeMode && this.Node != null)
             {
                 // The response count is written into the node's tag before the private append, so
                 // the appended node carries the number of collected entries.
