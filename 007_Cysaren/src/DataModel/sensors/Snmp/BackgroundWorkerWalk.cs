@@ -158,7 +158,7 @@ namespace Cysaren.DataModel.Sensors.Snmp
             {
                 StartBackgroundWorker();
             }
-            else if (Response != null)
+            else if (pResponse != null)
             {
                 SensorTreeViewCreator.Length = Response.Count;
                 CreateTree = new BackgroundWorkerTree();
@@ -232,6 +232,7 @@ namespace Cysaren.DataModel.Sensors.Snmp
             catch (SnmpException)
             {
                 SensorTreeViewCreator.TreeView.InvokeToDefaultCursor();
+                throw;
             }
         }
 
@@ -248,6 +249,13 @@ namespace Cysaren.DataModel.Sensors.Snmp
 
         private void OnBackgroundWorkerWalkRunWorkerCompleted(object pSender, RunWorkerCompletedEventArgs pArgs)
         {
+            if (pArgs.Error != null)
+            {
+                logger.Error(pArgs.Error.Message, pArgs.Error);
+                SnmpUtils.DoBackgroundWork = false;
+                InformationDelegate.Invoke(null, TreeNodeType.Unknown, DisplayState.Error, pArgs.Error.Message);
+                return;
+            }
             // When the walk was stopped, the existing tree builder is started again with the
             // current Response instead of a new one being made.
             if (!SensorTreeViewCreator.BWStopped())
