@@ -73,19 +73,19 @@ namespace Cysaren.DataModel.Sensors.Snmp
                 }
                 else if (typ.ToUpper(CultureInfo.CurrentCulture).Equals(Resources.SNMPCounter.ToUpper(CultureInfo.CurrentCulture)))
                 {
-                    item.Datatype = typeof(int);
+                    item.Datatype = typeof(long);
                 }
                 else if (typ.ToUpper(CultureInfo.CurrentCulture).Equals(Resources.SNMPGauge.ToUpper(CultureInfo.CurrentCulture)))
                 {
-                    item.Datatype = typeof(int);
+                    item.Datatype = typeof(long);
                 }
                 else if (typ.ToUpper(CultureInfo.CurrentCulture).Equals(Resources.SNMPUInt.ToUpper(CultureInfo.CurrentCulture)))
                 {
-                    item.Datatype = typeof(int);
+                    item.Datatype = typeof(long);
                 }
                 else if (typ.ToUpper(CultureInfo.CurrentCulture).Equals(Resources.SNMPTimeTick.ToUpper(CultureInfo.CurrentCulture)))
                 {
-                    item.Datatype = typeof(int);
+                    item.Datatype = typeof(long);
                 }
                 else if (typ.Equals(Resources.SNMPCounter64))
                 {
