@@ -143,12 +143,12 @@ namespace Cysaren.DataModel.Sensors.Snmp.Controls
             this.VersionPropertyChange();
             this.PortPropertyChange();
             this.OidListPropertyChange();
-            this.UsernameControlChanged();
-            this.EncryptionPasswordControlChange();
-            this.AuthenticationPasswordControlChange();
-            this.ContexControlChange();
-            this.EncryptionMethodControlChange();
-            this.AuthenticationMethodControlChange();           
+            this.UsernamePropertyChange();
+            this.EncryptionPasswordPropertyChange();
+            this.AuthenticationPasswordPropertyChange();
+            this.ContextPropertyChange();
+            this.EncryptionMethodPropertyChange();
+            this.AuthenticationMethodPropertyChange();           
         }
 
         public void SetOidList(IList<SnmpSensor_SnmpData> pOid)
@@ -960,6 +960,11 @@ namespace Cysaren.DataModel.Sensors.Snmp.Controls
             if (disposing && (this.components != null))
             {
                 this.components.Dispose();
+            }
+            if (disposing && (this.m_OidView != null))
+            {
+                this.m_OidView.Dispose();
+                this.m_OidView = null;
             }
             base.Dispose(disposing);
         }
