@@ -24,6 +24,7 @@ namespace Cysaren.DataModel.Sensors.Snmp.Controls
 
         public EditSensorSnmp()
         {
+            InitializeComponent();
         }
 
         protected override void Dispose(bool disposing)
