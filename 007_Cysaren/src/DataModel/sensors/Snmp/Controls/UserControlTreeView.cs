@@ -287,7 +287,8 @@ namespace Cysaren.DataModel.Sensors.Snmp.Controls
         {
             TreeNode result = new TreeNode();
 
-            result = treeViewOid.Nodes.Find(SensorTreeViewCreator.PrivatePath, true)[0];
+            TreeNode[] found = treeViewOid.Nodes.Find(SensorTreeViewCreator.PrivatePath, true);
+            result = found.Length > 0 ? found[0] : null;
 
             if (result == null)
             {
@@ -355,7 +356,10 @@ namespace Cysaren.DataModel.Sensors.Snmp.Controls
             }
 
             // expand lastly to parent
-            pNode.Parent.Expand();
+            if (pNode.Parent != null)
+            {
+                pNode.Parent.Expand();
+            }
         }
 
 
@@ -435,7 +439,7 @@ namespace Cysaren.DataModel.Sensors.Snmp.Controls
             string searchStringPath = string.Empty;
 
             // WalkSearch
-            if (pNode.Name.Split('_').Length > 0)
+            if (pNode.Name.Split('_').Length > 1)
             {
                 // clean up result
                 searchStringPath = pNode.Name.Split('_')[1];
@@ -457,7 +461,7 @@ namespace Cysaren.DataModel.Sensors.Snmp.Controls
                 if (find.Length == 0)
                 {
                     // WalkSearch comp.
-                    if (!item.Oid.EndsWith("." + ".0", StringComparison.CurrentCultureIgnoreCase))
+                    if (!item.Oid.EndsWith(".0", StringComparison.CurrentCultureIgnoreCase))
                     {
                         continue;
                     }
@@ -501,6 +505,10 @@ namespace Cysaren.DataModel.Sensors.Snmp.Controls
             {
                 // create parent for subnode
                 TreeNode subroot = CreateParent(pNode);
+                if (subroot == pNode)
+                {
+                    return;
+                }
 
                 // and append again
                 AppendTreeNode(subroot, pRoot);
@@ -604,7 +612,7 @@ namespace Cysaren.DataModel.Sensors.Snmp.Controls
         private static TreeNode CreateParent(TreeNode pChild)
         {
             SnmpTreeData snmpData = (SnmpTreeData)pChild.Tag;
-            if (snmpData == null)
+            if (snmpData == null || snmpData.Oid.LastIndexOf('.') < 0)
             {
                 return pChild;
             }
@@ -671,7 +679,13 @@ namespace Cysaren.DataModel.Sensors.Snmp.Controls
         {
             foreach (SnmpSensor_SnmpData itemOid in SnmpSensor.OidList)
             {
-                TreeNode find = treeViewOid.Nodes.Find(itemOid.ObjectIdentifier, true)[0];
+                TreeNode[] found = treeViewOid.Nodes.Find(itemOid.ObjectIdentifier, true);
+                if (found.Length == 0)
+                {
+                    continue;
+                }
+
+                TreeNode find = found[0];
 
                 if (find.ImageIndex == 1)
                 {
@@ -914,7 +928,10 @@ namespace Cysaren.DataModel.Sensors.Snmp.Controls
 
             if (pRoot.Nodes.Count == 0)
             {
-                pRoot.Parent.Collapse();
+                if (pRoot.Parent != null)
+                {
+                    pRoot.Parent.Collapse();
+                }
                 return;
             }
 
