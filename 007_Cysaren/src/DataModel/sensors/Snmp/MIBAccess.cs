@@ -243,7 +243,7 @@ namespace Cysaren.DataModel.Sensors.Snmp {
             }
 
             if (pNodeType == TreeNodeType.Scalar || pNodeType == TreeNodeType.Selected) {
-                strOid = strOid.Substring(0, strOid.LastIndexOf('.') - 2);
+                strOid = strOid.Substring(0, strOid.LastIndexOf('.'));
                 mib = MIBUtils.GetMibObjectByOidFromXml(strOid);
                 if (!string.IsNullOrEmpty(mib.MibName)) {
                     return mib;
