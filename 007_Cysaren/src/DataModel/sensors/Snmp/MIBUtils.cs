@@ -230,27 +230,27 @@ namespace Cysaren.DataModel.Sensors.Snmp
 
 		private static MibObjectType ConvertMibType(string pValue)
 		{
-			if (pValue.Equals(MibObjectType.Node))
+			if (pValue.Equals(MibObjectType.Node.ToString()))
 			{
 				return MibObjectType.Node;
 			}
 
-			if (pValue.Equals(MibObjectType.Notification))
+			if (pValue.Equals(MibObjectType.Notification.ToString()))
 			{
 				return MibObjectType.Notification;
 			}
 
-			if (pValue.Equals(MibObjectType.ObjectGroup))
+			if (pValue.Equals(MibObjectType.ObjectGroup.ToString()))
 			{
 				return MibObjectType.ObjectGroup;
 			}
 
-			if (pValue.Equals(MibObjectType.Scalar))
+			if (pValue.Equals(MibObjectType.Scalar.ToString()))
 			{
 				return MibObjectType.Scalar;
 			}
 
-			if (pValue.Equals(MibObjectType.Table))
+			if (pValue.Equals(MibObjectType.Table.ToString()))
 			{
 				return MibObjectType.Table;
 			}
