@@ -142,7 +142,9 @@ namespace Cysaren.DataModel.Sensors.Snmp {
             }
             try {
                 Reader.Process();
-            } catch (Exception) {
+            } catch (Exception e) {
+                logger.ErrorFormat("Error when parsing mibs: {0}", e.Message);
+                return;
             }
             XmlDoc = Reader.XmlDocBuffer;
             // The file name uses unpadded UTC day, month and year, so runs on the same UTC day
@@ -153,13 +155,14 @@ namespace Cysaren.DataModel.Sensors.Snmp {
         }
 
         private static readonly ILog logger = LogManager.GetLogger(typeof(MibParser));
+        private static readonly object s_ParseLock = new object();
 
         /// <summary>
         /// This function forces the parsing of all mibs
         /// </summary>
         public static void ForceParsing() {
             // The new instance never starts a timer, so disposing it only marks it disposed; its
-            // lock is on its own reader and does not exclude a running timer parser.
+            // parse shares the lock used by a running timer parser.
             using (MibParser parser = new MibParser()) {
                 // Parse ignores its state argument, so null is fine here.
                 parser.Parse(null);
@@ -179,8 +182,8 @@ namespace Cysaren.DataModel.Sensors.Snmp {
                 return;
             }
             // Timer callbacks can overlap when a parse outlasts the period; this lock makes them
-            // run one after another on this instance.
-            lock (this.Reader) {
+            // run one after another across all instances.
+            lock (s_ParseLock) {
                 try {
                     Reader.ClearBuffer();
                     SNMPHelper.CreateStandardMIB();
