@@ -210,6 +210,7 @@ namespace Cysaren.DataModel.Sensors.Snmp {
         /// <param name="pItem">Das zum Vergleich anstehende Objekt</param>
         /// <returns></returns>
         public override bool Equals(object pItem) {
+            if (pItem == null) { return false; }
             PropertyInfo[] infos = pItem.GetType().GetProperties(BindingFlags.Instance | BindingFlags.Public);
             if (this.GetType().Equals(pItem.GetType())) {
                 bool erg = true;
@@ -238,7 +239,14 @@ namespace Cysaren.DataModel.Sensors.Snmp {
         /// <returns>Der Hash-Wert</returns>
         public override int GetHashCode() {
 
-            return base.GetHashCode();
+            int hash = 17;
+            foreach (PropertyInfo info in this.GetType().GetProperties(BindingFlags.Instance | BindingFlags.Public)) {
+                if (ReflectiveAccess.IsSerializable(info) && ReflectiveAccess.IsNHibernateProperty(info) && (info.GetSetMethod() != null)) {
+                    Object o = info.GetValue(this, null);
+                    if (o != null) { hash = unchecked(hash * 31 + o.GetHashCode()); }
+                }
+            }
+            return hash;
         }
 
         #endregion // public core functions
@@ -430,6 +438,7 @@ namespace Cysaren.DataModel.Sensors.Snmp {
         /// <param name="pItem">Das zum Vergleich anstehende Objekt</param>
         /// <returns></returns>
         public override bool Equals(object pItem) {
+            if (pItem == null) { return false; }
             PropertyInfo[] infos = pItem.GetType().GetProperties(BindingFlags.Instance | BindingFlags.Public);
             if (this.GetType().Equals(pItem.GetType())) {
                 bool erg = true;
@@ -460,7 +469,14 @@ namespace Cysaren.DataModel.Sensors.Snmp {
         /// <returns>Der Hash-Wert</returns>
         public override int GetHashCode() {
 
-            return base.GetHashCode();
+            int hash = 17;
+            foreach (PropertyInfo info in this.GetType().GetProperties(BindingFlags.Instance | BindingFlags.Public)) {
+                if (ReflectiveAccess.IsSerializable(info) && ReflectiveAccess.IsNHibernateProperty(info) && (info.GetSetMethod() != null)) {
+                    Object o = info.GetValue(this, null);
+                    if (o != null) { hash = unchecked(hash * 31 + o.GetHashCode()); }
+                }
+            }
+            return hash;
         }
 
         #endregion // public core functions
