@@ -116,7 +116,7 @@ namespace Cysaren.ServerSentinel.NetworkLibrary.Actions
 			{
 				// Joins each OID set as "Name->NewValue" with ", "; for sets A with value 1 and B
 				// with value 2 this gives "A->1, B->2", formatted with the IP and port.
-				return StringExtensions.FormatString(Properties.Resources.ActionSnmp_ExecuteDescription, CultureInfo.InvariantCulture, m_IP, m_Port, m_ActionOidList.ToString(x => String.Format("{0}->{1}", x.Name, x.NewValue), ", "));
+				return StringExtensions.FormatString(Properties.Resources.ActionSnmp_ExecuteDescription, CultureInfo.InvariantCulture, m_IP, m_Port, ActionOIDList.ToString(x => String.Format("{0}->{1}", x.Name, x.NewValue), ", "));
 			}
 		}
 
