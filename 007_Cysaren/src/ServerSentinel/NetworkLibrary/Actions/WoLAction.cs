@@ -74,7 +74,7 @@ namespace Cysaren.ServerSentinel.NetworkLibrary.Actions
                     udpClient.Client.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.Broadcast, 1);
                     int indexInPacket = 6;
                     byte[] packet = new byte[102];
-                    string[] macDigits = this.MacAddress.Split(new char[] { '-' });
+                    string[] macDigits = (this.MacAddress ?? string.Empty).Split(new char[] { '-' });
 
                     System.Linq.Enumerable
                         .Range(0, 6)
@@ -91,6 +91,18 @@ namespace Cysaren.ServerSentinel.NetworkLibrary.Actions
                 }
             }
             catch (SocketException e)
+            {
+                ret = ActionResult.Failed(e);
+            }
+            catch (FormatException e)
+            {
+                ret = ActionResult.Failed(e);
+            }
+            catch (OverflowException e)
+            {
+                ret = ActionResult.Failed(e);
+            }
+            catch (IndexOutOfRangeException e)
             {
                 ret = ActionResult.Failed(e);
             }
