@@ -319,7 +319,7 @@ namespace Cysaren.ServerSentinel.NetworkLibrary.Sensors
                 if (parts.Length > 1)
                 {
                     int maskLength = int.Parse(parts[1], System.Globalization.CultureInfo.CurrentCulture);
-                    mask = unchecked((uint)-1 << (32 - maskLength));
+                    mask = maskLength == 0 ? 0 : unchecked((uint)-1 << (32 - maskLength));
                 }
                 byte[] addressBytes = ipaddress.GetAddressBytes();
                 for (int i = 0; i < addressBytes.Length; i++)
