@@ -272,7 +272,7 @@ namespace Cysaren.DataModel.Sensors.Snmp
                 Byte[] lResultBytes = ResultBytes;
                 return lResultBytes != null ? Encoding.Unicode.GetString(lResultBytes) : null;
             }
-            set { ResultBytes = Encoding.Unicode.GetBytes(value); }
+            set { ResultBytes = value != null ? Encoding.Unicode.GetBytes(value) : null; }
         }
 
         #region ResultBytes

@@ -48,7 +48,7 @@ namespace Cysaren.ServerSentinel.NetworkLibrary.Sensors
                 Byte[] lResultBytes = ResultBytes;
                 return lResultBytes != null ? Encoding.Unicode.GetString(lResultBytes) : null;
             }
-            set { ResultBytes = Encoding.Unicode.GetBytes(value); }
+            set { ResultBytes = value != null ? Encoding.Unicode.GetBytes(value) : null; }
         }
 
         [Property(Type = "BinaryBlob")]
