@@ -45,9 +45,10 @@ namespace Cysaren.ServerSentinel.NetworkLibrary.Sensors
         /// <summary>
         /// the TrapListener
         /// </summary>
+        private readonly IList<SnmpTrapSensor> m_TrapListener = new List<SnmpTrapSensor>();
         public virtual IList<SnmpTrapSensor> TrapListener
         {
-            get {  return TrapListener as IList<SnmpTrapSensor>; }
+            get {  return m_TrapListener; }
         }
 
         private SnmpSource.Trap m_TrapReceiver;
