@@ -503,6 +503,7 @@ namespace Cysaren.ServerSentinel.NetworkLibrary.Sensors
 			{ return; }
 			if (NotificationItemAlreadyProcessed(pItem.Timestamp.Value))
 			{ return; }
+			LastReceivedNotificationItemTime = pItem.Timestamp.Value;
 
 			data = new SnmpSensorData();
 			data.Result = pItem.Result;
@@ -572,7 +573,6 @@ namespace Cysaren.ServerSentinel.NetworkLibrary.Sensors
 		/// <param name="pItem">The item, which shall be added it.</param>
 		public virtual void AddItemToTrapList(SnmpSensor_TrapFilter pItem)
 		{
-			EventDataFilterList.Clear();
 			foreach (SnmpSensor_TrapFilter perData in this.EventDataFilterList)
 			{
 				if (perData.Value.Equals(pItem.Value))
