@@ -72,6 +72,10 @@ namespace Cysaren.DataModel.ActionControls
 							    sensorType.Name,
 							    sensorDataType.Name);
 					}
+					else
+					{
+						variableTextEditor.Text = editActionWriteEventLog.MessageTemplate;
+					}
 					enumComboBoxEntryType.SelectedEnum = editActionWriteEventLog.EventLogEntryType;
 					serverComputerComboBox.Text = editActionWriteEventLog.UncHost;
 				}
