@@ -50,6 +50,7 @@ namespace Cysaren.DataModel.Actions.Sms
 				}
 			
 				oValueMaximumComPorts = oKeySentinel.GetValue(cValueMaximumComPorts);
+				oKeySentinel.Close();
 				
 				if (oValueMaximumComPorts == null)
 				{
@@ -115,8 +116,12 @@ namespace Cysaren.DataModel.Actions.Sms
 						FileStream stream = null;
 						try
 						{
-							using (SafeFileHandle handle = NativeMethods.CreateFile(_ComPort, (uint) (GenericFileAccess.Read | GenericFileAccess.Write), (uint) GenericFileShare.ReadWrite, IntPtr.Zero, (uint) CreationDisposition.CreateAlways, 0x80, IntPtr.Zero))
+							using (SafeFileHandle handle = NativeMethods.CreateFile(_ComPort, (uint) (GenericFileAccess.Read | GenericFileAccess.Write), (uint) GenericFileShare.ReadWrite, IntPtr.Zero, (uint) CreationDisposition.OpenExisting, 0x80, IntPtr.Zero))
 							{
+								if (handle.IsInvalid)
+								{
+									continue;
+								}
 								stream = new FileStream(handle, FileAccess.ReadWrite);
 								m_AvailableComPorts.Add(_PortNumber);
 							}
