@@ -63,7 +63,7 @@ namespace Cysaren.DataModel.GSM {
 
 			decimal result = decimal.Parse(match.Groups["number"].ToString().Replace(",", "."), CultureInfo.InvariantCulture);
 			if (match.Groups["decimal"].Success)
-				result += decimal.Parse(match.Groups["decimal"].ToString(), CultureInfo.InvariantCulture) / 100;
+				result += decimal.Parse("0." + match.Groups["decimal"].ToString(), CultureInfo.InvariantCulture);
 
 			return result;
 		}
@@ -101,7 +101,7 @@ namespace Cysaren.DataModel.GSM {
 					break;
 				protocol.Receive(out response);
 
-				if (i + 1 == maxAttempts)
+				if (i + 1 == maxAttempts && !cUssdResponseRegex.IsMatch(response))
 					throw new GsmAtCommandException(atCommand, "Unable to send ");
 			}
 
