@@ -21,7 +21,7 @@ namespace Cysaren.DataModel.GSM {
 				return m_Credit;
 			}
 			set {
-				if (m_Credit < 0)
+				if (value < 0)
 					throw new ArgumentOutOfRangeException("Credit", "Credit must be a positive value.");
 
 				m_Credit = value;
@@ -45,7 +45,7 @@ namespace Cysaren.DataModel.GSM {
 				return m_Timeout;
 			}
 			set {
-				if (m_Timeout < 0)
+				if (value < 0)
 					throw new ArgumentOutOfRangeException("Timeout", "The timeout must be a positive value.");
 
 				m_Timeout = value;
