@@ -106,7 +106,7 @@ namespace Cysaren.DataModel.Sensors.Sys
         [ReadOnly(true)]
         public virtual double PercentageUsed
         {
-            get { return SpaceUsed/(double) SpaceTotal*100; }
+            get { return SpaceTotal == 0 ? 0 : SpaceUsed/(double) SpaceTotal*100; }
         }
 
         /// <summary>
@@ -122,7 +122,7 @@ namespace Cysaren.DataModel.Sensors.Sys
         [ReadOnly(true)]
         public virtual double PercentageFree
         {
-            get { return SpaceFree/(double) SpaceTotal*100; }
+            get { return SpaceTotal == 0 ? 0 : SpaceFree/(double) SpaceTotal*100; }
         }
 
         #endregion
