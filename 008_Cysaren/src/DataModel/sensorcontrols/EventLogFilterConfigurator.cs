@@ -150,11 +150,12 @@ namespace Cysaren.DataModel.sensorcontrols
 
 		private void Save()
 		{
+			List<int> eventIds = this.eventIdTextBox.Text.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(x => Int32.Parse(x.Trim(), CultureInfo.CurrentCulture)).ToList();
 			this.m_EventLogFilter.Exclude = this.excludeRadioButton.Checked;
 			this.m_EventLogFilter.EventLogs = this.eventLogCheckedListBox.EventLogsSelected.Select(x => x.Log).ToList();
 			this.m_EventLogFilter.EventSources = eventSourcesListView.CheckedItems.OfType<ListViewItem>().Select(x => x.Text).ToList();
 			this.m_EventLogFilter.EventTypes = this.SelectedEventTypes;
-			this.m_EventLogFilter.EventIDs = this.eventIdTextBox.Text.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(x => Int32.Parse(x.Trim(), CultureInfo.CurrentCulture)).ToList();
+			this.m_EventLogFilter.EventIDs = eventIds;
 			this.m_EventLogFilter.EventCategories = this.eventCategoryTextBox.Text.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(x => x.Trim()).ToList();
 			this.m_EventLogFilter.Usernames = this.userTextBox.Text.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(x => x.Trim()).ToList();
 			this.m_EventLogFilter.Computers = this.computerTextBox.Text.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(x => x.Trim()).ToList();
@@ -167,7 +168,7 @@ namespace Cysaren.DataModel.sensorcontrols
 
 			if (pLogList.Count > 0)
 			{
-				IList<string> sources = EventLogEx.GetSources(".", pLogList.ToArray());
+				IList<string> sources = EventLogEx.GetSources(String.IsNullOrEmpty(this.m_EventLogFilter == null ? null : this.m_EventLogFilter.Host) ? "." : this.m_EventLogFilter.Host, pLogList.ToArray());
 
 				if (sources.Count > 0)
 				{
@@ -214,7 +215,15 @@ namespace Cysaren.DataModel.sensorcontrols
 
 		private void OnOkButtonClick(object sender, EventArgs e)
 		{
-			this.Save();
+			try
+			{
+				this.Save();
+			}
+			catch (FormatException)
+			{
+				MessageBox.Show(this, "Event IDs must be whole numbers separated by commas.", this.Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+				this.DialogResult = DialogResult.None;
+			}
 		}
 	}
 }
