@@ -36,6 +36,8 @@ namespace Cysaren.DataModel.sensorcontrols
       public ProcessesComboBox()
       {
          InitializeComponent();
+
+         DropDown += OnComboBoxChooseProcessDropDown;
       }
       public ProcessesComboBox(System.ComponentModel.IContainer container)
       {
