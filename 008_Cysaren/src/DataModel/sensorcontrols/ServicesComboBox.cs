@@ -31,6 +31,8 @@ namespace Cysaren.DataModel.sensorcontrols
     public ServicesComboBox()
     {
       InitializeComponent();
+
+      DropDown += new EventHandler( OnComboBoxChooseProcessDropDown );
     }
 
     public ServicesComboBox( IContainer container )
