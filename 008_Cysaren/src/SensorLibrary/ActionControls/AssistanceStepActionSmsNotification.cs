@@ -97,7 +97,7 @@ namespace Cysaren.SensorLibrary.ActionControls
 
             if (!gsmc.Connect(gsmd))
             {
-                MessageBox.Show("gsmd.ComNotSetMessage");
+                MessageBox.Show("Could not connect to the GSM device on the selected COM port.", string.Empty, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
             }
           
