@@ -370,8 +370,8 @@ namespace Cysaren.SensorLibrary.SensorControls
 			ServerSentinel.OSLibrary.Sensors.WmiEventLogSensor lSensor = this.SentinelObject as ServerSentinel.OSLibrary.Sensors.WmiEventLogSensor;
 			
 			if(lSensor == null) return;
-			if(this.Visible) return;
-			((Cysaren.DataModel.Service.ExecutionTask)lSensor).PropertyChanged -= OnEventLogPropertySensorDataChanged;
+			lSensor.PropertySensorDataChanged -= OnEventLogPropertySensorDataChanged;
+			if(this.Visible) lSensor.PropertySensorDataChanged += OnEventLogPropertySensorDataChanged;
 		}	// EditSensorWmiEventLog.OnVisibleChanged
 
 		private void OnInspectSensorDataClick(object sender, EventArgs e)
