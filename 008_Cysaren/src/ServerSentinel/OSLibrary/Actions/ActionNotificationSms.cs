@@ -549,7 +549,10 @@ namespace Cysaren.ServerSentinel.OSLibrary.Actions
                                     157 - forUnsendMessages.Length - 1);
                             }
 
-                            forSendMessages = forSendMessages + ";" + forUnsendMessages;
+                            if (forUnsendMessages.Length > 0)
+                            {
+                                forSendMessages = forSendMessages + ";" + forUnsendMessages;
+                            }
                         }
 
                         if (forSendMessages.Length > 160)
@@ -563,7 +566,7 @@ namespace Cysaren.ServerSentinel.OSLibrary.Actions
                              recipient, smsCenter);
 
                         gsmCommMain.SendMessage(pdus[0]);
-                        if (charsetConverted)
+                        if (logger.IsInfoEnabled)
                         {
                             logger.Info("SMS was sent to " + recipient);
                         }
