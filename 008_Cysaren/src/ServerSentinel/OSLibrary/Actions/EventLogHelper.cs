@@ -95,7 +95,8 @@ namespace Cysaren.ServerSentinel.OSLibrary.Actions
                         {
                             if (serviceController.Status != ServiceControllerStatus.Running)
                             {
-                                serviceController.Start();
+                                if (serviceController.Status != ServiceControllerStatus.StartPending)
+                                    serviceController.Start();
                                 var serviceTimeout = TimeSpan.FromMilliseconds(cServiceTimeout);
                                 serviceController.WaitForStatus(ServiceControllerStatus.Running, serviceTimeout);
 
