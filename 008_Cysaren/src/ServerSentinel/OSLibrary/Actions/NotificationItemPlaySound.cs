@@ -59,7 +59,7 @@ namespace Cysaren.ServerSentinel.OSLibrary.Actions
 
                 return;
             }
-            NativeMethods.PlaySound(lSoundData, IntPtr.Zero, SoundFlags.ASync | SoundFlags.Memory);
+            NativeMethods.PlaySound(lSoundData, IntPtr.Zero, SoundFlags.Memory);
         }
     }
 }
