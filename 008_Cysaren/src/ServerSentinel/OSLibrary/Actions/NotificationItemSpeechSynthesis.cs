@@ -1,5 +1,6 @@
 #region
 
+using System;
 using System.Speech.Synthesis;
 using Cysaren.DataModel;
 using Cysaren.DataModel.Attributes;
@@ -58,7 +59,14 @@ namespace Cysaren.ServerSentinel.OSLibrary.Actions
 			{
 				if (VoiceName.Length > 0)
 				{
-					SpeechSynth.SelectVoice(VoiceName);
+					try
+					{
+						SpeechSynth.SelectVoice(VoiceName);
+					}
+					catch (ArgumentException ex)
+					{
+						logger.Error(@"Cannot select voice '" + VoiceName + @"', using the current voice.", ex);
+					}
 				}
 			}
 
