@@ -167,7 +167,7 @@ namespace Cysaren.ServerSentinel.OSLibrary.Sensors
 
                 decimal diskTimeStartValue = Convert.ToDecimal(diskTimeStart);
                 decimal diskTimeEndValue = Convert.ToDecimal(diskTimeEnd);
-                if (diskTimestampEnd - diskTimestampStart != 0ul)
+                if (diskTimestampStart != 0ul && diskTimestampEnd > diskTimestampStart)
                 {
                     decimal diskTimeDelta = (diskTimeEndValue - diskTimeStartValue) * 100m;
                     ulong timestampDelta = diskTimestampEnd - diskTimestampStart;
