@@ -132,7 +132,7 @@ namespace Cysaren.ServerSentinel.OSLibrary.Sensors
                     .Select(m => m.AvailableBytes)
                     .FirstOrDefault();
                 ulong availableBytes = memory.AvailableBytes;
-                data.MemoryAvailable = (long)availableBytes;
+                data.MemoryAvailable = (long)(availableBytes/1024);
                 elapsed = Environment.TickCount - elapsed;
 
                 int sleepInterval = SleepInterval;

@@ -94,15 +94,7 @@ namespace Cysaren.ServerSentinel.OSLibrary.Sensors
         [LocalizedDescription(typeof (WmiCpuSensorData), "MemoryAvailable_Description")]
         public virtual long MemoryAvailable
         {
-            get
-            {
-                if (m_MemoryAvailable >= 0)
-                {
-                    long value = m_MemoryAvailable;
-                    m_MemoryAvailable = (int) (value/1024);
-                }
-                return m_MemoryAvailable;
-            }
+            get { return m_MemoryAvailable; }
             set { m_MemoryAvailable = value; }
         }
 
