@@ -95,7 +95,7 @@ namespace Cysaren.ServerSentinel.OSLibrary.Sensors
 
 			DataOrigin					= pSensor;
 			Category					= pEntry.Category;
-			EventCode					= pEntry.CategoryNumber;
+			EventCode					= (int)( pEntry.InstanceId & 0xFFFF );
 			ComputerName				= pEntry.MachineName;
 			RecordNumber				= pEntry.Index;
 			EventType					= pEntry.EntryType;
