@@ -152,10 +152,9 @@ namespace Cysaren.ServerSentinel.OSLibrary.Sensors
 			ResetAvailability();
 
 			//	If the condition raised any exceptions, take a little time to log them immediately.
-			if (ConditionResult && Exceptions.Count > 0)
+			if (Exceptions.Count > 0)
 		    {
-			    // Exceptions are logged only when ProcessConditions returned true; when it returns
-			    // false, any collected exceptions are dropped.
+			    // Collected exceptions are logged whatever ProcessConditions returned.
 			    logger.Error("Exception while processing sensor conditions.  Proceeding to log exceptions now...");
 			    foreach(ConditionEvaluationException Exception in Exceptions)
 			    {
@@ -181,7 +180,7 @@ namespace Cysaren.ServerSentinel.OSLibrary.Sensors
 			// Queries nothing and always reports Good; for example, three events since the last
 			// check leave the count at 3, and after this call it is 0.
 			ResetSensorData();
-			m_EventCount = 0;
+			System.Threading.Interlocked.Exchange(ref m_EventCount, 0);
 			return new CheckResult(SensorStatus.OK);
 		}
 
@@ -196,7 +195,7 @@ namespace Cysaren.ServerSentinel.OSLibrary.Sensors
 			if (SuppressExecution)
 				return;
 
-			m_EventCount += 1;
+			System.Threading.Interlocked.Increment(ref m_EventCount);
 		}
 
 		#endregion
