@@ -169,6 +169,7 @@ namespace Cysaren.ServerSentinel.OSLibrary.Sensors
         private String m_LastQueriedHost = String.Empty;
         private String[] m_SettingsHints = new String[] {};
         private SettingsStatus m_LastState;
+        private readonly object m_SettingsLock = new object();
         
         /// <summary>
         /// Returns SensorStatus.OK if the query is successful. Otherwise SensorStatus.ERROR is returned
@@ -188,11 +189,13 @@ namespace Cysaren.ServerSentinel.OSLibrary.Sensors
             var sensorData = (WmiProcessSensorData)this.SensorData;
             var session = new WmiSession(this.UncHostCleared, this.Username, this.PasswordPlain, this.Domain);
             
+            QueryRawDataResult result;
             try
             {
                 // A socket failure means the host is unreachable (ERROR); an access failure or a
                 // missing process is treated as a configuration problem (ERROR).
                 QueryProcess(ProcessName, sensorData, session);
+                result = QueryCpuLoad(sensorData.ProcessId, session);
             }
             catch (System.Net.Sockets.SocketException ex)
             {
@@ -206,10 +209,14 @@ namespace Cysaren.ServerSentinel.OSLibrary.Sensors
             {
                 return new CheckResult(exc.Message, SensorStatus.ERROR);
             }
-
-            // Runs outside the try block, so any exception from the CPU sampling reaches the
-            // caller instead of becoming a CheckResult.
-            var result = QueryCpuLoad(sensorData.ProcessId, session);
+            catch (System.Management.ManagementException ex)
+            {
+                return new CheckResult(ex.Message, SensorStatus.ERROR);
+            }
+            catch (System.Runtime.InteropServices.COMException ex)
+            {
+                return new CheckResult(ex.Message, SensorStatus.ERROR);
+            }
 
             sensorData.CpuLoad = result.CpuLoad;
             sensorData.MemoryUsagePrivateBytes = result.PrivateBytes;
@@ -346,11 +353,11 @@ namespace Cysaren.ServerSentinel.OSLibrary.Sensors
             ulong secondProcessorTime = second.PercentProcessorTime;
             ulong secondTimestamp = second.Timestamp_Sys100NS;
 
-            // Identical timestamps give no interval to divide by, so both CPU load and private
-            // bytes come back as -1, and Check stores them as such.
+            // Identical timestamps give no interval to divide by, so CPU load comes back as -1
+            // while the private bytes already read are kept, and Check stores them as such.
             if (secondTimestamp - firstTimestamp == 0)
             {
-                return new QueryRawDataResult(-1, -1L);
+                return new QueryRawDataResult(-1, (long)privateBytes);
             }
 
             // Both counters count 100-nanosecond units. Example: processor time rising by 500,000
@@ -418,25 +425,28 @@ namespace Cysaren.ServerSentinel.OSLibrary.Sensors
                     hints.Add(settingsHint);
                 }
 
-                // Only re-check this if the host has changed or the last check failed
-                if (string.IsNullOrEmpty(m_LastQueriedHost) || !m_LastQueriedHost.Equals(this.UncHost) || m_LastState == SettingsStatus.Error)
+                lock (m_SettingsLock)
                 {
-                    // A check already running is not restarted; this read then returns the base
-                    // result, and the worker's outcome is seen on a later read.
-                    if (!this.Worker.IsBusy)
+                    // Only re-check this if the host has changed or the last check failed
+                    if (string.IsNullOrEmpty(m_LastQueriedHost) || !m_LastQueriedHost.Equals(this.UncHost) || m_LastState == SettingsStatus.Error)
                     {
-                        // This process is an asynchronous query to a remote host, so it will make the application hang if it's performed on the UI's thread
-                        this.Worker.RunWorkerAsync();
+                        // A check already running is not restarted; this read then returns the base
+                        // result, and the worker's outcome is seen on a later read.
+                        if (!this.Worker.IsBusy)
+                        {
+                            // This process is an asynchronous query to a remote host, so it will make the application hang if it's performed on the UI's thread
+                            this.Worker.RunWorkerAsync();
+                        }
                     }
-                }
-                else
-                {
-                    // Same host and no failure last time: the cached state from the worker is
-                    // returned without contacting the host again.
-                    return m_LastState;
-                }
+                    else
+                    {
+                        // Same host and no failure last time: the cached state from the worker is
+                        // returned without contacting the host again.
+                        return m_LastState;
+                    }
 
-                m_SettingsHints = hints.ToArray();
+                    m_SettingsHints = hints.ToArray();
+                }
 
                 return baseResult;
             }
@@ -462,8 +472,13 @@ namespace Cysaren.ServerSentinel.OSLibrary.Sensors
             }
 
             // The state is shared with the reading thread; it starts as Normal so a connection
-            // failure below is the only path to Error.
-            m_LastState = SettingsStatus.Normal;
+            // failure below is the only path to Error, and the host stays cleared until the
+            // result is complete.
+            lock (m_SettingsLock)
+            {
+                m_LastState = SettingsStatus.Normal;
+                m_LastQueriedHost = String.Empty;
+            }
             // get to operating system
             try
             {
@@ -473,25 +488,34 @@ namespace Cysaren.ServerSentinel.OSLibrary.Sensors
             {
                 // Returning before recording the host keeps the next read of SettingsInvalid
                 // re-running this check.
-                m_LastState = SettingsStatus.Error;
+                lock (m_SettingsLock)
+                {
+                    m_LastState = SettingsStatus.Error;
+                }
                 return;
             }
-
-            m_LastQueriedHost = this.UncHost;
 
             // Windows 2003 and XP hosts get a Hint state plus a hint text saying CPU load isn't
             // supported there.
             if (OperatingSystem.OSVersion == OSVersionEnum.Win2003 || OperatingSystem.OSVersion == OSVersionEnum.WinXP)
             {
-                m_LastState = SettingsStatus.Hint;
                 hints.Add(Properties.Resources.CPULoadIsNotSupportedOnThatSystem);
-                m_SettingsHints = hints.ToArray();
+                lock (m_SettingsLock)
+                {
+                    m_LastState = SettingsStatus.Hint;
+                    m_SettingsHints = hints.ToArray();
+                    m_LastQueriedHost = this.UncHost;
+                }
 
                 return;
             }
 
-            m_LastState = SettingsStatus.Normal;
-            m_SettingsHints = hints.ToArray();
+            lock (m_SettingsLock)
+            {
+                m_LastState = SettingsStatus.Normal;
+                m_SettingsHints = hints.ToArray();
+                m_LastQueriedHost = this.UncHost;
+            }
         }
 
         #endregion
