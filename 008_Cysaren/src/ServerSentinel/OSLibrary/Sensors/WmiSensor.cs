@@ -329,7 +329,7 @@ namespace Cysaren.ServerSentinel.OSLibrary.Sensors
 
 		public static bool IsUncHostName(string pUncPath)
 		{
-			var nameStartIndex = pUncPath.Substring(pUncPath.ToUpperInvariant().StartsWith(@"\\", StringComparison.CurrentCultureIgnoreCase) ? 7 : 2);
+			var nameStartIndex = pUncPath.Substring(pUncPath.ToUpperInvariant().StartsWith(@"\\", StringComparison.CurrentCultureIgnoreCase) ? 2 : 0);
 			return !nameStartIndex.Contains(@"\");
 		}
 
