@@ -106,7 +106,7 @@ namespace Cysaren.ServerSentinel.GUI.components
 			columnActionDescription.TextAlign = HorizontalAlignment.Left;
 
 			var columnType=new OLVColumn();
-			columnType.AspectName = "ActionName";
+			columnType.AspectName = "ActionType";
 			columnType.Text = Resources.ActionType;
 			columnType.IsEditable = false;
 			columnType.Width = 300;
