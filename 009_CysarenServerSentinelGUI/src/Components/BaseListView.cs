@@ -68,6 +68,14 @@ namespace Cysaren.ServerSentinel.GUI.Components
 
 		protected virtual void OnItemCollectionChanged( object pSender, NotifyCollectionChangedEventArgs pArgs )
 		{
+			if( InvokeRequired )
+			{
+				if( IsHandleCreated )
+					Invoke( (MethodInvoker)delegate { OnItemCollectionChanged( pSender, pArgs ); } );
+
+				return;
+			}
+
 			switch( pArgs.Action )
 			{
 			case NotifyCollectionChangedAction.Add:
@@ -97,6 +105,19 @@ namespace Cysaren.ServerSentinel.GUI.Components
 				}
 	
 				break;
+			case NotifyCollectionChangedAction.Replace:
+				for( int i = 0; i < pArgs.OldItems.Count && i < pArgs.NewItems.Count; i++ )
+					ItemReplace( pArgs.OldItems[ i ] as T, pArgs.NewItems[ i ] as T );
+
+				break;
+			case NotifyCollectionChangedAction.Reset:
+				DetachObjects();
+				ClearObjects();
+
+				foreach( T x in ItemList )
+					ItemAdd( x );
+
+				break;
 			default:
 				return;
 			}
@@ -113,7 +134,8 @@ namespace Cysaren.ServerSentinel.GUI.Components
 			{
 				RefreshObject( ItemList[ i ] );
 
-				base.RedrawItems( i, i, false );
+				if( i < base.Items.Count )
+					base.RedrawItems( i, i, false );
 			}
 		}
 
@@ -150,6 +172,24 @@ namespace Cysaren.ServerSentinel.GUI.Components
 
 		protected void ItemReplace( T pOldContent, T pNewContent )
 		{
+			if( pOldContent != null )
+				ItemRemove( pOldContent );
+
+			ItemAdd( pNewContent );
+		}
+
+		private void DetachObjects()
+		{
+			if( Objects == null )
+				return;
+
+			foreach( object o in Objects )
+			{
+				T x = o as T;
+
+				if( x != null )
+					x.PropertyChanged -= OnPropertyChangedEvent;
+			}
 		}
 
 		private void OnPropertyChangedEvent( object pSender, PropertyChangedEventArgs pArgs )
@@ -175,6 +215,8 @@ namespace Cysaren.ServerSentinel.GUI.Components
 			}
 
 			SelectedValue = null;
+
+			OnValueSelectionChanged();
 		}
 
 		protected void ClearItems()
@@ -198,7 +240,7 @@ namespace Cysaren.ServerSentinel.GUI.Components
 								}
 								catch(  Exception pException )
 								{
-									logger.ErrorFormat( "%s", pException.Message );
+									logger.ErrorFormat( "{0}", pException.Message );
 								}
 							};
 
