@@ -324,9 +324,37 @@ namespace Cysaren.ServerSentinel.GUI.components
                     }
 
                 case NotifyCollectionChangedAction.Move:
+                    break;
+
                 case NotifyCollectionChangedAction.Reset:
+                    ResetObjects();
                     break;
             }
+        }
+
+        private void ResetObjects()
+        {
+            if (InvokeRequired && IsHandleCreated)
+            {
+                Invoke((MethodInvoker)ResetObjects);
+                return;
+            }
+
+            if (Objects != null)
+            {
+                foreach (NODE lOldNode in Objects.OfType<NODE>().ToList())
+                {
+                    lOldNode.PropertyChanged -= OnPropertyChangedEvent;
+                }
+            }
+
+            foreach (NODE lNode in NodeList)
+            {
+                lNode.PropertyChanged -= OnPropertyChangedEvent;
+                lNode.PropertyChanged += OnPropertyChangedEvent;
+            }
+
+            SetObjects(NodeList.Cast<Object>().Concat(GroupList).ToList());
         }
 
 
@@ -349,7 +377,7 @@ namespace Cysaren.ServerSentinel.GUI.components
 
                             for ( int i = 0; i < Items.Count; ++i )
                             {
-                                RefreshObject(Items[i]);
+                                RefreshObject(GetModelObject(i));
                                 RedrawItems(i, i, false);
                             }
                         };
@@ -366,7 +394,7 @@ namespace Cysaren.ServerSentinel.GUI.components
 
                 for ( int i = 0; i < Items.Count; ++i )
                 {
-                    RefreshObject(Items[i]);
+                    RefreshObject(GetModelObject(i));
                     RedrawItems(i, i, false);
                 }
             }
@@ -400,6 +428,13 @@ namespace Cysaren.ServerSentinel.GUI.components
             MethodInvoker lCallback = null;
             if (pContent != null)
             {
+                foreach (NODE lNode in pContent)
+                {
+                    if (lNode != null)
+                    {
+                        lNode.PropertyChanged += OnPropertyChangedEvent;
+                    }
+                }
                 if (InvokeRequired)
                 {
                     if (IsHandleCreated)
