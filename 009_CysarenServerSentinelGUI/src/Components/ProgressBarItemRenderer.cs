@@ -85,9 +85,6 @@ namespace Cysaren.ServerSentinel.GUI.components
 
                 // Pintamos la barra de progreso
                 DrawProgressBar(pGraphics, pItemBounds, wSensor);
-
-                // buffered graphics
-                wBufferContext.Render();
             }
             return true;
         }
