@@ -190,7 +190,10 @@ namespace Cysaren.ServerSentinel.GUI.components
             if (tSensorGroup == null)
                 return;
             if (!tSensorGroup.IsCheckable)
+            {
                 Items[pArgs.Index].StateImageIndex = 1;
+                pArgs.NewValue = pArgs.CurrentValue;
+            }
         }
 
         public void InitializeView(SensorGroup pGroup, SensorGroup pParentGroup, bool pMode)
