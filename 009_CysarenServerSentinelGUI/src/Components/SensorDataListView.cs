@@ -597,6 +597,12 @@ namespace Cysaren.ServerSentinel.GUI.Components
                 this.components.Dispose();
             }
 
+            if (pDisposing && ConfiguredObjects.Instance != null)
+            {
+                ConfiguredObjects.Instance.SensorDataFilterProcessed -= OnSensorDataFilterProcessed;
+                ConfiguredObjects.Instance.FilterObjectChanged -= this.OnInstanceFilterObjectChanged;
+            }
+
             base.Dispose(pDisposing);
         }
 
