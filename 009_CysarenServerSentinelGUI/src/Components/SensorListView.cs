@@ -344,7 +344,7 @@ namespace Cysaren.ServerSentinel.GUI.Components
 		
 		private void OnSensorContextMenuActionCreateInstance(object pSender, ContextCreateNewTypeEventArgs<Sensor> pArgs)
 		{
-			if (DataModel.Service.WatchConfig.Instance.InitializationFinished)
+			if (!DataModel.Service.WatchConfig.Instance.InitializationFinished)
 				return;
 
 			if (ActionCreateInstance != null)
