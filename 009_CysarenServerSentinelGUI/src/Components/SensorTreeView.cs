@@ -80,6 +80,9 @@ namespace Cysaren.ServerSentinel.GUI.components
 
             backgroundWorker.WorkerReportsProgress = false;
             backgroundWorker.WorkerSupportsCancellation = false;
+            List<object> modelObjects = (Objects ?? new ArrayList()).Cast<object>().ToList();
+            List<object> changedObjects = new List<object>();
+            List<SensorGroup> changedGroups = new List<SensorGroup>();
             backgroundWorker.DoWork += (sender, eventArgs) =>
                                            {
                                                using (ISession session = WatchConfig.Instance.SessionFactory.OpenSession()
@@ -89,7 +92,7 @@ namespace Cysaren.ServerSentinel.GUI.components
                                                        ITransaction transaction =
                                                            session.BeginTransaction(IsolationLevel.ReadCommitted))
                                                    {
-                                                       foreach (Object modelObject in Objects)
+                                                       foreach (Object modelObject in modelObjects)
                                                        {
                                                            Sensor sensor = modelObject as Sensor;
                                                            if (sensor != null)
@@ -101,7 +104,7 @@ namespace Cysaren.ServerSentinel.GUI.components
 
                                                                if (sensor.RefreshStatus(session))
                                                                {
-                                                                   RefreshObject(sensor);
+                                                                   changedObjects.Add(sensor);
                                                                }
                                                            }
 
@@ -113,11 +116,12 @@ namespace Cysaren.ServerSentinel.GUI.components
 
                                                                if (doDatabaseUpdate)
                                                                {
-                                                                   RefreshGroup(sensorGroup, true);
+                                                                   sensorGroup.Refresh2();
+                                                                   changedGroups.Add(sensorGroup);
                                                                }
                                                                else if (groupStatusChanged)
                                                                {
-                                                                   RefreshObject(sensorGroup);
+                                                                   changedObjects.Add(sensorGroup);
                                                                }
                                                            }
                                                        }
@@ -131,6 +135,21 @@ namespace Cysaren.ServerSentinel.GUI.components
                                                            if (doDatabaseUpdate)
                                                            {
                                                                m_LastDatabaseUpdate = DateTime.Now;
+                                                           }
+
+                                                           if (IsDisposed)
+                                                           {
+                                                               return;
+                                                           }
+
+                                                           foreach (object changedObject in changedObjects)
+                                                           {
+                                                               RefreshObject(changedObject);
+                                                           }
+
+                                                           foreach (SensorGroup changedGroup in changedGroups)
+                                                           {
+                                                               RefreshGroup(changedGroup, false);
                                                            }
                                                        };
 
@@ -817,7 +836,31 @@ namespace Cysaren.ServerSentinel.GUI.components
         {
             m_LastSortColumn = columnToSort;
             m_LastSortOrder = order;
+            if (ShowGroups)
+            {
+                m_LastGroupByColumn = columnToSort;
+            }
             base.Sort(columnToSort, order);
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && m_RefreshAvailabilityTimer != null)
+            {
+                m_RefreshAvailabilityTimer.Stop();
+                m_RefreshAvailabilityTimer.Dispose();
+                if (ConfiguredObjects.Instance != null)
+                {
+                    ConfiguredObjects.Instance.FilterObjectChanged -= OnInstanceFilterObjectChanged;
+                }
+
+                if (WatchConfig.InstanceAvailable)
+                {
+                    WatchConfig.Instance.GUIInitializationFinished -= OnInstanceGUIInitializationFinished;
+                }
+            }
+
+            base.Dispose(disposing);
         }
 
         bool IDisplaySensors.Focus()
