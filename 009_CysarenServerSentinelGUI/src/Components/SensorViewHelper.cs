@@ -490,9 +490,11 @@ namespace Cysaren.ServerSentinel.GUI.components
 			Sensor lSensor = pSensor as Sensor;
 			if ( lSensor != null )
 			{
-				DeleteSensor( lSensor, pListView, pDeletionConfirmed );
-                Settings.Gui.View.DataViewConfigs.Remove( lSensor );
-                Settings.Gui.View.Save();
+				if ( DeleteSensor( lSensor, pListView, pDeletionConfirmed ) )
+                {
+                    Settings.Gui.View.DataViewConfigs.Remove( lSensor );
+                    Settings.Gui.View.Save();
+                }
                 return;
             }
 			else
@@ -525,11 +527,11 @@ namespace Cysaren.ServerSentinel.GUI.components
 		#endregion
 
 		#region Helper Methods
-        private static void DeleteSensor( this Sensor pSensor, IDisplaySensors pListView, Boolean pDeletionConfirmed )
+        private static Boolean DeleteSensor( this Sensor pSensor, IDisplaySensors pListView, Boolean pDeletionConfirmed )
 		{
 			if ( pSensor == null )
 			{
-				return;
+				return false;
 			}
 			Boolean lEscape							= pDeletionConfirmed;
 			System.Int32 lCurrentSensorItemIndex	= -1;
@@ -619,6 +621,7 @@ namespace Cysaren.ServerSentinel.GUI.components
                     pListView.SelectedIndex = 0;
                 }
             }
+            return lEscape;
         }
 
         private static void DeleteGroup( SensorGroup pSensorGroup, IDisplaySensors pListView )
@@ -801,6 +804,7 @@ namespace Cysaren.ServerSentinel.GUI.components
 									using ( ITransaction lTransaction = lSession.BeginTransaction( IsolationLevel.ReadCommitted ) )
 									{
 										lSession.SaveOrUpdate( lConditionDatabase );
+										lTransaction.Commit();
 									}
 								}
 							}
@@ -938,30 +942,30 @@ namespace Cysaren.ServerSentinel.GUI.components
 		{
 			String lTemporaryName = pSensorGroup.Name;
 			String lTemporaryInformation = pSensorGroup.Information;
-			CreateSensorGroupForm lCreateGroup = new CreateSensorGroupForm( pSensorGroup, pSensorGroup.ParentGroup );
-
-
-			DialogResult lResult = lCreateGroup.ShowDialog();
-			if ( lResult == DialogResult.OK )
+			using ( CreateSensorGroupForm lCreateGroup = new CreateSensorGroupForm( pSensorGroup, pSensorGroup.ParentGroup ) )
 			{
-				DBConnectionErrorData lErrorObject = ExceptionHandler.HandleDatabaseConnectionError( true );
-				if ( lErrorObject.ErrorOccured )
+				DialogResult lResult = lCreateGroup.ShowDialog();
+				if ( lResult == DialogResult.OK )
 				{
-					return DialogResult.Abort;
-				}
+					DBConnectionErrorData lErrorObject = ExceptionHandler.HandleDatabaseConnectionError( true );
+					if ( lErrorObject.ErrorOccured )
+					{
+						return DialogResult.Abort;
+					}
 
-				using ( TreeViewRecreate lTreeViewRecreate = new TreeViewRecreate( pListView ) )
-				{
-					pSensorGroup.Name = lCreateGroup.CreatedGroup.Name;
-					pSensorGroup.Information = lCreateGroup.CreatedGroup.Information;
+					using ( TreeViewRecreate lTreeViewRecreate = new TreeViewRecreate( pListView ) )
+					{
+						pSensorGroup.Name = lCreateGroup.CreatedGroup.Name;
+						pSensorGroup.Information = lCreateGroup.CreatedGroup.Information;
+					}
 				}
+				else
+				{
+					pSensorGroup.Name = lTemporaryName;
+					pSensorGroup.Information = lTemporaryInformation;
+				}
+				return lResult;
 			}
-			else
-			{
-				pSensorGroup.Name = lTemporaryName;
-				pSensorGroup.Information = lTemporaryInformation;
-			}
-			return lResult;
 		}
 
 		private static SensorGroup DuplicateSensorGroup( SensorGroup pSensorGroup, IDisplaySensors pView )
@@ -975,7 +979,14 @@ namespace Cysaren.ServerSentinel.GUI.components
 			// Refresh display.
 			lCloned.Refresh();
             pSensorGroup.Refresh();
-			pSensorGroup.SensorGroups.Add( lCloned );
+			if ( pSensorGroup.ParentGroup != null )
+			{
+				pSensorGroup.ParentGroup.SensorGroups.Add( lCloned );
+			}
+			else
+			{
+				pView.AddGroup( lCloned );
+			}
 			return lCloned;
 		}
 		private static SensorGroup DuplicateSensorGroup( SensorGroup pSensorGroup, SensorGroup pNewParentGroup, IDisplaySensors pView )
@@ -1110,19 +1121,21 @@ namespace Cysaren.ServerSentinel.GUI.components
 		public static void CreateNewGroup( SensorTreeView pView )
 		{
 			SensorGroup lParentGroup = pView.SelectedSensor as SensorGroup;
-			CreateSensorGroupForm lCreateGroup = new CreateSensorGroupForm( null, lParentGroup );
-			DialogResult lResult = lCreateGroup.ShowDialog();
-			if ( lResult == DialogResult.OK )
+			using ( CreateSensorGroupForm lCreateGroup = new CreateSensorGroupForm( null, lParentGroup ) )
 			{
-				using ( TreeViewRecreate lRecreate = new TreeViewRecreate( pView ) )
+				DialogResult lResult = lCreateGroup.ShowDialog();
+				if ( lResult == DialogResult.OK )
 				{
-					if ( lParentGroup == null )
+					using ( TreeViewRecreate lRecreate = new TreeViewRecreate( pView ) )
 					{
-						pView.AddGroup( lCreateGroup.CreatedGroup );
-					}
-					else
-					{
-						lParentGroup.AppendSensorGroup( lCreateGroup.CreatedGroup );
+						if ( lParentGroup == null )
+						{
+							pView.AddGroup( lCreateGroup.CreatedGroup );
+						}
+						else
+						{
+							lParentGroup.AppendSensorGroup( lCreateGroup.CreatedGroup );
+						}
 					}
 				}
 			}
