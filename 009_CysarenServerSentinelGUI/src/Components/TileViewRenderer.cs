@@ -35,7 +35,7 @@ namespace Cysaren.ServerSentinel.GUI.components
         internal Brush TextBrush = new SolidBrush(Color.FromArgb(0x22, 0x22, 0x22));
         internal Brush HeaderTextBrush = Brushes.AliceBlue;
         internal Brush HeaderBackBrush = new SolidBrush(Color.FromArgb(0x33, 0x33, 0x33));
-        internal Brush BackBrush = Brushes.LemonChiffon;
+        internal Brush BackBrush = new SolidBrush(Color.LemonChiffon);
 
         /// <summary>
         /// The main dispatcher.
@@ -71,9 +71,11 @@ namespace Cysaren.ServerSentinel.GUI.components
 
             // Both branches must assign the fields, because a value set for a selected item would
             // otherwise carry over to the next unselected one.
+            BorderPen.Dispose();
+            HeaderBackBrush.Dispose();
             if (pArgs.Item.Selected)
             {
-                BorderPen = Pens.Blue;
+                BorderPen = new Pen(Color.Blue);
                 HeaderBackBrush = new SolidBrush(olv.HighlightBackgroundColorOrDefault);
             }
             else
@@ -143,13 +145,14 @@ namespace Cysaren.ServerSentinel.GUI.components
             // list background shows through.
             if(!pSensor.Active) sensorCardColor = Color.FromArgb(sensorCardColor.A / 2, sensorCardColor.R, sensorCardColor.G, sensorCardColor.B);
 
+            BackBrush.Dispose();
             BackBrush = new SolidBrush(sensorCardColor);
 
             pGraphics.FillPath(BackBrush, pathRect);
             pGraphics.DrawPath(BorderPen, pathRect);
 
             //Clip ensures that text will be not be painted over the edge of the tile.
-            pGraphics.Clip = new Region(pItemBounds);
+            pGraphics.SetClip(pItemBounds);
 
             // This single format object is reused for every section, and its alignment and
             // trimming are changed between sections, so the order of those changes matters.
@@ -174,6 +177,7 @@ namespace Cysaren.ServerSentinel.GUI.components
 
                     RectangleF boxRect = rect;
                     boxRect.Height = size.Height;
+                    pathRect.Dispose();
                     pathRect = GetRoundedRect(boxRect, 15);
                     pGraphics.FillPath(HeaderBackBrush, pathRect);
                     pGraphics.DrawString(pItem.Text, fntBold, HeaderTextBrush, rect, fmt);
@@ -242,7 +246,7 @@ namespace Cysaren.ServerSentinel.GUI.components
                     {
                         // Characters that did not fit are drawn again from a position one measured
                         // height lower, with ellipsis trimming.
-                        var extraText = pSensor.Information.Substring(charactersFitted, pSensor.Information.Length - (charactersFitted) - 1);
+                        var extraText = pSensor.Information.Substring(charactersFitted, pSensor.Information.Length - (charactersFitted));
                         fmt.Trimming = StringTrimming.EllipsisCharacter;
                         pGraphics.DrawString(extraText, fnt2, Brushes.Black, textRect, fmt);
                     }
@@ -255,6 +259,7 @@ namespace Cysaren.ServerSentinel.GUI.components
                 // The format is disposed even if drawing throws; the fonts are released by their
                 // using blocks.
                 fmt.Dispose();
+                pathRect.Dispose();
             }
 
 
