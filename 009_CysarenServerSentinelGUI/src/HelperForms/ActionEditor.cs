@@ -407,12 +407,24 @@ namespace Cysaren.ServerSentinel.GUI.HelperForms
         {
             if (Action == null) return;
             buttonAssistant.Visible = (Action is IProvideAssistance);
-            buttonTestAction.Enabled = SentinelObjectAttribute.IsTestButtonEnabled(((object)Action).GetType());
+            buttonTestAction.Enabled = SentinelObjectAttribute.IsTestButtonEnabled(((object)Action).GetType())
+                                       && (Action.SettingsInvalid != SettingsStatus.Invalid)
+                                       && (Action.SettingsInvalid != SettingsStatus.IncompleteWithoutInvalid);
         }
 
         // ********************************************************
         protected override void Dispose(bool disposing)
         {
+            if (disposing && (m_Action != null))
+            {
+                m_Action.ValidateSettings = false;
+                m_Action.SettingsChangedValid -= OnActionSettingsChangedValid;
+                m_Action.SettingsChangedInvalid -= OnActionSettingsChangedInvalid;
+                if (m_Action.Tag is ActionTestContext)
+                {
+                    m_Action.Tag = null;
+                }
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();
