@@ -100,7 +100,8 @@ namespace Cysaren.ServerSentinel.GUI.HelperForms
 			foreach(Condition condition in Sensor.Rules)
 			{
 				associatedActions = condition.AssociatedActions;
-				associatedActions = associatedActions.Where(x => x.Id != pAction.Id).ToList();
+				foreach (Action action in associatedActions.Where(x => x.Id == pAction.Id).ToList())
+					associatedActions.Remove(action);
 			}
 			DeletedAction = true;
 		}
@@ -112,7 +113,7 @@ namespace Cysaren.ServerSentinel.GUI.HelperForms
 				comment = Sensor.CommentAsString.Replace('\r', '/').Replace('\n', ' ');
 
 			this.Text = string.Format(CultureInfo.CurrentCulture,
-				Sensor.CommentAsString != null && Sensor.Information.Length > 0 ? Properties.Resources.SensorEditor_Editingsensor1 : Properties.Resources.SensorEditor_Editingsensor0,
+				Sensor.CommentAsString != null && Sensor.CommentAsString.Length > 0 ? Properties.Resources.SensorEditor_Editingsensor1 : Properties.Resources.SensorEditor_Editingsensor0,
 				Sensor.Name, comment);
 		}
 
