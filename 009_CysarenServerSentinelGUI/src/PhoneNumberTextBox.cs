@@ -61,7 +61,7 @@ public override string Text
 }
 
 private static readonly Regex s_ValidationRegex =
-	new Regex ( @"^((\+?\d+(?:-\d+)*(?:\s\d+)*)(;(\+?\d+(?:-\d+)*(?:\s\d+)*))*);?$" , RegexOptions . Singleline ) ;
+	new Regex ( @"^((\+?[\d()/]+(?:-[\d()/]+)*(?:\s[\d()/]+)*)(;(\+?[\d()/]+(?:-[\d()/]+)*(?:\s[\d()/]+)*))*);?$" , RegexOptions . Singleline ) ;
 
 /// <summary>
 /// Rejects every key that is neither a digit, one of the valid additional chars, the separator
@@ -105,7 +105,7 @@ protected override void WndProc ( ref Message pMesssage )
 		return ;
 	}
 	string pasted = iData . GetData ( DataFormats . Text ) . ToString ( ) ;
-	if ( !s_ValidationRegex . IsMatch ( pasted ) )
+	if ( !s_ValidationRegex . IsMatch ( pasted ) || ( !m_AllowMultipleNumbers && pasted . Contains ( cSeparator ) ) )
 	{
 		return ;
 	}
