@@ -502,6 +502,7 @@ namespace Cysaren.ServerSentinel.GUI
             ShowSensorDataViewer();
           };
           Invoke(dRemove);
+          lExecute.EndInvoke(pResult);
           return;
         }
 
@@ -577,6 +578,9 @@ namespace Cysaren.ServerSentinel.GUI
     {
       if (disposing)
       {
+        if (m_Sensor != null)
+          m_Sensor.PropertyChanged -= m_SensorPropertyChanged;
+        EditSensor = null;
         if (components != null)
           components.Dispose();
       }
