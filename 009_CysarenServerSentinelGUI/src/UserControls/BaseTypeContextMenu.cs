@@ -126,7 +126,9 @@ namespace Cysaren.ServerSentinel.GUI.UserControls
             lSubItemsMenu.Font = Font;
             lSubItemsMenu.Image = Properties.Resources.new_16;
 
+            ToolStripItem lOldItem = Items[m_IndexSensorInstantiateDropDown];
             Items.RemoveAt(m_IndexSensorInstantiateDropDown);
+            lOldItem.Dispose();
             Items.Insert(m_IndexSensorInstantiateDropDown, lSubItemsMenu);
             lSubItemsMenu.TypeCreated += OnNewInstanceOfTypeCreated;
 
