@@ -264,6 +264,10 @@ namespace Cysaren.ServerSentinel.GUI.UserControls
         public void RecreateActionList(IList<Cysaren.ServerSentinel.Core.Actions.Action> pList)
         {
             SuppresControlEvents = true;
+            foreach(NtuControlCreateAction old in ActionControlList) {
+                old.ActionChanged -= ActionChanged;
+                old.Dispose();
+            }
             ActionControlList.Clear();
             foreach(Cysaren.ServerSentinel.Core.Actions.Action action in pList)
             {
