@@ -118,6 +118,9 @@ namespace Cysaren.ServerSentinel.GUI.UserControls
                 if (m_TypeControl != null)
                 {
                     panelForValueControl.Controls.Remove(m_TypeControl);
+                    toolTipConditionRelation.SetToolTip(m_TypeControl, null);
+                    m_TypeControl.Dispose();
+                    m_TypeControl = null;
                 }
                 if (SelectedPropertyType == null)
                 {
