@@ -252,6 +252,7 @@ namespace Cysaren.ServerSentinel.GUI.UserControls
           ConditionForm.Refresh();
           actionComboBox1.UpdateItems();
         }
+        lActionEditor.Dispose();
       }
       else
         OnDefineNewAction();
@@ -303,6 +304,7 @@ namespace Cysaren.ServerSentinel.GUI.UserControls
           lActionEditor.SensorTestContext = ConditionForm.SensorContext;
           lActionEditor.ConditionTestContext = ConditionForm.ConditionToEdit;
           lResult = lActionEditor.ShowDialog();
+          lActionEditor.Dispose();
 
           if (DialogResult.OK == lResult)
           {
