@@ -70,7 +70,10 @@ namespace Cysaren.ServerSentinel.GUI.UserControls
 				m_Sensor = value;
 
 				if (null == m_Sensor)
+				{
+					ConditionModel = null;
 					return;
+				}
 
 				if (null != m_RemoteResource)
 					m_RemoteResource.RemoteAssembly -= OnRemoteResourceGetRemoteAssembly;
@@ -312,6 +315,13 @@ namespace Cysaren.ServerSentinel.GUI.UserControls
 		{
 			if (disposing)
 			{
+				if (null != m_Sensor)
+					m_Sensor.PropertySensorDataChanged -= OnSensorPropertySensorDataChanged;
+
+				var collection = m_ConditionModel as INotifyCollectionChanged;
+				if (null != collection)
+					collection.CollectionChanged -= m_CollectionChangedEventHandler;
+
 				if (null != this.components)
 				{
 					this.components.Dispose();
