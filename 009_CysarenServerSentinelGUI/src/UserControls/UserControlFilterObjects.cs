@@ -309,15 +309,19 @@ namespace Cysaren.ServerSentinel.GUI.UserControls
 		protected void AnalyzeType()
 		{	
 			UpdateFiltersOfComparisonComboBox();
-			this.FilterObject.Suppress = true;
 			
 			Type t = this.SelectedPropertyType;
 			if (t == null)
 				return;
 			
+			this.FilterObject.Suppress = true;
+			
 			this.panelForValueControl.SuspendLayout();
 			if (this.m_TypeControl != null)
+			{
 				this.panelForValueControl.Controls.Remove(this.m_TypeControl);
+				this.m_TypeControl.Dispose();
+			}
 			
 			this.m_TypeControl = ConditionGUIHelper.AnalyzeType(this.SelectedPropertyType, null, new EventHandler(this.OnTypeControlValueChanged), this.remoteResourceBoolean, this.SelectedPropertyInfo, true);
 			this.m_TypeControl.Dock = DockStyle.Fill;
@@ -413,7 +417,7 @@ namespace Cysaren.ServerSentinel.GUI.UserControls
             if (this.Initializing)
                 return;
 
-            if (this.typeComboBox.SelectedProperty.Equals(this.FilterObject.Property))
+            if (this.typeComboBox.SelectedProperty != null && this.typeComboBox.SelectedProperty.Equals(this.FilterObject.Property))
                 return;
 
             if (this.FilterObject != null && this.FilterObject.Suppress)
@@ -509,6 +513,8 @@ namespace Cysaren.ServerSentinel.GUI.UserControls
 		{
 			if (disposing) 
 			{
+				if (ConfiguredObjects.Instance != null)
+					ConfiguredObjects.Instance.SensorDataFilterProcessed -= new EventHandler(this.OnSensorDataFilterProcessed);
 				if (this.components != null)
 					this.components.Dispose();
 			}
