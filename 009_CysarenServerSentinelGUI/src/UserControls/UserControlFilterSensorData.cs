@@ -195,7 +195,7 @@ namespace Cysaren.ServerSentinel.GUI.UserControls
 
         public void LimitReset()
         {
-            Limit = m_LastLimit;
+            Limit = m_Limit;
         }
 
         public void SetFilterVisible(bool pValue)
