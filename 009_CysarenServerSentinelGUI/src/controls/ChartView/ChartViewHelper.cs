@@ -49,6 +49,8 @@ namespace Cysaren.ServerSentinel.GUI.Controls.ChartView
 
             if (double.TryParse(lValue.Value.ToString(), out lD))
                 lRetVal = lD;
+            else
+                lRetVal = lValue.Value;
             var lSUnits = UnitFormatterDictionary[pPropInfo].Unit;
 
             if (!string.IsNullOrEmpty(lSUnits))
