@@ -73,6 +73,7 @@ namespace Cysaren.ServerSentinel.GUI.Controls.ChartView
 			g.Font = Font;
 			g.ClipRectangle(g.RectFromRectZ(this.Chart.ChartRect, z));
 			g.TextOut(pixelLeft+1, this.Series.GetVertAxis.IStartPos+2, z, text);
+			g.UnClip();
 		}
 	}
 }
