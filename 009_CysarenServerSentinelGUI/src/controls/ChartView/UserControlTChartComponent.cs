@@ -330,6 +330,8 @@ namespace Cysaren.ServerSentinel.GUI.Controls.ChartView
                     continue;
 
                 FormattedLineTChart line = series as FormattedLineTChart;
+                if (line == null)
+                    continue;
                 if (line != null)
                     line.ShowUnitAtSeriesIndex = line.FirstDisplayedIndex() + 4 * i;
                 if (first)
@@ -420,6 +422,8 @@ namespace Cysaren.ServerSentinel.GUI.Controls.ChartView
                     continue;
                 earliest = series.FirstVisibleIndex;
                 latest = series.LastVisibleIndex;
+                firstActiveSeries = series;
+                break;
             }
             pEarliest = Steema.TeeChart.Utils.DateTime(firstActiveSeries.XValues[earliest]);
             pLatest = Steema.TeeChart.Utils.DateTime(firstActiveSeries.XValues[latest]);
@@ -561,7 +565,12 @@ namespace Cysaren.ServerSentinel.GUI.Controls.ChartView
             var format = ExportFormats.png;
             try
             {
-                format = (ExportFormats)Enum.Parse(typeof(ExportFormats), ext.Substring(1));
+                string formatName = ext.Substring(1).ToLowerInvariant();
+                if (formatName == "jpeg")
+                    formatName = "jpg";
+                else if (formatName == "tiff")
+                    formatName = "tif";
+                format = (ExportFormats)Enum.Parse(typeof(ExportFormats), formatName, true);
             }
             catch (ArgumentException)
             {
