@@ -83,25 +83,25 @@ namespace Cysaren.ServerSentinel.GUI.controls.Condition
                 {
                     TimeSpan timespan = new TimeSpan(timespanTicks);
 
-                    if (timespan.Days != 0)
+                    if (timespan.Days != 0 && timespan.Ticks % TimeSpan.TicksPerDay == 0)
                     {
                         this.enumComboBoxTime.SelectedIndex = 3;
                         this.numericUpDownValue.Value = timespan.Days;
                     }
-                    else if (timespan.Hours != 0)
+                    else if (timespan.Ticks / TimeSpan.TicksPerHour != 0 && timespan.Ticks % TimeSpan.TicksPerHour == 0)
                     {
                         this.enumComboBoxTime.SelectedIndex = 2;
-                        this.numericUpDownValue.Value = timespan.Hours;
+                        this.numericUpDownValue.Value = timespan.Ticks / TimeSpan.TicksPerHour;
                     }
-                    else if (timespan.Minutes != 0)
+                    else if (timespan.Ticks / TimeSpan.TicksPerMinute != 0 && timespan.Ticks % TimeSpan.TicksPerMinute == 0)
                     {
                         this.enumComboBoxTime.SelectedIndex = 1;
-                        this.numericUpDownValue.Value = timespan.Minutes;
+                        this.numericUpDownValue.Value = timespan.Ticks / TimeSpan.TicksPerMinute;
                     }
-                    else if (timespan.Seconds != 0)
+                    else if (timespan.Ticks / TimeSpan.TicksPerSecond != 0)
                     {
                         this.enumComboBoxTime.SelectedIndex = 0;
-                        this.numericUpDownValue.Value = timespan.Seconds;
+                        this.numericUpDownValue.Value = timespan.Ticks / TimeSpan.TicksPerSecond;
                     }
                 }
             }
