@@ -101,7 +101,7 @@ namespace Cysaren.ServerSentinel.UsbLibrary.Sensors
             relation.Name = Condition.DefaultConditionName;
             relation.Description = string.Format(CultureInfo.CurrentCulture, Condition.DefaultConditionDescription, Name, GetType().Name);
 
-            relation.PropertyName = "TemperatureCelsius";
+            relation.PropertyName = "Temperature";
             relation.Operator = ConditionOperator.GreaterThan;
             relation.Value = "28";
 
