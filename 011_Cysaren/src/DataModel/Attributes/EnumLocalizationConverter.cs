@@ -52,7 +52,7 @@ namespace Cysaren.DataModel.Attributes
             }
             catch (Exception e)
             {
-                logger.ErrorFormat(ReceiveBufferSizeDefinition.GetString(27, 8, 109650716, null), pContext.PropertyDescriptor.Name, e);
+                logger.ErrorFormat(ReceiveBufferSizeDefinition.GetString(27, 8, 109650716, null), pContext != null ? pContext.PropertyDescriptor.Name : null, e);
             }
 
             return base.ConvertTo(pContext, pCulture, pValue, pDestinationType);
