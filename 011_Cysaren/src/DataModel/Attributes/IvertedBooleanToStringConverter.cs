@@ -30,7 +30,10 @@ namespace Cysaren.DataModel.Attributes
 				return base.ConvertFrom(context, culture, b);
 			}
 
-			return base.ConvertFrom(context, culture, value);
+			object result = base.ConvertFrom(context, culture, value);
+			if (result is bool)
+				return !(bool)result;
+			return result;
 		}
 	}
 }
