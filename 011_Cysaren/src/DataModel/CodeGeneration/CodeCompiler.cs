@@ -72,7 +72,7 @@ namespace Cysaren.DataModel.CodeGeneration
                 pProperty.SetStatements.Add(mAssignStmt);
             }
 
-            var mBaseTypeReference = new CodeTypeOfExpression(pClassSpecifier.BaseType);
+            var mBaseTypeReference = new CodeTypeOfExpression(pClassSpecifier.BaseType ?? typeof (SensorData));
 
             string mDisplayName = pClassSpecifier.DisplayNameOf(pPropertyDefinition);
             string mDescription = pClassSpecifier.DescriptionOf(pPropertyDefinition);
@@ -157,7 +157,7 @@ namespace Cysaren.DataModel.CodeGeneration
             mNamespace.Imports.Add(new CodeNamespaceImport(typeof (TemplateEngineSourceAttribute).Namespace));
             mNamespace.Imports.Add(new CodeNamespaceImport(typeof (ListViewCodeGenerationAttribute).Namespace));
             mNamespace.Imports.Add(new CodeNamespaceImport("Cysaren.ServerSentinel"));
-            mNamespace.Imports.Add(new CodeNamespaceImport(pClassSpecifier.BaseType.Namespace));
+            mNamespace.Imports.Add(new CodeNamespaceImport((pClassSpecifier.BaseType ?? typeof (SensorData)).Namespace));
 
             mCompileUnit.Namespaces.Add(mNamespace);
 
@@ -236,7 +236,7 @@ namespace Cysaren.DataModel.CodeGeneration
 
                 Assembly mAssembly = null;
 
-                if (mResults.Errors.Count == 0)
+                if (!mResults.Errors.HasErrors)
                 {
                     mAssembly = mResults.CompiledAssembly;
                 }
