@@ -29,14 +29,18 @@ namespace Cysaren.DataModel.CodeGeneration
         {
             get
             {
-                if (m_Instance == null)
-                    m_Instance = new CodeGenerator();
-                return m_Instance;
+                lock (m_InstanceLock)
+                {
+                    if (m_Instance == null)
+                        m_Instance = new CodeGenerator();
+                    return m_Instance;
+                }
             }
         }
         public static bool CodeGenerationExceptionOccured { get; set; }
         private static readonly ILog logger = LogManager.GetLogger(typeof(CodeGenerator));
         private static CodeGenerator m_Instance;
+        private static readonly object m_InstanceLock = new object();
         // caches the generated code and assemblies.
         private readonly Dictionary<string, IClassSpecifier> m_CodeGeneratorCache = new Dictionary<string, IClassSpecifier>();
 
@@ -95,10 +99,10 @@ namespace Cysaren.DataModel.CodeGeneration
                 }
                 // creating an instance of the given type typename from the related assembly.
                 result = ExecutionHost.CreateInstance<SensorData>(typeName);
-                result.DataOrigin = pDataOrigin;
                 // the creation of the instance failed with an unexpected reason.
                 if (result == null)
                     throw new CodeGenerationException(String.Format(CultureInfo.CurrentCulture, Resources.LLogUnknownTypeErrorMessage, typeName));
+                result.DataOrigin = pDataOrigin;
             }
             catch (Exception ex)
             {
