@@ -28,7 +28,7 @@ namespace Cysaren.DataModel.CodeGeneration
 
         gv.AssignValue(p);
 
-        this.List.Add(gv.Key, gv);
+        this.Add(gv);
       }
     }
 
