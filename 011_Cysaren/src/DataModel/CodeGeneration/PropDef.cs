@@ -38,7 +38,20 @@ namespace Cysaren.DataModel.CodeGeneration
           return typeof(object);
         }
 
-        return System.Type.GetType(this.Type);
+        var t = System.Type.GetType(this.Type);
+        if (t == null)
+        {
+          foreach (var asm in AppDomain.CurrentDomain.GetAssemblies())
+          {
+            t = asm.GetType(this.Type);
+            if (t != null)
+            {
+              break;
+            }
+          }
+        }
+
+        return t;
       }
 
       set { this.Type = value.FullName; }
