@@ -50,7 +50,7 @@ namespace Cysaren.DataModel.Components
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return Name == null ? 0 : Name.GetHashCode();
         }
     }
 }
