@@ -257,7 +257,7 @@ namespace Cysaren.DataModel.Conditions
 				if (m_ConsecutiveMatches != value)
 				{
 					m_ConsecutiveMatches = value;
-					OnPropertyChanged("Inverted");
+					OnPropertyChanged(cPropertyConsecutiveMatches);
 				}
 			}
 		}
@@ -471,7 +471,9 @@ namespace Cysaren.DataModel.Conditions
 					}
 				}
 				catch
-				{ }
+				{
+					pSensorDatas = new List<SensorData>();
+				}
 			}
 			else
 			{
@@ -579,7 +581,8 @@ namespace Cysaren.DataModel.Conditions
 							{
 								rule = rules.Current;
 								// Change exclusion time of first action to exclusion time of condition
-								rule.ExclusionTimes = rule.AssociatedActions[0].ExclusionTimes;
+								if (rule.AssociatedActions.Count > 0)
+									rule.ExclusionTimes = rule.AssociatedActions[0].ExclusionTimes;
 							}
 						}
 						finally
@@ -644,9 +647,9 @@ namespace Cysaren.DataModel.Conditions
 		public virtual bool IsModified(Condition pOldCondition)
 		{
 			if (!ConsecutiveMatches.Equals(pOldCondition.ConsecutiveMatches))
-				return false;
+				return true;
 
-			return true;
+			return false;
 		}
 
 		internal static readonly ILog logger = LogManager.GetLogger(typeof(Condition));
