@@ -92,7 +92,7 @@ namespace Cysaren.DataModel.Conditions
                             {
                                 if (lSpan.TotalDays > 365)
                                 {
-                                    return new DateTime(lPropertyValueLong) < new DateTime(lMinutesLong);
+                                    return new DateTime(lPropertyValueLong) > new DateTime(lMinutesLong);
                                 }
                                 TimeSpan lDiffSpan = DateTime.Now - new DateTime(lPropertyValueLong);
                                 if (lDiffSpan.Ticks < lSpan.Ticks)
@@ -115,7 +115,7 @@ namespace Cysaren.DataModel.Conditions
                                 TimeSpan lSpan = new TimeSpan(lMinutesLong);
                                 if (lSpan.TotalDays > 365)
                                 {
-                                    return new DateTime(lPropertyValueLong) >= new DateTime(lMinutesLong);
+                                    return new DateTime(lPropertyValueLong) < new DateTime(lMinutesLong);
                                 }
                                 TimeSpan lDiffSpan = DateTime.Now - new DateTime(lPropertyValueLong);
                                 if (lDiffSpan.Ticks > lSpan.Ticks)
