@@ -51,6 +51,7 @@ namespace Cysaren.DataModel.Conditions
 			m_Sensor = pSensor;
 			this.ProcessConditions = true;
 			this.PersistResult = true;
+			this.PerformActionDirectly = true;
 		}
 	}
 }
