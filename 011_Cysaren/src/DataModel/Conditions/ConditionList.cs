@@ -170,6 +170,11 @@ namespace Cysaren.DataModel.Conditions
 
         public override bool Equals(object pItem)
         {
+            if (pItem == null)
+            {
+                return false;
+            }
+
             Type lType = pItem.GetType();
 
             if (!GetType().Equals(lType))
