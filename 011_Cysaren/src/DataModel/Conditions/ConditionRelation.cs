@@ -87,6 +87,10 @@ namespace Cysaren.DataModel.Conditions
             try
             {
                 System.Reflection.PropertyInfo lProperty = pSensorDataType.GetProperty(this.PropertyName);
+                if ((lProperty == null))
+                {
+                    return string.Empty;
+                }
                 string lPropertyDisplayName = Cysaren.ServerSentinel.Core.Utils.ResourceHelper.GetDisplayName(lProperty);
                 string lOperatorDisplayName = Cysaren.ServerSentinel.Core.Utils.ResourceHelper.GetDisplayName(this.Operator);
                 string valueString = string.Format(System.Globalization.CultureInfo.CurrentCulture, Cysaren.ServerSentinel.Core.Resources.ActionNotificationNetSend.Exec_HumanReadable_PropertyOperatorTemplate, lPropertyDisplayName, lOperatorDisplayName);
@@ -193,6 +197,7 @@ namespace Cysaren.DataModel.Conditions
                 if (Cysaren.DataModel.Utils.ReflectiveAccess.GetPropertyType(pSensor.SensorData, this.PropertyName).Equals(typeof(System.DateTime)))
                 {
                     lResult = ConditionEvaluation.Evaluate(ConditionOperator.EQUAL, System.DateTime.Parse(lNextLastValue, System.Globalization.CultureInfo.CurrentCulture).Ticks.ToString(System.Globalization.CultureInfo.CurrentCulture), System.DateTime.Parse(pLastValue, System.Globalization.CultureInfo.CurrentCulture).Ticks.ToString(System.Globalization.CultureInfo.CurrentCulture));
+                    pLastValue = lNextLastValue;
                 }
                 else
                 {
