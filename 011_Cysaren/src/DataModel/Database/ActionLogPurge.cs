@@ -22,22 +22,29 @@ namespace Cysaren.DataModel.Database
             MSLog.LogManager.GetLogger(typeof(ActionLogPurge));
 
         private static IWorkItem m_PurgeThread = null;
+        private static bool m_Purging = false;
+        private static readonly object m_PurgeLock = new object();
 
         public static void Purge()
         {
-            if(m_PurgeThread != null)
-                return;
+            lock(m_PurgeLock)
+            {
+                if(m_Purging)
+                    return;
 
-            if(ApplicationSettings.ActionLogPurgeInterval == 0)
-                return;
+                if(ApplicationSettings.ActionLogPurgeInterval == 0)
+                    return;
 
-            if(ApplicationSettings.ActionLogPurgeInterval < 0)
-                ApplicationSettings.ActionLogPurgeInterval = 60;
+                if(ApplicationSettings.ActionLogPurgeInterval < 0)
+                    ApplicationSettings.ActionLogPurgeInterval = 60;
 
-            TimeSpan ts = DateTime.Now - m_LastPurge;
+                TimeSpan ts = DateTime.Now - m_LastPurge;
 
-            if(ts.TotalDays <= 1)
-                return;
+                if(ts.TotalDays <= 1)
+                    return;
+
+                m_Purging = true;
+            }
 
             m_PurgeThread = WorkerThreadPool.Instance.QueueUserWorkItem(delegate(object obj)
             {
@@ -71,7 +78,7 @@ namespace Cysaren.DataModel.Database
                                 tr.Commit();
                             }
 
-                            ActionLogPurge.logger.InfoFormat("Deleted {0} action log entries.", objs.Count);
+                            ActionLogPurge.logger.InfoFormat("Deleted {0} action log entries.", list.Count);
                         }
                     }
                 }
@@ -81,9 +88,14 @@ namespace Cysaren.DataModel.Database
                 }
                 finally
                 {
-                    m_LastPurge = DateTime.Now;
+                    lock(m_PurgeLock)
+                    {
+                        m_LastPurge = DateTime.Now;
 
-                    m_PurgeThread = null;
+                        m_PurgeThread = null;
+
+                        m_Purging = false;
+                    }
                 }
 
             });
