@@ -56,6 +56,7 @@ namespace Cysaren.DataModel.Database
 
         if (sensor.Active)
         {
+          sensor.Active = false;
           pSession.Update (sensor);
           t.Commit ();
         }
