@@ -55,8 +55,10 @@ namespace Cysaren.DataModel.Database
                            totalDeleted,
                            m_Sensor.Name);
       }
-      catch (Exception)
+      catch (Exception e)
       {
+        logger.Error (string.Format ("Failed to delete sensor data for sensor '{0}'",
+                                     m_Sensor.Name), e);
         return State.Reenqueue;
       }
       finally
