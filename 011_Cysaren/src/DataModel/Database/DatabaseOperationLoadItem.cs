@@ -78,7 +78,7 @@ namespace Cysaren.DataModel.Database
                 }
             }
 
-            return result[0];
+            return result.FirstOrDefault();
         }
     }
 }
