@@ -70,7 +70,7 @@ namespace Cysaren.DataModel.Database
 
       int      total = 0 ;
 
-      for (int i = 0; i < m_Sensors.Count; i++)
+      for (int i = 0; i < m_Sensors.Count && !Cancelled; i++)
       {
         Sensor  sensor = m_Sensors [i] ;
         int     counts ;
@@ -109,7 +109,7 @@ namespace Cysaren.DataModel.Database
             throw exception;
           }
         }
-        while (counts > 0) ;
+        while (counts > 0 && !Cancelled) ;
       }
 
       return State.Completed;
