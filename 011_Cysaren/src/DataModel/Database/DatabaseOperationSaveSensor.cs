@@ -70,6 +70,7 @@ namespace Cysaren.DataModel.Database
             catch (StaleStateException e)
             {
                 logger.InfoFormat("Reload, because stale state for sensor '{0}' (Id: {1}): {2}", lSensor, lSensor.Id, e.Message);
+                bool lPreviousIgnorePropertyChange = lSensor.IgnorePropertyChange;
                 try
                 {
                     lSensor.IgnorePropertyChange = true;
@@ -78,7 +79,7 @@ namespace Cysaren.DataModel.Database
                 }
                 finally
                 {
-                    lSensor.IgnorePropertyChange = false;
+                    lSensor.IgnorePropertyChange = lPreviousIgnorePropertyChange;
                 }
             }
             finally
