@@ -18,10 +18,11 @@ namespace Cysaren.DataModel.Database
             MSLog.LogManager.GetLogger(typeof(DatabasePurge));
 
         private static Shell.IWorkItem m_PurgeThread = null;
+        private static volatile bool m_PurgeRunning = false;
 
         public static void Purge()
         {
-            if(m_PurgeThread != null)
+            if(m_PurgeRunning)
                 return;
 
             if(Cysaren.ServerSentinel.Core.Configuration.Settings.Database.PurgeOlderThanXDays <= 0)
@@ -33,6 +34,8 @@ namespace Cysaren.DataModel.Database
                 return;
 
             DateTime time = DateTime.Now.AddDays(-Cysaren.ServerSentinel.Core.Configuration.Settings.Database.PurgeOlderThanXDays);
+
+            m_PurgeRunning = true;
 
             m_PurgeThread = Shell.WorkerThreadPool.Instance.QueueUserWorkItem(delegate(object obj)
             {
@@ -84,6 +87,8 @@ namespace Cysaren.DataModel.Database
                     m_LastPurge = DateTime.Now;
 
                     m_PurgeThread = null;
+
+                    m_PurgeRunning = false;
                 }
 
             });
