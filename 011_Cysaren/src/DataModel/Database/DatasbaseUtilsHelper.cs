@@ -19,6 +19,7 @@ namespace Cysaren.DataModel.Database
                 Thread.Sleep(1000*count);
                 if (count> cRetryMaxCount)
                 {
+                    SaveItem(pItem, true);
                     break;
                 }
             }
