@@ -122,7 +122,7 @@ namespace Cysaren.DataModel.DbSettings
 
         protected virtual void AlterTable(System.Data.IDbConnection pConnection, string pTable, string pColumn, string pType)
         {
-            AlterTable(pConnection, pTable, pColumn, "alter table ", pType);
+            AlterTable(pConnection, pTable, pColumn, "alter column", pType);
         }
 
         protected virtual void AlterTable(System.Data.IDbConnection pConnection, string pTable, string pColumn, string pAlterCommand, string pType)
@@ -130,7 +130,7 @@ namespace Cysaren.DataModel.DbSettings
             using (System.Data.IDbCommand command = pConnection.CreateCommand())
             {
                 command.CommandText = string.Format(System.Globalization.CultureInfo.InvariantCulture,
-                    "{0} {1} {2} {3}", new object[] { pTable, pAlterCommand, pColumn, pType });
+                    "alter table {0} {1} {2} {3}", new object[] { pTable, pAlterCommand, pColumn, pType });
                 int result = command.ExecuteNonQuery();
                 logger.InfoFormat(System.Globalization.CultureInfo.CurrentCulture, "{0} {2} added to table {1} (result: {3}).", new object[] { pColumn, pTable, pType, result });
             }
