@@ -206,7 +206,7 @@ namespace Cysaren.DataModel.DbSettings
       {
         return string.Format(
           CultureInfo.InvariantCulture,
-          UseSSPI ? @"server={0};Initial Catalog={1};Integrated Security=SSPI;" : @"server={0};Initial Catalog={1};User ID={2};Password={3}",
+          UseSSPI ? @"server={0};Initial Catalog={1};Integrated Security=SSPI;" : @"server={0};Initial Catalog={1};User ID={2};Password=""{3}""",
           Server,
           Catalog,
           Username,
@@ -267,7 +267,7 @@ namespace Cysaren.DataModel.DbSettings
       using (IDbCommand cmdc = pConnection.CreateCommand())
       {
         StringCollectionEx sqlCmd = new StringCollectionEx();
-        sqlCmd.Add(string.Format(CultureInfo.InvariantCulture, "create index [{1}] on [{0}] ", pInfo.Table, pInfo.Name));
+        sqlCmd.Add("create ");
           
         if (pInfo.Clustered)
         {
@@ -380,21 +380,25 @@ namespace Cysaren.DataModel.DbSettings
 
           var sql = foreignKey.SqlDropString(dialect, String.Empty, String.Empty).Trim();
           var sql2 = string.Format(CultureInfo.CurrentCulture, "{0} on {1} is {2}", key, value, WatchConfig.Dialect.GetDropForeignKeyConstraintString(key));
-          cmd = connection.CreateCommand();
-          cmd.Transaction = txn;
-          cmd.CommandText = sql;
-          var rowsAffected = cmd.ExecuteNonQuery();
-          logger.DebugFormat("SQL: {0}\n{1}", sql2, rowsAffected);
+          using (cmd = connection.CreateCommand())
+          {
+            cmd.Transaction = txn;
+            cmd.CommandText = sql;
+            var rowsAffected = cmd.ExecuteNonQuery();
+            logger.DebugFormat("SQL: {0}\n{1}", sql2, rowsAffected);
+          }
         }
 
         foreach (string tableName in allTables)
         {
           var sqlDeleteTable = WatchConfig.Dialect.GetDropTableString(tableName);
-          cmd = connection.CreateCommand();
-          cmd.Transaction = txn;
-          cmd.CommandText = sqlDeleteTable;
-          var rowsAffected = cmd.ExecuteNonQuery();
-          logger.DebugFormat("SQL: {0}\n{1}", sqlDeleteTable, rowsAffected);
+          using (cmd = connection.CreateCommand())
+          {
+            cmd.Transaction = txn;
+            cmd.CommandText = sqlDeleteTable;
+            var rowsAffected = cmd.ExecuteNonQuery();
+            logger.DebugFormat("SQL: {0}\n{1}", sqlDeleteTable, rowsAffected);
+          }
         }
 
         txn.Commit();
