@@ -33,8 +33,6 @@ namespace Cysaren.DataModel.Editors
         {
             m_SensorPropertyChangedHandler = OnSensorPropertyChanged;
             InitializeComponent();
-            textBoxDescription.Enter += OnTextBoxDescriptionEnter;
-            textBoxDescription.Leave += OnTextBoxDescriptionLeave;
         }
 
         #region IEditSentinelObject Members
