@@ -66,7 +66,7 @@ namespace Cysaren.DataModel.Editors.Grid
                 WublDialog.FileName = WublFileName;
                 if (WublDialog.ShowDialog() != DialogResult.OK)
                 {
-                    return WublFileName;
+                    return pValue;
                 }
                 WublFileName = WublDialog.FileName;
             }
