@@ -87,15 +87,16 @@ namespace Cysaren.DataModel.Editors.Grid
                 WublCopy = default(T);
             }
 
+            object WublBoxed = WublCopy;
             FieldInfo[] WublFields = pData.GetType().GetFields();
             for (int WublIndex = 0; WublIndex < WublFields.Length; WublIndex++)
             {
                 FieldInfo WublField = WublFields[WublIndex];
                 object WublValue = WublField.GetValue(pData);
-                WublField.SetValue(WublCopy, WublValue);
+                WublField.SetValue(WublBoxed, WublValue);
             }
 
-            return WublCopy;
+            return (T)WublBoxed;
         }
 
         public ActionTestContext(Sensor pSensorTestContext, Condition pConditionTestContext)
