@@ -16,6 +16,7 @@ namespace Cysaren.DataModel
     {
         private readonly Sensor m_Sensor;
         private readonly IList<Condition> m_AddedConditions = new List<Condition>();
+        private static readonly Dictionary<long, int> s_ConditionRefCounts = new Dictionary<long, int>();
 
         public ExcludedObjects(Sensor pSensor)
         {
@@ -25,7 +26,13 @@ namespace Cysaren.DataModel
 
             foreach (var condition in pSensor.Rules)
             {
-                ConfiguredObjects.Instance.ConditionExclusion.AddToExclusionList(condition);
+                lock (s_ConditionRefCounts)
+                {
+                    ConfiguredObjects.Instance.ConditionExclusion.AddToExclusionList(condition);
+                    int count;
+                    s_ConditionRefCounts.TryGetValue(condition.Id, out count);
+                    s_ConditionRefCounts[condition.Id] = count + 1;
+                }
                 m_AddedConditions.Add(condition);
             }
         }
@@ -35,7 +42,19 @@ namespace Cysaren.DataModel
             ConfiguredObjects.Instance.SensorsExclusion.RemoveFromExclusionList(m_Sensor);
 
             foreach (var condition in m_AddedConditions)
-                ConfiguredObjects.Instance.ConditionExclusion.RemoveFromExclusionList(condition);
+            {
+                lock (s_ConditionRefCounts)
+                {
+                    int count = s_ConditionRefCounts[condition.Id] - 1;
+                    if (count > 0)
+                    {
+                        s_ConditionRefCounts[condition.Id] = count;
+                        continue;
+                    }
+                    s_ConditionRefCounts.Remove(condition.Id);
+                    ConfiguredObjects.Instance.ConditionExclusion.RemoveFromExclusionList(condition);
+                }
+            }
         }
     }
 }
