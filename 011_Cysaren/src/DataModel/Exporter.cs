@@ -42,6 +42,8 @@ namespace Cysaren.DataModel {
     private static Dictionary<long, Action> m_Actions = new Dictionary<long, Action>();
     private static Dictionary<long, Sensor> m_Sensors = new Dictionary<long, Sensor>();
     private static Dictionary<long, SensorGroup> m_Groups = new Dictionary<long, SensorGroup>();
+    private static Dictionary<long, SensorGroup> m_ImportGroups = new Dictionary<long, SensorGroup>();
+    private static readonly Dictionary<Type, KeyValuePair<Type[], XmlSerializer>> m_Serializers = new Dictionary<Type, KeyValuePair<Type[], XmlSerializer>>();
 
     public static string Serialize(this Sensor pSensor) {
       string result = string.Empty;
@@ -220,7 +222,7 @@ namespace Cysaren.DataModel {
     private static string XmlSerialize<T>(List<T> pItems) where T : class {
       string result;
       Type[] assemblies = WatchConfig.InstanceFactory.DetermineSerializationDatatypes();
-      XmlSerializer xs = new XmlSerializer(pItems.GetType(), assemblies);
+      XmlSerializer xs = GetSerializer(pItems.GetType(), assemblies);
 
       using (StringWriter writer = new StringWriter(CultureInfo.CurrentCulture)) {
         XmlTextWriter xmlWriter = new XmlTextWriter(writer);
@@ -229,6 +231,18 @@ namespace Cysaren.DataModel {
         result = writer.ToString();
       }
       return result;
+    }
+
+    private static XmlSerializer GetSerializer(Type pType, Type[] pExtraTypes) {
+      lock (m_Serializers) {
+        KeyValuePair<Type[], XmlSerializer> cached;
+        if (m_Serializers.TryGetValue(pType, out cached) && (cached.Key ?? new Type[0]).SequenceEqual(pExtraTypes ?? new Type[0])) {
+          return cached.Value;
+        }
+        XmlSerializer xs = new XmlSerializer(pType, pExtraTypes);
+        m_Serializers[pType] = new KeyValuePair<Type[], XmlSerializer>(pExtraTypes, xs);
+        return xs;
+      }
     }
 
     private static BackgroundWorker BackgroundWorkerImport {
@@ -391,7 +405,7 @@ namespace Cysaren.DataModel {
     private static void ImportSensor<T>(string pObject, List<T> pItemList) where T : class {
       Type[] assemblies = WatchConfig.InstanceFactory.DetermineSerializationDatatypes();
 
-      XmlSerializer t = new XmlSerializer(pItemList.GetType(), assemblies);
+      XmlSerializer t = GetSerializer(pItemList.GetType(), assemblies);
       using (StringReader reader = new StringReader(pObject)) {
         using (XmlTextReader xmlReader = new XmlTextReader(reader)) {
           xmlReader.DtdProcessing = DtdProcessing.Prohibit;
@@ -457,6 +471,7 @@ namespace Cysaren.DataModel {
           string message = String.Format(CultureInfo.CurrentCulture, Properties.Resources.CouldNotImportAction0Reason1, action.Name, e.Message);
           logger.Fatal(message);
           ErrorReport.WriteErrorToRegistry(message, e);
+          continue;
         }
 
         ConfiguredObjects.Instance.Actions.Add(action);
@@ -615,6 +630,7 @@ namespace Cysaren.DataModel {
             string message = String.Format(CultureInfo.CurrentCulture, Properties.Resources.CouldNotImportSensor0Reason1, sens.Name, e.Message);
             logger.Fatal(message);
             ErrorReport.WriteErrorToRegistry(message, e);
+            continue;
           }
 
           ConfiguredObjects.Instance.Sensors.Add(sens);
@@ -634,7 +650,7 @@ namespace Cysaren.DataModel {
     }
 
     private static void CreateSensorGroupDictionary() {
-      m_Groups.Clear();
+      m_ImportGroups.Clear();
       using (ISession session = WatchConfig.Instance.SessionFactory.OpenSession()) {
         IQueryable<SensorGroup> query;
         query = from y in session.Query<SensorGroup>() select y;
@@ -642,7 +658,7 @@ namespace Cysaren.DataModel {
         List<SensorGroup> list = query.ToList();
 
         foreach (SensorGroup grp in list) {
-          m_Groups.Add(grp.Id, grp);
+          m_ImportGroups.Add(grp.Id, grp);
         }
       }
     }
@@ -656,8 +672,8 @@ namespace Cysaren.DataModel {
     private static void RestoreSensorState(IList<Sensor> pSensors, Dictionary<long, long> pSensorIdMapping, ISession pSession) {
       foreach (Sensor sens in pSensors) {
         if (sens.SerializableDependsOnSensor >= 0) {
-          long dependsOnSensor = pSensorIdMapping[sens.SerializableDependsOnSensor];
-          if (ConfiguredObjects.Instance.SensorsDictionary.ContainsKey(dependsOnSensor)) {
+          long dependsOnSensor;
+          if (pSensorIdMapping.TryGetValue(sens.SerializableDependsOnSensor, out dependsOnSensor) && ConfiguredObjects.Instance.SensorsDictionary.ContainsKey(dependsOnSensor)) {
             sens.IgnorePropertyChange = true;
             sens.DependsOnSensor = ConfiguredObjects.Instance.SensorsDictionary[dependsOnSensor];
             sens.IgnorePropertyChange = false;
@@ -682,7 +698,7 @@ namespace Cysaren.DataModel {
         foreach (SensorGroup o in pGroups) {
           if (o.SerializableGroup > 0) {
             long parentGroupId = pSensorGroupMapping[o.SerializableGroup];
-            o.ParentGroup = m_Groups[parentGroupId];
+            o.ParentGroup = m_ImportGroups[parentGroupId];
             DatabaseOperationSaveSensorGroup op = new DatabaseOperationSaveSensorGroup(o);
             op.PerformOperation(session);
           }
@@ -693,7 +709,7 @@ namespace Cysaren.DataModel {
         foreach (Sensor o in pSensors) {
           if (o.SerializableGroup >= 0) {
             long parentGroupId = pSensorGroupMapping[o.SerializableGroup];
-            o.ParentGroup = m_Groups[parentGroupId];
+            o.ParentGroup = m_ImportGroups[parentGroupId];
             DatabaseOperationSaveSensor op = new DatabaseOperationSaveSensor(o);
             op.PerformOperation(session);
           }
@@ -713,21 +729,21 @@ namespace Cysaren.DataModel {
       foreach (SensorGroup o in pGroups) {
         if (o.SerializableGroup > 0) {
           long parentGroupId = pSensorGroupMapping[o.SerializableGroup];
-          o.ParentGroup = m_Groups[parentGroupId];
+          o.ParentGroup = m_ImportGroups[parentGroupId];
           DatabaseOperationSaveSensorGroup op = new DatabaseOperationSaveSensorGroup(o);
           op.PerformOperation(pSession);
         }
       }
 
       foreach (Sensor o in pSensors) {
-        if (o.SerializableGroup >= 0) {
+        if (o.SerializableGroup >= 0 && pSensorGroupMapping.ContainsKey(o.SerializableGroup)) {
           long parentGroupId = pSensorGroupMapping[o.SerializableGroup];
-          o.ParentGroup = m_Groups[parentGroupId];
+          o.ParentGroup = m_ImportGroups[parentGroupId];
           DatabaseOperationSaveSensor op = new DatabaseOperationSaveSensor(o);
           op.PerformOperation(pSession);
         }
 
-        if (o.SerializableDependsOnSensor >= 0) {
+        if (o.SerializableDependsOnSensor >= 0 && pSensorIdMapping.ContainsKey(o.SerializableDependsOnSensor)) {
           long sensId = pSensorIdMapping[o.SerializableDependsOnSensor];
           o.DependsOnSensor = ConfiguredObjects.Instance.SensorsDictionary[sensId];
           DatabaseOperationSaveSensor op = new DatabaseOperationSaveSensor(o);
