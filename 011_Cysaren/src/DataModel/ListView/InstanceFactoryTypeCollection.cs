@@ -54,6 +54,11 @@ namespace Cysaren.DataModel.ListView
 
         private void OnFactoryChanged(object pSender, EventArgs pArgs)
         {
+            this.Clear();
+
+            if (InstanceFactory == null)
+                return;
+
             foreach (Type lType in InstanceFactory.GetAvailableTypesForBaseTypes( InstantiableTypeFilter ))
             {
                 if (SentinelObjectAttribute.IsHidden(lType))
