@@ -281,6 +281,7 @@ namespace Cysaren.DataModel.Management
             codeNamespace.Imports.Add(new CodeNamespaceImport("System.Collections.Generic"));
 
             codeNamespace.Imports.Add(new CodeNamespaceImport("NHibernate"));
+            codeNamespace.Imports.Add(new CodeNamespaceImport("NHibernate.Linq"));
             codeNamespace.Imports.Add(new CodeNamespaceImport(typeof(SensorData).Namespace));
 
             compileUnit.Namespaces.Add(codeNamespace);
