@@ -53,7 +53,7 @@ namespace Cysaren.DataModel.Management {
 						m_LastCheckTimeDictionary["SumChangedDays"] = sensorGroup.LastCheckTimeDictionary["SumChangedDays"];
 
 					if (sensorGroup.LastCheckTimeDictionary["SumChangedHours"] != null
-						&& (m_LastCheckTimeDictionary["SumChangedHours"] == null || sensorGroup.LastCheckTimeDictionary["SumChangedHours"] < m_LastCheckTimeDictionary["SumChangedHours"]))
+						&& (m_LastCheckTimeDictionary["SumChangedHours"] == null || sensorGroup.LastCheckTimeDictionary["SumChangedHours"] > m_LastCheckTimeDictionary["SumChangedHours"]))
 						m_LastCheckTimeDictionary["SumChangedHours"] = sensorGroup.LastCheckTimeDictionary["SumChangedHours"];
 				}
 				if (m_LastCheckTimeDictionary["SumChangedQuantity"] > 1)
