@@ -42,7 +42,7 @@ namespace Cysaren.DataModel.Management
                         if (averageLatestDouble.HasValue)
                         {
                             double? earliestLatestDouble =
-                                LastCheckTimeDictionary["Earliest"];
+                                LastCheckTimeDictionary["Latest"];
                             DateTime earliestLatestTime =
                                 DateTime.FromOADate(earliestLatestDouble.Value);
                             return earliestLatestTime.ToString(DateTimeFormatInfo.CurrentInfo);
