@@ -96,7 +96,7 @@ namespace Cysaren.DataModel.Management
 
                             case ActiveStates.Inactiv:
                             {
-                                if (group.ActiveState == ActiveStates.Activ)
+                                if (sensor.ActiveState == ActiveStates.Activ)
                                     m_ActiveDictionary[gid] = ActiveStates.Mixed;
 
                                 break;
