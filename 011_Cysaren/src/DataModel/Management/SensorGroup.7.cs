@@ -74,14 +74,14 @@ namespace Cysaren.DataModel.Management
         /// <param name="pNotifyParent">Gets or sets a boolean value that determines if the parent needs to be notified about the change</param>
         public virtual void NotifyChanges(bool pNotifyParent)
         {
-            RefreshTarget(false);
-            RefreshType(false);
-            RefreshLastResult(false);
-            RefreshLastCheckTime(false);
-            RefreshCheckInterval(false);
+            RefreshTarget(pNotifyParent);
+            RefreshType(pNotifyParent);
+            RefreshLastResult(pNotifyParent);
+            RefreshLastCheckTime(pNotifyParent);
+            RefreshCheckInterval(pNotifyParent);
             if (!m_IgnoreChangeEvents)
             {
-                RefreshAvailability(false);
+                RefreshAvailability(pNotifyParent);
             }
         }
 
