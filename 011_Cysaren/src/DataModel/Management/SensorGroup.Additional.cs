@@ -178,6 +178,9 @@ namespace Cysaren.DataModel.Management
                         //recheck
                         if (sensor.LastCheckTime != null)
                         {
+                            //increase count
+                            LastResultDictionary[PROPERTYNAME_SENSORGROUP.LASTCHECKTIME] = LastResultDictionary[PROPERTYNAME_SENSORGROUP.LASTCHECKTIME] + 1;
+
                             switch (sensor.LastStatus)
                             {
                                 case SensorStatus.OK:
@@ -194,7 +197,10 @@ namespace Cysaren.DataModel.Management
                     }
 
                     //ResultNotAvailable - Count
-                    LastResultDictionary[Resources.Sensor_ResultNotAvailable] = LastResultDictionary[Resources.Sensor_ResultNotAvailable] + 1;
+                    if (sensor.LastCheckTime == null)
+                    {
+                        LastResultDictionary[Resources.Sensor_ResultNotAvailable] = LastResultDictionary[Resources.Sensor_ResultNotAvailable] + 1;
+                    }
                 }
             }
 
