@@ -38,6 +38,11 @@ namespace Cysaren.DataModel.Net
                     this.Domain = pUserName.Substring(0, index);
                     this.Username = pUserName.Substring(index + 1);
                 }
+                else
+                {
+                    this.Domain = pDomain;
+                    this.Username = pUserName;
+                }
             }
             else
             {
