@@ -46,8 +46,9 @@ namespace Cysaren.DataModel.Notification
         /// <param name="pMessage">Message to be spreaded around system</param>
         public static void Notify(ServerSentinel.Core.Sensors.Sensor pSensor, Sensors.SensorStatus pStatus, string pMessage)
         {
-            if (notificationOccured != null)
-                notificationOccured(new StatusNotificationEventArgs(pSensor, pStatus, pMessage));
+            var handler = notificationOccured;
+            if (handler != null)
+                handler(new StatusNotificationEventArgs(pSensor, pStatus, pMessage));
         }
     }
 }
