@@ -175,7 +175,7 @@ namespace Cysaren.DataModel
             if (pType == typeof (float))
             {
                 var f = (float) 0;
-                if (float.TryParse(pValue, out f))
+                if (float.TryParse(pValue, NumberStyles.Number, CultureInfo.InvariantCulture, out f))
                 {
                     pProperty.SetValue(pDataObject, f, null);
                 }
