@@ -45,6 +45,10 @@ namespace Cysaren.DataModel
         /// Guards Dispose so the release is attempted at most once per instance.
         /// </summary>
         private bool m_disposed;
+        /// <summary>
+        /// True while this instance holds an ownership count it acquired and has not released.
+        /// </summary>
+        private bool m_ownsMutex;
 
         // ---------------------------------------------------------------------------------------
         public ISynchronizeSession Lock
@@ -225,6 +229,7 @@ namespace Cysaren.DataModel
                 try
                 {
                     bool gotSignalled = cSystemMutex.WaitOne(cWaitForMutexTimeout);
+                    m_ownsMutex = gotSignalled;
 
                     if (!gotSignalled)
                     {
@@ -244,6 +249,7 @@ namespace Cysaren.DataModel
                 }
                 catch(AbandonedMutexException exception)
                 {
+                    m_ownsMutex = true;
                     // An abandoned wait still hands the mutex to this thread, so the instance
                     // holds the lock and the event is only logged.
                     cLogger.Error(exception.ToString());
@@ -260,6 +266,7 @@ namespace Cysaren.DataModel
                 lockObtained = cSystemMutex.WaitOne(pMillisecondsTimeout, false);
                 if (lockObtained)
                 {
+                    m_ownsMutex = true;
                     // The byte probe runs only after the mutex is won, so its sleeps add to the
                     // time already spent within pMillisecondsTimeout.
                     GuardDatabaseFileAccess(m_DatabaseFileFullPath);
@@ -273,7 +280,8 @@ namespace Cysaren.DataModel
             {
                 // The mutex has become signaled and is available, so it is granted 
                 // to the calling thread.
-                var result = new SafeEnteringCriticalSectionObject(this, false);
+                m_ownsMutex = true;
+                var result = new SafeEnteringCriticalSectionObject(this, true);
                 return result;
             }
         }
@@ -284,6 +292,7 @@ namespace Cysaren.DataModel
             // ReleaseMutex throws if the calling thread does not own the mutex, so this must
             // follow a successful wait on the same thread.
             cSystemMutex.ReleaseMutex();
+            m_ownsMutex = false;
         }
 
         // ---------------------------------------------------------------------------------------
@@ -306,12 +315,13 @@ namespace Cysaren.DataModel
         {
             if (!m_disposed)
             {
-                if (pDisposing)
+                if (pDisposing && m_ownsMutex)
                 {
                     try
                     {
-                        // Releases one ownership count; if this thread does not own the mutex, for
-                        // example because Exit already released it, the exception is swallowed.
+                        // Releases the ownership count this instance acquired; if the release
+                        // fails, the exception is swallowed.
+                        m_ownsMutex = false;
                         cSystemMutex.ReleaseMutex();
                     }
                     catch (Exception)
