@@ -102,7 +102,7 @@ namespace Cysaren.DataModel.Sensors
                     vResult = new CheckResult(Cysaren.ServerSentinel.Core.Properties.Resources.UnableToConnectToTheServer, vException, SensorStatus.WARNING);
                     return vResult;
                 }
-                FTPDirectorySensorData vSizeData = GetDirectorySize(vClient, Path);
+                FTPDirectorySensorData vSizeData = RecursiveLookup ? GetDirectorySize(vClient, Path) : CalcluateSize(vClient, Path, false);
                 AssignValues(vSizeData);
                 vResult = new CheckResult(SensorStatus.OK);
             }
@@ -129,6 +129,11 @@ namespace Cysaren.DataModel.Sensors
         /// <returns>FTPSensorData</returns>
         private static FTPDirectorySensorData CalcluateSize(FTP_Client pClient, String pPath)
         {
+            return CalcluateSize(pClient, pPath, true);
+        }
+
+        private static FTPDirectorySensorData CalcluateSize(FTP_Client pClient, String pPath, Boolean pRecursive)
+        {
             FTPDirectorySensorData vData = new FTPDirectorySensorData();
             if (!String.IsNullOrEmpty(pPath))
             {
@@ -142,7 +147,11 @@ namespace Cysaren.DataModel.Sensors
                 if (vItem.IsDir)
                 {
                     vData.DirectoryCount += 1;
-                    FTPDirectorySensorData vSubData = CalcluateSize(pClient, vItem.Name);
+                    if (!pRecursive)
+                    {
+                        continue;
+                    }
+                    FTPDirectorySensorData vSubData = CalcluateSize(pClient, vItem.Name, true);
                     pClient.SetCurrentDir(FTIUErrorCorrection.IM("1"));
                     vData.Copy(vSubData);
                 }
