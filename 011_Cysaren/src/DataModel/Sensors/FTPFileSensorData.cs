@@ -169,7 +169,10 @@ namespace Cysaren.DataModel.Sensors
                     }
                     catch (Exception)
                     {
-                        return this;
+                        if (vTries == cFetchTries - 1)
+                        {
+                            throw;
+                        }
                     }
                     System.Threading.Thread.Sleep(500);
                 }
