@@ -1,4 +1,5 @@
 using System.Data;
+using System.Data.SQLite;
 using Xunit;
 
 namespace Cysaren.Tests
@@ -17,6 +18,18 @@ namespace Cysaren.Tests
             Assert.Equal(7, vRows[0].Id);
             Assert.Equal("disk", vRows[0].Name);
             Assert.Equal("free space", vRows[0].Description);
+        }
+
+        [Fact]
+        public void QuoteSqlStringKeepsAnApostropheInsideTheLiteral()
+        {
+            using (var vConnection = new SQLiteConnection("Data Source=:memory:"))
+            using (var vCommand = vConnection.CreateCommand())
+            {
+                vConnection.Open();
+                vCommand.CommandText = "SELECT " + Cysaren.Data.Utils.QuoteSqlString("O'Brien");
+                Assert.Equal("O'Brien", vCommand.ExecuteScalar());
+            }
         }
     }
 }
