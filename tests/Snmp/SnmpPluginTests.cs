@@ -251,5 +251,23 @@ namespace Cysaren.Tests.Snmp
                 Assert.True(lStep.ValidToGoOn);
             }
         }
+
+        [Fact]
+        public void CounterAboveTwoBillionKeepsItsValueInTheGeneratedDataClass()
+        {
+            // ifInOctets of a busy interface, as a request sensor's check hands it on
+            Cysaren.DataModel.CodeGeneration.GeneratedValueList lValues = new Cysaren.DataModel.CodeGeneration.GeneratedValueList();
+            lValues.Add(new Cysaren.DataModel.CodeGeneration.GeneratedValue("1_3_6_1_2_1_2_2_1_10_1", "3000000000", ((int)GeneralAsn1.SnmpCounter).ToString()));
+            SnmpSensorData lData = new SnmpRequestSensor().StartClassSpecifikation(lValues.ToString());
+            Assert.Contains(lData.GetType().GetProperties(), p => p.DeclaringType == lData.GetType() && Convert.ToString(p.GetValue(lData)) == "3000000000");
+        }
+
+        [Fact]
+        public void WakeOnLanWithAColonSeparatedMacAddressFails()
+        {
+            WolAction.TargetAddress = IPAddress.Loopback;
+            WolAction lAction = new WolAction { MacAddress = "00:11:22:AA:BB:CC", Port = 9 };
+            Assert.Equal(ActionResultTypes.Failed, lAction.Execute(RequestSensor("public"), new ConditionRelation()).Type);
+        }
     }
 }
