@@ -212,5 +212,15 @@ namespace Cysaren.Tests.OSLibrary
             Assert.Equal(EventLogEntryType.Warning, vAction.EventLogEntryType);
             Assert.Equal("disk full", vAction.MessageTemplate);
         }
+
+        [Fact]
+        public void EventLogAssistantKeepsTheMessageOfAnActionItEdits()
+        {
+            var vAction = new ActionWriteEventLog { UncHost = "localhost", EventLogEntryType = EventLogEntryType.Warning, MessageTemplate = "disk full on $Sensor.Name" };
+
+            Assist(vAction, f => NameAndFinish(f, "event log"));
+
+            Assert.Equal("disk full on $Sensor.Name", vAction.MessageTemplate);
+        }
     }
 }

@@ -140,6 +140,33 @@ namespace Cysaren.Tests.OSLibrary
         }
 
         [Fact]
+        public void EventLogSensorTakesTheEventCodeOfTheEntry()
+        {
+            Environment.SetEnvironmentVariable("MONO_EVENTLOG_TYPE", "local:" + Path.Combine(Path.GetTempPath(), "sentinel-oslibrary-eventlog-" + Environment.UserName));
+            var vMark = Guid.NewGuid().ToString("N");
+            var vSensor = new WmiEventLogSensor { UncHost = "localhost", TargetInstanceLogFiles = "Application" };
+            var vArrived = new TaskCompletionSource<WmiEventLogSensorData>();
+            vSensor.AfterCheck += (pSender, pArgs) =>
+            {
+                var vData = vSensor.SensorData as WmiEventLogSensorData;
+                if (vData != null && vData.Message != null && vData.Message.EndsWith(vMark))
+                    vArrived.TrySetResult(vData);
+            };
+            vSensor.PerformEventRegistration();
+            try
+            {
+                EventLog.WriteEntry("SentinelSensorTest", "disk failed " + vMark, EventLogEntryType.Error, 1234, 5);
+
+                Assert.True(vArrived.Task.Wait(10000));
+                Assert.Equal(1234, vArrived.Task.Result.EventCode);
+            }
+            finally
+            {
+                vSensor.PerformEventLogRelease();
+            }
+        }
+
+        [Fact]
         public void StartProcessActionStartsTheCommandOnTheHost()
         {
             var vMarker = Path.Combine(OSLibraryMachine.Directory, "started-" + Guid.NewGuid().ToString("N"));
@@ -237,17 +264,19 @@ namespace Cysaren.Tests.OSLibrary
             }
         }
 
-        [Fact]
-        public void CreditQueryReadsTheCreditFromTheNetworksAnswer()
+        [Theory]
+        [InlineData("12,50", 12.50)]
+        [InlineData("12,5", 12.5)]
+        public void CreditQueryReadsTheCreditFromTheNetworksAnswer(string pCredit, double pExpected)
         {
             var vModem = new TcpListener(IPAddress.Loopback, 0);
-            FakeModem(vModem, x => x.StartsWith("at+cusd") ? "\r\nOK\r\n\r\n+CUSD: 0,\"Guthaben 12,50 EUR\",15\r\n" : "\r\nOK\r\n", new StringBuilder());
+            FakeModem(vModem, x => x.StartsWith("at+cusd") ? "\r\nOK\r\n\r\n+CUSD: 0,\"Guthaben " + pCredit + " EUR\",15\r\n" : "\r\nOK\r\n", new StringBuilder());
             var vGsm = new GsmCommImpl();
             try
             {
                 Assert.True(vGsm.Connect(new GsmDevice(7, Cysaren.Net.BaudRates.CBR_460800) { Timeout = 2000 }));
 
-                Assert.Equal(12.50m, vGsm.GetCredit());
+                Assert.Equal((decimal)pExpected, vGsm.GetCredit());
             }
             finally
             {
