@@ -75,5 +75,15 @@ namespace Cysaren.Tests.GUI
                 Assert.Equal(TimeSpan.FromMinutes(5).Ticks.ToString(), vInput.Value);
             }
         }
+
+        [Fact]
+        public void TimeInputKeepsADurationLongerThanItsNextUnit()
+        {
+            using (var vInput = new DateTimeInput())
+            {
+                vInput.Text = TimeSpan.FromHours(25).Ticks.ToString();
+                Assert.Equal(TimeSpan.FromHours(25).Ticks.ToString(), vInput.Value);
+            }
+        }
     }
 }

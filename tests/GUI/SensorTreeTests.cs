@@ -26,5 +26,20 @@ namespace Cysaren.Tests.GUI
                 Assert.Equal(vSensors, vTree.Objects.Cast<Sensor>());
             }
         }
+
+        [Fact]
+        public void ClearedNodeListLeavesNoRowInTheTree()
+        {
+            var vSensors = new List<Sensor> { new ExecSensor { Name = "a" }, new ExecSensor { Name = "b" } };
+            using (var vForm = new Form())
+            using (var vTree = new BaseTreeView<Sensor, SensorGroup>())
+            {
+                vForm.Controls.Add(vTree);
+                vTree.AddNode(vSensors);
+                vTree.NodeList.Clear();
+                Assert.Equal(0, vTree.GetItemCount());
+                Assert.Empty(vTree.Objects.Cast<Sensor>());
+            }
+        }
     }
 }
