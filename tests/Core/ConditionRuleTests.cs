@@ -22,6 +22,8 @@ namespace Cysaren.Tests.Core
         [InlineData(ConditionOperator.GREATER, "not a number", "9", false)]
         [InlineData(ConditionOperator.MATCHES_REGEX, "error 42", @"error \d+", true)]
         [InlineData(ConditionOperator.MATCHES_REGEX, "warning", @"error \d+", false)]
+        [InlineData(ConditionOperator.YOUNGER, "637265664000000000", "637134336000000000", true)]   // 2020-06-01 younger than the date 2020-01-01
+        [InlineData(ConditionOperator.OLDER, "637265664000000000", "637134336000000000", false)]
         public void Evaluate_RelationOperators(ConditionOperator pOperator, string pPropertyValue, string pValue, bool pExpected)
         {
             Assert.Equal(pExpected, ConditionEvaluation.Evaluate(pOperator, pPropertyValue, pValue));

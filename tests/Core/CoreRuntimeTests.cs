@@ -243,5 +243,27 @@ namespace Cysaren.Tests.Core
 
             Assert.Equal(pExpected, lCondition.ActionRequired(lSensor, new ConditionEventArgs(lSensor)));
         }
+
+        [Fact]
+        public void ConditionRelation_ChangedOnDateTime_MatchesOnlyOnTheChange()
+        {
+            var lSensor = new FileSensor { Name = "changed" };
+            SensorData lStored = lSensor.SensorData;
+            lStored.CheckTime = new DateTime(2020, 1, 1, 12, 0, 0);
+            lSensor.SensorData = null;
+            lSensor.SensorData.CheckTime = new DateTime(2020, 1, 1, 12, 0, 10);
+            using (ISession lSession = m_Fixture.Instance.SessionFactory.OpenSession())
+            using (ITransaction lTransaction = lSession.BeginTransaction())
+            {
+                lSession.Save(lSensor);
+                lSession.Save(lStored);
+                lTransaction.Commit();
+            }
+
+            var lCondition = new ConditionRelation { PropertyName = "CheckTime", Operator = ConditionOperator.CHANGED };
+
+            Assert.True(lCondition.ActionRequired(lSensor, new ConditionEventArgs(lSensor)));
+            Assert.False(lCondition.ActionRequired(lSensor, new ConditionEventArgs(lSensor)));
+        }
     }
 }
