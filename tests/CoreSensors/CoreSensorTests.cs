@@ -101,6 +101,18 @@ namespace Cysaren.Tests.CoreSensors
         }
 
         [Fact]
+        public void FtpDirectorySensorWithoutRecursiveLookupCountsOnlyTheFilesInItsPath()
+        {
+            FTPDirectorySensor lSensor = FtpSensor<FTPDirectorySensor>("/");
+            lSensor.RecursiveLookup = false;
+            CheckResult lResult = lSensor.Check();
+            Assert.True(lResult.Status == SensorStatus.OK, lResult.Message);
+            Assert.Equal(2, lSensor.FTPSensorData.Size);
+            Assert.Equal(1, lSensor.FTPSensorData.FileCount);
+            Assert.Equal(1, lSensor.FTPSensorData.DirectoryCount);
+        }
+
+        [Fact]
         public void FtpFileSensorReadsAFileAndRefusesADirectory()
         {
             FTPFileSensor lSensor = FtpSensor<FTPFileSensor>("/file.txt");
