@@ -94,6 +94,16 @@ namespace Cysaren.Tests.MySql
         }
 
         [Fact]
+        public void AlterTable_WidensAStringColumnToLongText()
+        {
+            using (ISession lSession = m_Fixture.Instance.SessionFactory.OpenSession())
+            {
+                m_Fixture.Instance.HibernateConfigurator.AlterTable(lSession, "Sensor", "Description", new NHibernate.SqlTypes.SqlType(System.Data.DbType.String, 1073741823));
+                Assert.Equal("longtext", lSession.CreateSQLQuery("select DATA_TYPE from information_schema.COLUMNS where TABLE_SCHEMA = 'sentinel' and TABLE_NAME = 'Sensor' and COLUMN_NAME = 'Description'").UniqueResult<string>());
+            }
+        }
+
+        [Fact]
         public void CheckOfADueSensor_RunsItsActionAndStoresItsData()
         {
             string lWatched = Path.Combine(m_Fixture.Directory, "watched.txt");
