@@ -473,7 +473,7 @@ namespace Cysaren.DataModel.dbsettingscontrols {
       // numericUpDownDatabasePort
       // 
       resources.ApplyResources(this.numericUpDownDatabasePort, "numericUpDownDatabasePort");
-      this.numericUpDownDatabasePort.Maximum = new decimal(new int[] { 65536, 0, 0, 0 });
+      this.numericUpDownDatabasePort.Maximum = new decimal(new int[] { 65535, 0, 0, 0 });
       this.numericUpDownDatabasePort.Minimum = new decimal(new int[] { 1, 0, 0, 0 });
       this.numericUpDownDatabasePort.Name = "numericUpDownDatabasePort";
       this.numericUpDownDatabasePort.Value = new decimal(new int[] { cDefaultPort, 0, 0, 0 });

@@ -450,7 +450,7 @@ namespace Cysaren.ServerSentinel.GUI.dbsettings
             componentResourceManager.ApplyResources(numericUpDownDatabasePort, "numericUpDownDatabasePort");
             numericUpDownDatabasePort.Maximum = new decimal(new int[4]
             {
-                65536,
+                65535,
                 0,
                 0,
                 0
