@@ -69,23 +69,20 @@ namespace Cysaren.ServerSentinel.GUI.components
         public override bool RenderSubItem(DrawListViewSubItemEventArgs pArgs, Graphics pGraphics, Rectangle pItemBounds, object pRowObject)
         {
             IGroupSensor wSensor = pRowObject as IGroupSensor;
-            using (var wBufferContext = BufferedGraphicsManager.Current.Allocate(pGraphics, pItemBounds))
+            ObjectListView wListView = pArgs.Item.ListView as ObjectListView;
+            if (pArgs.Item.Selected)
             {
-                ObjectListView wListView = pArgs.Item.ListView as ObjectListView;
-                if (pArgs.Item.Selected)
-                {
-                    pGraphics.Clear(wListView.Focused ? wListView.HighlightBackgroundColorOrDefault : wListView.UnfocusedHighlightBackgroundColorOrDefault);
-                }
-                else
-                {
-                    pGraphics.Clear(((OLVListItem)pArgs.Item).BackColor);
-                }
-                pGraphics.SmoothingMode = SmoothingMode.AntiAlias;
-                pGraphics.TextRenderingHint = System.Drawing.Text.TextRenderingHint.ClearTypeGridFit;
-
-                // Pintamos la barra de progreso
-                DrawProgressBar(pGraphics, pItemBounds, wSensor);
+                pGraphics.Clear(wListView.Focused ? wListView.HighlightBackgroundColorOrDefault : wListView.UnfocusedHighlightBackgroundColorOrDefault);
             }
+            else
+            {
+                pGraphics.Clear(((OLVListItem)pArgs.Item).BackColor);
+            }
+            pGraphics.SmoothingMode = SmoothingMode.AntiAlias;
+            pGraphics.TextRenderingHint = System.Drawing.Text.TextRenderingHint.ClearTypeGridFit;
+
+            // Pintamos la barra de progreso
+            DrawProgressBar(pGraphics, pItemBounds, wSensor);
             return true;
         }
 
