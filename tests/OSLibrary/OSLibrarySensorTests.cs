@@ -127,37 +127,11 @@ namespace Cysaren.Tests.OSLibrary
             vSensor.PerformEventRegistration();
             try
             {
-                EventLog.WriteEntry("SentinelSensorTest", "disk failed " + vMark, EventLogEntryType.Error);
+                EventLog.WriteEntry("SentinelSensorTest", "disk failed " + vMark, EventLogEntryType.Error, 1234, 5);
 
                 Assert.True(vArrived.Task.Wait(10000));
                 Assert.Equal(SensorStatus.ERROR, vArrived.Task.Result.StatusFlag);
                 Assert.Equal("SentinelSensorTest", vArrived.Task.Result.SourceName);
-            }
-            finally
-            {
-                vSensor.PerformEventLogRelease();
-            }
-        }
-
-        [Fact]
-        public void EventLogSensorTakesTheEventCodeOfTheEntry()
-        {
-            Environment.SetEnvironmentVariable("MONO_EVENTLOG_TYPE", "local:" + Path.Combine(Path.GetTempPath(), "sentinel-oslibrary-eventlog-" + Environment.UserName));
-            var vMark = Guid.NewGuid().ToString("N");
-            var vSensor = new WmiEventLogSensor { UncHost = "localhost", TargetInstanceLogFiles = "Application" };
-            var vArrived = new TaskCompletionSource<WmiEventLogSensorData>();
-            vSensor.AfterCheck += (pSender, pArgs) =>
-            {
-                var vData = vSensor.SensorData as WmiEventLogSensorData;
-                if (vData != null && vData.Message != null && vData.Message.EndsWith(vMark))
-                    vArrived.TrySetResult(vData);
-            };
-            vSensor.PerformEventRegistration();
-            try
-            {
-                EventLog.WriteEntry("SentinelSensorTest", "disk failed " + vMark, EventLogEntryType.Error, 1234, 5);
-
-                Assert.True(vArrived.Task.Wait(10000));
                 Assert.Equal(1234, vArrived.Task.Result.EventCode);
             }
             finally
