@@ -375,6 +375,7 @@ namespace Cysaren.ServerSentinel.Model
 					{
 						UpdateSensorDataCollection refreshSensorDataCollection = ChangeSensorDataCollection;
 						UiDispatcher.BeginInvoke(DispatcherPriority.Normal, refreshSensorDataCollection, sensorData);
+						sensorData = new List<SensorData>();
 						UITriggerUpdateSensorData = false;
 					}
 
