@@ -10,6 +10,7 @@ using Cysaren.ServerSentinel.Core;
 using Cysaren.ServerSentinel.Core.Actions;
 using Cysaren.ServerSentinel.Core.Libraries;
 using Cysaren.ServerSentinel.Core.Sensors;
+using Cysaren.ServerSentinel.Model;
 using NHibernate;
 using Xunit;
 using CoreApplicationSettings = Cysaren.ServerSentinel.Core.Configuration.ApplicationSettings;
@@ -80,10 +81,23 @@ namespace Cysaren.Tests.Core
             return pObject;
         }
 
+        /// <summary>
+        /// Sets up the GUI's model on this thread; the model set up before stops first, as its thread would go on taking
+        /// the notification items out of the database of the tests that follow (the service's tests wait for them).
+        /// </summary>
+        public static void SetUpModel()
+        {
+            if (ConfiguredObjects.Instance != null)
+                ConfiguredObjects.Instance.Stop();
+            ConfiguredObjects.InstanceSetup(System.Windows.Threading.Dispatcher.CurrentDispatcher);
+        }
+
         public virtual void Dispose()
         {
             try
             {
+                if (ConfiguredObjects.Instance != null)
+                    ConfiguredObjects.Instance.Stop();
                 if (m_SavedConfig != null)
                     File.WriteAllText(m_ConfigFile, m_SavedConfig);
                 else

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using System.Windows.Threading;
 using Cysaren.DataModel;
 using Cysaren.DataModel.Interfaces;
 using Cysaren.ServerSentinel.Core.Sensors;
@@ -32,7 +31,7 @@ namespace Cysaren.Tests.Core
             var lGrouped = new TCPSensor { Id = 102, Name = "import in a missing group", RemoteIp = "127.0.0.1", RemotePort = 8099, SerializableGroup = 55 };
             var lDependent = new TCPSensor { Id = 103, Name = "import depends on the grouped one", RemoteIp = "127.0.0.1", RemotePort = 8099, SerializableDependsOnSensor = 102 };
 
-            ConfiguredObjects.InstanceSetup(Dispatcher.CurrentDispatcher);
+            CoreDatabaseFixture.SetUpModel();
             typeof(Exporter).GetMethod("PerformItemImport", BindingFlags.NonPublic | BindingFlags.Static)
                             .Invoke(null, new object[] { new List<IIdentifiable> { lLone, lGrouped, lDependent } });
 

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Windows.Forms;
-using System.Windows.Threading;
 using Cysaren.DataModel;
 using Cysaren.Forms;
 using Cysaren.ServerSentinel.Core.Sensors;
@@ -46,7 +45,7 @@ namespace Cysaren.Tests.GUI
                 lTransaction.Commit();
             }
 
-            ConfiguredObjects.InstanceSetup(Dispatcher.CurrentDispatcher);
+            CoreDatabaseFixture.SetUpModel();
             ConfiguredObjects.Instance.SuppresChangeEvent = true;
             ConfiguredObjects.Instance.Sensors.Add(lSensor);
             ConfiguredObjects.Instance.SensorDataFilter = lSensor;

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Windows.Forms;
-using System.Windows.Threading;
 using Cysaren.DataModel.Conditions;
 using Cysaren.DataModel.Sensors;
 using Cysaren.ServerSentinel.Core;
@@ -50,14 +49,16 @@ namespace Cysaren.Tests.GUI
 
         /// <summary>
         /// Shows the main window (no first-run dialog: recipients are set) and runs the steps one after the other on its
-        /// UI thread; a step is repeated until it answers true. Exits after the last step or a minute.
+        /// UI thread; a step is repeated until it answers true. Exits after the last step, a failed one or a minute (an
+        /// exception leaving the window's loop would leave Mono's later dialogs without one).
         /// </summary>
         private static void RunMainWindow(params Func<MainForm, SensorTreeView, bool>[] pSteps)
         {
             string lRecipients = Settings.Template.EmailRecipients;
             Settings.Template.EmailRecipients = "admin@localhost";
-            ConfiguredObjects.InstanceSetup(Dispatcher.CurrentDispatcher);
+            CoreDatabaseFixture.SetUpModel();
             int lStep = 0;
+            Exception lFailure = null;
             DateTime lEnd = DateTime.Now.AddMinutes(1);
             try
             {
@@ -67,7 +68,16 @@ namespace Cysaren.Tests.GUI
                     SensorTreeView vTree = Find<SensorTreeView>(vForm);
                     vTimer.Tick += (s, e) =>
                     {
-                        if (DateTime.Now > lEnd || (lStep < pSteps.Length && pSteps[lStep](vForm, vTree) && ++lStep == pSteps.Length))
+                        bool lDone = true;
+                        try
+                        {
+                            lDone = DateTime.Now > lEnd || (lStep < pSteps.Length && pSteps[lStep](vForm, vTree) && ++lStep == pSteps.Length);
+                        }
+                        catch (Exception lException)
+                        {
+                            lFailure = lException;
+                        }
+                        if (lDone)
                         {
                             vTimer.Stop();
                             // File, Exit (closing by the window's frame asks whether to stay in the notification area)
@@ -82,6 +92,8 @@ namespace Cysaren.Tests.GUI
             {
                 Settings.Template.EmailRecipients = lRecipients;
             }
+            if (lFailure != null)
+                throw new InvalidOperationException("step " + lStep + " failed", lFailure);
             Assert.Equal(pSteps.Length, lStep);
         }
 
@@ -130,7 +142,7 @@ namespace Cysaren.Tests.GUI
             byte[] lSaved = File.Exists(lTemplates) ? File.ReadAllBytes(lTemplates) : null;
             string lRecipients = Settings.Template.EmailRecipients;
             Settings.Template.EmailRecipients = string.Empty;
-            ConfiguredObjects.InstanceSetup(Dispatcher.CurrentDispatcher);
+            CoreDatabaseFixture.SetUpModel();
             using (var vTimer = new Timer { Interval = 200 })
             {
                 vTimer.Tick += (s, e) =>
