@@ -281,8 +281,15 @@ namespace Cysaren.Tests.CoreActions
                         lock (lRequested)
                             lRequested.Add(Uri.UnescapeDataString(lContext.Request.Url.AbsolutePath));
                         byte[] lPage = new byte[100000];
-                        lContext.Response.OutputStream.Write(lPage, 0, lPage.Length);
-                        lContext.Response.Close();
+                        try
+                        {
+                            lContext.Response.OutputStream.Write(lPage, 0, lPage.Length);
+                            lContext.Response.Close();
+                        }
+                        catch (IOException)
+                        {
+                            // the action closes the response unread: a page not yet written whole meets a reset connection
+                        }
                     }
                 });
 
