@@ -387,7 +387,7 @@ namespace Cysaren.DataModel.Sensors
                 {
                     // Without a formatted value the raw value's ToString is written as is, with no
                     // quote replacement.
-                    string lValue = lPropertyInfo.GetValue(pItem, null).ToString();
+                    string lValue = Convert.ToString(lPropertyInfo.GetValue(pItem, null));
                     lStringBuilder.Append(lValue);
                 }
                 
@@ -412,7 +412,7 @@ namespace Cysaren.DataModel.Sensors
                 }
                 else
                 {
-                    string lValue = lPropertyInfo.GetValue(pItem, null).ToString();
+                    string lValue = Convert.ToString(lPropertyInfo.GetValue(pItem, null));
                     lStringBuilder.Append(lValue);
                 }
 
