@@ -69,7 +69,7 @@ namespace Cysaren.DataModel
                 if (Processes.Is64BitProcess)
                 {
                     if (c32BitHostGuiAppControl.ServiceHost == null) c32BitHostGuiAppControl.ServiceHost = HostInstanceGui;
-                    c32BitHostGuiAppControl.InstanceWCF.ShutdownApplication();
+                    try { c32BitHostGuiAppControl.InstanceWCF.ShutdownApplication(); } catch (Exception) { }
                     System.Threading.Thread.Sleep(100);
                     Processes.Kill(Path.GetFileNameWithoutExtension("WatchService32.exe"));
                 }
@@ -83,7 +83,7 @@ namespace Cysaren.DataModel
                 if (Processes.Is64BitProcess)
                 {
                     if (c32BitHostServiceAppControl.ServiceHost== null) c32BitHostServiceAppControl.ServiceHost = HostInstanceService;
-                    c32BitHostServiceAppControl.InstanceWCF.ShutdownApplication();
+                    try { c32BitHostServiceAppControl.InstanceWCF.ShutdownApplication(); } catch (Exception) { }
                     System.Threading.Thread.Sleep(100);
                     Processes.Kill(Path.GetFileNameWithoutExtension("ServerSentinelService32.exe"));
                 }
