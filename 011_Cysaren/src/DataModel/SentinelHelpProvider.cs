@@ -45,19 +45,20 @@ namespace Cysaren.DataModel
 			string help = GetHelpKeyword(pControl, true);
 			if (string.IsNullOrEmpty(help))
 				return help;
+			string keyword = help;
 
 			if (!help.EndsWith("Management.SensorEditor", StringComparison.OrdinalIgnoreCase)
 				&& !help.EndsWith("Resources.ActionNotificationNetSend", StringComparison.OrdinalIgnoreCase))
 				help += "." + ObjectType.Action.ToString();
 
-			if (string.Equals(help, "Data.UserControls.SensorComboBoxExtended"))
+			if (string.Equals(keyword, "Data.UserControls.SensorComboBoxExtended"))
 			{
 				if (DesignMode)
 					return help;
 				else
 					return GetSensorHelp(pControl);
 			}
-			else if (string.Equals(help, "Data.Management.SensorGroupListViewPanel"))
+			else if (string.Equals(keyword, "Data.Management.SensorGroupListViewPanel"))
 			{
 				if (DesignMode)
 					return help;
