@@ -351,6 +351,10 @@ namespace Cysaren.DataModel.Service
             if (!m_TypeDictionary.ContainsKey(sensorgroup.Name))
                 m_TypeDictionary.Add(sensorgroup.Name, sensorgroup);
 
+            // only a pass that registers types marks the assembly as processed
+            if (!pMayChangeFactory)
+                return result;
+
             // mark the assembly as cachable
             if (!WatchConfig.CachedUserAssemblies.ContainsKey(pAssembly.FullName))
                 WatchConfig.CachedUserAssemblies.Add(pAssembly.FullName, new CachedUserAssembly(pAssembly, true));
@@ -435,6 +439,12 @@ namespace Cysaren.DataModel.Service
                 Type type = m_TypeDictionary[pTypeName];
 
                 ConstructorInfo constructor = type.GetConstructor(Type.EmptyTypes);
+
+                if (constructor == null)
+                {
+                    logger.ErrorFormat("type '{0}' has no parameterless constructor.", pTypeName);
+                    return null;
+                }
 
                 Object returnInstance = constructor.Invoke(new object[] { });
 
