@@ -40,8 +40,7 @@ namespace Cysaren.DataModel.Service
         {
             if (pAssemblyFilename == null) throw new ArgumentNullException("aAssemblyFilename");
             var assemblyData = LoadRawAssembly(pAssemblyFilename);
-            var assembly = Assembly.Load(assemblyData);
-            var assemblyName = assembly.GetName();
+            var assemblyName = AssemblyName.GetAssemblyName(pAssemblyFilename);
             Name = assemblyName.Name;
             Version = assemblyName.Version.ToString();
             Data = assemblyData;
