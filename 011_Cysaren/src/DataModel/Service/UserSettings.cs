@@ -385,10 +385,20 @@ namespace Cysaren.DataModel.Service
                         }
                         catch (NHibernate.StaleStateException)
                         {
+                            // the failed update still holds the database lock: release it before the retry
+                            transaction.Rollback();
                             session.Evict(this);
-                            session.Refresh(this);
-                            session.SaveOrUpdate(this);
-                            session.Transaction.Commit();
+                            using (var retrySession = WatchConfig.Instance.SessionFactory.OpenSession())
+                            {
+                                using (var retryTransaction = retrySession.BeginTransaction(IsolationLevel.ReadCommitted))
+                                {
+                                    UserSettings current = retrySession.Get<UserSettings>(this.Id);
+                                    this.Version = current.Version;
+                                    retrySession.Evict(current);
+                                    retrySession.Update(this);
+                                    retryTransaction.Commit();
+                                }
+                            }
                         }
                     }
                 }
@@ -623,7 +633,7 @@ namespace Cysaren.DataModel.Service
                     {
                         using (var transaction = session.BeginTransaction(IsolationLevel.ReadCommitted))
                         {
-                            retValue.DefaultTemplateNotificationSubject = Resources.UserSettingsDefaultNotificationSubjectBrandingOld;
+                            retValue.DefaultTemplateNotificationSubject = Resources.UserSettingsDefaultNotificationSubjectBranding;
                             retValue.DefaultSenderEmail = Resources.UserSettingsDefaultSenderEmailBranding;
                             session.SaveOrUpdate(retValue);
                             transaction.Commit();
@@ -701,6 +711,10 @@ namespace Cysaren.DataModel.Service
                             transaction.Commit();
                         }
                     }
+                }
+                else if (pCheckForChangedSettings)
+                {
+                    retValue = pLastUserSettings;
                 }
                 else
                 {
