@@ -715,7 +715,7 @@ namespace Cysaren.DataModel.Service {
                         Dialect = Dialect.GetDialect(cfg.Properties);
                     }
 
-                    cfg.BuildSessionFactory(); // done here: Exceptions are caught one level above => Retry possible for DB-Server is resharted
+                    cfg.BuildSessionFactory().Dispose(); // done here: Exceptions are caught one level above => Retry possible for DB-Server is resharted
                     newConfiguration.InitializeFinish(cfg);
                     break;
                 }
@@ -1073,7 +1073,12 @@ namespace Cysaren.DataModel.Service {
             {
                 SchemaMetadataUpdater.QuoteTableAndColumns(cfg);
 
+                var oldSessionFactory = this.m_SessionFactory;
                 this.m_SessionFactory = cfg.BuildSessionFactory();
+                if (oldSessionFactory != null)
+                {
+                    oldSessionFactory.Dispose();
+                }
 
                 var su = new SchemaUpdate(cfg);
                 su.Execute(false, true);
@@ -1336,7 +1341,7 @@ namespace Cysaren.DataModel.Service {
                             {
                                 if (e.InnerException != null)
                                 {
-                                    if (WatchConfig.IsService)
+                                    if (!WatchConfig.IsService)
                                     {
                                         MessageBox.Show(e.InnerException.Message, Resources.AccessDenied);
                                     }
@@ -1367,6 +1372,8 @@ namespace Cysaren.DataModel.Service {
             {
                 this.HibernateConfigurator.CompleteCreateSchema(sessionFactory);
             }
+
+            sessionFactory.Dispose();
 
             this.InitializationStage = StartupStage.MigrateDatabase;
             SchemaMigration.MigrateCoreDatabase(this.SessionFactory, retVal);
