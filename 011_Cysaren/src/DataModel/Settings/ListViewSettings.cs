@@ -98,7 +98,7 @@ namespace Cysaren.DataModel.Settings
             set
             {
                 m_SensorDataColorOK = value;
-                ApplicationSettings.SetValue(cSensorDataColorOK, m_SensorDataColorOK.ToString());
+                ApplicationSettings.SetValue(cSensorDataColorOK, ConvertColorToString(m_SensorDataColorOK.Value));
             }
         }
 
@@ -135,7 +135,7 @@ namespace Cysaren.DataModel.Settings
             set
             {
                 m_SensorDataColorWarning = value;
-                ApplicationSettings.SetValue(cSensorDataColorWarning, m_SensorDataColorWarning.ToString());
+                ApplicationSettings.SetValue(cSensorDataColorWarning, ConvertColorToString(m_SensorDataColorWarning.Value));
             }
         }
 
@@ -209,7 +209,7 @@ namespace Cysaren.DataModel.Settings
             set
             {
                 m_BackgroundColorSettings  = value;
-                ApplicationSettings.SetValue(cBackgroundColor, m_BackgroundColorSettings.ToString());
+                ApplicationSettings.SetValue(cBackgroundColor, ConvertColorToString(m_BackgroundColorSettings.Value));
             }
         }
 
@@ -245,7 +245,7 @@ namespace Cysaren.DataModel.Settings
             set
             {
                 m_AlternateBackgroundColor = value;
-                ApplicationSettings.SetValue(cAlternateBackgroundColor, m_AlternateBackgroundColor.ToString());
+                ApplicationSettings.SetValue(cAlternateBackgroundColor, ConvertColorToString(m_AlternateBackgroundColor.Value));
             }
         }
         
@@ -301,6 +301,7 @@ namespace Cysaren.DataModel.Settings
         {
             RegistryKey iRegistryKey = Registry.CurrentUser.CreateSubKey(ApplicationSettings.RegistryListViewNamespace);
             iRegistryKey.SetValue(cHotItemStyle, pValue, RegistryValueKind.DWord);
+            iRegistryKey.Close();
         }
 
         /// <summary>
@@ -418,6 +419,7 @@ namespace Cysaren.DataModel.Settings
         {
             RegistryKey iRegistryKey = Registry.CurrentUser.CreateSubKey(ApplicationSettings.RegistryListViewNamespace);
             iRegistryKey.SetValue(cSortColumn, pValue, RegistryValueKind.String);
+            iRegistryKey.Close();
         }
         /// <summary>
         /// Gets/sets the Sortorder for the ListView
@@ -471,6 +473,7 @@ namespace Cysaren.DataModel.Settings
         {
             RegistryKey iRegistryKey = Registry.CurrentUser.CreateSubKey(ApplicationSettings.RegistryListViewNamespace);
             iRegistryKey.SetValue(cSortOrder, pValue, RegistryValueKind.DWord);
+            iRegistryKey.Close();
         }
 
         /// <summary>
@@ -553,11 +556,11 @@ namespace Cysaren.DataModel.Settings
         {
             Object[] loColors = new object[7];
             loColors[0] = pColor.A;
-            loColors[1] = " - ";
+            loColors[1] = ";";
             loColors[2] = pColor.R;
-            loColors[3] = " - ";
+            loColors[3] = ";";
             loColors[4] = pColor.G;
-            loColors[5] = " - ";
+            loColors[5] = ";";
             loColors[6] = pColor.B;
 
             return String.Concat(loColors);
