@@ -176,7 +176,7 @@ namespace Cysaren.DataModel.Settings
             get
             {
                 if (m_OperatingSystem == null)
-                    m_OperatingSystem = new System.OperatingSystem(PlatformId, Version);
+                    m_OperatingSystem = new System.OperatingSystem(PlatformId, Version ?? new System.Version());
 
                 return m_OperatingSystem;
             }
