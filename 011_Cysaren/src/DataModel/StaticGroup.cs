@@ -177,7 +177,7 @@ namespace Cysaren.DataModel
                     m_GroupDescription.Add((107374182400L).ConvertBytesToHumanReadableSizeString());
                     m_GroupDescription.Add((1099511627776L).ConvertBytesToHumanReadableSizeString());
                     m_GroupDescription.Add((10995116277760L).ConvertBytesToHumanReadableSizeString());
-                    m_GroupDescription.Add(Resources.ListViewComparerMore + (10995116277760).ConvertBytesToHumanReadableSizeString());
+                    m_GroupDescription.Add(Resources.ListViewComparerMore + (109951162777600L).ConvertBytesToHumanReadableSizeString());
                 }
                 return m_GroupDescription;
             }
