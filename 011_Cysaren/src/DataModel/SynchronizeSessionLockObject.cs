@@ -1,9 +1,9 @@
 /*
  * Offers the same session-lock calls as SQLiteMutex, but with a Monitor on a private object, so it
  * blocks only threads inside one process. The Lock property returns a new instance that has
- * already entered its own fresh object, and TryEnter creates the object on demand and tries to
- * enter it. Exit leaves the object and drops it, and Dispose leaves it only if it is still
- * present.
+ * already entered this instance's object, and TryEnter creates the object on demand and tries to
+ * enter it. Exit leaves the object and keeps it, and Dispose leaves it only if the calling thread
+ * still holds it.
  */
 using System;
 using System.Threading;
@@ -16,8 +16,8 @@ namespace Cysaren.DataModel
     public sealed class SynchronizeSessionLockObject : ISynchronizeSession, IDisposable
     {
         /// <summary>
-        /// Null until the private constructor or TryEnter creates it, and reset to null by Exit, so
-        /// a later TryEnter starts with a fresh object.
+        /// Null until the private constructor, Lock or TryEnter creates it; it is then kept, so
+        /// every caller locks the same object.
         /// </summary>
         private object m_Mutex;
         private bool m_disposed;
@@ -44,7 +44,11 @@ namespace Cysaren.DataModel
             get
             {
                 // Obtain the lock on the mutex.
-                return new SynchronizeSessionLockObject(true);
+                Interlocked.CompareExchange(ref m_Mutex, new object(), null);
+                SynchronizeSessionLockObject lockObject = new SynchronizeSessionLockObject(false);
+                lockObject.m_Mutex = m_Mutex;
+                Monitor.Enter(lockObject.m_Mutex);
+                return lockObject;
             }
         }
 
@@ -55,10 +59,7 @@ namespace Cysaren.DataModel
         {
             #pragma warning disable 612
             bool lockObtained = false;
-            if (m_Mutex == null)
-            {
-                m_Mutex = new object();
-            }
+            Interlocked.CompareExchange(ref m_Mutex, new object(), null);
             // Returns false after pMillisecondsTimeout ms if another thread holds this object;
             // zero tries once without waiting.
             lockObtained = Monitor.TryEnter(m_Mutex, pMillisecondsTimeout);
@@ -71,13 +72,12 @@ namespace Cysaren.DataModel
         {
             if (m_Mutex == null)
             {
-                // Calling Exit twice, or before any enter, ends here because the first Exit
-                // cleared the field.
+                // Calling Exit before any enter ends here because the field is created on
+                // the first enter.
                 throw new InvalidOperationException("Exit should never be called when m_Mutex is null");
             }
             
             Monitor.Exit(m_Mutex);
-            m_Mutex = null;
         }
 
         #endregion
@@ -102,7 +102,7 @@ namespace Cysaren.DataModel
             {
                 if (pDisposing)
                 {
-                    if (m_Mutex != null)
+                    if (m_Mutex != null && Monitor.IsEntered(m_Mutex))
                     {
                         // Sanity check. Should never happen.
                         Monitor.Exit(m_Mutex);
