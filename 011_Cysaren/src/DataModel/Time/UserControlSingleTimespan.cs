@@ -144,7 +144,7 @@ namespace Cysaren.DataModel.Time
             quarterHourComboBox1.SelectedQuarter = 0;
             quarterHourComboBox2.QuarterCount = 95;
             quarterHourComboBox2.QuarterShift = 1;
-            quarterHourComboBox2.SelectedQuarter = 0;
+            quarterHourComboBox2.SelectedQuarter = 1;
             checkBoxSun.Checked = false;
             checkBoxMon.Checked = false;
             checkBoxTue.Checked = false;
