@@ -63,6 +63,7 @@ namespace Cysaren.DataModel.Time
                     g.DrawString(lCaption, lFont, Brushes.Black, lX - lSize.Width/2, this.Height - VOffsetMinor - lSize.Height, StringFormat.GenericDefault);
                 }
             }
+            lFont.Dispose();
         }
 
         #region Disposer
