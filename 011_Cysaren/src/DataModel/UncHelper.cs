@@ -31,7 +31,11 @@ namespace Cysaren.DataModel
 				{
 					if (info.Path.Length > 0)
 					{
-						if (pPath.StartsWith(info.Path, StringComparison.OrdinalIgnoreCase))
+						if (pPath.StartsWith(info.Path, StringComparison.OrdinalIgnoreCase)
+							&& (pPath.Length == info.Path.Length
+								|| info.Path.EndsWith(@"\", StringComparison.Ordinal)
+								|| pPath[info.Path.Length] == '\\'
+								|| pPath[info.Path.Length] == '/'))
 						{							
 							string pathRemainder = pPath.Substring(info.Path.Length);
 							
