@@ -211,6 +211,8 @@ namespace Cysaren.DataModel.UserControls
                     }
                 }
 
+                g.Dispose();
+
                 base.DropDownWidth = oldDropDownWidth;
             }
 
