@@ -141,6 +141,7 @@ namespace Cysaren.DataModel.UserControls
             Items.Clear();
             string oldName = EnumType.Name;
             Assembly a = EnumType.Assembly;
+            strings = (string[])strings.Clone();
 
             for (int i = 0; i < strings.Length; i++) {
                 if (RemoteResource != null)
