@@ -93,9 +93,9 @@ namespace Cysaren.DataModel.Utils
     {
       set
       {
-        // Passes no format arguments and leaves the gauge alone. Braces in the text are still
-        // parsed as placeholders, so text such as "{x}" makes string.Format throw FormatException.
-        SetMessage(value);
+        // Passes the text as the only format argument and leaves the gauge alone, so braces in the
+        // text are kept as written.
+        SetMessage("{0}", value);
       }
       get
       {
@@ -253,6 +253,8 @@ namespace Cysaren.DataModel.Utils
         this.m_RemindMeDialog.ShowDialog(windowOwner);
 
       // Free the reminder resources
+      if (this.m_RemindMeDialog != null)
+        this.m_RemindMeDialog.Dispose();
       this.m_RemindMeDialog = null;
     }
 
