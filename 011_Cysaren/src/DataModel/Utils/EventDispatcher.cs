@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Threading;
 
 namespace Cysaren.DataModel.Utils
 {
@@ -21,7 +22,7 @@ namespace Cysaren.DataModel.Utils
 			{
 				if (m_Listener == null) 
 				{
-					m_Listener = new List<IReceiveEventDispatchData<T>>(); 
+					Interlocked.CompareExchange<IList<IReceiveEventDispatchData<T>>>(ref m_Listener, new List<IReceiveEventDispatchData<T>>(), null);
 				}
 
 				return m_Listener;
