@@ -89,6 +89,12 @@ namespace Cysaren.DataModel.Utils
             Type typeToReflect = pObj.GetType();
             PropertyInfo[] fieldInfos = typeToReflect.GetProperties();
             Type result = fieldInfos.Where(x => x.Name.Equals(pPropertyName)).Select(x => x.PropertyType).FirstOrDefault();
+            if (result == null)
+            {
+                throw new ArgumentException(string.Format(CultureInfo.CurrentCulture,
+                                                           Resources.ReflectiveAccessGetPropertyPropertyNotFound,
+                                                           pPropertyName, pObj));
+            }
             if (result.IsGenericType && result.GetGenericTypeDefinition() == typeof(Nullable<>))
             {
                 result = result.GetGenericArguments()[0];
