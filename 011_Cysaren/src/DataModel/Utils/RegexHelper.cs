@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 
@@ -18,7 +19,7 @@ namespace Cysaren.DataModel.Utils {
       double result = 0;
       var matches = Regex.Matches(pValue);
       if (matches.Count > 0) {
-        if (double.TryParse(matches[0].Value, out result)){
+        if (double.TryParse(matches[0].Value, NumberStyles.Float, CultureInfo.InvariantCulture, out result)){
           return result;
         }
       }
@@ -26,7 +27,7 @@ namespace Cysaren.DataModel.Utils {
     }
 
     public static bool IsKeyNumeric(Keys pKeyCode) {
-      Regex shiftKeysRegex = new Regex(@"^Shift, D(?<number>\d)");
+      Regex shiftKeysRegex = new Regex(@"^(D|NumPad)(?<number>\d)(, Shift)?$");
       if (shiftKeysRegex.IsMatch(pKeyCode.ToString())) {
         return true;
       }
