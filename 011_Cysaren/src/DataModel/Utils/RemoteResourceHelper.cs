@@ -43,6 +43,10 @@ namespace Cysaren.DataModel.Utils
             set
             {
                 m_StringResourceBasename = value;
+                if (m_RemoteResourceInstance != null)
+                {
+                    m_RemoteResourceInstance.StringResourceBasename = value;
+                }
                 // Reset the cached ResourceManager instances
                 RemoteResourceHelper.dictionary.Clear();            
             }
