@@ -137,8 +137,8 @@ namespace Cysaren.DataModel.Utils
 
 			foreach (var tempItem in tempAllFiles)
 			{
-				var tempFileInfo = new FileInfo(tempItem.ToLower(System.Globalization.CultureInfo.CurrentCulture));
-				if (!tempFileInfo.Extension.Equals(".mib", StringComparison.CurrentCulture))
+				var tempFileInfo = new FileInfo(tempItem.ToLower(System.Globalization.CultureInfo.InvariantCulture));
+				if (!tempFileInfo.Extension.Equals(".mib", StringComparison.OrdinalIgnoreCase))
 					continue;
 
 				tempMIBFiles.Add(tempItem);
