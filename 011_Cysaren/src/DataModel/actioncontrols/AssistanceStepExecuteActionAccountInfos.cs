@@ -89,6 +89,8 @@ namespace Cysaren.DataModel.actioncontrols
                     textBoxAccountUsername.Text = lActionExecute.AccountUsername;
                     textBoxPassword.Text = lActionExecute.Password;
                     textBoxDomain.Text = lActionExecute.AccountDomain;
+
+                    AdaptTextBoxes( lActionExecute.UncHost );
                 }
                 // Cleared on every path, including when value is not an ActionExecute, so the flag
                 // can never stay set.
