@@ -87,10 +87,8 @@ namespace Cysaren.DataModel.actioncontrols
                         variableTextEditor1.Text = string.Format(CultureInfo.CurrentCulture, s, sensorType.Name, sensorDataType.Name);
 
                     }
-                    else if (actionNotification != null && sensorType != null)
-                    variableTextEditor1.Text = string.Format(CultureInfo.CurrentCulture,
-                                                             actionNotification.MessageTemplate,
-                                                             sensorType.Name, sensorDataType.Name);
+                    else if (actionNotification != null)
+                    variableTextEditor1.Text = actionNotification.MessageTemplate;
                 }
             }
         }
