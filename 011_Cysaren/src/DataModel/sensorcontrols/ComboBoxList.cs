@@ -31,6 +31,7 @@ namespace Cysaren.DataModel.sensorcontrols
 
         public virtual void UpdateItems(List<T> pList)
         {
+            this.DataSource = null;
             this.Items.Clear();
             this.List = pList;
         }
