@@ -11,7 +11,7 @@ using Cysaren.ServerSentinel.Core.Actions;
 
 namespace NHibernate.Collection.Observable
 {
-    public class PersistentObservableList<T> : PersistentGenericList<T>, INotifyCollectionChanged
+    public class PersistentObservableList<T> : PersistentGenericList<T>, IList<T>, INotifyCollectionChanged
     {
         #region INotifyCollectionChanged Members
         public PersistentObservableList(ISessionImplementor session)
