@@ -288,7 +288,7 @@ namespace Cysaren.ServerSentinel.Core.Actions
             get { return m_Description; }
             set
             {
-                m_Description = value.Truncate(100);
+                m_Description = value.Truncate(512);
 
                 OnPropertyChanged("Description");
             }
