@@ -606,7 +606,7 @@ namespace Cysaren.ServerSentinel.Core.Actions
 							)
 							, pExc
 						);
-			logger.ErrorFormat("Error sending mail: {0}; {1}", this, GetType(), pExc.Message);
+			logger.ErrorFormat("Error sending mail: {0}; {1}; {2}", this, GetType(), pExc.Message);
 		}
 
 		public virtual void PerformOperation()
