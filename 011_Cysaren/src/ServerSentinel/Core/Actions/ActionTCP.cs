@@ -199,6 +199,7 @@ namespace Cysaren.ServerSentinel.Core.Actions
 							if( int.TryParse( command.Split('|')[1] , System.Globalization.NumberStyles.Any , System.Globalization.CultureInfo.CurrentCulture , out delay ) ) {
 								System.Threading.Thread.Sleep( delay );
 							}
+							continue;
 						}
 						sw.WriteLine( command );
 						sw.Flush();
@@ -249,7 +250,8 @@ namespace Cysaren.ServerSentinel.Core.Actions
 			} else {
 				return string.Empty;
 			}
-			return cc.Split(' ')[1];
+			string[] parts = cc.Split(' ');
+			return parts.Length > 1 ? parts[1] : string.Empty;
 		}
 
 		#endregion
