@@ -71,7 +71,7 @@ namespace Cysaren.ServerSentinel.Core.Components
             get 
             {
                 // the properties of sensordata-object are always readonly
-                return ComponentType.IsSubclassOf(typeof(SensorData)) || m_PropertyDescriptor.IsReadOnly;
+                return typeof(SensorData).IsAssignableFrom(ComponentType) || m_PropertyDescriptor.IsReadOnly;
             }
         }
 
