@@ -23,7 +23,7 @@ namespace Cysaren.ServerSentinel.Core.Components
             }
             set
             {
-                base.SelectedObject = new SentinelTypeDescriptor(value ?? new object());
+                base.SelectedObject = value == null ? null : new SentinelTypeDescriptor(value);
             }
         } 
 
