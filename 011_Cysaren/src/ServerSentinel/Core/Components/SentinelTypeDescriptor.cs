@@ -96,10 +96,10 @@ namespace Cysaren.ServerSentinel.Core.Components
 
         public PropertyDescriptorCollection GetProperties(Attribute[] pAttributes)
         {
-            if (m_PropertyDescriptorCollection == null)
+            if (m_PropertyDescriptorCollection == null || pAttributes != null)
             {
                 // create a new collection
-                m_PropertyDescriptorCollection = new PropertyDescriptorCollection(null);
+                PropertyDescriptorCollection collection = new PropertyDescriptorCollection(null);
                 Type type = m_Object.GetType();
                 // first we need our real type, the object may be a proxy
                 while (typeof(IProxy).IsAssignableFrom(type))
@@ -109,8 +109,13 @@ namespace Cysaren.ServerSentinel.Core.Components
                 // now for every of the real properties, we create a new SentinelPropertyDescriptor
                 foreach (PropertyDescriptor descriptor in TypeDescriptor.GetProperties(m_Object, pAttributes, true))
                 {
-                    m_PropertyDescriptorCollection.Add(new SentinelPropertyDescriptor(descriptor, type));
+                    collection.Add(new SentinelPropertyDescriptor(descriptor, type));
                 } 
+                if (pAttributes != null)
+                {
+                    return collection;
+                }
+                m_PropertyDescriptorCollection = collection;
             }
             return m_PropertyDescriptorCollection;
         }
