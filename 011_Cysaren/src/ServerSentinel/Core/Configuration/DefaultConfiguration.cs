@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Globalization;
+using System.Linq;
 using System.Windows.Forms;
 
 using Cysaren.DataModel;
@@ -21,6 +22,7 @@ using Cysaren.ServerSentinel.Model;
 using log4net;
 
 using NHibernate;
+using NHibernate.Linq;
 
 using Action = Cysaren.ServerSentinel.Core.Actions.Action;
 
@@ -270,15 +272,13 @@ namespace Cysaren.ServerSentinel.Core.Configuration
 		public static void CreateDefaultConfiguration()
 		{
 			#region Create Action DefaultMail and SendMailSizeWarning if needed
-			if( !string.IsNullOrEmpty( Settings.Template.EmailRecipients ) )
+			DialogResult dresult = DialogResult.None;
+			if( string.IsNullOrEmpty( Settings.Template.EmailRecipients ) )
 			{
-				return;
-			}
-
-			DialogResult dresult;
-			using( var form = new MailSettingsForm() )
-			{
-				dresult = form.ShowDialog();
+				using( var form = new MailSettingsForm() )
+				{
+					dresult = form.ShowDialog();
+				}
 			}
 
 			if( dresult == DialogResult.OK )
@@ -289,7 +289,10 @@ namespace Cysaren.ServerSentinel.Core.Configuration
 				}
 
 				ConfiguredObjects.Instance.Actions.Add( MailActionSizeWarning );
-				ConfiguredObjects.Instance.Actions.Add( DefaultMailAction );
+				if( DefaultMailActionAleadyCreated() == null )
+				{
+					ConfiguredObjects.Instance.Actions.Add( DefaultMailAction );
+				}
 
 				using( var session = WatchConfig.Instance.SessionFactory.OpenSession() )
 				using( var transaction = session.BeginTransaction( IsolationLevel.ReadCommitted ) )
@@ -368,7 +371,11 @@ namespace Cysaren.ServerSentinel.Core.Configuration
 				}
 			}
 
-			return false;
+			// At start the model's thread may not have loaded the stored actions into the pool yet
+			using( var session = WatchConfig.Instance.SessionFactory.OpenSession() )
+			{
+				return session.Query<ActionSetStatus>().Any( x => x.NonEditable && x.StatusToSet == pStatus );
+			}
 		}
 	}
 	#endregion Public Methods
