@@ -341,8 +341,8 @@ namespace Cysaren.ServerSentinel.Core.Configuration
 
         public static void SaveHotItemToRegistry(int pValue)
         {
-            RegistryKey vUserRegistryKey = Registry.CurrentUser.CreateSubKey(ApplicationSettings.RegistryListViewNamespace);
-            vUserRegistryKey.SetValue(cHotItemStyle, pValue, RegistryValueKind.DWord);
+            using (RegistryKey vUserRegistryKey = Registry.CurrentUser.CreateSubKey(ApplicationSettings.RegistryListViewNamespace))
+                vUserRegistryKey.SetValue(cHotItemStyle, pValue, RegistryValueKind.DWord);
         }
 
         #endregion HotItemStyle
@@ -409,6 +409,7 @@ namespace Cysaren.ServerSentinel.Core.Configuration
                         {
                             //Save the default value
                             ApplicationSettings.SetValue(cColoredListViewMode, cDefaultColoredListViewMode.ToString());
+                            vIsValid = cDefaultColoredListViewMode;
                         }
                     }
                     else
@@ -458,8 +459,8 @@ namespace Cysaren.ServerSentinel.Core.Configuration
 
         public static void WriteSortColumnToRegistry(String pValue)
         {
-            RegistryKey vUserRegistryKey = Registry.CurrentUser.CreateSubKey(ApplicationSettings.RegistryListViewNamespace);
-            vUserRegistryKey.SetValue(cSortColumn, pValue, RegistryValueKind.String);
+            using (RegistryKey vUserRegistryKey = Registry.CurrentUser.CreateSubKey(ApplicationSettings.RegistryListViewNamespace))
+                vUserRegistryKey.SetValue(cSortColumn, pValue, RegistryValueKind.String);
         }
 
         #endregion SortColumn
@@ -508,8 +509,8 @@ namespace Cysaren.ServerSentinel.Core.Configuration
 
         public static void WriteSortOrderToRegistry(int pValue)
         {
-            RegistryKey vUserRegistryKey = Registry.CurrentUser.CreateSubKey(ApplicationSettings.RegistryListViewNamespace);
-            vUserRegistryKey.SetValue(cSortOrder, pValue, RegistryValueKind.DWord);
+            using (RegistryKey vUserRegistryKey = Registry.CurrentUser.CreateSubKey(ApplicationSettings.RegistryListViewNamespace))
+                vUserRegistryKey.SetValue(cSortOrder, pValue, RegistryValueKind.DWord);
         }
 
         #endregion SortOrder
