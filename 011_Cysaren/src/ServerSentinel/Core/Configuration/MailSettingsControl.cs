@@ -206,11 +206,11 @@ namespace Cysaren.ServerSentinel.Core.Configuration
         public void LoadSettings()
         {
             // Runs only when no recipient is stored. The current account name is cut after its
-            // first question mark, if it has one, and then looked up in the directory. For
-            // example, the name ab?cd is looked up as cd.
+            // first backslash, if it has one, and then looked up in the directory. For
+            // example, the name ab\cd is looked up as cd.
             if (string.IsNullOrEmpty(Settings.Template.EmailRecipients)) {
                 string user = System.Security.Principal.WindowsIdentity.GetCurrent().Name;
-                int indexOfControversMark = user.IndexOf("?", StringComparison.OrdinalIgnoreCase);
+                int indexOfControversMark = user.IndexOf("\\", StringComparison.OrdinalIgnoreCase);
                 if (indexOfControversMark > -1) {
                     user = user.Substring(indexOfControversMark + 1, user.Length - indexOfControversMark - 1);
                 }
