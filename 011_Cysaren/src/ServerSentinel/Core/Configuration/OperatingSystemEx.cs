@@ -49,7 +49,7 @@ namespace Cysaren.ServerSentinel.Core.Configuration
 				case ProductType.WorkStation:
 					return GetWorkstationOsVersion(pVersion);
 				default:
-					throw new InvalidEnumArgumentException(Properties.Resources.ClassSensorGroupEntitySensorType, (int)pOsType, typeof(ProductType));
+					return GetServerOsVersion(pVersion);
 			}
 		}        
 
