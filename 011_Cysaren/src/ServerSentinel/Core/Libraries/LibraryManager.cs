@@ -239,7 +239,10 @@ namespace Cysaren.ServerSentinel.Core.Libraries
 			{
 				using( var rMemoryStream = new MemoryStream( m_RawIcon ) )
 				{
-					return Image.FromStream( rMemoryStream );
+					using( var rImage = Image.FromStream( rMemoryStream ) )
+					{
+						return new Bitmap( rImage );
+					}
 				}
 			}
 			set
