@@ -34,7 +34,7 @@ namespace Cysaren.ServerSentinel.Core.Management
                     {
                         string str4 = pBinaryExpression.Left.FindPropertyName();
                         string str3 = pBinaryExpression.NodeType.ToWmiOperator();
-                        string str5 = pBinaryExpression.Right.FindValue().ToString().Replace("\\", @"\\").Replace("'", @"\'").Replace("%", "*");
+                        string str5 = pBinaryExpression.Right.FindValue().ToString().Replace("\\", @"\\").Replace("'", @"\'");
                         if (pPrefix.IsNullOrEmpty())
                         {
                             return string.Format(CultureInfo.InvariantCulture, "{0} {1} '{2}'", new object[] { str4, str3, str5 });
