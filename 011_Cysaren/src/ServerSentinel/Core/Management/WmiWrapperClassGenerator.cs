@@ -52,7 +52,7 @@ namespace Cysaren.ServerSentinel.Core.Management
 
     private static CodeNamespace CreateNamespace(ManagementClass pManagedClass)
     {
-      var namespacePath = pManagedClass.SystemProperties["__NAMESPACE"].Value.ToString().Replace("\\", @"\\");
+      var namespacePath = pManagedClass.SystemProperties["__NAMESPACE"].Value.ToString().Replace("\\", ".");
       namespacePath = namespacePath.Substring(namespacePath.IndexOf("root", StringComparison.OrdinalIgnoreCase));
 
       var result = new CodeNamespace("Cysaren." + namespacePath);
@@ -65,7 +65,7 @@ namespace Cysaren.ServerSentinel.Core.Management
       result.Attributes = MemberAttributes.Public;
       result.Name = pManagedClass.ClassPath.ClassName;
 
-      Boolean isEvent = ((String[])pManagedClass.SystemProperties["__GENUS"].Value).Contains("__EVENT");
+      Boolean isEvent = ((String[])pManagedClass.SystemProperties["__DERIVATION"].Value).Contains("__EVENT", StringComparer.OrdinalIgnoreCase);
 
       if (isEvent)
       {
@@ -302,7 +302,7 @@ namespace Cysaren.ServerSentinel.Core.Management
       }
       else
       {
-        var sessionReference = new CodePropertyReferenceExpression(new CodeThisReferenceExpression(), "pSession");
+        var sessionReference = new CodeArgumentReferenceExpression("pSession");
         var sessionInvokeReference = new CodeMethodReferenceExpression(sessionReference, nameof(WmiSession.InvokeMethod), new CodeTypeReference(pTypeDeclaration.Name));
         callInvoke = new CodeMethodInvokeExpression(sessionInvokeReference, new CodeThisReferenceExpression(), new CodePrimitiveExpression(pMethodData.Name), pInParametersReferenceExpression);
       }
