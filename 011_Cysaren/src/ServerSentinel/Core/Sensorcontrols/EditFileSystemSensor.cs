@@ -138,10 +138,7 @@ namespace Cysaren.ServerSentinel.Core.Sensorcontrols
 
             for (int Counter = 0; Counter < NotificationFiltersCheckListBox.Items.Count; Counter++)
             {
-                if (lSensor.NotifyFilters.HasFlag((NotificationFiltersCheckListBox.Items[Counter] as NotifyFiltersListBoxItem).Filter))
-                {
-                    NotificationFiltersCheckListBox.SetItemChecked(Counter, true);
-                }
+                NotificationFiltersCheckListBox.SetItemChecked(Counter, lSensor.NotifyFilters.HasFlag((NotificationFiltersCheckListBox.Items[Counter] as NotifyFiltersListBoxItem).Filter));
             }
 
             m_Uncheck = true; //supress standard uncheck/checkstateindet. operation for this values
@@ -365,14 +362,14 @@ namespace Cysaren.ServerSentinel.Core.Sensorcontrols
                         lInstance.Show();
                         return;
                     }
+                }
 
-                    if (!lInstance.Visible)
-                    {
-                        //Not on a visible screen, so show it at the position of the owner
-                        lInstance.Location = lThis.Location;
-                        lInstance.Show();
-                        return;
-                    }
+                if (!lInstance.Visible)
+                {
+                    //Not on a visible screen, so show it at the position of the owner
+                    lInstance.Location = lThis.Location;
+                    lInstance.Show();
+                    return;
                 }
             }
             else
