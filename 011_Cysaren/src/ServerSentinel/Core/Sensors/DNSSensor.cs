@@ -155,7 +155,9 @@ namespace Cysaren.ServerSentinel.Core.Sensors
       ManagementObjectCollection instances;
       using (ManagementClass managementClass = new ManagementClass(WMIProperty.WMIPropertyNetworkAdapterConfiguration))
         instances = managementClass.GetInstances();
+      using (instances)
       foreach (ManagementObject adapter in instances)
+      using (adapter)
       {
         if (!(bool) adapter[WMIPropertyNetworkAdapterConfiguration.WMIPropertyIPEnabled])
           continue;
