@@ -105,7 +105,7 @@ namespace Cysaren.ServerSentinel.Core.Sensors
             }
             else
             {
-                if (((DNSSensor)DataOrigin).QueryType != QTYPE.ANY && (pDnsServerResponse.AllAnswers.Length == 0 || ((DNSSensor)DataOrigin).QueryType != pDnsServerResponse.AllAnswers[0].RecordType))
+                if (((DNSSensor)DataOrigin).QueryType != QTYPE.ANY && !pDnsServerResponse.AllAnswers.Any(rr => ((DNSSensor)DataOrigin).QueryType == rr.RecordType))
                 {
                     StatusFlag = SensorStatus.WARNING;
                     Records = string.Format(System.Globalization.CultureInfo.CurrentCulture, Properties.Resources.DNSSensor_NoInformationFoundForQueryType0, ((DNSSensor)this.DataOrigin).QueryType);
