@@ -466,7 +466,7 @@ namespace Cysaren.ServerSentinel.Core.Sensors
 				}
 				
 				//get md5 hash
-				byte[] tempHash = md5.ComputeHash(new System.Text.ASCIIEncoding().GetBytes(key));
+				byte[] tempHash = md5.ComputeHash(System.Text.Encoding.UTF8.GetBytes(key));
 				
 				//Convert from byte[] to string
 				StringBuilder hash = new StringBuilder(Core.Properties.Resources.ClassspecifierDatabasePrefix.Length + 1 + (md5.HashSize >> 3));
