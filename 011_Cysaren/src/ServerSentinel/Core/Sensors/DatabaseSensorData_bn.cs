@@ -314,7 +314,7 @@ namespace Cysaren.ServerSentinel.Core.Sensors
     {
       get
       {
-      return 100.0 * ( (double)UsedBytes / (double)TotalBytes );
+      return TotalBytes == 0 ? 0.0 : 100.0 * ( (double)UsedBytes / (double)TotalBytes );
       } // get
     } // PercentageUsed
 
@@ -329,7 +329,7 @@ namespace Cysaren.ServerSentinel.Core.Sensors
     {
       get
       {
-      return 100.0 * ( (double) FreeBytes / (double) TotalBytes );
+      return TotalBytes == 0 ? 0.0 : 100.0 * ( (double) FreeBytes / (double) TotalBytes );
       } // get
     } // FreePercentage
     #endregion non code-generated properties
