@@ -230,14 +230,17 @@ namespace Cysaren.ServerSentinel.Core.Sensors
 
             using ( Process lTreeSizeZoom = Process.Start( lProcessStartInfo ) )
             {
+                var lErrorTask = lTreeSizeZoom.StandardError.ReadToEndAsync();
+                var lOutputTask = lTreeSizeZoom.StandardOutput.ReadToEndAsync();
+
                 if ( lTreeSizeZoom.WaitForExit( 5 * 60 * 1000 ) == false )
                 {
                     lTreeSizeZoom.Kill();
                     throw new TimeoutException( Core.Resources.DirectorySensor.Error_TreeSize_Timeout );
                 }
 
-                String lErrorMessage = lTreeSizeZoom.StandardError.ReadToEnd();
-                String lLongResult = lTreeSizeZoom.StandardOutput.ReadToEnd();
+                String lErrorMessage = lErrorTask.Result;
+                String lLongResult = lOutputTask.Result;
                 if ( !String.IsNullOrEmpty( lErrorMessage ) )
                 {
                     logger.Warn( XPathExtensionMethods.Ⴀ( null, 281419423, 4, pPath ) + lErrorMessage );
