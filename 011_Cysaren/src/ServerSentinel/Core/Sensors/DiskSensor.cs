@@ -146,7 +146,7 @@ namespace Cysaren.ServerSentinel.Core.Sensors
 					lHints.Add (setting);
 				}
 				SettingsStatus pathStatus = SettingsStatus.Valid;
-				if (!pathRegex.IsMatch(Path))
+				if (Path == null || !pathRegex.IsMatch(Path))
 				{
 					pathStatus = SettingsStatus.Invalid;
 					lHints.Add (Properties.Resources.DiskSensorSettingsInvalidPath);
