@@ -261,7 +261,7 @@ namespace Cysaren.ServerSentinel.Core.Sensors
             set
             {
                 m_Host = value.Truncate(255);
-                OnPropertyChanged(cPropertyHost);
+                OnPropertyChanged("UncHost");
             }
         }
         /// <summary>
