@@ -212,12 +212,16 @@ namespace Cysaren.ServerSentinel.Core.Sensors
                 }
             }
 
+            var lCurrentDir = pClient.GetCurrentDir();
+
             foreach (FTP_ListItem lItem in pClient.GetList())
                 if (lItem.IsDir)
                 {
                     result.DirectoryCount += 1;
 
                     var lSubResult = CalcluateSize(pClient, lItem.Name);
+
+                    pClient.SetCurrentDir(lCurrentDir);
 
                     result.Copy(lSubResult);
                 }
