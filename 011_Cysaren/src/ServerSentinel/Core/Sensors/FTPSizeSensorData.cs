@@ -149,7 +149,7 @@ namespace Cysaren.ServerSentinel.Core.Sensors
         }
         catch (LazyInitializationException)
         {
-          FTPFileSensorData _FileSensorData = FetchAll() as FTPFileSensorData;
+          FTPSizeSensorData _FileSensorData = FetchAll() as FTPSizeSensorData;
           ContentBytes = _FileSensorData.ContentBytes;
           if (ContentBytes == null)
             return null;
