@@ -279,6 +279,8 @@ namespace Cysaren.ServerSentinel.Core.Sensors
 		{
 			base.LifetimeDestruct();
 
+			m_Watcher.EnableRaisingEvents = false;
+
 			// Each removal is guarded by the same flag as in LifetimeInitialize, so the trigger
 			// flags must not change between the two calls or the handlers will not match.
 			if (TriggerOnCreate)
