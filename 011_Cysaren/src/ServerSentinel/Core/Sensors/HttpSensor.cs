@@ -515,9 +515,21 @@ namespace Cysaren.ServerSentinel.Core.Sensors
         private HttpWebResponse PerformHttpRequest()
         {
             HttpWebRequest httpWebRequest = CreateHttpWebRequest(URL, Timeout * 1000); //timeout to milliseconds
+            httpWebRequest.KeepAlive = ConnectionKeepAlive;
             if (NetworkCredentialsAssigned)
             {
-                HttpAuthenticationScheme httpAuthenticationScheme = GetHttpAuthenticationScheme(URL);
+                HttpAuthenticationScheme httpAuthenticationScheme;
+                if (URL.StartsWith(@"https", StringComparison.Ordinal))
+                {
+                    using (new CertificateValidationLock(CertificateValidationCallback.Invoke))
+                    {
+                        httpAuthenticationScheme = GetHttpAuthenticationScheme(URL);
+                    }
+                }
+                else
+                {
+                    httpAuthenticationScheme = GetHttpAuthenticationScheme(URL);
+                }
                 if (httpAuthenticationScheme != HttpAuthenticationScheme.None)
                 {
                     CredentialCache credentials = new CredentialCache();
@@ -653,6 +665,10 @@ namespace Cysaren.ServerSentinel.Core.Sensors
             {
                 return new CheckResult(e.Message, e, SensorStatus.ERROR);
             }
+            catch (InvalidOperationException e)
+            {
+                return new CheckResult(e.Message, e, SensorStatus.ERROR);
+            }
             finally
             {
                 if (webResponse != null)
@@ -696,7 +712,6 @@ namespace Cysaren.ServerSentinel.Core.Sensors
         /// Analyzes the response stream and calculates the checksum
         /// </summary>
         /// <param name="pResponseStream">The input stream</param>
-        /// <exception cref="ArgumentException">If the responses encoding is unknown</exception>
         protected void AnalyzeResponseStream(Stream pResponseStream)
         {
             var responseStream = new BufferedStream(pResponseStream);
@@ -710,7 +725,14 @@ namespace Cysaren.ServerSentinel.Core.Sensors
                 bool isContentSizeExceeded = false;
                 if (!string.IsNullOrEmpty(HttpSensorData.ResponseCharacterSet))
                 {
-                    responseEncoding = Encoding.GetEncoding(HttpSensorData.ResponseCharacterSet);
+                    try
+                    {
+                        responseEncoding = Encoding.GetEncoding(HttpSensorData.ResponseCharacterSet);
+                    }
+                    catch (ArgumentException)
+                    {
+                        logger.WarnFormat(@"The encoding {1} specified by {0} is not supported", URL, HttpSensorData.ResponseCharacterSet);
+                    }
                 }
 
                 while (true)
