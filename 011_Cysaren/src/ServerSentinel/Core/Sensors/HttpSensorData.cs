@@ -205,7 +205,7 @@ namespace Cysaren.ServerSentinel.Core.Sensors
       }
       set
       {
-        ResultBytes = System.Text.Encoding.Unicode.GetBytes(value);
+        ResultBytes = value == null ? null : System.Text.Encoding.Unicode.GetBytes(value);
       }
     }
 
@@ -378,11 +378,11 @@ namespace Cysaren.ServerSentinel.Core.Sensors
     {
       get
       {
-        if (ContentBytes == null)
-          return null;
-
         try
         {
+          if (ContentBytes == null)
+            return null;
+
           return new System.Text.UTF8Encoding().GetString(ContentBytes);
         }
         catch (NHibernate.LazyInitializationException)
@@ -599,7 +599,7 @@ namespace Cysaren.ServerSentinel.Core.Sensors
 
       if (CheckExceptionMessage != null)
       {
-        lReturn = "Last Exception = " + CheckExceptionMessage.Message + Environment.NewLine;
+        lReturn += "Last Exception = " + CheckExceptionMessage.Message + Environment.NewLine;
       }
 
       return lReturn;
