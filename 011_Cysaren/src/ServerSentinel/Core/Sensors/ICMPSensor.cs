@@ -310,7 +310,7 @@ namespace Cysaren.ServerSentinel.Core.Sensors
       try
       {
         hostEntry = Dns.GetHostEntry(hostEntry.HostName);
-        if (hostEntry.AddressList.Length > 0)
+        if (ipAddress == null && hostEntry.AddressList.Length > 0)
           endpoint = new IPEndPoint(hostEntry.AddressList[0], 0);
       }
       catch(SocketException)
@@ -344,7 +344,7 @@ namespace Cysaren.ServerSentinel.Core.Sensors
         m_Stopwatch = new Stopwatch ();
 
       var startIndex = new Random (Environment.TickCount).Next (ushort.MaxValue - NumSamples);
-      using (var socket = new Socket (addressFamily, SocketType.Raw, ProtocolType.Icmp))
+      using (var socket = new Socket (addressFamily, SocketType.Raw, addressFamily is AddressFamily.InterNetworkV6 ? ProtocolType.IcmpV6 : ProtocolType.Icmp))
       {
         for (int i = 0; i < NumSamples; i++)
         {
@@ -370,7 +370,7 @@ namespace Cysaren.ServerSentinel.Core.Sensors
         double n = data.AnswerPackages;
         double m = tminx / n;
         double av = ratio * m;
-        double sd = ratio * Math.Sqrt (tmaxx - n * m * m);
+        double sd = ratio * Math.Sqrt ((tmaxx - n * m * m) / n);
 
         data.AverageTime = av;
         data.StandardDeviation = sd;
@@ -388,7 +388,7 @@ namespace Cysaren.ServerSentinel.Core.Sensors
       long dt = 0;
       int index = 0;
       IcmpPacket packet = new IcmpPacket ();
-      packet.Type = 8;
+      packet.Type = pSocket.AddressFamily is AddressFamily.InterNetworkV6 ? (byte) 128 : (byte) 8;
 
       packet.SubCode = 0;
       packet.CheckSum = 0;
@@ -471,9 +471,12 @@ namespace Cysaren.ServerSentinel.Core.Sensors
           var receiveBuffer = new byte[256];
           ret = 0;
           DateTime deadline = DateTime.UtcNow.AddMilliseconds (2000); // Mono restarts a receive timeout whenever a GC interrupts the call: poll up to a deadline
-          while (!pSocket.Poll (Math.Max (0, (int) (deadline - DateTime.UtcNow).TotalMilliseconds) * 1000, SelectMode.SelectRead))
-            if (DateTime.UtcNow >= deadline) throw new SocketException ((int) SocketError.TimedOut);
-          ret = pSocket.Receive (receiveBuffer, 256, SocketFlags.None);
+          do
+          {
+            while (!pSocket.Poll (Math.Max (0, (int) (deadline - DateTime.UtcNow).TotalMilliseconds) * 1000, SelectMode.SelectRead))
+              if (DateTime.UtcNow >= deadline) throw new SocketException ((int) SocketError.TimedOut);
+            ret = pSocket.Receive (receiveBuffer, 256, SocketFlags.None);
+          } while (ret > 0 && !IsEchoReply (pSocket, receiveBuffer, ret, sendbuf));
           if (ret is SOCKET_ERROR)
           {
             pIcmpSensorData.LostPackages++;
@@ -503,6 +506,7 @@ namespace Cysaren.ServerSentinel.Core.Sensors
         if (socketException.ErrorCode is 10060)
         {
           pIcmpSensorData.LostPackages++;
+          return;
         }
         throw new SensorCheckException (string.Format (CultureInfo.CurrentCulture, Properties.Resources.ICMPSensorSocketException, socketException.Message), socketException);
       }
@@ -512,6 +516,17 @@ namespace Cysaren.ServerSentinel.Core.Sensors
           (string.Format(CultureInfo.CurrentCulture, Properties.Resources.ICMPSensorSocketSecurityException, securityException.Message), 
           securityException);
       }
+    }
+
+    private static bool IsEchoReply (Socket pSocket, byte[] pReceived, int pLength, byte[] pSent)
+    {
+      bool v6 = pSocket.AddressFamily == AddressFamily.InterNetworkV6;
+      int offset = v6 ? 0 : (pReceived[0] & 0x0f) * 4;
+      if (pLength < offset + 8)
+        return false;
+      return pReceived[offset] == (v6 ? 129 : 0)
+             && pReceived[offset + 4] == pSent[4] && pReceived[offset + 5] == pSent[5]
+             && pReceived[offset + 6] == pSent[6] && pReceived[offset + 7] == pSent[7];
     }
 
     // Serialize the packet into byte array. Prepare it for sending over
