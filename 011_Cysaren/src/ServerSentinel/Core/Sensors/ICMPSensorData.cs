@@ -155,7 +155,7 @@ namespace Cysaren.ServerSentinel.Core.Sensors
         [TypeConverter(typeof(TypeConverterPercentage))]
         [TemplateEngineToolStripIcon("book16")]
         [TemplateEngineSource(typeof(ICMPSensorData), cPropertyLostPackagesPercentage, "SensorData")]
-        public virtual double LostPackagesPercentage { get { return (100.0 * LostPackages) / NumPackages; } }
+        public virtual double LostPackagesPercentage { get { return NumPackages == 0 ? 0.0 : (100.0 * LostPackages) / NumPackages; } }
 
         #endregion
     }
