@@ -201,7 +201,7 @@ namespace Cysaren.ServerSentinel.Core.Sensors
 
             TimeSpan checkInterval = CheckIntervalTimeSpan;
 
-            if( checkInterval.Hours > 0 )
+            if( checkInterval.TotalHours >= 1 )
             {
                result += checkInterval.ToString();
             }
