@@ -37,7 +37,7 @@ namespace Cysaren.ServerSentinel.Core.Sensors
 
     public override Type ComponentType
     {
-      get { return m_Property.GetType(); }
+      get { return m_Property.DeclaringType; }
     }
 
     public override object GetValue(object component)
@@ -72,7 +72,7 @@ namespace Cysaren.ServerSentinel.Core.Sensors
 
     public override Type PropertyType
     {
-      get { return m_Property.GetType(); }
+      get { return m_Property.PropertyType; }
     }
 
     public override void ResetValue(object component)
