@@ -142,7 +142,6 @@ namespace Cysaren.ServerSentinel.Core.Sensors
                     #region Write
 
                     clientStream.Write(buffer, 0, buffer.Length);
-                    client.Client.Send(buffer);
 
                     #endregion
 
