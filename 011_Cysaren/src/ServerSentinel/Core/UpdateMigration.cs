@@ -130,15 +130,22 @@ namespace Cysaren.ServerSentinel.Core {
             if (!File.Exists(vDbConfigFile)) return;
 
             var vConfigurator = ConfigurationFactory.CreateConfigurator(vDbConfigFile);
+            var vDeleteDirectory = true;
             if (vConfigurator is ConfigurationSQLite) {
                 var vSQLiteConfig = (vConfigurator as ConfigurationSQLite);
                 var vFilename = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(vDbConfigFile), vSQLiteConfig.Filename));
                 vSQLiteConfig.Filename = vFilename;
+                vDeleteDirectory = !vFilename.StartsWith(Path.GetDirectoryName(vDbConfigFile) + Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase);
                 ConfigurationFactory.Save(vDbConfigFile, vSQLiteConfig);
             }
 
             File.Copy(vDbConfigFile, Path.Combine(NHibernateUtils.ConfigurationPath, @"db.config"), true);
-            Directory.Delete(Path.GetDirectoryName(vDbConfigFile), true);
+            if (vDeleteDirectory) {
+                Directory.Delete(Path.GetDirectoryName(vDbConfigFile), true);
+            }
+            else {
+                File.Delete(vDbConfigFile);
+            }
         }
 
         private static void MigrateSettingFromDbToFiles() {
@@ -304,7 +311,7 @@ namespace Cysaren.ServerSentinel.Core {
 
             if (Directory.Exists(@"x64")) {
                 File.Delete(@"x64\SQLite.Interop.dll");
-                File.Delete(@"x86\SQLite.Interop.dll");
+                DeleteFileIfExists(@"x86\SQLite.Interop.dll");
 
                 File.Delete(@"Vici.Core.dll");
                 File.Delete(@"Vici.Core.Serialization.dll");
@@ -325,16 +332,22 @@ namespace Cysaren.ServerSentinel.Core {
         private static void DeleteOldConfigFiles() {
             cLogger.Info(@"Deleting old configuration files...");
 
-            File.Delete(@"bin\Cysaren.ServerSentinel.SystemService.dll.config");
-            File.Delete(@"bin\Service\Cysaren.ServerSentinel.SystemService.exe.config");
+            DeleteFileIfExists(@"bin\Cysaren.ServerSentinel.SystemService.dll.config");
+            DeleteFileIfExists(@"bin\Service\Cysaren.ServerSentinel.SystemService.exe.config");
 
-            File.Delete(@"bin\WinForms\Cysaren.ServerSentinel.WinForms.exe.config");
+            DeleteFileIfExists(@"bin\WinForms\Cysaren.ServerSentinel.WinForms.exe.config");
 
-            File.Delete(@"bin\Cysaren.ServerSentinel.Data.cfg.xml");
-            File.Delete(@"bin\Service\Cysaren.ServerSentinel.Data.cfg.xml");
-            File.Delete(@"bin\WinForms\Cysaren.ServerSentinel.Data.cfg.xml");
+            DeleteFileIfExists(@"bin\Cysaren.ServerSentinel.Data.cfg.xml");
+            DeleteFileIfExists(@"bin\Service\Cysaren.ServerSentinel.Data.cfg.xml");
+            DeleteFileIfExists(@"bin\WinForms\Cysaren.ServerSentinel.Data.cfg.xml");
 
-            File.Delete(@"Data\mapping.config");
+            DeleteFileIfExists(@"Data\mapping.config");
+        }
+
+        private static void DeleteFileIfExists(string pPath) {
+            if (File.Exists(pPath)) {
+                File.Delete(pPath);
+            }
         }
 
         private static void DeleteUserSettingsTable() {
