@@ -444,7 +444,7 @@ namespace Cysaren.ServerSentinel.Core.Utils
             }
 
             result = pType.Assembly.GetManifestResourceNames().
-                SingleOrDefault(x => x.EndsWith("." + resourceName,
+                SingleOrDefault(x => x.EndsWith("." + resourceName + ".resources",
                                                 StringComparison.OrdinalIgnoreCase));
             if (result != null)
             {
@@ -458,7 +458,7 @@ namespace Cysaren.ServerSentinel.Core.Utils
                     AppDomain.CurrentDomain.GetAssemblies().Where(x => !x.IsDynamic))
             {
                 result = x.GetManifestResourceNames().
-                    SingleOrDefault(r => r.EndsWith("." + resourceName,
+                    SingleOrDefault(r => r.EndsWith("." + resourceName + ".resources",
                                                     StringComparison.OrdinalIgnoreCase));
                 if (result != null)
                 {
