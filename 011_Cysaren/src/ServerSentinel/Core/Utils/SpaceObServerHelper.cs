@@ -77,6 +77,7 @@ namespace Cysaren.ServerSentinel.Core.Utils
                 lSpaceObServer.SizeUnit = ReceiveBufferSizeDefinition.Ⴓ(6, 3, 109655636, null);
                 m_SpaceObServer = lSpaceObServer;
 
+                m_LifeSpanTimer?.Dispose();
                 m_LifeSpanTimer = new Timer(new TimerCallback(OnLifeSpanEnd), null, cMinLifeSpan, cInfinite);
                 m_InstanceCreationTime = DateTime.Now;
             }
@@ -90,9 +91,12 @@ namespace Cysaren.ServerSentinel.Core.Utils
 
         private static void OnLifeSpanEnd(object pState)
         {
-            m_SpaceObServer = null;
-            m_LifeSpanTimer.Dispose();
-            m_LifeSpanTimer = null;
+            lock (typeof(SpaceObServerHelper))
+            {
+                m_SpaceObServer = null;
+                m_LifeSpanTimer?.Dispose();
+                m_LifeSpanTimer = null;
+            }
         }
 
         private static string GetRootPath(string pPath)
