@@ -370,7 +370,8 @@ namespace Cysaren.ServerSentinel.Core.WMI
 			    IList<ResultSet> resultSets = new List<ResultSet>();
 
 				// Get the collection of ManagementObjects.
-				var result = searcher.Get();
+				using (var result = searcher.Get())
+				{
 
 				// If no results (empty collection), return an empty resultSet list.
 				if (result.Count == 0)
@@ -393,11 +394,14 @@ namespace Cysaren.ServerSentinel.Core.WMI
 				            resultSets.Add(new ResultSet(pProperties.ToDictionary(property => property, property => managementObject[property])));
 				        }
 
+				        managementObject.Dispose();
+
 				        if (pOnlyFirst) break;
 				    }
 				}
 
 			    return resultSets;
+				}
 			}
 			catch (ManagementException ex)
 			{
