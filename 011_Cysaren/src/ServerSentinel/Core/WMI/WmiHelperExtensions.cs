@@ -27,7 +27,7 @@ namespace Cysaren.ServerSentinel.Core.WMI
         /// <returns>Names of all running processes</returns>
         public static IEnumerable<String> GetProcesses(this WmiHelper pWmiHelper)
         {
-            IList<ResultSet> resultSets = pWmiHelper.Select("Win32_Service", "State = 'Running'", new[] { "ProcessId" });
+            IList<ResultSet> resultSets = pWmiHelper.Select("Win32_Process", null, new[] { "Name" });
             return resultSets.Select(x => x["Name"].ToString()).Distinct();
         }
 
