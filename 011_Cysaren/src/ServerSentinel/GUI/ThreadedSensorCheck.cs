@@ -32,7 +32,8 @@ namespace Cysaren.ServerSentinel.GUI
             set
             {
                 m_IsCancelled = value;
-                m_Sensor.IsCancelled = value;
+                if (m_Sensor != null)
+                    m_Sensor.IsCancelled = value;
             }
         }
 
@@ -70,6 +71,7 @@ namespace Cysaren.ServerSentinel.GUI
                 MessageBox.Show(
                     Resources.ThreadedSensorCheck_CannotCheckHeader,
                     Resources.ThreadedSensorCheck_CannotCheckMessage);
+                return;
             }
             m_Sensor = pCtorType.Invoke(new object[] { }) as Sensor;
             pSensor.CopyTo(m_Sensor);
@@ -78,6 +80,8 @@ namespace Cysaren.ServerSentinel.GUI
 
         public void Start()
         {
+            if (m_Sensor == null)
+                return;
             m_CheckThread.Start(m_Sensor);
         }
 
