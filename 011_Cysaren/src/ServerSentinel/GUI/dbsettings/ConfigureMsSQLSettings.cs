@@ -327,16 +327,23 @@ namespace Cysaren.ServerSentinel.GUI.dbsettings
             if (pDatabase == null)
             {
                 connectionString = String.Format(CultureInfo.CurrentCulture,
-                    "Server={0};" + "User={1};" + "Password={2};", pDatabaseHost, pUsername, pPassword);
+                    "Server={0};" + "User={1};" + "Password={2};", pDatabaseHost, QuoteConnectionStringValue(pUsername), QuoteConnectionStringValue(pPassword));
             }
             else
             {
                 connectionString = String.Format(CultureInfo.CurrentCulture,
-                    "Server={0};" + "Database={1};" + "User={2};" + "Password={3};", pDatabaseHost, pDatabase, pUsername, pPassword);
+                    "Server={0};" + "Database={1};" + "User={2};" + "Password={3};", pDatabaseHost, pDatabase, QuoteConnectionStringValue(pUsername), QuoteConnectionStringValue(pPassword));
             }
             logger.DebugFormat(CultureInfo.CurrentCulture, "GetConnectionMsSQL - connecstring = {0}", string.Format(CultureInfo.CurrentCulture,
                     "Server={0};" + "Database={1};" + "User={2};" + "Password={3};", pDatabaseHost, (pDatabase != null) ? pDatabase : "(null)", pUsername, "********"));
             return Cysaren.Data.Utils.GetDatabaseConnection(connectionString);
+        }
+
+        private static string QuoteConnectionStringValue(string pValue)
+        {
+            System.Text.StringBuilder lBuilder = new System.Text.StringBuilder();
+            DbConnectionStringBuilder.AppendKeyValuePair(lBuilder, "v", pValue ?? string.Empty);
+            return lBuilder.ToString().Substring(2);
         }
 
         public ConfigureMsSQLSettings()
@@ -448,6 +455,12 @@ namespace Cysaren.ServerSentinel.GUI.dbsettings
 
             DatabaseInfo databaseInfo = new DatabaseInfo();
 
+            object[] lSettings = (object[])state;
+            string lDatabaseHost = (string)lSettings[0];
+            string lUsername = (string)lSettings[1];
+            string lPassword = (string)lSettings[2];
+            bool lUseWindowsAuthentication = (bool)lSettings[3];
+
             if (IsDue)
             {
                 return;
@@ -457,9 +470,9 @@ namespace Cysaren.ServerSentinel.GUI.dbsettings
 
             try
             {
-                if (!UseWindowsAuthentication)
+                if (!lUseWindowsAuthentication)
                 {
-                    using (DbConnection conn = GetConnection(serverComputerDatabaseHost.Text, null, textBoxUsername.Text, textBoxPassword.Text))
+                    using (DbConnection conn = GetConnection(lDatabaseHost, null, lUsername, lPassword))
                     {
                         conn.Open();
 
@@ -470,7 +483,7 @@ namespace Cysaren.ServerSentinel.GUI.dbsettings
                 }
                 else
                 {
-                    using (DbConnection conn = GetConnection(serverComputerDatabaseHost.Text, null))
+                    using (DbConnection conn = GetConnection(lDatabaseHost, null))
                     {
                         conn.Open();
 
@@ -685,15 +698,26 @@ namespace Cysaren.ServerSentinel.GUI.dbsettings
 
             pictureBoxActivityIndicator.Visible = true;
             labelInformationLine.Text = string.Empty;
-            Cysaren.Shell.WorkerThreadPool.Instance.QueueUserWorkItem(new WaitCallback(BackgroundDatabaseCatalogEnumerator));
+            object[] lSettings = new object[] { serverComputerDatabaseHost.Text, textBoxUsername.Text, textBoxPassword.Text, UseWindowsAuthentication };
+            Cysaren.Shell.WorkerThreadPool.Instance.QueueUserWorkItem(new WaitCallback(delegate(object state)
+            {
+                BackgroundDatabaseCatalogEnumerator(lSettings);
+            }));
         }
 
         private void OnComboBoxDatabaseTextChanged(object pSender, EventArgs pArgs)
         {
+            m_ConnectionTested = false;
+        }
+
+        private void OnCredentialsTextChanged(object pSender, EventArgs pArgs)
+        {
+            m_ConnectionTested = false;
         }
 
         private void OnServerComputerDatabaseHostTextChanged(object pSender, EventArgs pArgs)
         {
+            m_ConnectionTested = false;
             comboBoxDatabase.Items.Clear();
         }
 
@@ -703,6 +727,8 @@ namespace Cysaren.ServerSentinel.GUI.dbsettings
 
             UseWindowsAuthentication = lselectedIndex.Equals(
                 comboBoxAuthentication.FindStringExact(Properties.Resources.MsSQLWindowsAuthentication));
+
+            m_ConnectionTested = false;
 
             textBoxPassword.Enabled = !UseWindowsAuthentication;
             textBoxUsername.Enabled = !UseWindowsAuthentication;
@@ -838,6 +864,7 @@ namespace Cysaren.ServerSentinel.GUI.dbsettings
             // 
             resources.ApplyResources(this.textBoxUsername, "textBoxUsername");
             this.textBoxUsername.Name = "textBoxUsername";
+            this.textBoxUsername.TextChanged += new System.EventHandler(this.OnCredentialsTextChanged);
             // 
             // labelUsername
             // 
@@ -853,6 +880,7 @@ namespace Cysaren.ServerSentinel.GUI.dbsettings
             // 
             resources.ApplyResources(this.textBoxPassword, "textBoxPassword");
             this.textBoxPassword.Name = "textBoxPassword";
+            this.textBoxPassword.TextChanged += new System.EventHandler(this.OnCredentialsTextChanged);
             // 
             // createDatabaseButton
             // 
