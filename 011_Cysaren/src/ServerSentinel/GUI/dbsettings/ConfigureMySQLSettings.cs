@@ -216,7 +216,7 @@ namespace Cysaren.ServerSentinel.GUI.dbsettings
 
         private static DbConnection GetConnection(string pDatabaseHost, int pDatabasePort, string pDatabase, string pUsername, string pPassword)
         {
-            string text = (pDatabase == null) ? "Server={0}\\{1};Uid={3};Password={4}" : "Server={0}\\{1};Database={2};Uid={3};Password={4}";
+            string text = (pDatabase == null) ? "Server={0};Port={1};Uid={3};Password={4}" : "Server={0};Port={1};Database={2};Uid={3};Password={4}";
             string connectionString = string.Format(CultureInfo.CurrentCulture, text, new object[5]
             {
                 pDatabaseHost,
