@@ -79,7 +79,7 @@ namespace Cysaren.ServerSentinel.Management.CIMV2
 		public bool InfraredSupported { get { return (bool)GetValue("InfraredSupported"); }}
 	  
 		
-		public IEnumerable<string> InitialLoadInfo { get { return new ReadOnlyCollection<string>((string[])GetValue("InitialLoadInfo")	); } }
+		public IEnumerable<string> InitialLoadInfo { get { return new ReadOnlyCollection<string>((string[])GetValue("InitialLoadInfo") ?? new string[0]	); } }
 	  
 		
 		public DateTime InstallDate { get { return (DateTime)GetValue("InstallDate"); }}
@@ -115,7 +115,7 @@ namespace Cysaren.ServerSentinel.Management.CIMV2
 		public byte[] OEMLogoBitmap { get { return (byte[])GetValue("OEMLogoBitmap"); }}
 	  
 		
-		public IEnumerable<string> OEMStringArray { get { return new ReadOnlyCollection<string>((string[])GetValue("OEMStringArray")	); } }
+		public IEnumerable<string> OEMStringArray { get { return new ReadOnlyCollection<string>((string[])GetValue("OEMStringArray") ?? new string[0]	); } }
 	  
 		
 		public bool PartOfDomain { get { return (bool)GetValue("PartOfDomain"); }}
@@ -130,7 +130,7 @@ namespace Cysaren.ServerSentinel.Management.CIMV2
 		public UInt16 PCSystemTypeEx { get { return (UInt16)GetValue("PCSystemTypeEx"); }}
 	  
 		
-		public IEnumerable<PowerManagementCapability> PowerManagementCapabilities { get { return new ReadOnlyCollection<PowerManagementCapability>((PowerManagementCapability[]) GetValue("PowerManagementCapabilities")); } }
+		public IEnumerable<PowerManagementCapability> PowerManagementCapabilities { get { return new ReadOnlyCollection<PowerManagementCapability>((PowerManagementCapability[]) GetValue("PowerManagementCapabilities") ?? new PowerManagementCapability[0]); } }
 	  
 		
 		public bool PowerManagementSupported { get { return (bool)GetValue("PowerManagementSupported"); }}
@@ -160,19 +160,19 @@ namespace Cysaren.ServerSentinel.Management.CIMV2
 		public Int16 ResetLimit { get { return (Int16)GetValue("ResetLimit"); }}
 	  
 		
-		public IEnumerable<string> Roles { get { return new ReadOnlyCollection<string>((string[])GetValue("Roles")	); } }
+		public IEnumerable<string> Roles { get { return new ReadOnlyCollection<string>((string[])GetValue("Roles") ?? new string[0]	); } }
 	  
 		
 		public string Status { get { return (string)GetValue("Status"); }}
 	  
 		
-		public IEnumerable<string> SupportContactDescription { get { return new ReadOnlyCollection<string>((string[])GetValue("SupportContactDescription")	); } }
+		public IEnumerable<string> SupportContactDescription { get { return new ReadOnlyCollection<string>((string[])GetValue("SupportContactDescription") ?? new string[0]	); } }
 	  
 		
 		public UInt16 SystemStartupDelay { get { return (UInt16)GetValue("SystemStartupDelay"); }}
 	  
 		
-		public IEnumerable<string> SystemStartupOptions { get { return new ReadOnlyCollection<string>((string[])GetValue("SystemStartupOptions")	); } }
+		public IEnumerable<string> SystemStartupOptions { get { return new ReadOnlyCollection<string>((string[])GetValue("SystemStartupOptions") ?? new string[0]	); } }
 	  
 		
 		public byte SystemStartupSetting { get { return (byte)GetValue("SystemStartupSetting"); }}
