@@ -157,7 +157,7 @@ namespace Cysaren.ServerSentinel.Management.CIMV2
 		{
 			get
 			{
-				ReadOnlyCollection<PowerManagementCapability> retValue = new ReadOnlyCollection<PowerManagementCapability>((PowerManagementCapability[])GetValue("PowerManagementCapabilities"));
+				ReadOnlyCollection<PowerManagementCapability> retValue = new ReadOnlyCollection<PowerManagementCapability>((PowerManagementCapability[])GetValue("PowerManagementCapabilities") ?? new PowerManagementCapability[0]);
 				return retValue;
 			}
 		}
