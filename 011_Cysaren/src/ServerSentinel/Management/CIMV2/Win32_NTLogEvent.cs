@@ -138,7 +138,7 @@ namespace Cysaren.ServerSentinel.Management.CIMV2
         {
             get
             {
-                return new ReadOnlyCollection<string>((string[])GetValue("InsertionStrings"));
+                return new ReadOnlyCollection<string>((string[])GetValue("InsertionStrings") ?? new string[0]);
             }
         }
 
