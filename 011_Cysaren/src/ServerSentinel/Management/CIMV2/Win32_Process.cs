@@ -294,7 +294,7 @@ namespace Cysaren.ServerSentinel.Management.CIMV2 {
 					Marshal.ThrowExceptionForHR(-2147024891);
 					break;
 				case 3:
-					Marshal.ThrowExceptionForHR(-2147024893);
+					Marshal.ThrowExceptionForHR(-2147023582);
 					break;
 				case 8:
 					Marshal.ThrowExceptionForHR(-2147418113);
