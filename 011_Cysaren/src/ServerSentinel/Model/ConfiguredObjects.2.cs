@@ -95,6 +95,7 @@ namespace Cysaren.ServerSentinel.Model
                             var query = (from data in localSession.Query<SensorData>()
                                          where (data.DataOrigin.Id == pSensor.Id)
                                              && (int)data.StatusFlag != (int) currentStatus.Value 
+                                        orderby data.CheckTime
                                         select data).ToList();
                             //the last state that was an alien to the current is kept in this object
                             if (query != null)
