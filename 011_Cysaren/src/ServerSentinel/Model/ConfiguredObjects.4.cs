@@ -78,6 +78,7 @@ namespace Cysaren.ServerSentinel.Model
                 {
                     logger.Error("SensorDataDeleteObjects: ", e);
                     pSession.Transaction.Rollback();
+                    deletedObjects = 0;
                 }
             }
 
