@@ -80,6 +80,7 @@ namespace Cysaren.ServerSentinel.Model {
         /// </summary>
         public void Dispose() {
             Stop();
+            m_Thread.Join();
             manualResetEvent.Close();
             notificationEvent.Close();
         }
