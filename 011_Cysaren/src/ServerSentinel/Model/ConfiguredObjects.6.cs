@@ -76,7 +76,7 @@ namespace Cysaren.ServerSentinel.Model
 				try
 				{
 					#region Wait for settings.General.GuiUpdates.ThreadInterval
-					if (loopCounter > 0)
+					if (loopCounter > 0 || databaseError)
 					{
 						notificationEvent.Set();
 						manualResetEvent.WaitOne(Core.Configuration.Settings.Service.General.ThreadInterval, false);
@@ -104,7 +104,7 @@ namespace Cysaren.ServerSentinel.Model
 								{
 									using (IDbCommand cmd = sessionFactory.Connection.CreateCommand())
 									{
-										cmd.CommandText = "select cast(1 as int) from rdb$database";
+										cmd.CommandText = WatchConfig.Dialect is NHibernate.Dialect.FirebirdDialect ? "select cast(1 as int) from rdb$database" : "select 1";
 										cmd.ExecuteScalar();
 									}
 									databaseError = false;
@@ -166,7 +166,7 @@ namespace Cysaren.ServerSentinel.Model
 								catch (ADOException ex)
 								{
 									if (CheckLockedDatabase(ex))
-										DatabaseOperationsToBePerformed.Insert(i, operation);
+										DatabaseOperationsToBePerformed.Insert(Math.Min(i, DatabaseOperationsToBePerformed.Count), operation);
 									else
 										throw;
 								}
@@ -183,7 +183,7 @@ namespace Cysaren.ServerSentinel.Model
 										ApplicationStatus.Instance.SetMessage(false, string.Empty);
 									}
 									if (CheckLockedDatabase(ex))
-										DatabaseOperationsToBePerformed.Insert(i, operation);
+										DatabaseOperationsToBePerformed.Insert(Math.Min(i, DatabaseOperationsToBePerformed.Count), operation);
 									else
 										throw;
 								}
@@ -331,13 +331,15 @@ namespace Cysaren.ServerSentinel.Model
 						}
 
 						logger.Info("Caught NHibernate exception while updating lists: ");
+						if (sessionOnlyForChecking != null)
+							sessionOnlyForChecking.Close();
 						sessionOnlyForChecking = null;
 						databaseOperationFailCounter = 0;
 						databaseError = true;
 						string balloonTip = string.Format(CultureInfo.CurrentUICulture,
 							Resources.DataProvidersDatabaseUnavailableBalloonTip, "configuration database");
 						ApplicationStatus.Instance.ShowBalloonTip(balloonTip);
-						return;
+						continue;
 					}
 					finally
 					{
