@@ -129,7 +129,7 @@ namespace Cysaren.ServerSentinel.Model
             }
             catch (ObjectDisposedException)
             {
-                if (ApplicationStatus.Instance.Exited)
+                if (!ApplicationStatus.Instance.Exited)
                 {
                     logger.FatalFormat(CultureInfo.CurrentCulture, "Unbehandelte ObjectDisposedException - Exit: {0}", ApplicationStatus.Instance.Exited);
                 }
