@@ -135,9 +135,10 @@ namespace Cysaren.ServerSentinel.Model
 
         private void OnPropertyChanged(string pPropertyName)
         {
-            if (lw == null)
+            PropertyChangedEventHandler handler = lw;
+            if (handler == null)
                 return;
-            lw(this, new PropertyChangedEventArgs(pPropertyName));
+            handler(this, new PropertyChangedEventArgs(pPropertyName));
         }
         #endregion //Methods 
     }
