@@ -408,8 +408,8 @@ namespace Cysaren.ServerSentinel.Model
                 {
                     m_SensorDataFilter = value;
                     SetSensorDataFilterModified();
+                    OnPropertyChanged(TypeSafePropertyChanged.GetPropertyName(() => SensorDataFilter));
                 }
-                OnPropertyChanged(TypeSafePropertyChanged.GetPropertyName(() => ActiveStates.All));
             }
         }
 
