@@ -35,7 +35,9 @@ internal static class Program {
       host.AddService<Jdm.IImpersonationExecuteHelper>(typeof(Jdm.ImpersonationExecuteHelper));
       host.StartServices();
       WinForms.Application.Run();
-    } catch (Sys.Exception) {
+    } catch (Sys.Exception ex) {
+      Sys.Diagnostics.Trace.TraceError(ex.ToString());
+      Sys.Environment.ExitCode = 1;
     }
   }
 
