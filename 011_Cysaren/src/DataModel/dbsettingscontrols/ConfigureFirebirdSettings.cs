@@ -268,7 +268,8 @@ namespace Cysaren.DataModel.dbsettingscontrols {
     {
       if (string.IsNullOrEmpty(pathEditDatabaseFile.Text))
       {
-        pathEditDatabaseFile.Text = Cysaren.ServerSentinel.Core.Properties.Resources.DatabaseConfigurationFirebirdSelectADatabaseFirst;
+        labelInformationLine.ForeColor = System.Drawing.Color.Red;
+        labelInformationLine.Text = Cysaren.ServerSentinel.Core.Properties.Resources.DatabaseConfigurationFirebirdSelectADatabaseFirst;
         pathEditDatabaseFile.Focus();
         return;
       }
