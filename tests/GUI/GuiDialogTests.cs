@@ -1,7 +1,12 @@
 using System.Windows.Forms;
+using Cysaren.DataModel.actioncontrols;
+using Cysaren.DataModel.dbsettingscontrols;
 using Cysaren.DataModel.Group;
 using Cysaren.DataModel.Management;
+using Cysaren.DataModel.Utils;
+using Cysaren.ServerSentinel.Core.Actions;
 using Cysaren.ServerSentinel.GUI;
+using Cysaren.Utils.Forms;
 using Xunit;
 
 namespace Cysaren.Tests.GUI
@@ -77,6 +82,74 @@ namespace Cysaren.Tests.GUI
             Assert.Equal(-6, vAfterFive);
             Assert.Equal(-1, vAlways);
             Assert.Equal(1, vOnceFailure);
+        }
+
+        private static DialogResult RunAssistant(AssistanceForm pForm, object pEditObject, System.Action<AssistanceForm> pScript)
+        {
+            using (pForm)
+            {
+                pForm.Shown += (s, e) =>
+                {
+                    try { pScript(pForm); }
+                    finally { if (pForm.Visible) pForm.Close(); }
+                };
+                return pForm.ShowDialog(null, pEditObject);
+            }
+        }
+
+        [Fact]
+        public void ActionAssistantsLoadTheStoredAction()
+        {
+            var vNetSend = new ActionNotificationNetSend { Name = "net send", Computers = "console01", MessageTemplate = "[$Sensor.Description$] needs a look" };
+            Assert.Equal(DialogResult.OK, RunAssistant(new AssistanceFormActionNetSend(), vNetSend, f =>
+            {
+                Find<Button>(f, "buttonNext").PerformClick();
+                Find<Button>(f, "buttonFinish").PerformClick();
+            }));
+            Assert.Equal("[$Sensor.Description$] needs a look", vNetSend.MessageTemplate);
+
+            using (var vAccount = new AssistanceStepExecuteActionAccountInfos())
+            {
+                vAccount.EditObject = new ActionExecute { Name = "exec", UncHost = "fileserver01" };
+                Assert.True(Find<TextBox>(vAccount, "textBoxAccountUsername").Enabled);
+            }
+        }
+
+        [Fact]
+        public void FirebirdTestConnectionWithoutAFileLeavesThePathEmpty()
+        {
+            string vPath = null, vHint = null;
+            using (var vForm = new Form())
+            {
+                var vSettings = new ConfigureFirebirdSettings();
+                vForm.Controls.Add(vSettings);
+                vForm.Shown += (s, e) =>
+                {
+                    Find<Button>(vSettings, "buttonTestConnection").PerformClick();
+                    vPath = Find<Control>(vSettings, "pathEditDatabaseFile").Text;
+                    vHint = Find<Label>(vSettings, "labelInformationLine").Text;
+                    vForm.Close();
+                };
+                vForm.ShowDialog();
+            }
+            Assert.Equal(string.Empty, vPath);
+            Assert.NotEmpty(vHint);
+        }
+
+        [Theory]
+        [InlineData(Keys.D5, true)]
+        [InlineData(Keys.NumPad5, true)]
+        [InlineData(Keys.A, false)]
+        public void NumericFieldsTakeDigitKeys(Keys pKey, bool pNumeric)
+        {
+            Assert.Equal(pNumeric, RegexHelper.IsKeyNumeric(pKey));
+        }
+
+        [Fact]
+        public void StatusMessageKeepsBracesAsWritten()
+        {
+            ApplicationStatus.Instance.Message = "Load {0}: 5 {x}";
+            Assert.Equal("Load {0}: 5 {x}", ApplicationStatus.Instance.Message);
         }
     }
 }
