@@ -52,7 +52,7 @@ namespace Cysaren.Tests.CoreSensors
         }
 
         [Fact]
-        public void DnsSensorAsksTheLocalServerAndReportsAMissingName()
+        public void DnsSensorAsksTheLocalServerFollowsAnAliasAndReportsAMissingName()
         {
             var lSensor = new DNSSensor { ServerIps = CoreSensorServers.Host, QueryText = "www.test.lan", QueryType = DNS_QType.A };
             Assert.Equal(SettingsStatus.Valid, lSensor.SettingsInvalid);
@@ -60,6 +60,13 @@ namespace Cysaren.Tests.CoreSensors
             var lData = (DNSSensorData)lSensor.SensorData;
             Assert.Equal(DNS_RCode.NO_ERROR, lData.DnsResponseCode);
             Assert.Contains("127.0.0.1", lData.Records);
+
+            // The answer starts with the alias record, the address follows.
+            lSensor.SensorData = null;
+            lSensor.QueryText = "alias.test.lan";
+            lSensor.Check();
+            Assert.Equal(SensorStatus.OK, lSensor.SensorData.StatusFlag);
+            Assert.Contains("127.0.0.1", ((DNSSensorData)lSensor.SensorData).Records);
 
             lSensor.SensorData = null;
             lSensor.QueryText = "missing.test.lan";
@@ -269,6 +276,42 @@ namespace Cysaren.Tests.CoreSensors
             lLoaded.Check();
 
             Assert.Equal(2, lLoaded.FTPSensorData.Size);
+        }
+
+        [Fact]
+        public void FtpSizeSensorCheckedByTheServiceSumsSiblingFoldersAndItsStoredResultReadsBack()
+        {
+            var lStored = new FTPSizeSensor { Name = "tree", Active = true, Host = CoreSensorServers.Host, Port = CoreSensorServers.FtpPort, Username = "tree", PasswordPlain = "secret", Path = "/d" };
+            m_Fixture.Save(lStored);
+
+            var lOffered = new BlockingCollection<SensorData>();
+            EventHandler<Cysaren.DataModel.Utils.DataEventArgs<SensorData>> lHandler = (pSender, pArgs) => lOffered.Add(pArgs.Data);
+            m_Fixture.Instance.SaveSensorData += lHandler;
+            var lHeld = new Dictionary<long, Sensor>();
+            SensorData lData;
+            try
+            {
+                Program.Reload(lHeld, WatchConfig.GetAllSensors());
+                Assert.True(Program.SpawnIfDue(lHeld[lStored.Id]));
+                Assert.True(lOffered.TryTake(out lData, TimeSpan.FromSeconds(30)));
+            }
+            finally
+            {
+                m_Fixture.Instance.SaveSensorData -= lHandler;
+                Program.Reload(lHeld, new List<Sensor>());
+            }
+            var lResult = Assert.IsType<FTPSizeSensorData>(lData);
+            Assert.Equal(8, lResult.Size);
+            Assert.Equal(2, lResult.FileCount);
+            Assert.Equal(2, lResult.DirectoryCount);
+
+            // Stored as the service stores it, then read as a list reads it: its lazy content after the session closed
+            // (a folder has none; the service stores it empty).
+            Sensor.PersistCheckResult(lData, false);
+            FTPSizeSensorData lRead;
+            using (NHibernate.ISession lSession = m_Fixture.Instance.SessionFactory.OpenSession())
+                lRead = lSession.Get<FTPSizeSensorData>(lData.Id);
+            Assert.True(string.IsNullOrEmpty(lRead.Content));
         }
     }
 

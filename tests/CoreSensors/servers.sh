@@ -1,8 +1,10 @@
 #!/bin/sh
 # Local DNS and FTP servers for the core sensor tests (011), on 127.0.0.1 only:
 #   DNS  dnsmasq   127.0.0.1:53     www.test.lan A 127.0.0.1 (the DNS sensor asks port 53 of the addresses it is given),
+#                                    alias.test.lan CNAME www.test.lan,
 #                                    example.test MX localhost (the e-mail action's direct delivery)
 #   FTP  pyftpdlib 127.0.0.1:12021  user sentinel / secret; file.txt ("42"), sub/a.txt, sub/b.txt
+#                                    user tree / secret; d/x/a.txt, d/y/b.txt (sibling folders)
 # usage: servers.sh start|stop [DIR]   (DIR defaults to /tmp/sentinel-core-sensors; needs dnsmasq-base, python3-pyftpdlib)
 set -e
 CMD=${1:-start}
@@ -15,8 +17,9 @@ fi
 
 mkdir -p "$DIR/ftproot/sub"
 printf 42 > "$DIR/ftproot/file.txt"; printf abc > "$DIR/ftproot/sub/a.txt"; printf defgh > "$DIR/ftproot/sub/b.txt"
+mkdir -p "$DIR/ftptree/d/x" "$DIR/ftptree/d/y"; printf abc > "$DIR/ftptree/d/x/a.txt"; printf defgh > "$DIR/ftptree/d/y/b.txt"
 dnsmasq --port=53 --listen-address=127.0.0.1 --bind-interfaces --no-resolv --no-hosts --pid-file="$DIR/dnsmasq.pid" \
-  --local=/test.lan/ --host-record=www.test.lan,127.0.0.1 --mx-host=example.test,localhost,10 --log-facility="$DIR/dnsmasq.log" ||
+  --local=/test.lan/ --host-record=www.test.lan,127.0.0.1 --cname=alias.test.lan,www.test.lan --mx-host=example.test,localhost,10 --log-facility="$DIR/dnsmasq.log" ||
   echo "dnsmasq did not start: port 53 taken?" >&2
 nohup /usr/bin/python3 - "$DIR" > "$DIR/ftp.log" 2>&1 <<'PY' &
 import sys
@@ -25,6 +28,7 @@ from pyftpdlib.handlers import FTPHandler
 from pyftpdlib.servers import FTPServer
 a = DummyAuthorizer()
 a.add_user("sentinel", "secret", sys.argv[1] + "/ftproot", perm="elr")
+a.add_user("tree", "secret", sys.argv[1] + "/ftptree", perm="elr")
 FTPHandler.authorizer = a
 FTPServer(("127.0.0.1", 12021), FTPHandler).serve_forever()
 PY
