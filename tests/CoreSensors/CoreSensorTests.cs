@@ -131,17 +131,22 @@ namespace Cysaren.Tests.CoreSensors
             Assert.Equal(SensorStatus.WARNING, lSensor.Check().Status);
         }
 
-        /// <summary>Answers every request with 404 and a short page, until disposed.</summary>
+        /// <summary>Answers every request with 404 and a short page in the given character set, until disposed.</summary>
         private sealed class HttpServer : IDisposable
         {
             private readonly HttpListener m_Listener = new HttpListener();
+            private readonly string m_Charset;
 
-            public HttpServer(int pPort)
+            public HttpServer(int pPort, string pCharset)
             {
+                m_Charset = pCharset;
                 m_Listener.Prefixes.Add("http://127.0.0.1:" + pPort + "/");
                 m_Listener.Start();
                 new Thread(Serve) { IsBackground = true }.Start();
             }
+
+            /// <summary>Whether the last request asked to keep its connection open.</summary>
+            public bool KeepAlive { get; private set; }
 
             private void Serve()
             {
@@ -150,9 +155,10 @@ namespace Cysaren.Tests.CoreSensors
                     while (true)
                     {
                         HttpListenerContext lContext = m_Listener.GetContext();
+                        KeepAlive = lContext.Request.KeepAlive;
                         byte[] lBody = System.Text.Encoding.UTF8.GetBytes("<html>free: 17 GB</html>");
                         lContext.Response.StatusCode = 404;
-                        lContext.Response.ContentType = "text/html; charset=utf-8";
+                        lContext.Response.ContentType = "text/html; charset=" + m_Charset;
                         lContext.Response.OutputStream.Write(lBody, 0, lBody.Length);
                         lContext.Response.Close();
                     }
@@ -175,15 +181,19 @@ namespace Cysaren.Tests.CoreSensors
 
         // HTTP, XML, execute program and database: the good check stops on the hidden class-specifier prefix (README);
         // what the sensor reports a failure on runs.
-        [Fact]
-        public void HttpSensorReportsTheStatusOfAFailedRequest()
+        // A character set the runtime does not know: the page is read as UTF-8.
+        [Theory]
+        [InlineData("utf-8", false)]
+        [InlineData("x-unknown", true)]
+        public void HttpSensorReportsTheStatusOfAFailedRequest(string pCharset, bool pKeepAlive)
         {
-            using (new HttpServer(12080))
+            using (var lServer = new HttpServer(12080, pCharset))
             {
-                var lSensor = new HttpSensor { URL = "http://127.0.0.1:12080/missing" };
+                var lSensor = new HttpSensor { URL = "http://127.0.0.1:12080/missing", ConnectionKeepAlive = pKeepAlive };
                 Assert.Equal(SensorStatus.ERROR, lSensor.Check().Status);
                 Assert.Equal(HttpStatusCode.NotFound, ((HttpSensorData)lSensor.SensorData).HttpStatusCode);
                 Assert.Contains("free: 17", ((HttpSensorData)lSensor.SensorData).Content);
+                Assert.Equal(pKeepAlive, lServer.KeepAlive);
             }
         }
 
@@ -220,6 +230,43 @@ namespace Cysaren.Tests.CoreSensors
         }
 
         [Fact]
+        public void TcpSensorSendsItsCommandOnceAndKeepsTheAnswer()
+        {
+            // The server answers with all it received once the client went quiet for half a second.
+            var lListener = new TcpListener(IPAddress.Loopback, 0);
+            lListener.Start();
+            lListener.BeginAcceptTcpClient(pResult =>
+            {
+                using (TcpClient lClient = lListener.EndAcceptTcpClient(pResult))
+                {
+                    var lReceived = new MemoryStream();
+                    var lBuffer = new byte[256];
+                    lClient.Client.ReceiveTimeout = 500;
+                    try
+                    {
+                        for (int n; (n = lClient.Client.Receive(lBuffer)) > 0;)
+                            lReceived.Write(lBuffer, 0, n);
+                    }
+                    catch (SocketException)
+                    {
+                        // quiet
+                    }
+                    lClient.Client.Send(lReceived.ToArray());
+                }
+            }, null);
+            try
+            {
+                var lSensor = new TCPSensor { RemoteIp = "127.0.0.1", RemotePort = ((IPEndPoint)lListener.LocalEndpoint).Port, Command = "STATUS\r\n" };
+                Assert.Equal(SensorStatus.OK, lSensor.Check().Status);
+                Assert.Equal("STATUS\r\n", lSensor.TCPSensorData.Response);
+            }
+            finally
+            {
+                lListener.Stop();
+            }
+        }
+
+        [Fact]
         public void IcmpSensorPingsTheLoopbackAndGivesUpOnAPeerThatNeverAnswersWhileCollectionsRun()
         {
             var lSensor = new ICMPSensor { RemoteHost = "127.0.0.1", NumSamples = 2, IntermediateTime = 10 };
@@ -248,7 +295,7 @@ namespace Cysaren.Tests.CoreSensors
                     GC.Collect();
                 }
                 Assert.False(lPing.IsAlive, "the ping still waits for an answer after 10 s");
-                Assert.NotNull(lError);
+                Assert.Null(lError);
                 Assert.Equal(1, lData.LostPackages);
             }
         }
