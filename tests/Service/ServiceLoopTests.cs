@@ -5,11 +5,14 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Threading;
 using Cysaren.DataModel.Conditions;
+using Cysaren.DataModel.DbSettings;
 using Cysaren.DataModel.Logging;
 using Cysaren.DataModel.Management;
 using Cysaren.DataModel.Service;
+using Cysaren.ServerSentinel.Core;
 using Cysaren.ServerSentinel.Core.Actions;
 using Cysaren.ServerSentinel.Core.Configuration;
 using Cysaren.ServerSentinel.Core.Sensors;
@@ -161,6 +164,32 @@ namespace Cysaren.Tests.Service
             m_Fixture.Save(lChanged);
             Program.Reload(lHeld, WatchConfig.GetAllSensors());
             Assert.False(lHeld.ContainsKey(lChanged.Id));
+        }
+    }
+
+    /// <summary>The start's update of an earlier installation (<see cref="UpdateMigration"/>).</summary>
+    public class UpdateMigrationTests
+    {
+        /// <summary>The start's migration of a version-3.0 installation whose SQLite database lies beside its old configuration.</summary>
+        [Fact]
+        public void VersionThreeMigrationKeepsTheDatabaseBesideTheOldConfiguration()
+        {
+            string lOld = Path.Combine(ApplicationSettings.ApplicationBasePath, "bin", "Service"), lDb = Path.Combine(lOld, "sentinel.db");
+            Directory.CreateDirectory(lOld);
+            try
+            {
+                ConfigurationFactory.Save(Path.Combine(lOld, "Cysaren.ServerSentinel.Data.cfg.xml"), new ConfigurationSQLite { Filename = "sentinel.db" });
+                File.WriteAllText(lDb, "data");
+                typeof(UpdateMigration).GetMethod("MigrateDatabaseConfiguration", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+
+                Assert.True(File.Exists(lDb));
+                Assert.Equal(lDb, ((ConfigurationSQLite)ConfigurationFactory.CreateConfigurator(Path.Combine(NHibernateUtils.ConfigurationPath, "db.config"))).Filename);
+            }
+            finally
+            {
+                Directory.Delete(Path.Combine(ApplicationSettings.ApplicationBasePath, "bin"), true);
+                File.Delete(Path.Combine(NHibernateUtils.ConfigurationPath, "db.config"));
+            }
         }
     }
 }
