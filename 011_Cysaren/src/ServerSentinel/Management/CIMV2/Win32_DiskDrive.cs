@@ -35,13 +35,13 @@ namespace Cysaren.ServerSentinel.Management.CIMV2
 		public IEnumerable<UInt16> Capabilities
 		{
 			get
-			{ return new ReadOnlyCollection<UInt16>((UInt16[])GetValue("Capabilities")); }
+			{ return new ReadOnlyCollection<UInt16>((UInt16[])GetValue("Capabilities") ?? new UInt16[0]); }
 		}
 
 		public IEnumerable<String> CapabilityDescriptions
 		{
 			get
-			{ return new ReadOnlyCollection<String>((String[])GetValue("CapabilityDescriptions")); }
+			{ return new ReadOnlyCollection<String>((String[])GetValue("CapabilityDescriptions") ?? new String[0]); }
 		}
 
 		public String Caption
@@ -220,7 +220,7 @@ namespace Cysaren.ServerSentinel.Management.CIMV2
 		{
 			get
 			{
-				ReadOnlyCollection<PowerManagementCapability> retValue = new ReadOnlyCollection<PowerManagementCapability>((PowerManagementCapability[])GetValue("PowerManagementCapabilities"));
+				ReadOnlyCollection<PowerManagementCapability> retValue = new ReadOnlyCollection<PowerManagementCapability>((PowerManagementCapability[])GetValue("PowerManagementCapabilities") ?? new PowerManagementCapability[0]);
 				return retValue;
 			}
 		}
