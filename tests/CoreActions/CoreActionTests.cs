@@ -253,6 +253,7 @@ namespace Cysaren.Tests.CoreActions
 
                 Assert.True(lCommands.Wait(TimeSpan.FromSeconds(30)));
                 Assert.Equal(new[] { "port 1 1", "port 2 0", "port 3 0", "port 3 1" }, lSwitched);
+                Assert.DoesNotContain(lCommands.Result, pLine => pLine.StartsWith("Perform delay", StringComparison.Ordinal));
                 Assert.Equal(ActionResultTypes.Successful, Logged(lAction).ResultType);
             }
             finally
@@ -308,7 +309,7 @@ namespace Cysaren.Tests.CoreActions
         }
 
         [Fact]
-        public void NetSend_SendsTheTemplateMessageToTheComputers()
+        public void NetSend_SendsTheTemplateMessageToTheComputersAndFailsWhenTheMessengerFails()
         {
             string lSpool = TempFile("netsend.spool");
             Environment.SetEnvironmentVariable("NETSEND_SPOOL", lSpool);
@@ -318,6 +319,12 @@ namespace Cysaren.Tests.CoreActions
 
             Assert.Equal(ActionResultTypes.Successful, Logged(lAction).ResultType);
             Assert.Contains("console01 <- " + Dns.GetHostName() + ": " + lRun.Sensor.Description + " needs a look", File.ReadAllText(lSpool));
+
+            // the messenger answers with a network error (its spool cannot be written)
+            Environment.SetEnvironmentVariable("NETSEND_SPOOL", Path.Combine(TempFile("missing"), "netsend.spool"));
+            var lUnsent = new ActionNotificationNetSend { Name = "net send unsent", Computers = "console01", MessageTemplate = "unsent" };
+            Check(lUnsent);
+            Assert.Equal(ActionResultTypes.Failed, Logged(lUnsent).ResultType);
         }
 
         [Fact]

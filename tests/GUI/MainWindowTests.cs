@@ -198,4 +198,35 @@ namespace Cysaren.Tests.GUI
             Assert.Equal("write", Assert.Single(lCopied.AssociatedActions).Name);
         }
     }
+
+    /// <summary>
+    /// The GUI's first start on a fresh database whose mail settings are already made (no first-run dialog).
+    /// </summary>
+    [Collection("WinForms")]
+    public class FirstStartTests : IClassFixture<CoreDatabaseFixture>
+    {
+        public FirstStartTests(CoreDatabaseFixture pFixture)
+        {
+        }
+
+        [Fact]
+        public void MailSettingsMadeBeforeStillGiveTheDefaultStatusActions()
+        {
+            string lRecipients = Settings.Template.EmailRecipients;
+            Settings.Template.EmailRecipients = "admin@localhost";
+            CoreDatabaseFixture.SetUpModel();
+            try
+            {
+                DefaultConfiguration.CreateDefaultConfiguration();
+            }
+            finally
+            {
+                Settings.Template.EmailRecipients = lRecipients;
+            }
+
+            List<SensorStatus> lDefaults = ConfiguredObjects.Instance.Actions.OfType<ActionSetStatus>().Where(x => x.NonEditable).Select(x => x.StatusToSet).ToList();
+            Assert.Contains(SensorStatus.ERROR, lDefaults);
+            Assert.Contains(SensorStatus.WARNING, lDefaults);
+        }
+    }
 }
