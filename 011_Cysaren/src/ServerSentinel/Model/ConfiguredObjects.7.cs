@@ -279,8 +279,9 @@ namespace Cysaren.ServerSentinel.Model
         public void ProcessFilterObjects(SensorDataFilterObject pFilterObject)
         {
             FilterObjectsChangedEventArgs localEvent = null;
+            EventHandler<FilterObjectsChangedEventArgs> handler = lt;
 
-            if (lt != null)
+            if (handler != null)
             {
                 localEvent = new FilterObjectsChangedEventArgs(pFilterObject);
 
@@ -289,7 +290,7 @@ namespace Cysaren.ServerSentinel.Model
                 Instance.FilterProperty = pFilterObject.Property;
                 Instance.FilterValue = pFilterObject.Value;
 
-                lt(this, localEvent);
+                handler(this, localEvent);
             }
         }
 
@@ -336,7 +337,9 @@ namespace Cysaren.ServerSentinel.Model
 
         private void OnInternalSensorDataFilterProcessed()
         {
-            lu(this, new EventArgs());
+            EventHandler handler = lu;
+            if (handler != null)
+                handler(this, new EventArgs());
         }
 
         public IQuerySensorData QueryFilteredSensorData

@@ -179,12 +179,13 @@ namespace Cysaren.ServerSentinel.Model
             foreach (NotificationItem lNotificationItem in pNotificationItems)
             {
                 NotificationItemEventArgs args = null;
+                EventHandler<NotificationItemEventArgs> handler = lv;
 
-                if (lv != null)
+                if (handler != null)
                 {
                     args = new NotificationItemEventArgs(lNotificationItem);
 
-                    lv(this, args);
+                    handler(this, args);
 
                     if (args.CancelNotify)
                     {
