@@ -279,5 +279,29 @@ namespace Cysaren.Tests.Core
             Assert.True(lCondition.ActionRequired(lSensor, new ConditionEventArgs(lSensor)));
             Assert.False(lCondition.ActionRequired(lSensor, new ConditionEventArgs(lSensor)));
         }
+
+        [Fact]
+        public void CountCurrentStatus_DataStoredOutOfCheckTimeOrder_CountsSinceTheLatestOtherStatus()
+        {
+            // Stored: error 12:20, ok 12:30, then an older error of 12:00; now ok again: ok twice in a row.
+            var lSensor = new FileSensor { Name = "status count" };
+            using (ISession lSession = m_Fixture.Instance.SessionFactory.OpenSession())
+            using (ITransaction lTransaction = lSession.BeginTransaction())
+            {
+                lSession.Save(lSensor);
+                foreach (var lCheck in new[] { (20, SensorStatus.ERROR), (30, SensorStatus.OK), (0, SensorStatus.ERROR) })
+                {
+                    lSensor.SensorData = null;
+                    lSensor.SensorData.CheckTime = new DateTime(2020, 1, 1, 12, lCheck.Item1, 0);
+                    lSensor.SensorData.StatusFlag = lCheck.Item2;
+                    lSession.Save(lSensor.SensorData);
+                }
+                lTransaction.Commit();
+            }
+            lSensor.SensorData = null;
+            lSensor.SensorData.StatusFlag = SensorStatus.OK;
+
+            Assert.Equal("2", lSensor.CountCurrentStatus);
+        }
     }
 }
