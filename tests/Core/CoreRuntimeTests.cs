@@ -227,6 +227,22 @@ namespace Cysaren.Tests.Core
                 Assert.False(lSession.Get<Sensor>(lSensor.Id).Active);
         }
 
+        [Fact]
+        public void UserSettingsSave_RowChangedByAnotherWriter_KeepsTheChange()
+        {
+            UserSettings lSettings = UserSettings.LoadUserSettings(m_Fixture.Instance.SessionFactory, false, null);
+            UserSettings lOther = UserSettings.LoadUserSettings(m_Fixture.Instance.SessionFactory, false, null);
+            lOther.Recipient = "other@example.org";
+            lOther.Save();
+
+            lSettings.MailServer = "mail.example.org";
+            lSettings.Save();
+
+            UserSettings lStored = UserSettings.LoadUserSettings(m_Fixture.Instance.SessionFactory, false, null);
+            Assert.Equal(lSettings.Id, lStored.Id);
+            Assert.Equal("mail.example.org", lStored.MailServer);
+        }
+
         [Theory]
         [InlineData(ConditionDerivationOperator.RISING, "5", true)]
         [InlineData(ConditionDerivationOperator.RISING, "20", false)]
