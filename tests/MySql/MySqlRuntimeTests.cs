@@ -94,6 +94,18 @@ namespace Cysaren.Tests.MySql
         }
 
         [Fact]
+        public void SessionLock_HeldByOneThread_KeepsAnotherWaitingUntilReleased()
+        {
+            var lOther = new Thread(() => { using (m_Fixture.Instance.SessionAccess.Lock) { } });
+            using (m_Fixture.Instance.SessionAccess.Lock)
+            {
+                lOther.Start();
+                Assert.False(lOther.Join(500));
+            }
+            Assert.True(lOther.Join(5000));
+        }
+
+        [Fact]
         public void AlterTable_WidensAStringColumnToLongText()
         {
             using (ISession lSession = m_Fixture.Instance.SessionFactory.OpenSession())
