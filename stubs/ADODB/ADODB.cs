@@ -1,5 +1,5 @@
 // Stand-in for the ADODB, ADOX and OLE DB data-link COM libraries (Windows-only COM, not served by NuGet).
-// Only the members that 004_CysarenData calls. There is no Jet/OLE DB provider here: creating an
+// Only the members that Cysaren.Data calls. There is no Jet/OLE DB provider here: creating an
 // Access database or showing the data-link dialog reports that plainly instead of pretending.
 using System;
 

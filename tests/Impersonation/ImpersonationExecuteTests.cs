@@ -48,7 +48,7 @@ namespace Cysaren.Tests.Impersonation
             long lId = new Random().Next(1, int.MaxValue);
             var lInfo = new ImpersonationInfo(string.Empty, "user", "password")
             {
-                Application = Path.Combine(lBin, "../../../002_Cysaren/VDSServiceHost/bin", Path.GetFileName(lBin), "ServerSentinel.VDSServiceHost.exe"),
+                Application = Path.Combine(lBin, "../../../Cysaren.ServerSentinel.HarddiskLibrary/VDSServiceHost/bin", Path.GetFileName(lBin), "ServerSentinel.VDSServiceHost.exe"),
                 Commandline = lId.ToString(System.Globalization.CultureInfo.InvariantCulture)
             };
             string lDisplay = Environment.GetEnvironmentVariable("DISPLAY");
