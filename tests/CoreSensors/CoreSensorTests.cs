@@ -1,5 +1,5 @@
 /*
- * The core's sensors (011) against local servers on 127.0.0.1: dnsmasq and an FTP server (servers.sh), an HTTP
+ * The core's sensors (ServerSentinelCore) against local servers on 127.0.0.1: dnsmasq and an FTP server (servers.sh), an HTTP
  * listener in the test, local files and programs, SQLite through ODBC, and a watched directory started by the service.
  */
 using System;

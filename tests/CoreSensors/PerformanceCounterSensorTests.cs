@@ -1,5 +1,5 @@
 /*
- * The core's performance counter sensor (011) on this machine's counters, under the host name its editor proposes
+ * The core's performance counter sensor (ServerSentinelCore) on this machine's counters, under the host name its editor proposes
  * (the machine name), and on a host that cannot be reached.
  */
 using System;

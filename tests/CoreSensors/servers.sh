@@ -1,5 +1,5 @@
 #!/bin/sh
-# Local DNS and FTP servers for the core sensor tests (011), on 127.0.0.1 only:
+# Local DNS and FTP servers for the core sensor tests (ServerSentinelCore), on 127.0.0.1 only:
 #   DNS  dnsmasq   127.0.0.1:53     www.test.lan A 127.0.0.1 (the DNS sensor asks port 53 of the addresses it is given),
 #                                    alias.test.lan CNAME www.test.lan,
 #                                    example.test MX localhost (the e-mail action's direct delivery)

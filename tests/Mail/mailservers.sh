@@ -1,5 +1,5 @@
 #!/bin/sh
-# Local mail servers for the mail sensors (005) on 127.0.0.1: Debian's dovecot (IMAP 11143, IMAPS 11993,
+# Local mail servers for the mail sensors (Cysaren.ServerSentinel.MailLibrary) on 127.0.0.1: Debian's dovecot (IMAP 11143, IMAPS 11993,
 # POP3 11110, POP3S 11995, quota on) and smtp_server.py (SMTP 11025, SMTPS 11465), which delivers into
 # the Maildir dovecot serves. One mailbox: user "sentinel", password "secret", address sentinel@localhost.
 # usage: mailservers.sh start|stop [DIR]   (DIR defaults to /tmp/sentinel-mail; needs dovecot-imapd,

@@ -1,5 +1,5 @@
 /*
- * The runtime on the MySQL configuration (011 ConfigurationMySQL) against Debian's MariaDB on 127.0.0.1:13306
+ * The runtime on the MySQL configuration (ServerSentinelCore's ConfigurationMySQL) against Debian's MariaDB on 127.0.0.1:13306
  * (tests/MySql/mariadb.sh): schema, a sensor with condition and action, a check's stored data.
  */
 using System;

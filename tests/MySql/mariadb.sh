@@ -1,5 +1,5 @@
 #!/bin/sh
-# Local MariaDB for the MySQL configuration tests (011) on 127.0.0.1:13306: Debian's mariadbd on a private
+# Local MariaDB for the MySQL configuration tests (ServerSentinelCore) on 127.0.0.1:13306: Debian's mariadbd on a private
 # data directory with its own socket, run as root, utf8mb4 as Debian configures it; database "sentinel", user
 # "sentinel" / "secret". start stops a server an earlier start left in DIR and begins on an empty data directory.
 # usage: mariadb.sh start|stop [DIR]   (DIR defaults to /tmp/sentinel-mariadb; needs mariadb-server, mariadb-client)

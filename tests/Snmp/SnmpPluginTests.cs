@@ -1,5 +1,5 @@
 /*
- * The SNMP plug-in (007) against Debian's snmpd on 127.0.0.1:16161 (tests/Snmp/snmpd.sh start):
+ * The SNMP plug-in (Cysaren.ServerSentinel.NetworkLibrary) against Debian's snmpd on 127.0.0.1:16161 (tests/Snmp/snmpd.sh start):
  * request sensor, walk, set action, trap sensor, MIB parser and Wake-on-LAN, each with its failure.
  */
 using System;

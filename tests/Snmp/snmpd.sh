@@ -1,5 +1,5 @@
 #!/bin/sh
-# Local SNMP agent for the SNMP plug-in tests (007) on 127.0.0.1:16161: Debian's snmpd with its own
+# Local SNMP agent for the SNMP plug-in tests (Cysaren.ServerSentinel.NetworkLibrary) on 127.0.0.1:16161: Debian's snmpd with its own
 # configuration, community "public" read-only and "private" read-write, "system" read-write on the
 # system group only (a short walk); sysName is left to the agent so it can be set, sysLocation is
 # "sentinel lab".

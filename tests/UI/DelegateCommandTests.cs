@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Cysaren.Tests.UI
 {
-    // Only the commands of 003 run here: its converters and window-placement classes need WPF
+    // Only the commands of Cysaren.UI run here: its converters and window-placement classes need WPF
     // (PresentationFramework), which Mono does not have.
     public class DelegateCommandTests
     {
