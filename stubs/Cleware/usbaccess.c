@@ -1,6 +1,6 @@
 /*
  * Stand-in for the Cleware USB access library (usbaccess.dll / libusbaccess.so) that the USB plug-in
- * (010, ClewareApi) calls through P/Invoke. No hardware is touched: the attached devices are lines of a
+ * (Cysaren.ServerSentinel.UsbLibrary, ClewareApi) calls through P/Invoke. No hardware is touched: the attached devices are lines of a
  * plain text state file, so a test or a user can plug and unplug devices, set readings and read back
  * the switches that the plug-in sets.
  *
@@ -11,7 +11,7 @@
  * multiswitch (3 sockets), ampel (signal light: switch 0 red, 1 yellow, 2 green), alarm.
  * FCWOpenCleware numbers the plugged devices 0..n-1 for this handle; every later call reads the file
  * again, so a device unplugged since then fails (-200 for a reading, -1 / 0 for a switch).
- * Built by the normal build (target BuildClewareStandIn in 010's project) into libusbaccess.so;
+ * Built by the normal build (target BuildClewareStandIn in Cysaren.ServerSentinel.UsbLibrary's project) into libusbaccess.so;
  * Cysaren.ServerSentinel.UsbLibrary.dll.config maps "libraries\usbaccess.dll" to it for Mono.
  */
 #include <stdio.h>

@@ -1,11 +1,11 @@
 /*
  * Stand-in for the Windows messenger call NetMessageBufferSend (netapi32.dll) that the core's net send action
- * (011, ActionNotificationNetSend) calls through P/Invoke. Nothing goes over the network: each message is
+ * (ServerSentinelCore, ActionNotificationNetSend) calls through P/Invoke. Nothing goes over the network: each message is
  * appended to a spool file, so a test or a user can read what would have popped up on which computer.
  * Spool file: path from the environment variable NETSEND_SPOOL, else /tmp/netsend.spool. One record a message:
  *     <to> <- <from>: <message>
  * Returns 0 (NERR_Success), or 2136 (NERR_NetworkError) when the spool cannot be written.
- * Built by the normal build (target BuildNetSendStandIn in 011's project) into libnetsend.so;
+ * Built by the normal build (target BuildNetSendStandIn in ServerSentinelCore's project) into libnetsend.so;
  * ServerSentinelCore.dll.config maps netapi32.dll's NetMessageBufferSend to it for Mono.
  */
 #include <stdio.h>
