@@ -284,7 +284,7 @@ namespace Cysaren.Data
         public static DbConnection GetDatabaseConnection(String connectionString)
         {
             DbConnection retObj = null;
-        bool disposeThis = false;
+        bool connectionCreated = false;
         char semicolon = ';';
         Int32 firstSemi = connectionString.IndexOf(semicolon);
         if(firstSemi > 0)
@@ -302,13 +302,13 @@ namespace Cysaren.Data
                     retObj = dataAssy.CreateInstance(className, false) as DbConnection;
                     if(retObj != null) // if not null, then go ahead and alter the connection string
                     {
-                        disposeThis = true;
+                        connectionCreated = true;
                         retObj.ConnectionString = connectionOptions;
                     }
                 }
             }
         }
-        if(!disposeThis) // if no connection was created, then default to System.Data.OleDb.OleDbConnection.
+        if(!connectionCreated) // if no connection was created, then default to System.Data.OleDb.OleDbConnection.
         {
             retObj = new OleDbStandIn::System.Data.OleDb.OleDbConnection();
             retObj.ConnectionString = connectionString;
