@@ -33,8 +33,7 @@ namespace Cysaren.UI.Converters
 				var lValue = (double)pValue;
 				// Left, top and bottom stay 0. For example, 300.0 gives a Thickness of 0,0,-300,0,
 				// and a negative input gives a positive right margin.
-				var lDoubleValue = new Thickness(0, 0, lValue*-1, 0);
-				return lDoubleValue;
+				return new Thickness(0, 0, lValue*-1, 0);
 			}
 
 			throw new InvalidOperationException("Only double value can convert");

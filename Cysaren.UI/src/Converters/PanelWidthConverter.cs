@@ -30,8 +30,7 @@ namespace Cysaren.UI.Converters
 			var lValue = System.Convert.ToDouble(pValue, pCulture);
 			// Multiplying by -1 flips the sign, so 250 becomes -250 and -40 becomes 40; the result
 			// is a double.
-			var lDoubleValue = lValue * -1;
-			return lDoubleValue;
+			return lValue * -1;
 		}
 
 		/// <summary>

@@ -42,8 +42,7 @@ namespace Cysaren.UI.MarkupExtensions
 			}
 			//ProvideValue is called BEFORE InitializeComponent has completed.
 			//So the resources might not be loaded yet. We must do the application resource lookup at runtime.
-			object lValue = Application.Current.TryFindResource(ResourceKey);
-			return lValue;
+			return Application.Current.TryFindResource(ResourceKey);
 		}
 
 		#endregion Public Methods
