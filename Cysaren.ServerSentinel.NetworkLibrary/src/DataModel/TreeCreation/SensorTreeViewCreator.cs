@@ -257,8 +257,7 @@ namespace Cysaren.DataModel.TreeCreation
             lMooNode.Oid = pOid;
             lMooNode.Name = pDisplayName;
 
-            SensorNodeData<T> lData = new SensorNodeData<T>(lMooNode, TreeNodeType.Folder);
-            return lData;
+            return new SensorNodeData<T>(lMooNode, TreeNodeType.Folder);
         }
 
         /// <summary>
@@ -276,8 +275,7 @@ namespace Cysaren.DataModel.TreeCreation
             lMooNode.Oid = pOid;
             lMooNode.Name = pDisplayName;
 
-            SensorNodeData<T> lData = new SensorNodeData<T>(lMooNode, pNodeType);
-            return lData;
+            return new SensorNodeData<T>(lMooNode, pNodeType);
         }
 
         /// <summary>

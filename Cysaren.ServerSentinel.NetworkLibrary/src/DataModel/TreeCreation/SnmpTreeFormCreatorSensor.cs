@@ -123,15 +123,13 @@ namespace Cysaren.DataModel.TreeCreation
 		public override SensorNodeData<SnmpTreeData> CreateData(string pOid, SensorNodeData<SnmpTreeData> pNode)
 		{
 			var tempSnmpTreeData = new SnmpTreeData(pOid);
-			var tempData = new SensorNodeData<SnmpTreeData>(tempSnmpTreeData, pNode.NodeType);
-			return tempData;
+			return new SensorNodeData<SnmpTreeData>(tempSnmpTreeData, pNode.NodeType);
 		}
 
 		public override SensorNodeData<SnmpTreeData> GetData(TreeNode pNode)
 		{
 			var tempSnmpTreeData = (SnmpTreeData) (pNode.Tag);
-			var tempData = new SensorNodeData<SnmpTreeData>(tempSnmpTreeData, GetNodeType(pNode.ImageIndex));
-			return tempData;
+			return new SensorNodeData<SnmpTreeData>(tempSnmpTreeData, GetNodeType(pNode.ImageIndex));
 		}
 
 		private static void SetImage(ref TreeNode pNode, int pValue)

@@ -59,8 +59,7 @@ namespace Cysaren.DataModel.Sensors.Snmp
                 {
                     item.Name = shortdescription;
                 }
-                string val2 = value.Value;
-                item.Value = val2;
+                item.Value = value.Value;
                 string typ = value.Type;
                 int typ2;
                 if (int.TryParse(typ, out typ2))

@@ -268,9 +268,7 @@ namespace Cysaren.DataModel.Sensors.Snmp {
                     string description = string.Empty;
                     string name = string.Empty;
                     string access = string.Empty;
-                    string temp = newOID;
-                    Int32 temp2 = pItem.Type;
-                    dataType = temp2.ToString(CultureInfo.CurrentCulture);
+                    dataType = pItem.Type.ToString(CultureInfo.CurrentCulture);
                     try {
 
                         data = pItem.Data.ToString();
@@ -281,11 +279,10 @@ namespace Cysaren.DataModel.Sensors.Snmp {
                     description = MIBAccess.GetDescriptionByOid(newOID);
                     name = MIBAccess.GetNameByOid(newOID);
                     access = MIBAccess.GetAccessByOid(newOID);
-                    return new SnmpSensor_SnmpData(temp, data, dataType, description, name, access);
+                    return new SnmpSensor_SnmpData(newOID, data, dataType, description, name, access);
                 }
             } catch (NullReferenceException) {
-                SnmpSensor_SnmpData sdst1 = new SnmpSensor_SnmpData(String.Empty, String.Empty, String.Empty);
-                return sdst1;
+                return new SnmpSensor_SnmpData(String.Empty, String.Empty, String.Empty);
             }
             return new SnmpSensor_SnmpData();
         }

@@ -38,8 +38,7 @@ namespace Cysaren.ServerSentinel.OSLibrary.Actions
 				voiceNames.Add(info.Name);
 			}
 
-			var voicesConverter = new TypeConverter.StandardValuesCollection(voiceNames);
-			return voicesConverter;
+			return new TypeConverter.StandardValuesCollection(voiceNames);
 		}
 	}
 }
