@@ -1,5 +1,5 @@
 /*
- * The first half of SnmpMethods, written from its callers (the other half is SnmpMethods2.cs):
+ * The first half of SnmpMethods, written from its callers (the other half is SnmpMethods.SensorAndActionRequests.cs):
  * the generic walk, the single get and the get of a list of OIDs, each creating its items
  * through ICreateData<T>. A walk goes on with GetNext from the given OID and stops when the
  * answer leaves the subtree, at the end of the MIB view (v2c/v3), at noSuchName (v1) or when
