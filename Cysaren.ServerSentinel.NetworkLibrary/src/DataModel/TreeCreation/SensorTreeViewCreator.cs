@@ -252,12 +252,12 @@ namespace Cysaren.DataModel.TreeCreation
         /// <returns></returns>
         private static SensorNodeData<T> CreateData<T>(string pOid, string pDisplayName) where T : SnmpTreeData, new()
         {
-            T lMooNode = new T();
+            T lTreeData = new T();
 
-            lMooNode.Oid = pOid;
-            lMooNode.Name = pDisplayName;
+            lTreeData.Oid = pOid;
+            lTreeData.Name = pDisplayName;
 
-            return new SensorNodeData<T>(lMooNode, TreeNodeType.Folder);
+            return new SensorNodeData<T>(lTreeData, TreeNodeType.Folder);
         }
 
         /// <summary>
@@ -270,12 +270,12 @@ namespace Cysaren.DataModel.TreeCreation
         /// <returns></returns>
         private static SensorNodeData<T> CreateData<T>(string pOid, string pDisplayName, TreeNodeType pNodeType) where T : SnmpTreeData, new()
         {
-            T lMooNode = new T();
+            T lTreeData = new T();
 
-            lMooNode.Oid = pOid;
-            lMooNode.Name = pDisplayName;
+            lTreeData.Oid = pOid;
+            lTreeData.Name = pDisplayName;
 
-            return new SensorNodeData<T>(lMooNode, pNodeType);
+            return new SensorNodeData<T>(lTreeData, pNodeType);
         }
 
         /// <summary>
@@ -603,7 +603,7 @@ namespace Cysaren.DataModel.TreeCreation
         {
             pCreator.SelectRoot();
             string lOID = string.Empty;
-            T lMooNode = default(T);
+            T lTreeData = default(T);
             bool lIsFirstNode = true;
             SensorNodeData<T> lParentData = new SensorNodeData<T>();
             SensorNodeData<T> lData = new SensorNodeData<T>();
@@ -617,17 +617,17 @@ namespace Cysaren.DataModel.TreeCreation
 
                 SnmpTreeData lTree = pList[lLoop];
                 lOID = lTree.Oid;
-                lMooNode = new T();
-                lMooNode.Name = lTree.Name;
-                lMooNode.Description = lTree.Description;
-                lMooNode.Oid = lOID.Substring(0, lOID.Length);
-                lData = new SensorNodeData<T>(lMooNode, TreeNodeType.Folder);
+                lTreeData = new T();
+                lTreeData.Name = lTree.Name;
+                lTreeData.Description = lTree.Description;
+                lTreeData.Oid = lOID.Substring(0, lOID.Length);
+                lData = new SensorNodeData<T>(lTreeData, TreeNodeType.Folder);
                 if (lIsFirstNode == true)
                 {
                     lIsFirstNode = false;
-                    lMooNode = new T();
-                    lMooNode.Oid = TreeUtils.GetParentOid(lOID);
-                    lParentData = new SensorNodeData<T>(lMooNode, TreeNodeType.Folder);
+                    lTreeData = new T();
+                    lTreeData.Oid = TreeUtils.GetParentOid(lOID);
+                    lParentData = new SensorNodeData<T>(lTreeData, TreeNodeType.Folder);
                 }
                 pCreator.InitTree(lData, lParentData);
 
@@ -644,16 +644,16 @@ namespace Cysaren.DataModel.TreeCreation
                     case NodeType.High:
                         {
                             AddLowerNode<T>(ref pCreator, lData, ref lParentData);
-                            lMooNode = new T();
-                            lMooNode.Oid = TreeUtils.GetParentOid(lData.Oid);
-                            lParentData = new SensorNodeData<T>(lMooNode, TreeNodeType.Folder);
+                            lTreeData = new T();
+                            lTreeData.Oid = TreeUtils.GetParentOid(lData.Oid);
+                            lParentData = new SensorNodeData<T>(lTreeData, TreeNodeType.Folder);
                         }
                         break;
                     case NodeType.Low:
                         {
-                            lMooNode = new T();
-                            lMooNode.Oid = lData.Oid.Substring(0, lData.Oid.Length - 2);
-                            lParentData = new SensorNodeData<T>(lMooNode, TreeNodeType.Folder);
+                            lTreeData = new T();
+                            lTreeData.Oid = lData.Oid.Substring(0, lData.Oid.Length - 2);
+                            lParentData = new SensorNodeData<T>(lTreeData, TreeNodeType.Folder);
                             AddLowerNode<T>(ref pCreator, lData, ref lParentData);
                         }
                         break;
@@ -663,9 +663,9 @@ namespace Cysaren.DataModel.TreeCreation
                 pCreator.IsParentChanged();
                 if (pList.Count != (lLoop + 1))
                 {
-                    lMooNode = new T();
-                    lMooNode.Oid = TreeUtils.GetParentOid(lOID);
-                    lParentData = new SensorNodeData<T>(lMooNode, TreeNodeType.Folder);
+                    lTreeData = new T();
+                    lTreeData.Oid = TreeUtils.GetParentOid(lOID);
+                    lParentData = new SensorNodeData<T>(lTreeData, TreeNodeType.Folder);
                 }
             }
             pCreator.SelectRoot();

@@ -133,9 +133,9 @@ namespace Cysaren.DataModel.TreeCreation
     
             NODE currentNode = CurrentNode;
             CurrentNode = currentNode;
-            int lam = LevelToHigh(temp, CurrentNode);
+            int levelsUp = LevelToHigh(temp, CurrentNode);
 
-            for (int level = 1; level < lam; level++)
+            for (int level = 1; level < levelsUp; level++)
             {
                 if (!SelectParent())
                 {
@@ -209,11 +209,11 @@ namespace Cysaren.DataModel.TreeCreation
  
             AddChildToNode(RootNode, CurrentNode);
 
-            T pNodeData = GetParentData(GetData(CurrentNode));
+            T parentData = GetParentData(GetData(CurrentNode));
  
             CurrentNode = RootNode;
  
-            SetData(pNodeData);
+            SetData(parentData);
         }
         
         public void AddChildNodeAtCurrentPosition(T pNodeData)
@@ -295,32 +295,32 @@ namespace Cysaren.DataModel.TreeCreation
             //die Zahl der Level 
             int level = 0;
 
-            string[] pCurrentSplit = GetTag(pCurrent).Split('.');
+            string[] currentSplit = GetTag(pCurrent).Split('.');
 
-            string[] pParentSplit = GetTag(pParent).Split('.');
+            string[] parentSplit = GetTag(pParent).Split('.');
        
-            int hHigh = 0;
+            int levelsUp = 0;
             try
             {
-                for (int i = 0; i < pCurrentSplit.Length; i++)
+                for (int i = 0; i < currentSplit.Length; i++)
                 {
-                    if (pCurrentSplit[i].Equals(pParentSplit[i]))
+                    if (currentSplit[i].Equals(parentSplit[i]))
                     {
                         level++;
                     }
                     else
                     {
-                        hHigh = pCurrentSplit.Length - level;
-                        return hHigh;
+                        levelsUp = currentSplit.Length - level;
+                        return levelsUp;
                     }
                 }
             }
             catch (IndexOutOfRangeException)
             {
-                hHigh = pCurrentSplit.Length + 1 - level;
-                return hHigh;
+                levelsUp = currentSplit.Length + 1 - level;
+                return levelsUp;
             }
-            return pCurrentSplit.Length + 1 - level;
+            return currentSplit.Length + 1 - level;
         }
 
         public NodeType KindOfNewNode(T pCurrent, T pParent)
@@ -328,8 +328,8 @@ namespace Cysaren.DataModel.TreeCreation
             if (pCurrent.Oid.Equals(pParent.Oid.ToString()) || pCurrent.Oid.StartsWith(pParent.Oid.ToString() + ".", StringComparison.Ordinal))
             {
                 //Parent ist kleiner
-                int pLength = pParent.Oid.ToString().Split('.').Length;
-                if ((pCurrent.Oid.Split('.').Length - pLength) >= 1)
+                int parentLength = pParent.Oid.ToString().Split('.').Length;
+                if ((pCurrent.Oid.Split('.').Length - parentLength) >= 1)
                 {
                     return NodeType.Low;
                 }

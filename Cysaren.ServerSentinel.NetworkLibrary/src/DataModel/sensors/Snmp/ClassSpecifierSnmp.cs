@@ -61,10 +61,10 @@ namespace Cysaren.DataModel.Sensors.Snmp
                 }
                 item.Value = value.Value;
                 string typ = value.Type;
-                int typ2;
-                if (int.TryParse(typ, out typ2))
+                int typeNumber;
+                if (int.TryParse(typ, out typeNumber))
                 {
-                    typ = SnmpUtils.MapSnmpDataTyp(typ2);
+                    typ = SnmpUtils.MapSnmpDataTyp(typeNumber);
                 }
                 if (typ.ToUpper(CultureInfo.CurrentCulture).Equals(Resources.SNMPInteger.ToUpper(CultureInfo.CurrentCulture)))
                 {

@@ -125,11 +125,11 @@ namespace Cysaren.DataModel.Sensors.Snmp {
         /// </returns>
         public static string GetObjectByOid(string pOid) {
             var oid = SnmpUtils.RemoveZero(pOid);
-            string tobj = null;
+            string objects = null;
             try {
-                tobj = MIBUtils.GetObjectsByOidFromXml(oid);
-                if (!string.IsNullOrEmpty(tobj)) {
-                    return tobj;
+                objects = MIBUtils.GetObjectsByOidFromXml(oid);
+                if (!string.IsNullOrEmpty(objects)) {
+                    return objects;
                 }
             }
             catch (NullReferenceException) {
@@ -202,13 +202,13 @@ namespace Cysaren.DataModel.Sensors.Snmp {
         /// <see cref="string"/>
         /// </returns>
         public static string GetTypeByOid(string pOid) {
-            string pType = null;
+            string mibType = null;
             var oid = SnmpUtils.RemoveZero(pOid);
 
             try {
-                pType = MIBUtils.GetTypeByOidFromXml(oid);
-                if (!string.IsNullOrEmpty(pType)) {
-                    return pType;
+                mibType = MIBUtils.GetTypeByOidFromXml(oid);
+                if (!string.IsNullOrEmpty(mibType)) {
+                    return mibType;
                 }
             }
             catch (NullReferenceException) {

@@ -13,92 +13,92 @@ namespace Cysaren.DataModel.Sensors.Snmp
     {
         public static string GetAccessByOid(string pOid)
         {
-            SnmpSensor_MibObject oSObject = null;
+            SnmpSensor_MibObject mibObject = null;
 
-            oSObject = GetMibObjectByOid(pOid);
+            mibObject = GetMibObjectByOid(pOid);
 
-            if (oSObject != null)
-                return oSObject.MibAccess;
+            if (mibObject != null)
+                return mibObject.MibAccess;
 
             return string.Empty;
         }
 
         public static string GetNameByOid(string pOid)
         {
-            SnmpSensor_MibObject oSObject = null;
+            SnmpSensor_MibObject mibObject = null;
 
-            oSObject = GetMibObjectByOid(pOid);
+            mibObject = GetMibObjectByOid(pOid);
 
-            if (oSObject != null)
-                return oSObject.MibName;
+            if (mibObject != null)
+                return mibObject.MibName;
 
             return string.Empty;
         }
 
         public static void GetNameAndDescriptionByOid(string pOid, out string pName, out string pDescription)
         {
-            SnmpSensor_MibObject oSObject = GetMibObjectByOid(pOid);
+            SnmpSensor_MibObject mibObject = GetMibObjectByOid(pOid);
 
-            pName = (oSObject == null) ? string.Empty : oSObject.MibName;
-            pDescription = (oSObject == null) ? string.Empty : oSObject.MibDescription;
+            pName = (mibObject == null) ? string.Empty : mibObject.MibName;
+            pDescription = (mibObject == null) ? string.Empty : mibObject.MibDescription;
         }
 
         public static string GetDescriptionByOid(string pOid)
         {
-            SnmpSensor_MibObject oSObject = null;
+            SnmpSensor_MibObject mibObject = null;
 
-            oSObject = GetMibObjectByOid(pOid);
+            mibObject = GetMibObjectByOid(pOid);
 
-            if (oSObject != null)
-                return oSObject.MibDescription;
+            if (mibObject != null)
+                return mibObject.MibDescription;
 
             return string.Empty;
         }
 
         public static string GetStatusByOid(string pOid)
         {
-            SnmpSensor_MibObject oSObject = null;
+            SnmpSensor_MibObject mibObject = null;
 
-            oSObject = GetMibObjectByOid(pOid);
+            mibObject = GetMibObjectByOid(pOid);
 
-            if (oSObject != null)
-                return oSObject.MibStatus;
+            if (mibObject != null)
+                return mibObject.MibStatus;
 
             return string.Empty;
         }
 
         public static string GetObjectsByOid(string pOid)
         {
-            SnmpSensor_MibObject oSObject = null;
+            SnmpSensor_MibObject mibObject = null;
 
-            oSObject = GetMibObjectByOid(pOid);
+            mibObject = GetMibObjectByOid(pOid);
 
-            if (oSObject != null)
-                return oSObject.MibObjects;
+            if (mibObject != null)
+                return mibObject.MibObjects;
 
             return string.Empty;
         }
 
         public static string GetTypeByOid(string pOid)
         {
-            SnmpSensor_MibObject oSObject = null;
+            SnmpSensor_MibObject mibObject = null;
 
-            oSObject = GetMibObjectByOid(pOid);
+            mibObject = GetMibObjectByOid(pOid);
 
-            if (oSObject != null)
-                return oSObject.SnmpDataType;
+            if (mibObject != null)
+                return mibObject.SnmpDataType;
 
             return string.Empty;
         }
 
         public static string GetReferenceByOid(string pOid)
         {
-            SnmpSensor_MibObject oSObject = null;
+            SnmpSensor_MibObject mibObject = null;
 
-            oSObject = GetMibObjectByOid(pOid);
+            mibObject = GetMibObjectByOid(pOid);
 
-            if (oSObject != null)
-                return oSObject.MibReference;
+            if (mibObject != null)
+                return mibObject.MibReference;
 
             return string.Empty;
         }
@@ -128,7 +128,7 @@ namespace Cysaren.DataModel.Sensors.Snmp
 
         public static SnmpSensor_MibObject GetMibObjectByOid(string pOid)
         {
-            SnmpSensor_MibObject oSObject = null;
+            SnmpSensor_MibObject mibObject = null;
 
             if (SnmpUtils.IsTestEnvironment())
                 return null;
@@ -140,15 +140,15 @@ namespace Cysaren.DataModel.Sensors.Snmp
                             where t.Oid == pOid
                             select t;
 
-                oSObject = query.FirstOrDefault();
+                mibObject = query.FirstOrDefault();
 
-                if (oSObject == null)
+                if (mibObject == null)
                 {
                     logger.DebugFormat("could not find MIB Object, oid: {0}", pOid);
                 }
             }
 
-            return oSObject;
+            return mibObject;
         }
 
         public static bool AlreadyExists(string pOid)

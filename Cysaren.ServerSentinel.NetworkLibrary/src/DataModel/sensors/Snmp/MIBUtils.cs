@@ -38,16 +38,16 @@ namespace Cysaren.DataModel.Sensors.Snmp
 		{
 			try
 			{
-				SnmpSensor_MibObject test = new SnmpSensor_MibObject();
-				test.SnmpDataType = GetSyntaxByOidFromXml(pOid);
-				test.MibStatus = GetStatusByOidFromXml(pOid);
-				test.MibAccess = GetAccessByOidFromXml(pOid);
-				test.MibReference = GetReferenceByOidFromXml(pOid);
-				test.MibName = GetNameByOidFromXml(pOid);
-				test.MibObjects = GetObjectsByOidFromXml(pOid);
-				test.MibType = ConvertMibType(GetTypeByOidFromXml(pOid));
-				test.MibDescription = GetDescriptionByOidFromXml(pOid);
-				return test;
+				SnmpSensor_MibObject mibObject = new SnmpSensor_MibObject();
+				mibObject.SnmpDataType = GetSyntaxByOidFromXml(pOid);
+				mibObject.MibStatus = GetStatusByOidFromXml(pOid);
+				mibObject.MibAccess = GetAccessByOidFromXml(pOid);
+				mibObject.MibReference = GetReferenceByOidFromXml(pOid);
+				mibObject.MibName = GetNameByOidFromXml(pOid);
+				mibObject.MibObjects = GetObjectsByOidFromXml(pOid);
+				mibObject.MibType = ConvertMibType(GetTypeByOidFromXml(pOid));
+				mibObject.MibDescription = GetDescriptionByOidFromXml(pOid);
+				return mibObject;
 			}
 			catch (NullReferenceException)
 			{

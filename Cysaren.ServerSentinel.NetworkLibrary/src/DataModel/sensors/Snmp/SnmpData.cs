@@ -213,7 +213,7 @@ namespace Cysaren.DataModel.Sensors.Snmp {
             if (pItem == null) { return false; }
             PropertyInfo[] infos = pItem.GetType().GetProperties(BindingFlags.Instance | BindingFlags.Public);
             if (this.GetType().Equals(pItem.GetType())) {
-                bool erg = true;
+                bool result = true;
                 foreach (PropertyInfo info in infos) {
                     if (ReflectiveAccess.IsSerializable(info) && ReflectiveAccess.IsNHibernateProperty(info)) {
 
@@ -226,7 +226,7 @@ namespace Cysaren.DataModel.Sensors.Snmp {
                     }
                 }
 
-                return erg;
+                return result;
             }
 
             return false;
@@ -438,7 +438,7 @@ namespace Cysaren.DataModel.Sensors.Snmp {
             if (pItem == null) { return false; }
             PropertyInfo[] infos = pItem.GetType().GetProperties(BindingFlags.Instance | BindingFlags.Public);
             if (this.GetType().Equals(pItem.GetType())) {
-                bool erg = true;
+                bool result = true;
                 foreach (PropertyInfo info in infos) {
                     if (ReflectiveAccess.IsSerializable(info) && ReflectiveAccess.IsNHibernateProperty(info)) {
 
@@ -453,7 +453,7 @@ namespace Cysaren.DataModel.Sensors.Snmp {
                     }
                 }
 
-                return erg;
+                return result;
             }
 
             return false;

@@ -536,8 +536,8 @@ namespace Cysaren.ServerSentinel.NetworkLibrary.Actions
 				// Collects each set's Oid and renders the collection with ","; this string is
 				// shown read-only in the property grid.
 				var sb = new StringCollectionEx { Separators = new[] { Environment.NewLine, ";", " " } };
-				foreach (SnmpSensor_ActionOidSet obj in ActionOIDList)
-					sb.Add(obj.Oid);
+				foreach (SnmpSensor_ActionOidSet oidSet in ActionOIDList)
+					sb.Add(oidSet.Oid);
 				return sb.ToString(",");
 			}
 		}
@@ -587,8 +587,8 @@ namespace Cysaren.ServerSentinel.NetworkLibrary.Actions
 		{
 			// Base cleanup runs first. Then every OID set in the list gets the Id -1.
 			base.CleanUp();
-			foreach (SnmpSensor_ActionOidSet obj in ActionOIDList)
-				obj.Id = -1;
+			foreach (SnmpSensor_ActionOidSet oidSet in ActionOIDList)
+				oidSet.Id = -1;
 		}
 
 		/// <summary>
@@ -623,9 +623,9 @@ namespace Cysaren.ServerSentinel.NetworkLibrary.Actions
 		{
 			// An item whose Oid is already present is ignored, and the value step is then not
 			// refreshed.
-			foreach (SnmpSensor_ActionOidSet obj in ActionOIDList)
+			foreach (SnmpSensor_ActionOidSet oidSet in ActionOIDList)
 			{
-				if (obj.Oid.Equals(pItem.Oid))
+				if (oidSet.Oid.Equals(pItem.Oid))
 					return;
 			}
 			ActionOIDList.Add(pItem);

@@ -579,12 +579,12 @@ namespace Cysaren.ServerSentinel.NetworkLibrary.Sensors
                 // OID otherwise, each followed by Environment.NewLine. For example, an entry named
                 // sysName and an unnamed 1.3.6.1.2.1.1.3.0 give those two texts on separate lines.
                 // An empty list yields an empty string.
-                string tmp = string.Empty;
+                string oidNames = string.Empty;
                 foreach (SnmpSensor_SnmpData x in OidList)
                 {
-                    tmp = tmp + (String.IsNullOrEmpty(x.Name) ? x.ObjectIdentifier : x.Name) + Environment.NewLine;
+                    oidNames = oidNames + (String.IsNullOrEmpty(x.Name) ? x.ObjectIdentifier : x.Name) + Environment.NewLine;
                 }
-                return tmp;
+                return oidNames;
             }
         }
 

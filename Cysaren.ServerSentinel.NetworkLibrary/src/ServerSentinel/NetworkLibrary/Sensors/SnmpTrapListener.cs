@@ -73,7 +73,7 @@ namespace Cysaren.ServerSentinel.NetworkLibrary.Sensors
         /// <returns></returns>
         private static bool CheckSubnetmask(string pTrapsource, string pPost, string pNetmask)
         {
-            bool lback = true;
+            bool lInSubnet = true;
             
             try
             {
@@ -87,7 +87,7 @@ namespace Cysaren.ServerSentinel.NetworkLibrary.Sensors
                 if (!IPAddress.TryParse(pTrapsource, out lSource))
                     return false;
 
-                long lNetzwork = 0;
+                long lNetwork = 0;
                 int lShift;
                 byte[] lAddr_Bytes = lSource.GetAddressBytes();
                 byte[] lAddr_Mask = lNetmask.GetAddressBytes();
@@ -106,10 +106,10 @@ namespace Cysaren.ServerSentinel.NetworkLibrary.Sensors
                     lPost -= lShift;
                     
                     lShift = 8 - lShift;
-                    lNetzwork = lAddr_Bytes[lAdrrIndex];
-                    lNetzwork >>= lShift;
-                    lNetzwork <<= lShift;
-                    lAddr = lNetzwork & lAddr_Bytes[lAdrrIndex];
+                    lNetwork = lAddr_Bytes[lAdrrIndex];
+                    lNetwork >>= lShift;
+                    lNetwork <<= lShift;
+                    lAddr = lNetwork & lAddr_Bytes[lAdrrIndex];
 
                     if (lAddr == lAddr_Mask[lAdrrIndex])
                     {   // Source matches subnet mask => This filter-criteria is valid
@@ -132,7 +132,7 @@ namespace Cysaren.ServerSentinel.NetworkLibrary.Sensors
                 return false;
             }
             
-            return lback;  
+            return lInSubnet;  
         }
         #endregion
                 
@@ -313,7 +313,7 @@ namespace Cysaren.ServerSentinel.NetworkLibrary.Sensors
         /// <param name="pEnd"></param>
         private void TrapReceived(SnmpSource.SnmpPdu pPdu, EndPoint pEnd)
         {
-            string lPenterprise = string.Empty;  // must remember enterprise from a SNMPv1 Trap to use it for a SNMPv2 generateted trap
+            string lEnterprise = string.Empty;  // must remember enterprise from a SNMPv1 Trap to use it for a SNMPv2 generateted trap
             string lSpecific = string.Empty;
             GenericTrap lGeneric = GenericTrap.None;
             TrapType lTrapType = TrapType.TrapV1;
@@ -333,27 +333,27 @@ namespace Cysaren.ServerSentinel.NetworkLibrary.Sensors
 
                     if (string.IsNullOrEmpty(pPdu.V1Enterprise))
                     {
-                        lPenterprise = string.Empty;
+                        lEnterprise = string.Empty;
                         lGeneric = SnmpUtils.ConvertGenericTrap(pPdu.V1GenericTrap);
                     }
                     else
                     {
-                        lPenterprise = pPdu.V1Enterprise;
+                        lEnterprise = pPdu.V1Enterprise;
                         lGeneric = GenericTrap.None;
                     }
                 }
                 else if (pPdu.PduType == SnmpSource.TrapPDU.TRAP_V2)
                 {
                     // now make a SensorEvent (Item) from SNMPV2 trap
-                    lPenterprise = string.Empty;  //  not useable in a V2 trap
+                    lEnterprise = string.Empty;  //  not useable in a V2 trap
                     lGeneric = GenericTrap.None;       //  not useable in a V2 trap                   
                     lTrapType = TrapType.TrapV2;
                     lSpecific = pPdu.InnerVariables[1].Data.ToString();
                 }
 
-                if (string.IsNullOrEmpty(lPenterprise) == false)
+                if (string.IsNullOrEmpty(lEnterprise) == false)
                 {   // add enterprise (V1-GenericTrap)
-                    lTrapdataLine = new TrapData(lPenterprise, string.Empty, SnmpUtils.MapSnmpDataTyp(4));
+                    lTrapdataLine = new TrapData(lEnterprise, string.Empty, SnmpUtils.MapSnmpDataTyp(4));
                     lTrapdata.Add(lTrapdataLine);
                 }
                 else
@@ -371,7 +371,7 @@ namespace Cysaren.ServerSentinel.NetworkLibrary.Sensors
                 
 
                 // Create event container holding all Snmp Data relates to this Trap
-                lSnmpEventInfo = new SnmpEventInfo(lTrapdata, lTrapType, lPenterprise, lSpecific, lGeneric, lTrapSource);
+                lSnmpEventInfo = new SnmpEventInfo(lTrapdata, lTrapType, lEnterprise, lSpecific, lGeneric, lTrapSource);
 
                 // Write data to database
                 if (SnmpUtils.IsTestEnvironment() == false)

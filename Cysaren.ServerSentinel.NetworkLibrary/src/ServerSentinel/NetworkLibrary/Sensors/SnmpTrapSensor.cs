@@ -320,7 +320,7 @@ namespace Cysaren.ServerSentinel.NetworkLibrary.Sensors
 		{
 			get
 			{
-				string[] str;
+				string[] octets;
 				int index;
 				int part;
 				var input = new List<string>();
@@ -343,17 +343,17 @@ namespace Cysaren.ServerSentinel.NetworkLibrary.Sensors
 					return SettingsStatus.OK;
 				}
 
-				str = TrapSource.Split('.');
-				if (str.Length != 4)
+				octets = TrapSource.Split('.');
+				if (octets.Length != 4)
 				{ return SettingsStatus.Invalid; }
 
-				for (index = 0; index < str.Length; index++)
+				for (index = 0; index < octets.Length; index++)
 				{
-					if (!Int32.TryParse(str[index], out part))
+					if (!Int32.TryParse(octets[index], out part))
 					{ return SettingsStatus.Invalid; }
-					if (Convert.ToInt32(str[index], CultureInfo.CurrentCulture) < 0)
+					if (Convert.ToInt32(octets[index], CultureInfo.CurrentCulture) < 0)
 					{ return SettingsStatus.Invalid; }
-					if (Convert.ToInt32(str[index], CultureInfo.CurrentCulture) > 255)
+					if (Convert.ToInt32(octets[index], CultureInfo.CurrentCulture) > 255)
 					{ return SettingsStatus.Invalid; }
 				}
 

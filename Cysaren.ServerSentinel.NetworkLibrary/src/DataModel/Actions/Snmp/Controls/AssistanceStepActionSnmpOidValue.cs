@@ -234,10 +234,10 @@ namespace Cysaren.DataModel.Actions.Snmp.Controls
 
         public void CheckOid(SnmpSensor_ActionOidSet pItem)
         {
-            String m_Value = string.Empty;
+            String originalValue = string.Empty;
             SnmpSensor_ActionOidSet lset;
 
-            m_Value = pItem.Value;
+            originalValue = pItem.Value;
             if (pItem.Accessibility != OidAccessState.NOK)
             {
                 if (pItem.Accessibility != OidAccessState.OK)
@@ -248,7 +248,7 @@ namespace Cysaren.DataModel.Actions.Snmp.Controls
                     if (lset.Oid.Equals(pItem.Oid) && lset.Value != null && lset.Value.Equals(Resources.SetTestValue))
                     {
                         List[Position].Accessibility = OidAccessState.OK;
-                        SnmpMethods.SetValue(ActionSnmp, pItem.Oid, m_Value, pItem.DataType);
+                        SnmpMethods.SetValue(ActionSnmp, pItem.Oid, originalValue, pItem.DataType);
                         AdaptMessage();
                         return;
                     }
