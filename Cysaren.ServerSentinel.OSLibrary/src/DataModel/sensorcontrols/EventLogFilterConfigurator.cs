@@ -185,11 +185,11 @@ namespace Cysaren.DataModel.sensorcontrols
 			eventSourcesListView.BeginUpdate();
 			if (pEventArgs.Item.Index == 0)
 			{
-				int lAux = 1;
-				while (lAux < eventSourcesListView.Items.Count)
+				int lIndex = 1;
+				while (lIndex < eventSourcesListView.Items.Count)
 				{
-					eventSourcesListView.Items[lAux].Checked = pEventArgs.Item.Checked;
-					lAux++;
+					eventSourcesListView.Items[lIndex].Checked = pEventArgs.Item.Checked;
+					lIndex++;
 				}
 			}
 			eventSourcesListView.EndUpdate();

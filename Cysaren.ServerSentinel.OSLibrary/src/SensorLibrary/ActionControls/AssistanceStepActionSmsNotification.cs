@@ -91,11 +91,11 @@ namespace Cysaren.SensorLibrary.ActionControls
         }
         private void OnQueryCreditButtonClick(object sender, EventArgs e)
         {
-            GsmDevice gsmd = new GsmDevice((int)numericUpDown1.Value, Cysaren.Net.BaudRates.CBR_460800);
-            gsmd.Timeout = 300;
-            IGsmCommunication gsmc = new GsmCommImpl();
+            GsmDevice gsmDevice = new GsmDevice((int)numericUpDown1.Value, Cysaren.Net.BaudRates.CBR_460800);
+            gsmDevice.Timeout = 300;
+            IGsmCommunication gsmCommunication = new GsmCommImpl();
 
-            if (!gsmc.Connect(gsmd))
+            if (!gsmCommunication.Connect(gsmDevice))
             {
                 MessageBox.Show("Could not connect to the GSM device on the selected COM port.", string.Empty, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
@@ -103,9 +103,9 @@ namespace Cysaren.SensorLibrary.ActionControls
           
             try
             {
-                string responseText = gsmc.GetCreditResponse();
+                string responseText = gsmCommunication.GetCreditResponse();
             
-                decimal credit = gsmc.GetCredit();
+                decimal credit = gsmCommunication.GetCredit();
                 this.numericUpDownCredit.Value = Math.Max(numericUpDownCredit.Minimum, Math.Min(credit, numericUpDownCredit.Maximum));
 
                 MessageBox.Show(responseText, "Strawberry", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
@@ -116,7 +116,7 @@ namespace Cysaren.SensorLibrary.ActionControls
             }
             finally
             {
-                gsmc.Disconnect();
+                gsmCommunication.Disconnect();
             }
         }
     }

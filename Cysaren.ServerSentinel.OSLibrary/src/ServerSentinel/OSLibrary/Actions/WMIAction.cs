@@ -320,31 +320,31 @@ namespace Cysaren.ServerSentinel.OSLibrary.Actions
 
 		public override ActionResult Execute(Sensor pSensor, Cysaren.DataModel.Conditions.Condition pActionCondition)
 		{
-			string RestorePoint;
-			string mComputer;
+			string restorePoint;
+			string computer;
 			WmiSession lSession;
 			ActionResult retVal;
 
 			base.Execute(pSensor, pActionCondition);
 
-			RestorePoint = TemplateEngineWrapper.AccessibleEvents(RestorePointName, pSensor, pSensor.SensorData, pActionCondition, this, false);
-			if (string.IsNullOrEmpty(RestorePoint))
+			restorePoint = TemplateEngineWrapper.AccessibleEvents(RestorePointName, pSensor, pSensor.SensorData, pActionCondition, this, false);
+			if (string.IsNullOrEmpty(restorePoint))
 			{
-				RestorePoint = Properties.Resources.Controller + " " + Properties.Resources.RestorePoint;
+				restorePoint = Properties.Resources.Controller + " " + Properties.Resources.RestorePoint;
 			}
-			RestorePoint = RestorePoint.Truncate(256);
+			restorePoint = restorePoint.Truncate(256);
 
 			try
 			{
-				mComputer = UncHost;
+				computer = UncHost;
 
-				if (mComputer.StartsWith(cPrefixUnc, StringComparison.OrdinalIgnoreCase))
+				if (computer.StartsWith(cPrefixUnc, StringComparison.OrdinalIgnoreCase))
 				{
-					mComputer = mComputer.Substring(2);
+					computer = computer.Substring(2);
 				}
 
-				lSession = new WmiSession(mComputer, Username, PasswordPlain, Domain);
-				Management.DEFAULT.SystemRestore.CreateRestorePoint(lSession, RestorePoint, Management.DEFAULT.EventType.BeginSystemChange, Management.DEFAULT.RestorePointType.ModifySettings);
+				lSession = new WmiSession(computer, Username, PasswordPlain, Domain);
+				Management.DEFAULT.SystemRestore.CreateRestorePoint(lSession, restorePoint, Management.DEFAULT.EventType.BeginSystemChange, Management.DEFAULT.RestorePointType.ModifySettings);
 				retVal = ActionResult.Successful();
 			}
 			catch (System.Management.ManagementException lEx)

@@ -329,8 +329,8 @@ namespace Cysaren.ServerSentinel.OSLibrary.Sensors
 
 		public static bool IsUncHostName(string pUncPath)
 		{
-			var nameStartIndex = pUncPath.Substring(pUncPath.ToUpperInvariant().StartsWith(@"\\", StringComparison.CurrentCultureIgnoreCase) ? 2 : 0);
-			return !nameStartIndex.Contains(@"\");
+			var hostName = pUncPath.Substring(pUncPath.ToUpperInvariant().StartsWith(@"\\", StringComparison.CurrentCultureIgnoreCase) ? 2 : 0);
+			return !hostName.Contains(@"\");
 		}
 
 		[Description("Migrates the database schema to the most actual version")]
