@@ -353,7 +353,7 @@ namespace Cysaren.ServerSentinel.NetworkLibrary.Sensors
 
                 if (string.IsNullOrEmpty(lEnterprise) == false)
                 {   // add enterprise (V1-GenericTrap)
-                    lTrapdataLine = new TrapData(lEnterprise, string.Empty, SnmpUtils.MapSnmpDataTyp(4));
+                    lTrapdataLine = new TrapData(lEnterprise, string.Empty, SnmpUtils.MapSnmpDataTyp((int)SnmpSource.GeneralAsn1.SnmpOctetString));
                     lTrapdata.Add(lTrapdataLine);
                 }
                 else

@@ -141,7 +141,7 @@ namespace Cysaren.ServerSentinel.OSLibrary.sensorcontrols
                 IList<Win32_LogicalDisk> diskList =
                     session.Query<Win32_LogicalDisk>()
                     .Select(x => x.Name)
-                    .Where(x => (int)x.DriveType == 3)
+                    .Where(x => (int)x.DriveType == (int)DriveType.Fixed)
                     .ToList();
 
                 // Collect the disk names
