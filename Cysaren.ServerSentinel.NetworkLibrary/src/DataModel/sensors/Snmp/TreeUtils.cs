@@ -16,7 +16,7 @@ namespace Cysaren.DataModel.Sensors.Snmp
             {
                 return 0;
             }
-            return (int)Math.Ceiling((double)((double)pValue / (double)pCount) * 100);
+            return (int)Math.Ceiling((double)pValue / (double)pCount * 100);
         }
 
         private static string GetNameOfManagementNode(string pOid, string pName)
