@@ -78,7 +78,7 @@ namespace Cysaren.ServerSentinel.OSLibrary.sensorcontrols
             if (disk == null)
                 return;
 
-            // a.) WmiDiskSensor'str
+            // a.) WmiDiskSensor's
             //    DiskType               --> enumComboBoxDriveType
             //    DiskName               --> comboBoxDiskName
             base.SuppressUiChangeEvents = true;
