@@ -631,7 +631,7 @@ namespace Cysaren.DataModel.TreeCreation
                 }
                 pCreator.InitTree(lData, lParentData);
 
-                if (System.Environment.TickCount - LastTickCount > 750d)
+                if (System.Environment.TickCount - LastTickCount > Cysaren.ServerSentinel.NetworkLibrary.Sensors.SnmpSensorConst.cDefaultReportInterval)
                 {
                     UpdateProgress(TreeUtils.CalculatePercent(lLoop, pList.Count), Resources.CreateTree);
                     LastTickCount = System.Environment.TickCount;
