@@ -407,21 +407,21 @@ namespace Cysaren.ServerSentinel.DatabaseMigration
                         {
                             foreach(SensorData item in dataEntries)
                             {
-                                IUseLaziness item2 = item as IUseLaziness;
+                                IUseLaziness lazyItem = item as IUseLaziness;
 
                                 if(pMigrateFromJoinToUnion == true)
                                 {
                                     item.CleanUp();
 
-                                    if(item2 != null)
-                                        targetSession.Save(dataType, item2.Downcast);
+                                    if(lazyItem != null)
+                                        targetSession.Save(dataType, lazyItem.Downcast);
                                     else
                                         targetSession.Save(dataType, item);
                                 }
                                 else
                                 {
-                                    if(item2 != null)
-                                        targetSession.Replicate(dataType, item2.Downcast, ReplicationMode.Exception);
+                                    if(lazyItem != null)
+                                        targetSession.Replicate(dataType, lazyItem.Downcast, ReplicationMode.Exception);
                                     else
                                         targetSession.Replicate(dataType, item, ReplicationMode.Exception);
                                 }

@@ -144,9 +144,9 @@ namespace Cysaren.ServerSentinel.DatabaseMigration.Forms
 
     private bool IsMigrationNeeded()
     {
-      var cnfgrtn = new ExtendedConfiguration();
-      cnfgrtn.Configure(m_SourceConfig.XmlTextReader);
-      var properties = cnfgrtn.DetermineConnectionProperties();
+      var configuration = new ExtendedConfiguration();
+      configuration.Configure(m_SourceConfig.XmlTextReader);
+      var properties = configuration.DetermineConnectionProperties();
       
       IConnectionProvider conn = ConnectionProviderFactory.NewConnectionProvider(properties);
 
@@ -206,11 +206,11 @@ namespace Cysaren.ServerSentinel.DatabaseMigration.Forms
 
     private void WriteMigrationResultToDatabase(bool pResult)
     {
-      var cnfgrtn = new ExtendedConfiguration();
-      cnfgrtn.Configure(m_SourceConfig.XmlTextReader);
-      var config = cnfgrtn.DetermineConnectionProperties();
+      var configuration = new ExtendedConfiguration();
+      configuration.Configure(m_SourceConfig.XmlTextReader);
+      var properties = configuration.DetermineConnectionProperties();
       
-      IConnectionProvider conn = ConnectionProviderFactory.NewConnectionProvider(config);
+      IConnectionProvider conn = ConnectionProviderFactory.NewConnectionProvider(properties);
 
       using (var dbcon = conn.GetConnection())
       {
