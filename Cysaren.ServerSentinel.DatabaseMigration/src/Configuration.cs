@@ -179,9 +179,9 @@ namespace Cysaren.ServerSentinel.DatabaseMigration
         /// Creates the in-memory NHibernate mappings from the connection configuration and the mapping files in a given folder
         /// </summary>
         /// <param name="pHibernateConfiguration">The pHibernateConfiguration.</param>
-        /// <param name="pXmlConfig">The pXmlConfig.</param>
+        /// <param name="pMappingsPath">The folder of the mapping files.</param>
         /// <returns>Configuration</returns>
-        private static ExtendedConfiguration RecreateSessionFactory(IConfigureNHibernate pHibernateConfiguration, string pXmlConfig)
+        private static ExtendedConfiguration RecreateSessionFactory(IConfigureNHibernate pHibernateConfiguration, string pMappingsPath)
         {
             ExtendedConfiguration vMappings = new ExtendedConfiguration();
             vMappings.Configure(pHibernateConfiguration.XmlTextReader);
@@ -202,7 +202,7 @@ namespace Cysaren.ServerSentinel.DatabaseMigration
             }
 
             // Add mapping files to configuration
-            string[] vFiles = Directory.GetFiles(pXmlConfig);
+            string[] vFiles = Directory.GetFiles(pMappingsPath);
             foreach (string vFile in vFiles)
                 vMappings.AddFile(vFile);
             return vMappings;
