@@ -23,7 +23,7 @@ namespace Cysaren.ServerSentinel.GUI
             SplashScreenHelper.Show();
             SplashScreenHelper.ApplyInformation(Resources.MainForm_InitializingUI);
 
-            WatchConfig.CreateInstance((string)null);
+            WatchConfig.CreateInstance(null);
             ConfiguredObjects.InstanceSetup(Dispatcher.CurrentDispatcher);
 
             MainForm mainForm = new MainForm();

@@ -407,7 +407,7 @@ namespace Cysaren.ServerSentinel.GUI.HelperForms
         {
             if (Action == null) return;
             buttonAssistant.Visible = (Action is IProvideAssistance);
-            buttonTestAction.Enabled = SentinelObjectAttribute.IsTestButtonEnabled(((object)Action).GetType())
+            buttonTestAction.Enabled = SentinelObjectAttribute.IsTestButtonEnabled(Action.GetType())
                                        && (Action.SettingsInvalid != SettingsStatus.Invalid)
                                        && (Action.SettingsInvalid != SettingsStatus.IncompleteWithoutInvalid);
         }
