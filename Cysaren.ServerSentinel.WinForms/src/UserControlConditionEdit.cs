@@ -26,7 +26,7 @@ namespace Cysaren.ServerSentinel.GUI
         /// <summary>
         /// Backing delegate of the PropertyChanged event.
         /// </summary>
-        private PropertyChangedEventHandler dg = null;
+        private PropertyChangedEventHandler m_PropertyChanged = null;
 
         private IContainer components;
         private RadioButton radioButtonWarnOnce;
@@ -125,13 +125,13 @@ namespace Cysaren.ServerSentinel.GUI
             {
                 for (;;)
                 {
-                    PropertyChangedEventHandler e = dg;
+                    PropertyChangedEventHandler lCurrent = m_PropertyChanged;
 
-                    PropertyChangedEventHandler s =
-                        (PropertyChangedEventHandler)Delegate.Combine(e, value);
+                    PropertyChangedEventHandler lCombined =
+                        (PropertyChangedEventHandler)Delegate.Combine(lCurrent, value);
 
                     if (System.Threading.Interlocked.CompareExchange(
-                        ref dg, s, e) == e)
+                        ref m_PropertyChanged, lCombined, lCurrent) == lCurrent)
                     {
                         break;
                     }
@@ -142,13 +142,13 @@ namespace Cysaren.ServerSentinel.GUI
             {
                 for (;;)
                 {
-                    PropertyChangedEventHandler e = dg;
+                    PropertyChangedEventHandler lCurrent = m_PropertyChanged;
 
-                    PropertyChangedEventHandler s =
-                        (PropertyChangedEventHandler)Delegate.Remove(e, value);
+                    PropertyChangedEventHandler lRemaining =
+                        (PropertyChangedEventHandler)Delegate.Remove(lCurrent, value);
 
                     if (System.Threading.Interlocked.CompareExchange(
-                        ref dg, s, e) == e)
+                        ref m_PropertyChanged, lRemaining, lCurrent) == lCurrent)
                     {
                         break;
                     }
@@ -158,11 +158,11 @@ namespace Cysaren.ServerSentinel.GUI
 
         private void OnPropertyChanged(string pPropertyName)
         {
-            PropertyChangedEventHandler e = dg;
+            PropertyChangedEventHandler lHandler = m_PropertyChanged;
 
-            if (e != null)
+            if (lHandler != null)
             {
-                e(this, new PropertyChangedEventArgs(pPropertyName));
+                lHandler(this, new PropertyChangedEventArgs(pPropertyName));
             }
         }
 
