@@ -76,22 +76,22 @@ namespace Cysaren.ServerSentinel.GUI.UserControls
 		{
 			if (pControl is BooleanComboBox)
 			{
-				var _w = pControl as BooleanComboBox;
-				_w.RemoteResource = pBooleanRemoteResources;
-				_w.SelectedEnumAsText = pNewValue;
+				var booleanComboBox = pControl as BooleanComboBox;
+				booleanComboBox.RemoteResource = pBooleanRemoteResources;
+				booleanComboBox.SelectedEnumAsText = pNewValue;
 			} else if (pControl is EnumComboBox)
 			{
-				var _w = pControl as EnumComboBox;
-				_w.RemoteResource = RemoteResourceHelper.RemoteResourceInstance;
-				_w.SelectedEnumAsText = pNewValue;
+				var enumComboBox = pControl as EnumComboBox;
+				enumComboBox.RemoteResource = RemoteResourceHelper.RemoteResourceInstance;
+				enumComboBox.SelectedEnumAsText = pNewValue;
 			} else if (pControl is DateTimeInput)
 			{
-				var _w = pControl as DateTimeInput;
-				_w.Text = pNewValue;
+				var dateTimeInput = pControl as DateTimeInput;
+				dateTimeInput.Text = pNewValue;
 			} else if (pControl is SizeFormattingInput)
 			{
-				var _w = pControl as SizeFormattingInput;
-				_w.Text = pNewValue;
+				var sizeFormattingInput = pControl as SizeFormattingInput;
+				sizeFormattingInput.Text = pNewValue;
 			} else if (pControl is DateTimePicker)
 			{
 				var dateTimePicker = pControl as DateTimePicker;
@@ -107,12 +107,12 @@ namespace Cysaren.ServerSentinel.GUI.UserControls
 							dateTimePicker.Value = DateTime.Today;
 						} else
 						{
-							var _d = new DateTime(dateTicks);
-							if (dateTimePicker.MinDate.CompareTo(_d) < 0)
+							var date = new DateTime(dateTicks);
+							if (dateTimePicker.MinDate.CompareTo(date) < 0)
 							{
-								if (dateTimePicker.MaxDate.CompareTo(_d) > 0)
+								if (dateTimePicker.MaxDate.CompareTo(date) > 0)
 								{
-									dateTimePicker.Value = _d;
+									dateTimePicker.Value = date;
 								}
 							}
 						}
@@ -123,15 +123,15 @@ namespace Cysaren.ServerSentinel.GUI.UserControls
 				}
 			} else if (pControl is NumberTextBox)
 			{
-				var _w = pControl as NumberTextBox;
-				_w.Text = pNewValue;
+				var numberTextBox = pControl as NumberTextBox;
+				numberTextBox.Text = pNewValue;
 			} else if (pControl is TextBox)
 			{
-				var _w = pControl as TextBox;
+				var textBox = pControl as TextBox;
 
 				if (pPropertyType != null)
 				{
-					_w.Text = pNewValue;
+					textBox.Text = pNewValue;
 				}
 			}
 		}
@@ -141,23 +141,23 @@ namespace Cysaren.ServerSentinel.GUI.UserControls
 			EventHandler pTypeControlValueChanged,
 			RemoteResource pRemoteResource, PropertyInfo pSelectedPropertyInfo, bool pFilterMode)
 		{
-			Type _t = pSelectedPropertyType;
+			Type _type = pSelectedPropertyType;
 
-			Control _nc = null;
+			Control _control = null;
 
 			if (pCondition != null)
 			{
 				if (pCondition.Operator == ConditionOperator.Like || pCondition.Operator == ConditionOperator.NotLike)
 				{
-					return _nc;
+					return _control;
 				}
 			}
 
-			if (_t.IsGenericType)
+			if (_type.IsGenericType)
 			{
-				if (_t.GetGenericTypeDefinition() == typeof (Nullable<>))
+				if (_type.GetGenericTypeDefinition() == typeof (Nullable<>))
 				{
-					_t = _t.GetGenericArguments()[0];
+					_type = _type.GetGenericArguments()[0];
 				}
 			}
 
@@ -168,62 +168,62 @@ namespace Cysaren.ServerSentinel.GUI.UserControls
 			{
 				TextBox _textBox = new TextBox();
 				_textBox.TextChanged += pTypeControlValueChanged;
-				_nc = _textBox;
-			} else if (typeof (Enum).IsAssignableFrom(_t))
+				_control = _textBox;
+			} else if (typeof (Enum).IsAssignableFrom(_type))
 			{
-				EnumComboBox _t_c = new EnumComboBox();
-				_t_c.DropDownStyle = ComboBoxStyle.DropDownList;
-				_t_c.EnumType = _t;
-				_t_c.RemoteResource = RemoteResourceHelper.RemoteResourceInstance;
-				_t_c.SelectedIndexChanged += pTypeControlValueChanged;
-				_nc = _t_c;
-			} else if (typeof (bool).IsAssignableFrom(_t))
+				EnumComboBox _enumComboBox = new EnumComboBox();
+				_enumComboBox.DropDownStyle = ComboBoxStyle.DropDownList;
+				_enumComboBox.EnumType = _type;
+				_enumComboBox.RemoteResource = RemoteResourceHelper.RemoteResourceInstance;
+				_enumComboBox.SelectedIndexChanged += pTypeControlValueChanged;
+				_control = _enumComboBox;
+			} else if (typeof (bool).IsAssignableFrom(_type))
 			{
-				BooleanComboBox _t_c = new BooleanComboBox();
-				_t_c.RemoteResource = pRemoteResource;
-				_t_c.SelectedIndexChanged += pTypeControlValueChanged;
-				_nc = _t_c;
-			} else if (typeof (DateTime).IsAssignableFrom(_t))
+				BooleanComboBox _booleanComboBox = new BooleanComboBox();
+				_booleanComboBox.RemoteResource = pRemoteResource;
+				_booleanComboBox.SelectedIndexChanged += pTypeControlValueChanged;
+				_control = _booleanComboBox;
+			} else if (typeof (DateTime).IsAssignableFrom(_type))
 			{
 				if (pFilterMode)
 				{
-					DateTimePicker _tc = new DateTimePicker();
-					_tc.Format = DateTimePickerFormat.Short;
-					_tc.ValueChanged += pTypeControlValueChanged;
-					_nc = _tc;
+					DateTimePicker _dateTimePicker = new DateTimePicker();
+					_dateTimePicker.Format = DateTimePickerFormat.Short;
+					_dateTimePicker.ValueChanged += pTypeControlValueChanged;
+					_control = _dateTimePicker;
 				} else
 				{
-					DateTimeInput _tc = new DateTimeInput();
-					_tc.ValueChanged += pTypeControlValueChanged;
-					_nc = _tc;
+					DateTimeInput _dateTimeInput = new DateTimeInput();
+					_dateTimeInput.ValueChanged += pTypeControlValueChanged;
+					_control = _dateTimeInput;
 				}
 			} else
 			{
-				_nc = NtuControlCondition.AddCustomControl(pSelectedPropertyInfo, pTypeControlValueChanged, pFilterMode);
+				_control = NtuControlCondition.AddCustomControl(pSelectedPropertyInfo, pTypeControlValueChanged, pFilterMode);
 
-				if (_nc != null)
+				if (_control != null)
 				{
-				} else if (_t.IsNumeric())
+				} else if (_type.IsNumeric())
 				{
-					NumberTextBox _ntb = new NumberTextBox();
-					_ntb.TextChanged += pTypeControlValueChanged;
-					if (_t.Equals(typeof (Int32)))
+					NumberTextBox _numberTextBox = new NumberTextBox();
+					_numberTextBox.TextChanged += pTypeControlValueChanged;
+					if (_type.Equals(typeof (Int32)))
 					{
-						_ntb.InputType = NumberInputTypes.Int;
-					} else if (_t.Equals(typeof (Int64)))
+						_numberTextBox.InputType = NumberInputTypes.Int;
+					} else if (_type.Equals(typeof (Int64)))
 					{
-						_ntb.InputType = NumberInputTypes.Int;
+						_numberTextBox.InputType = NumberInputTypes.Int;
 					}
-					_nc = _ntb;
+					_control = _numberTextBox;
 				} else
 				{
-					TextBox _t_c = new TextBox();
-					_t_c.TextChanged += pTypeControlValueChanged;
-					_nc = _t_c;
+					TextBox _textBox = new TextBox();
+					_textBox.TextChanged += pTypeControlValueChanged;
+					_control = _textBox;
 				}
 			}
 
-			return _nc;
+			return _control;
 		}
 	}
 }

@@ -285,19 +285,19 @@ namespace Cysaren.ServerSentinel.GUI.UserControls
 			if (this.FilterObject.Suppress)
 				return;
 			
-			Type p = this.SelectedPropertyType;
-			if (p == null)
+			Type propertyType = this.SelectedPropertyType;
+			if (propertyType == null)
 				return;
 			
-			if (typeof(string).IsAssignableFrom(p))
+			if (typeof(string).IsAssignableFrom(propertyType))
 				this.comboComparison.ConditionFilter = ConditionFilter.Text;
-			else if (typeof(DateTime).IsAssignableFrom(p))
+			else if (typeof(DateTime).IsAssignableFrom(propertyType))
 				this.comboComparison.ConditionFilter = ConditionFilter.DateTime;
-			else if (typeof(Enum).IsAssignableFrom(p))
+			else if (typeof(Enum).IsAssignableFrom(propertyType))
 				this.comboComparison.ConditionFilter = ConditionFilter.Enum;
-			else if (typeof(bool).IsAssignableFrom(p))
+			else if (typeof(bool).IsAssignableFrom(propertyType))
 				this.comboComparison.ConditionFilter = ConditionFilter.Enum;
-			else if (p.IsNumeric())
+			else if (propertyType.IsNumeric())
 				this.comboComparison.ConditionFilter = ConditionFilter.Numeric;
 			else
 				this.comboComparison.ConditionFilter = ConditionFilter.Default;
@@ -310,8 +310,8 @@ namespace Cysaren.ServerSentinel.GUI.UserControls
 		{	
 			UpdateFiltersOfComparisonComboBox();
 			
-			Type t = this.SelectedPropertyType;
-			if (t == null)
+			Type propertyType = this.SelectedPropertyType;
+			if (propertyType == null)
 				return;
 			
 			this.FilterObject.Suppress = true;
@@ -328,7 +328,7 @@ namespace Cysaren.ServerSentinel.GUI.UserControls
 			this.m_TypeControl.TabIndex = 4;
 			this.m_TypeControl.TabStop = true;
 			
-			this.FilterObject.ValueType = t;
+			this.FilterObject.ValueType = propertyType;
 			OnTypeControlValueChanged(null, null);
 			this.panelForValueControl.Controls.Add(this.m_TypeControl);
 			this.panelForValueControl.ResumeLayout(true);
@@ -365,9 +365,9 @@ namespace Cysaren.ServerSentinel.GUI.UserControls
             if (this.FilterObject == null)
                 return;
 
-            string s = ConditionGUIHelper.OnTypeControlValueChanged(this.m_TypeControl);
-            if (!string.IsNullOrEmpty(s))
-                this.FilterObject.Value = s;
+            string value = ConditionGUIHelper.OnTypeControlValueChanged(this.m_TypeControl);
+            if (!string.IsNullOrEmpty(value))
+                this.FilterObject.Value = value;
 
             if (this.SuppressUpdating)
                 return;
@@ -382,29 +382,29 @@ namespace Cysaren.ServerSentinel.GUI.UserControls
             
             if (this.m_TypeControl is EnumComboBox)
             {
-                EnumComboBox cb = this.m_TypeControl as EnumComboBox;
-                cb.SelectedEnum = pValue;
+                EnumComboBox enumComboBox = this.m_TypeControl as EnumComboBox;
+                enumComboBox.SelectedEnum = pValue;
                 return;
             }
 
             if (this.m_TypeControl is BooleanComboBox)
             {
-                BooleanComboBox cb = this.m_TypeControl as BooleanComboBox;
-                cb.TrueSelected = this.FilterObject.Value.ToString().Equals("True");
+                BooleanComboBox booleanComboBox = this.m_TypeControl as BooleanComboBox;
+                booleanComboBox.TrueSelected = this.FilterObject.Value.ToString().Equals("True");
                 return;
             }
 
             if (this.m_TypeControl is DateTimePicker)
             {
-                DateTimePicker cb = this.m_TypeControl as DateTimePicker;
-                cb.Value = DateTime.Parse(this.FilterObject.Value.ToString(), System.Globalization.CultureInfo.CurrentCulture);
+                DateTimePicker dateTimePicker = this.m_TypeControl as DateTimePicker;
+                dateTimePicker.Value = DateTime.Parse(this.FilterObject.Value.ToString(), System.Globalization.CultureInfo.CurrentCulture);
                 return;
             }
 
             if (this.m_TypeControl is TextBox)
             {
-                TextBox cb = this.m_TypeControl as TextBox;
-                cb.Text = this.FilterObject.Value;
+                TextBox textBox = this.m_TypeControl as TextBox;
+                textBox.Text = this.FilterObject.Value;
                 return;
             }
         }
@@ -429,9 +429,9 @@ namespace Cysaren.ServerSentinel.GUI.UserControls
             {
                 this.SuppressPropertyChanged = true;
 
-                string valueStr = this.typeComboBox.SelectedProperty;
-                if (valueStr != null)
-                    this.FilterObject.Property = valueStr;
+                string propertyName = this.typeComboBox.SelectedProperty;
+                if (propertyName != null)
+                    this.FilterObject.Property = propertyName;
 
                 this.SuppressPropertyChanged = false;
             }
