@@ -215,8 +215,8 @@ namespace Cysaren.ServerSentinel.GUI.components
                 case NotifyCollectionChangedAction.Add:
                     if (pArgs.NewItems.Count > 1)
                     {
-                        NODE ln = pArgs.NewItems[0] as NODE;
-                        if (ln != null)
+                        NODE lFirstNode = pArgs.NewItems[0] as NODE;
+                        if (lFirstNode != null)
                         {
                             try
                             {
@@ -270,17 +270,17 @@ namespace Cysaren.ServerSentinel.GUI.components
                 case NotifyCollectionChangedAction.Remove:
                     foreach (Object lOldItem in pArgs.OldItems)
                     {
-                        NODE l = lOldItem as NODE;
-                        if (l != null)
+                        NODE lOldNode = lOldItem as NODE;
+                        if (lOldNode != null)
                         {
-                            ItemRemove(l);
+                            ItemRemove(lOldNode);
                         }
                         else
                         {
-                            GROUP lg = lOldItem as GROUP;
-                            if (lg != null)
+                            GROUP lOldGroup = lOldItem as GROUP;
+                            if (lOldGroup != null)
                             {
-                                ItemRemove(lg);
+                                ItemRemove(lOldGroup);
                             }
                         }
                     }
@@ -291,17 +291,17 @@ namespace Cysaren.ServerSentinel.GUI.components
                 case NotifyCollectionChangedAction.Replace:
                     {
                         Object loldItem = pArgs.OldItems[0];
-                        NODE lo = loldItem as NODE;
-                        if (lo != null)
+                        NODE lNodeRemove = loldItem as NODE;
+                        if (lNodeRemove != null)
                         {
-                            ItemRemove(lo);
+                            ItemRemove(lNodeRemove);
                         }
                         else
                         {
-                            GROUP lgRm = loldItem as GROUP;
-                            if (lgRm != null)
+                            GROUP lGroupRemove = loldItem as GROUP;
+                            if (lGroupRemove != null)
                             {
-                                ItemRemove(lgRm);
+                                ItemRemove(lGroupRemove);
                             }
                         }
 
@@ -313,10 +313,10 @@ namespace Cysaren.ServerSentinel.GUI.components
                         }
                         else
                         {
-                            GROUP lgAdd = lNewItem as GROUP;
-                            if (lgAdd != null)
+                            GROUP lGroupAdd = lNewItem as GROUP;
+                            if (lGroupAdd != null)
                             {
-                                ItemAddGroup(lgAdd);
+                                ItemAddGroup(lGroupAdd);
                             }
                         }
 

@@ -589,11 +589,11 @@ namespace Cysaren.ServerSentinel.GUI.components
                     SensorGroup lGroup = pSensor.ParentGroup;
                     if ( lGroup != null ) 
                     {
-                        foreach ( SensorGroup lTh in pListView.GroupList )
+                        foreach ( SensorGroup lListGroup in pListView.GroupList )
                         {
-                            if ( lTh.Id == lGroup.Id )
+                            if ( lListGroup.Id == lGroup.Id )
                             {
-                                lGroup = lTh;
+                                lGroup = lListGroup;
                                 break;
                             }
                         }
@@ -774,12 +774,12 @@ namespace Cysaren.ServerSentinel.GUI.components
 								using ( ITransaction lTransaction = lSession.BeginTransaction( IsolationLevel.ReadCommitted ) )
 								{
 									IQueryable<Condition>   lCondQuery = lSession.Query<Condition>().Where( cond => cond.Id == lCondNew.Id );
-									List<Condition> q = lCondQuery.ToList<Condition>();									
-									if ( q != null )
+									List<Condition> lConditions = lCondQuery.ToList<Condition>();									
+									if ( lConditions != null )
 									{
-										if ( q.Count > 0 )
+										if ( lConditions.Count > 0 )
 										{
-											lConditionDatabase = q[ 0 ];
+											lConditionDatabase = lConditions[ 0 ];
 										}
 									}
 								}
@@ -871,10 +871,10 @@ namespace Cysaren.ServerSentinel.GUI.components
 								using ( ITransaction lTransaction = lSession.BeginTransaction( IsolationLevel.ReadCommitted ) )
 								{
 									IQueryable<Condition> lCondQuery = lSession.Query<Condition>().Where( cond => cond.Id == lRemovableCondition.Id );
-									List<Condition> q = lCondQuery.ToList<Condition>();
-									if ( q != null && q.Count > 0 )
+									List<Condition> lConditions = lCondQuery.ToList<Condition>();
+									if ( lConditions != null && lConditions.Count > 0 )
 									{
-										DatabaseOperationDeleteCondition lOp = new DatabaseOperationDeleteCondition( q[ 0 ] );
+										DatabaseOperationDeleteCondition lOp = new DatabaseOperationDeleteCondition( lConditions[ 0 ] );
 										lOp.PerformOperation( lSession );
 									}
 								}
