@@ -322,32 +322,32 @@ namespace Cysaren.ServerSentinel.GUI.Controls.ChartView
         {
             try
             {
-                TypeConverterAttribute tca = ReflectionUtils.GetAttribute<TypeConverterAttribute>(pProperty, true);
-                if (tca != null)
+                TypeConverterAttribute converterAttribute = ReflectionUtils.GetAttribute<TypeConverterAttribute>(pProperty, true);
+                if (converterAttribute != null)
                 {
-                    BaseFormattedTypeConverter bftc = Activator.CreateInstance(Type.GetType(tca.ConverterTypeName)) as BaseFormattedTypeConverter;
-                    if (bftc != null && VisibilityAttribute.CheckForVisibility(pProperty, Visibility.Chart))
+                    BaseFormattedTypeConverter converter = Activator.CreateInstance(Type.GetType(converterAttribute.ConverterTypeName)) as BaseFormattedTypeConverter;
+                    if (converter != null && VisibilityAttribute.CheckForVisibility(pProperty, Visibility.Chart))
                     {
                         if (pOnlyValue)
                         {
                             if (pUnitIndex == -1)
                             {
-                                return bftc.FormatObject(pObject);
+                                return converter.FormatObject(pObject);
                             }
                             else
                             {
-                                return bftc.FormatObject(pObject, pUnitIndex);
+                                return converter.FormatObject(pObject, pUnitIndex);
                             }
                         }
                         else
                         {
                             if (pUnitIndex == -1)
                             {
-                                return bftc.FormatObject(pProperty.GetValue(pObject, null));
+                                return converter.FormatObject(pProperty.GetValue(pObject, null));
                             }
                             else
                             {
-                                return bftc.FormatObject(pProperty.GetValue(pObject, null), pUnitIndex);
+                                return converter.FormatObject(pProperty.GetValue(pObject, null), pUnitIndex);
                             }
                         }
                     }

@@ -320,42 +320,42 @@ namespace Cysaren.ServerSentinel.GUI.Controls.ChartView
             lConditionPerfom |= lWarningRectList.Count + lErrorRectList.Count > 0;
 
             // Обновим значения таблицы.
-            foreach (RectangleRegionTool lTemp in lWarningRectList)
+            foreach (RectangleRegionTool lWarningRect in lWarningRectList)
             {
-                lTemp.Brush = BrushWarnings;
-                lTemp.DrawBehindSeries = true;
-                lTemp.Pen.Color = System.Drawing.Color.Transparent;
+                lWarningRect.Brush = BrushWarnings;
+                lWarningRect.DrawBehindSeries = true;
+                lWarningRect.Pen.Color = System.Drawing.Color.Transparent;
 
-                m_Chart.Chart.Tools.Add(lTemp);
+                m_Chart.Chart.Tools.Add(lWarningRect);
             }
 
-            foreach (RectangleRegionTool lTemp in lErrorRectList)
+            foreach (RectangleRegionTool lErrorRect in lErrorRectList)
             {
-                lTemp.Brush = BrushErrors;
-                lTemp.DrawBehindSeries = true;
-                lTemp.Pen.Color = System.Drawing.Color.Transparent;
+                lErrorRect.Brush = BrushErrors;
+                lErrorRect.DrawBehindSeries = true;
+                lErrorRect.Pen.Color = System.Drawing.Color.Transparent;
 
-                m_Chart.Chart.Tools.Add(lTemp);
+                m_Chart.Chart.Tools.Add(lErrorRect);
             }
 
             lConditionPerfom |= lSaturdayRectList.Count + lSundayRectList.Count > 0;
 
-            foreach (DescriptionRegionTool lTemp in lSaturdayRectList)
+            foreach (DescriptionRegionTool lSaturdayRect in lSaturdayRectList)
             {
-                lTemp.Brush = BrushWeekday[6];
-                lTemp.DrawBehindSeries = true;
-                lTemp.Pen.Color = System.Drawing.Color.Transparent;
+                lSaturdayRect.Brush = BrushWeekday[6];
+                lSaturdayRect.DrawBehindSeries = true;
+                lSaturdayRect.Pen.Color = System.Drawing.Color.Transparent;
 
-                m_Chart.Chart.Tools.Add(lTemp);
+                m_Chart.Chart.Tools.Add(lSaturdayRect);
             }
 
-            foreach (DescriptionRegionTool lTemp in lSundayRectList)
+            foreach (DescriptionRegionTool lSundayRect in lSundayRectList)
             {
-                lTemp.Brush = BrushWeekday[0];
-                lTemp.DrawBehindSeries = true;
-                lTemp.Pen.Color = System.Drawing.Color.Transparent;
+                lSundayRect.Brush = BrushWeekday[0];
+                lSundayRect.DrawBehindSeries = true;
+                lSundayRect.Pen.Color = System.Drawing.Color.Transparent;
 
-                m_Chart.Chart.Tools.Add(lTemp);
+                m_Chart.Chart.Tools.Add(lSundayRect);
             }
 
             if (lConditionPerfom)

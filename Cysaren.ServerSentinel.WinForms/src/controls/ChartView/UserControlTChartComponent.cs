@@ -541,25 +541,25 @@ namespace Cysaren.ServerSentinel.GUI.Controls.ChartView
         {
             string filename;
             Sensor sensorFilter = ConfiguredObjects.Instance.SensorDataFilter;
-            using (SaveFileDialog s = new SaveFileDialog())
+            using (SaveFileDialog saveDialog = new SaveFileDialog())
             {
-                s.AddExtension = true;
-                List<string> l = new List<string>();
-                l.Add(Resources.FileFilter_PNG);
-                l.Add(Resources.FileFilter_Bitmap);
-                l.Add(Resources.FileFilter_EPS);
-                l.Add(Resources.FileFilter_GIF);
-                l.Add(Resources.FileFilter_JPG);
-                l.Add(Resources.FileFilter_PDF);
-                l.Add(Resources.FileFilter_SVG);
-                l.Add(Resources.FileFilter_TIF);
-                s.Filter = l.OrderBy(x => x).ToString("|");
-                s.Title = Resources.SaveFileFormatsImageTitleText;
+                saveDialog.AddExtension = true;
+                List<string> filters = new List<string>();
+                filters.Add(Resources.FileFilter_PNG);
+                filters.Add(Resources.FileFilter_Bitmap);
+                filters.Add(Resources.FileFilter_EPS);
+                filters.Add(Resources.FileFilter_GIF);
+                filters.Add(Resources.FileFilter_JPG);
+                filters.Add(Resources.FileFilter_PDF);
+                filters.Add(Resources.FileFilter_SVG);
+                filters.Add(Resources.FileFilter_TIF);
+                saveDialog.Filter = filters.OrderBy(x => x).ToString("|");
+                saveDialog.Title = Resources.SaveFileFormatsImageTitleText;
                 filename = string.Format(CultureInfo.CurrentCulture, Resources.SaveFileFormatsImageFilenameTemplate, sensorFilter.Name, sensorFilter.Description);
-                s.FileName = filename.CleanFileName('_');
-                if (s.ShowDialog() != DialogResult.OK)
+                saveDialog.FileName = filename.CleanFileName('_');
+                if (saveDialog.ShowDialog() != DialogResult.OK)
                     return;
-                filename = s.FileName;
+                filename = saveDialog.FileName;
             }
             string ext = Path.GetExtension(filename);
             var format = ExportFormats.png;
