@@ -146,15 +146,15 @@ namespace Cysaren.ServerSentinel.GUI.UserControls
                     var attrib = AutomaticFormattedSizeAttribute.FindListViewCodeGenerationAttribute(prop);
                     if(attrib != null)
                     {
-                        var att = Datatype.GetProperty(attrib.SizeProperty);
-                        if(att != null)
+                        var sizeProperty = Datatype.GetProperty(attrib.SizeProperty);
+                        if(sizeProperty != null)
                         {
-                            ConditionToEdit.PropertyName = att.Name;
+                            ConditionToEdit.PropertyName = sizeProperty.Name;
 
-                            var d = double.Parse(ConditionToEdit.Value, CultureInfo.InvariantCulture);
+                            var storedValue = double.Parse(ConditionToEdit.Value, CultureInfo.InvariantCulture);
                             var multiplier = attrib.Multiplier;
-                            var m = d * multiplier;
-                            ConditionToEdit.Value = m.ToString(System.Globalization.CultureInfo.CurrentCulture);
+                            var scaledValue = storedValue * multiplier;
+                            ConditionToEdit.Value = scaledValue.ToString(System.Globalization.CultureInfo.CurrentCulture);
 
                             using(var session = WatchConfig.Instance.SessionFactory.OpenSession()) {
                                 using(var transaction = session.BeginTransaction()) {
@@ -271,8 +271,8 @@ namespace Cysaren.ServerSentinel.GUI.UserControls
             ActionControlList.Clear();
             foreach(Cysaren.ServerSentinel.Core.Actions.Action action in pList)
             {
-                var i = AddNewActionControl();
-                i.SelectedAction = action;
+                var actionControl = AddNewActionControl();
+                actionControl.SelectedAction = action;
             }
 
             if(ActionControlList != null)
