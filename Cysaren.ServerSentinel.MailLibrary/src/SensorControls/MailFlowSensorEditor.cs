@@ -86,8 +86,8 @@ namespace Cysaren.ServerSentinel.MailLibrary.SensorControls
             this.comboBoxSMTPServer.Text = vMailFlowSensor.SmtpHost;
             this.numericUpDownSMTPPort.Value = vMailFlowSensor.SmtpPort;
             this.checkBoxSMTPUseAuthentication.Checked = !string.IsNullOrEmpty(vMailFlowSensor.SmtpUsername);
-            bool flag = (this.textBoxSMTPUsername.Enabled = this.checkBoxSMTPUseAuthentication.Checked);
-            this.textBoxSMTPPassword.Enabled = flag;
+            bool useAuthentication = (this.textBoxSMTPUsername.Enabled = this.checkBoxSMTPUseAuthentication.Checked);
+            this.textBoxSMTPPassword.Enabled = useAuthentication;
             this.textBoxSMTPEmail.Text = vMailFlowSensor.SenderEmailAddress;
             this.textBoxSMTPUsername.Text = vMailFlowSensor.SmtpUsername;
             this.textBoxSMTPPassword.Text = vMailFlowSensor.SmtpPasswordPlain;
@@ -127,10 +127,10 @@ namespace Cysaren.ServerSentinel.MailLibrary.SensorControls
                 }
                 if (pSender == this.checkBoxSMTPUseAuthentication)
                 {
-                    bool flag = (this.textBoxSMTPUsername.Enabled = this.checkBoxSMTPUseAuthentication.Checked);
-                    this.textBoxSMTPPassword.Enabled = flag;
-                    vMailFlowSensor.SmtpUsername = flag ? this.textBoxSMTPUsername.Text : string.Empty;
-                    vMailFlowSensor.SmtpPasswordPlain = flag ? this.textBoxSMTPPassword.Text : string.Empty;
+                    bool useAuthentication = (this.textBoxSMTPUsername.Enabled = this.checkBoxSMTPUseAuthentication.Checked);
+                    this.textBoxSMTPPassword.Enabled = useAuthentication;
+                    vMailFlowSensor.SmtpUsername = useAuthentication ? this.textBoxSMTPUsername.Text : string.Empty;
+                    vMailFlowSensor.SmtpPasswordPlain = useAuthentication ? this.textBoxSMTPPassword.Text : string.Empty;
                 }
                 if (pSender == this.textBoxSMTPUsername)
                 {

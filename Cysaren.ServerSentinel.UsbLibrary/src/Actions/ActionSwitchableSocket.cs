@@ -118,12 +118,12 @@ namespace Cysaren.ServerSentinel.UsbLibrary.Actions {
         [Description("Migrates the database schema to the most current version")]
         public static void MigrateSchema(IConfigureNHibernate pIConfigureNHibernate, NHibernate.ISession pSession) {
             pIConfigureNHibernate.CreateIfNotExists(pSession, "SerialNumber", "ActionSwitchableSocket", new NHibernate.SqlTypes.SqlType(System.Data.DbType.Int32));
-            var v = pIConfigureNHibernate.CreateIfNotExists(pSession, "State", "ActionSwitchableSocket", new NHibernate.SqlTypes.SqlType(System.Data.DbType.Int32));
-            if (v == false)
+            var vStateColumnCreated = pIConfigureNHibernate.CreateIfNotExists(pSession, "State", "ActionSwitchableSocket", new NHibernate.SqlTypes.SqlType(System.Data.DbType.Int32));
+            if (vStateColumnCreated == false)
                 return;
-            var v1 = pIConfigureNHibernate.GetAllInstances<ActionSwitchableSocket>(pSession);
-            foreach (var v2 in v1)
-                v2.MigrateState(pSession);
+            var vActions = pIConfigureNHibernate.GetAllInstances<ActionSwitchableSocket>(pSession);
+            foreach (var vAction in vActions)
+                vAction.MigrateState(pSession);
         }
         public virtual DialogResult ShowAssistant(IWin32Window pOwner) {
             using (Cysaren.ServerSentinel.UsbLibrary.ActionControls.AssistanceFormSwitchableSocket frm = new Cysaren.ServerSentinel.UsbLibrary.ActionControls.AssistanceFormSwitchableSocket()) {

@@ -201,21 +201,21 @@ namespace Cysaren.DataModel.VDS
                 }
       
                 IntPtr pAddress = IntPtr.Zero;
-                int pEnumLunPlex;
+                int numberOfExtents;
                 try
                 {
-                    LunPlex.QueryExtents(out pAddress, out pEnumLunPlex);
+                    LunPlex.QueryExtents(out pAddress, out numberOfExtents);
                 }
                 catch (COMException)
                 {
-                    pEnumLunPlex = 0;
+                    numberOfExtents = 0;
                 }
             
                 try
                 {
                     IntPtr newPtr = pAddress;
 
-                    for (int i = 0; i < pEnumLunPlex; i++)
+                    for (int i = 0; i < numberOfExtents; i++)
                     {
                         DriveExtent extent = (DriveExtent)Marshal.PtrToStructure(newPtr, typeof(DriveExtent));
                         m_Extents.Add(extent);

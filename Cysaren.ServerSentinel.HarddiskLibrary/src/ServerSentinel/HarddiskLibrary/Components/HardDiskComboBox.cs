@@ -62,10 +62,10 @@ namespace Cysaren.ServerSentinel.HarddiskLibrary.Components
                     if(host.StartsWith("\\\\", StringComparison.OrdinalIgnoreCase))
                         host = host.Substring(2);
                     var session = new WmiSession(host, WMIObject.Username, WMIObject.PasswordPlain, WMIObject.Domain);
-                    IList<Win32_DiskDrive> diskDrive =
+                    IList<Win32_DiskDrive> diskDrives =
                         session.Query<Win32_DiskDrive>().Select(x => x.Caption, x => x.DeviceID, x => x.PNPDeviceID).Where(
                             x => x.InterfaceType == "IDE" || x.InterfaceType == "SCSI").ToList();
-                    foreach(Win32_DiskDrive drive in diskDrive)
+                    foreach(Win32_DiskDrive drive in diskDrives)
                     {
                         var hi = new HardDiskInfo();
                         hi.Caption = drive.Caption;
@@ -73,9 +73,9 @@ namespace Cysaren.ServerSentinel.HarddiskLibrary.Components
                         hi.InstanceName = drive.PNPDeviceID;
 
                         HardDiskInfo diskInfo1 = hi;
-                        IList<Win32_DiskPartition> list = session.AssociatorsOf(drive).WithResultClass<Win32_DiskPartition>().
+                        IList<Win32_DiskPartition> partitions = session.AssociatorsOf(drive).WithResultClass<Win32_DiskPartition>().
                             ToList();
-                        foreach(Win32_DiskPartition partition in list)
+                        foreach(Win32_DiskPartition partition in partitions)
                         {
                             Win32_LogicalDisk win32LogicalDisk =
                                 session.AssociatorsOf(partition).WithResultClass<Win32_LogicalDisk>().FirstOrDefault();

@@ -261,9 +261,9 @@ namespace Cysaren.ServerSentinel.HarddiskLibrary.Sensors
 		public virtual bool IsObjectObserved(VDSSensor_Observable observable)
 		{
 			bool result = false;
-			foreach (VDSSensor_Observable i in ObservedObjects)
+			foreach (VDSSensor_Observable observed in ObservedObjects)
 			{
-				if(observable.Equals(i))
+				if(observable.Equals(observed))
 					return true ;
 			}
 			return result;
