@@ -190,8 +190,7 @@ namespace Cysaren.DataModel.VDS
                     return null;
                 }
                 {
-                    DiskNode diskNode = new DiskNode(unknownPack as IDisk);
-                    return diskNode;
+                    return new DiskNode(unknownPack as IDisk);
                 }
             }
         }

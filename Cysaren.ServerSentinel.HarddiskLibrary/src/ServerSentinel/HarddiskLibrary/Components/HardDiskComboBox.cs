@@ -67,12 +67,11 @@ namespace Cysaren.ServerSentinel.HarddiskLibrary.Components
                             x => x.InterfaceType == "IDE" || x.InterfaceType == "SCSI").ToList();
                     foreach(Win32_DiskDrive drive in diskDrives)
                     {
-                        var hi = new HardDiskInfo();
-                        hi.Caption = drive.Caption;
-                        hi.DeviceID = drive.DeviceID;
-                        hi.InstanceName = drive.PNPDeviceID;
+                        var diskInfo = new HardDiskInfo();
+                        diskInfo.Caption = drive.Caption;
+                        diskInfo.DeviceID = drive.DeviceID;
+                        diskInfo.InstanceName = drive.PNPDeviceID;
 
-                        HardDiskInfo diskInfo1 = hi;
                         IList<Win32_DiskPartition> partitions = session.AssociatorsOf(drive).WithResultClass<Win32_DiskPartition>().
                             ToList();
                         foreach(Win32_DiskPartition partition in partitions)
@@ -80,10 +79,10 @@ namespace Cysaren.ServerSentinel.HarddiskLibrary.Components
                             Win32_LogicalDisk win32LogicalDisk =
                                 session.AssociatorsOf(partition).WithResultClass<Win32_LogicalDisk>().FirstOrDefault();
                             if (win32LogicalDisk != null)
-                                diskInfo1.LogicalDrives.Add(win32LogicalDisk.DeviceID);
+                                diskInfo.LogicalDrives.Add(win32LogicalDisk.DeviceID);
                         }
 
-                        m_DiskList.Add(diskInfo1);
+                        m_DiskList.Add(diskInfo);
                     }
 
                     Items.AddRange(m_DiskList.ToArray());

@@ -55,8 +55,7 @@ namespace Cysaren.ServerSentinel.HarddiskLibrary.VDS
         {
             VDSHelper lHelper = new VDSHelper(Host);
 
-            VDSCheckResult lResult = lHelper.CheckObservedObjects(observables);
-            return lResult;
+            return lHelper.CheckObservedObjects(observables);
         }
 
         #endregion
