@@ -111,7 +111,7 @@ namespace Cysaren.ServerSentinel.MailLibrary.SensorControls
 			this.numericUpDownRemotePort.Value = smtpSensor.RemotePort;
 			this.checkBoxUseAuthentication.Checked = smtpSensor.UseAuthentication;
 			this.textBoxRegisteredDnsHost.Text = smtpSensor.RegisteredDnsHostname;
-			this.enumComboBoxSslMode.SelectedEnum = (object) smtpSensor.SslMode;
+			this.enumComboBoxSslMode.SelectedEnum = smtpSensor.SslMode;
 
 			// The username and password fields can be edited only while authentication is on.
 			this.textBoxPassword.Enabled = this.textBoxUsername.Enabled = smtpSensor.UseAuthentication;

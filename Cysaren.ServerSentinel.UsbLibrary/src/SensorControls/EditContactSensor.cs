@@ -80,7 +80,7 @@ namespace Cysaren.ServerSentinel.UsbLibrary.SensorControls
 					{
 						enumComboBoxPort.Enabled = true;
 						enumComboBoxAggregationMode.Enabled = true;
-						sensor.AggregationMode = (AggregationMode)(object)enumComboBoxAggregationMode.SelectedEnum;
+						sensor.AggregationMode = (AggregationMode)enumComboBoxAggregationMode.SelectedEnum;
 						if (sensor.AggregationMode != default(AggregationMode))
 							enumComboBoxPort.Enabled = false;
 						else
@@ -118,7 +118,7 @@ namespace Cysaren.ServerSentinel.UsbLibrary.SensorControls
 
 			enumComboBoxPort.Enabled = true;
 			enumComboBoxAggregationMode.Enabled = true;
-			sensor.AggregationMode = (AggregationMode)(object)enumComboBoxAggregationMode.SelectedEnum;
+			sensor.AggregationMode = (AggregationMode)enumComboBoxAggregationMode.SelectedEnum;
 			if (sensor.AggregationMode != default(AggregationMode))
 				enumComboBoxPort.Enabled = false;
 			else

@@ -144,8 +144,8 @@ namespace Cysaren.DataModel.VDS{
 
         protected VDSSensor_Observable(SerializationInfo pInfo, StreamingContext pContext)
         {
-            this.m_FriendlyName = (string)pInfo.GetString("FriendlyName");
-            this.m_Identification = (string)pInfo.GetString("Identification");
+            this.m_FriendlyName = pInfo.GetString("FriendlyName");
+            this.m_Identification = pInfo.GetString("Identification");
             this.m_Guid = (System.Guid)pInfo.GetValue("Guid", typeof(System.Guid));
             this.m_ParentObservable = (VDSSensor_Observable)pInfo.GetValue("ParentObservable", typeof(VDSSensor_Observable));
             this.m_Type = (ObjectType)pInfo.GetValue("Type", typeof(ObjectType));
