@@ -148,17 +148,17 @@ namespace Cysaren.DataModel.VDS
                     return m_Type;
                 DiskProperties diskPackProps;
                 diskPack.GetProperties(out diskPackProps);
-                if (2 == diskPackProps.DeviceType)
+                if ((uint)DeviceType.CdRom == diskPackProps.DeviceType)
                 {
                     m_Type = VolumeType.Cdrom;
                     return m_Type;
                 }
-                if (51 == diskPackProps.DeviceType)
+                if ((uint)DeviceType.Dvd == diskPackProps.DeviceType)
                 {
                     m_Type = VolumeType.Dvdrom;
                     return m_Type;
                 }
-                if (12 == diskPackProps.MediaType)
+                if ((uint)MediaType.FixedMedia == diskPackProps.MediaType)
                 {
                     m_Type = VolumeType.Partition;
                     return m_Type;
@@ -303,7 +303,7 @@ namespace Cysaren.DataModel.VDS
                     {
                         return false;
                     }
-                    if (1 == ((int)properties.Flags & 1))
+                    if (ProviderFlags.Dynamic == (properties.Flags & ProviderFlags.Dynamic))
                         return true;
                 }
 

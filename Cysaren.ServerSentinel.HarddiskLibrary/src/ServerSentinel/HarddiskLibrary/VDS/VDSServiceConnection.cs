@@ -544,15 +544,15 @@ namespace Cysaren.ServerSentinel.HarddiskLibrary.VDS
             foreach (DiskNode disk in pack.Disks)
             {
                 DiskProperties diskProps = disk.Properties;
-                if (diskProps.DeviceType == 34u)
+                if (diskProps.DeviceType == (uint)DeviceType.Unknown)
                 {
                     continue;
                 }
-                if (diskProps.DeviceType == 2u)
+                if (diskProps.DeviceType == (uint)DeviceType.CdRom)
                 {
                     continue;
                 }
-                if (diskProps.DeviceType == 51u)
+                if (diskProps.DeviceType == (uint)DeviceType.Dvd)
                 {
                     continue;
                 }
