@@ -228,9 +228,9 @@ namespace Cysaren.ServerSentinel.MailLibrary.Sensors
 
                     // grab the requested information
                     // e.g. INBOX/Test
-                    var owStatus = imapClient.FolderStatus(ImapFolder)[0]; // we know, that there is only one result
-                    data.FolderMessages = owStatus.MessagesCount;
-                    data.MessagesCountUnseen = owStatus.UnseenCount;
+                    var folderStatus = imapClient.FolderStatus(ImapFolder)[0]; // we know, that there is only one result
+                    data.FolderMessages = folderStatus.MessagesCount;
+                    data.MessagesCountUnseen = folderStatus.UnseenCount;
 
                     if (data.FolderMessages > 0)
                     {

@@ -301,10 +301,10 @@ namespace Cysaren.ServerSentinel.UsbLibrary.Cleware
 			// BitConverter uses machine byte order, so on little-endian Windows the first two
 			// bytes are the low 16 bits. The BitArray then holds 16 states with bit 0 at index 0.
 			// Example: value 0x0005 gives bytes 05 00, so indexes 0 and 2 are true.
-			Byte[] values1 = BitConverter.GetBytes(value);
+			Byte[] valueBytes = BitConverter.GetBytes(value);
 			Byte[] values = new Byte[2];
-			values[0] = values1[0];
-			values[1] = values1[1];
+			values[0] = valueBytes[0];
+			values[1] = valueBytes[1];
 			return new BitArray(values);
 		}
 

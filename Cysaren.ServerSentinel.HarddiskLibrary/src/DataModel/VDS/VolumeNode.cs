@@ -221,10 +221,10 @@ namespace Cysaren.DataModel.VDS
                 if (null == vdsObjEnum)
                     return m_Extents;
 
-                Object object1;
+                Object plexObject;
                 uint dummy;
-                vdsObjEnum.Next(1, out object1, out dummy);
-                IVolumePlex plex = object1 as IVolumePlex;
+                vdsObjEnum.Next(1, out plexObject, out dummy);
+                IVolumePlex plex = plexObject as IVolumePlex;
                 if (plex == null)
                     return m_Extents;
 
@@ -240,14 +240,14 @@ namespace Cysaren.DataModel.VDS
                     {
                         numberOfExtents = 0;
                     }
-                    IntPtr ptr2 = ptr;
+                    IntPtr extentPtr = ptr;
                     for (Int32 i = 0; i < numberOfExtents; i++)
                     {
-                        DiskExtent memberExtent = (DiskExtent)Marshal.PtrToStructure(ptr2, typeof(DiskExtent));
+                        DiskExtent memberExtent = (DiskExtent)Marshal.PtrToStructure(extentPtr, typeof(DiskExtent));
                         m_Extents.Add(memberExtent);
 
-                        Marshal.DestroyStructure(ptr2, typeof(DiskExtent));
-                        ptr2 = Utils.IntPtrAddOffset(ptr2, (uint)Marshal.SizeOf(typeof(DiskExtent)));
+                        Marshal.DestroyStructure(extentPtr, typeof(DiskExtent));
+                        extentPtr = Utils.IntPtrAddOffset(extentPtr, (uint)Marshal.SizeOf(typeof(DiskExtent)));
                     }
                 }
                 finally
