@@ -238,11 +238,10 @@ namespace Cysaren.ServerSentinel.MiscLibrary.Sensors
 
     private void AnalyzeMessage(xAPMessage pMessage)
     {
-      var lMessage = pMessage;
-      if (lMessage == null)
+      if (pMessage == null)
         return;
 
-      var lFilter = lMessage.Header.Source.VendorDeviceInstance;
+      var lFilter = pMessage.Header.Source.VendorDeviceInstance;
       AddToFilterCache(lFilter);
     }
   // ReSharper restore InconsistentNaming
