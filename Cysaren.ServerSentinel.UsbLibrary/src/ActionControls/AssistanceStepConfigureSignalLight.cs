@@ -15,13 +15,13 @@ namespace Cysaren.ServerSentinel.UsbLibrary.ActionControls {
             }
             set {
                 base.EditObject = value;
-                var v = value as ActionSignalLight;
-                if (v == null) {
+                var vAction = value as ActionSignalLight;
+                if (vAction == null) {
                     return;
                 }
-                comboBoxClewareDevices.SelectSensorBySerial(v.SerialNumber);
+                comboBoxClewareDevices.SelectSensorBySerial(vAction.SerialNumber);
                 foreach (LocalizableComboBoxItem item in comboBoxStatus.Items)
-                    if (ParseStatus(item.Name) == v.SetStatus) { comboBoxStatus.SelectedItem = item; break; }
+                    if (ParseStatus(item.Name) == vAction.SetStatus) { comboBoxStatus.SelectedItem = item; break; }
             }
         }
         public AssistanceStepConfigureSignalLight() {
@@ -54,14 +54,14 @@ namespace Cysaren.ServerSentinel.UsbLibrary.ActionControls {
         }
         public override void ApplySettings(object pEditObject) {
             base.ApplySettings(pEditObject);
-            ActionSignalLight v = pEditObject as ActionSignalLight;
-            if (v == null) return;
+            ActionSignalLight vAction = pEditObject as ActionSignalLight;
+            if (vAction == null) return;
             if (comboBoxClewareDevices.SelectedDevice != null)
-                v.SerialNumber = comboBoxClewareDevices.SelectedDevice.SerialNumber;
+                vAction.SerialNumber = comboBoxClewareDevices.SelectedDevice.SerialNumber;
             if (comboBoxStatus.SelectedItem != null) {
                 LocalizableComboBoxItem selectedStatus = comboBoxStatus.SelectedItem as LocalizableComboBoxItem;
                 if (selectedStatus != null)
-                    v.SetStatus = ParseStatus(selectedStatus.Name);
+                    vAction.SetStatus = ParseStatus(selectedStatus.Name);
             }
         }
         // An item's name is the light's enum name (dot separated) followed by its text.

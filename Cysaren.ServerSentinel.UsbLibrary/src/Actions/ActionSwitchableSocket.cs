@@ -84,7 +84,7 @@ namespace Cysaren.ServerSentinel.UsbLibrary.Actions {
         }
         public override ActionResult Execute(Sensor pSensor, Condition pCondition) {
             base.Execute(pSensor, pCondition);
-            ActionResult v = null;
+            ActionResult vResult = null;
             try {
                 switch (AdvancedState) {
                     case SwitchPowerOperations.On:
@@ -102,9 +102,9 @@ namespace Cysaren.ServerSentinel.UsbLibrary.Actions {
                         break;
                 }
             } catch (ClewareException e) {
-                v = ActionResult.Failed(e.Message, e);
+                vResult = ActionResult.Failed(e.Message, e);
             }
-            return v ?? ActionResult.Successful();
+            return vResult ?? ActionResult.Successful();
         }
         public virtual void MigrateState(NHibernate.ISession pSession) {
             if (State) {
@@ -112,8 +112,8 @@ namespace Cysaren.ServerSentinel.UsbLibrary.Actions {
             } else {
                 AdvancedState = SwitchPowerOperations.Off;
             }
-            DatabaseOperationSaveAction v = new DatabaseOperationSaveAction(this);
-            v.PerformOperation(pSession);
+            DatabaseOperationSaveAction vOperation = new DatabaseOperationSaveAction(this);
+            vOperation.PerformOperation(pSession);
         }
         [Description("Migrates the database schema to the most current version")]
         public static void MigrateSchema(IConfigureNHibernate pIConfigureNHibernate, NHibernate.ISession pSession) {
