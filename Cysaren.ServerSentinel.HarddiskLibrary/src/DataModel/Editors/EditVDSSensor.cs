@@ -167,15 +167,15 @@ namespace Cysaren.DataModel.Editors
             {
                 if (pEventArgs.Error == null)
                 {
-                    IList<VDSSensor_Observable> eventLogLists = pEventArgs.Result as IList<VDSSensor_Observable>;
+                    IList<VDSSensor_Observable> observables = pEventArgs.Result as IList<VDSSensor_Observable>;
 
-                    if (eventLogLists != null)
+                    if (observables != null)
                     {
-                        VDSListviewItem[] items = new VDSListviewItem[eventLogLists.Count];
-                        for (int i = 0; i < eventLogLists.Count; i++)
+                        VDSListviewItem[] items = new VDSListviewItem[observables.Count];
+                        for (int i = 0; i < observables.Count; i++)
                         {
-                            items[i] = new VDSListviewItem(eventLogLists[i]);
-                            items[i].Checked = Sensor.IsObjectObserved(eventLogLists[i]);
+                            items[i] = new VDSListviewItem(observables[i]);
+                            items[i].Checked = Sensor.IsObjectObserved(observables[i]);
                         }
 
                         ListView.Items.AddRange(items);
