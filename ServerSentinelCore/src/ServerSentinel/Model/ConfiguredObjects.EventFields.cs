@@ -1,4 +1,4 @@
-// The service name IsService looks for, and the backing fields of the events that ConfiguredObjects.7/.8/.9.cs declare with explicit accessors.
+// The service name IsService looks for, and the backing fields of the events that ConfiguredObjects.CollectionUpdate/.UiCollections/.PropertyChanged.cs declare with explicit accessors.
 using System;
 using System.ComponentModel;
 
