@@ -242,7 +242,7 @@ namespace Cysaren.ServerSentinel.Model
         {
             add
             {
-                EventHandler<FilterObjectsChangedEventArgs> localStartStatisticHandler = lt;
+                EventHandler<FilterObjectsChangedEventArgs> localStartStatisticHandler = m_FilterObjectChangedHandler;
 
                 EventHandler<FilterObjectsChangedEventArgs> localBacktrackStartStatisticHandler;
 
@@ -253,13 +253,13 @@ namespace Cysaren.ServerSentinel.Model
                             localStartStatisticHandler, value);
 
                     localStartStatisticHandler = Interlocked.CompareExchange(
-                            ref lt, localEvent,
+                            ref m_FilterObjectChangedHandler, localEvent,
                             localBacktrackStartStatisticHandler);
                 } while (localStartStatisticHandler != localBacktrackStartStatisticHandler);
             }
             remove
             {
-                EventHandler<FilterObjectsChangedEventArgs> localStartStatHandler = lt;
+                EventHandler<FilterObjectsChangedEventArgs> localStartStatHandler = m_FilterObjectChangedHandler;
 
                 EventHandler<FilterObjectsChangedEventArgs> localRemoveStatisticHandler;
 
@@ -270,7 +270,7 @@ namespace Cysaren.ServerSentinel.Model
                             (EventHandler<FilterObjectsChangedEventArgs>)Delegate.Remove(
                                     localStartStatHandler, value);
 
-                    localStartStatHandler = Interlocked.CompareExchange(ref lt, localEvent,
+                    localStartStatHandler = Interlocked.CompareExchange(ref m_FilterObjectChangedHandler, localEvent,
                                                                         localRemoveStatisticHandler);
                 } while (localStartStatHandler != localRemoveStatisticHandler);
             }
@@ -279,7 +279,7 @@ namespace Cysaren.ServerSentinel.Model
         public void ProcessFilterObjects(SensorDataFilterObject pFilterObject)
         {
             FilterObjectsChangedEventArgs localEvent = null;
-            EventHandler<FilterObjectsChangedEventArgs> handler = lt;
+            EventHandler<FilterObjectsChangedEventArgs> handler = m_FilterObjectChangedHandler;
 
             if (handler != null)
             {
@@ -298,7 +298,7 @@ namespace Cysaren.ServerSentinel.Model
         {
             add
             {
-                EventHandler localStartStatisticHandler = lu;
+                EventHandler localStartStatisticHandler = m_SensorDataFilterProcessedHandler;
                 EventHandler localBacktrackStartStatisticHandler;
 
                 do
@@ -307,12 +307,12 @@ namespace Cysaren.ServerSentinel.Model
                     var localEvent = (EventHandler)Delegate.Combine(localStartStatisticHandler, value);
 
                     localStartStatisticHandler = Interlocked.CompareExchange(
-                            ref lu, localEvent, localBacktrackStartStatisticHandler);
+                            ref m_SensorDataFilterProcessedHandler, localEvent, localBacktrackStartStatisticHandler);
                 } while (localStartStatisticHandler != localBacktrackStartStatisticHandler);
             }
             remove
             {
-                EventHandler localStartStatHandler = lu;
+                EventHandler localStartStatHandler = m_SensorDataFilterProcessedHandler;
                 EventHandler localRemoveStatisticHandler;
 
                 do
@@ -320,7 +320,7 @@ namespace Cysaren.ServerSentinel.Model
                     localRemoveStatisticHandler = localStartStatHandler;
                     var localEvent = (EventHandler)Delegate.Remove(localStartStatHandler, value);
 
-                    localStartStatHandler = Interlocked.CompareExchange(ref lu, localEvent,
+                    localStartStatHandler = Interlocked.CompareExchange(ref m_SensorDataFilterProcessedHandler, localEvent,
                                                                         localRemoveStatisticHandler);
                 } while (localStartStatHandler != localRemoveStatisticHandler);
             }
@@ -328,7 +328,7 @@ namespace Cysaren.ServerSentinel.Model
 
         private void OnSensorDataFilterProcessed()
         {
-            if (lu != null)
+            if (m_SensorDataFilterProcessedHandler != null)
             {
                 var localEvent = new MethodCall(OnInternalSensorDataFilterProcessed);
                 UiDispatcher.BeginInvoke(DispatcherPriority.Normal, localEvent);
@@ -337,7 +337,7 @@ namespace Cysaren.ServerSentinel.Model
 
         private void OnInternalSensorDataFilterProcessed()
         {
-            EventHandler handler = lu;
+            EventHandler handler = m_SensorDataFilterProcessedHandler;
             if (handler != null)
                 handler(this, new EventArgs());
         }

@@ -13,15 +13,15 @@ namespace Cysaren.ServerSentinel.Model
         private const string WatchKernelServiceName = "ServerSentinel.SystemService";
 
         /// <summary>FilterObjectChanged.</summary>
-        private EventHandler<FilterObjectsChangedEventArgs> lt;
+        private EventHandler<FilterObjectsChangedEventArgs> m_FilterObjectChangedHandler;
 
         /// <summary>SensorDataFilterProcessed.</summary>
-        private EventHandler lu;
+        private EventHandler m_SensorDataFilterProcessedHandler;
 
         /// <summary>NotificationItemProcessed.</summary>
-        private EventHandler<NotificationItemEventArgs> lv;
+        private EventHandler<NotificationItemEventArgs> m_NotificationItemProcessedHandler;
 
         /// <summary>PropertyChanged.</summary>
-        private PropertyChangedEventHandler lw;
+        private PropertyChangedEventHandler m_PropertyChangedHandler;
     }
 }

@@ -109,25 +109,25 @@ namespace Cysaren.ServerSentinel.Model
         {
             add
             {
-                PropertyChangedEventHandler current = lw;
+                PropertyChangedEventHandler current = m_PropertyChangedHandler;
                 PropertyChangedEventHandler previous;
                 do
                 {
                     previous = current;
                     PropertyChangedEventHandler combined = (PropertyChangedEventHandler)Delegate.Combine(previous, value);
-                    current = Interlocked.CompareExchange(ref lw, combined, previous);
+                    current = Interlocked.CompareExchange(ref m_PropertyChangedHandler, combined, previous);
                 }
                 while (current != previous);
             }
             remove
             {
-                PropertyChangedEventHandler current = lw;
+                PropertyChangedEventHandler current = m_PropertyChangedHandler;
                 PropertyChangedEventHandler previous;
                 do
                 {
                     previous = current;
                     PropertyChangedEventHandler reduced = (PropertyChangedEventHandler)Delegate.Remove(previous, value);
-                    current = Interlocked.CompareExchange(ref lw, reduced, previous);
+                    current = Interlocked.CompareExchange(ref m_PropertyChangedHandler, reduced, previous);
                 }
                 while (current != previous);
             }
@@ -135,7 +135,7 @@ namespace Cysaren.ServerSentinel.Model
 
         private void OnPropertyChanged(string pPropertyName)
         {
-            PropertyChangedEventHandler handler = lw;
+            PropertyChangedEventHandler handler = m_PropertyChangedHandler;
             if (handler == null)
                 return;
             handler(this, new PropertyChangedEventArgs(pPropertyName));

@@ -153,11 +153,11 @@ namespace Cysaren.ServerSentinel.Model
 
                 do
                 {
-                    lOldHandler = lv;
+                    lOldHandler = m_NotificationItemProcessedHandler;
 
                     lDesiredHandler = (EventHandler<NotificationItemEventArgs>)Delegate.Combine(lOldHandler, value);
                 }
-                while (Interlocked.CompareExchange(ref this.lv, lDesiredHandler, lOldHandler) != lOldHandler);
+                while (Interlocked.CompareExchange(ref this.m_NotificationItemProcessedHandler, lDesiredHandler, lOldHandler) != lOldHandler);
             }
             remove
             {
@@ -166,11 +166,11 @@ namespace Cysaren.ServerSentinel.Model
 
                 do
                 {
-                    lOldHandler = lv;
+                    lOldHandler = m_NotificationItemProcessedHandler;
 
                     lDesiredHandler = (EventHandler<NotificationItemEventArgs>)Delegate.Remove(lOldHandler, value);
                 }
-                while (Interlocked.CompareExchange(ref this.lv, lDesiredHandler, lOldHandler) != lOldHandler);
+                while (Interlocked.CompareExchange(ref this.m_NotificationItemProcessedHandler, lDesiredHandler, lOldHandler) != lOldHandler);
             }
         }
 
@@ -179,7 +179,7 @@ namespace Cysaren.ServerSentinel.Model
             foreach (NotificationItem lNotificationItem in pNotificationItems)
             {
                 NotificationItemEventArgs args = null;
-                EventHandler<NotificationItemEventArgs> handler = lv;
+                EventHandler<NotificationItemEventArgs> handler = m_NotificationItemProcessedHandler;
 
                 if (handler != null)
                 {
