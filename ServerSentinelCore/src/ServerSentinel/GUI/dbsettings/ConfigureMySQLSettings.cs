@@ -91,13 +91,13 @@ namespace Cysaren.ServerSentinel.GUI.dbsettings
             {
                 if (m_SettingsValid != value)
                 {
-                    bool num = m_SettingsValid;
+                    bool wasValid = m_SettingsValid;
                     m_SettingsValid = value;
-                    if (!num)
+                    if (!wasValid)
                     {
                         this.SettingsChangedValid?.Invoke(this, new SettingsChangedEventArgs());
                     }
-                    if (num)
+                    if (wasValid)
                     {
                         this.SettingsChangedInvalid?.Invoke(this, new SettingsChangedEventArgs());
                     }
@@ -166,15 +166,15 @@ namespace Cysaren.ServerSentinel.GUI.dbsettings
             }
             CurrentConfiguration = configuration;
             serverComputerDatabaseHost.Text = configuration.Server;
-            int num = cDefaultPort;
+            int port = cDefaultPort;
             try
             {
-                num = int.Parse(configuration.ServerPort, NumberFormatInfo.CurrentInfo);
+                port = int.Parse(configuration.ServerPort, NumberFormatInfo.CurrentInfo);
             }
             catch (Exception)
             {
             }
-            numericUpDownDatabasePort.Value = num;
+            numericUpDownDatabasePort.Value = port;
             comboBoxDatabase.Text = configuration.Database;
             textBoxUsername.Text = configuration.Username;
             textBoxPassword.Text = configuration.Password;
@@ -216,8 +216,8 @@ namespace Cysaren.ServerSentinel.GUI.dbsettings
 
         private static DbConnection GetConnection(string pDatabaseHost, int pDatabasePort, string pDatabase, string pUsername, string pPassword)
         {
-            string text = (pDatabase == null) ? "Server={0};Port={1};Uid={3};Password={4}" : "Server={0};Port={1};Database={2};Uid={3};Password={4}";
-            string connectionString = string.Format(CultureInfo.CurrentCulture, text, new object[5]
+            string connectionStringFormat = (pDatabase == null) ? "Server={0};Port={1};Uid={3};Password={4}" : "Server={0};Port={1};Database={2};Uid={3};Password={4}";
+            string connectionString = string.Format(CultureInfo.CurrentCulture, connectionStringFormat, new object[5]
             {
                 pDatabaseHost,
                 pDatabasePort,
@@ -227,7 +227,7 @@ namespace Cysaren.ServerSentinel.GUI.dbsettings
             });
             logger.DebugFormat(CultureInfo.CurrentCulture, "Configure MySQL: Give back connection to ({0})", new object[1]
             {
-                string.Format(CultureInfo.CurrentCulture, text, new object[5]
+                string.Format(CultureInfo.CurrentCulture, connectionStringFormat, new object[5]
                 {
                     pDatabaseHost,
                     pDatabasePort,
@@ -261,7 +261,7 @@ namespace Cysaren.ServerSentinel.GUI.dbsettings
                 SettingsValid = false;
                 return result;
             }
-            string text = Resources.ConfigTestConnectionCaptionMySQL;
+            string caption = Resources.ConfigTestConnectionCaptionMySQL;
             labelInformationLine.Text = string.Empty;
             try
             {
@@ -274,7 +274,7 @@ namespace Cysaren.ServerSentinel.GUI.dbsettings
                 }
                 if (pUiDialog)
                 {
-                    MessageBox.Show(this, Resources.ConfigTestConnectionSuccess, text, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                    MessageBox.Show(this, Resources.ConfigTestConnectionSuccess, caption, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 }
                 SettingsValid = true;
             }
@@ -283,7 +283,7 @@ namespace Cysaren.ServerSentinel.GUI.dbsettings
                 SettingsValid = false;
                 if (pUiDialog)
                 {
-                    MessageBox.Show(string.Format(CultureInfo.CurrentCulture, Resources.ConfigTestConnectionError, ex.Message), text, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                    MessageBox.Show(string.Format(CultureInfo.CurrentCulture, Resources.ConfigTestConnectionError, ex.Message), caption, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 }
             }
             finally
