@@ -243,10 +243,10 @@ namespace Cysaren.ServerSentinel.Core.Actions
             ExecHelperData helperData = ExecHelper.ExecuteActionProcess(this, pSensor, pActionCondition);
             if (helperData.ExitCode == 0) return ActionResult.Successful();
 
-            string s = Resources.ActionExecute.ErrorMessage_ExitCodeNotEqualZero.FormatString(helperData.ExitCode);
-            if (helperData.ErrorStream.IsNotNullOrEmpty()) s = s + Environment.NewLine + helperData.ErrorStream;
+            string message = Resources.ActionExecute.ErrorMessage_ExitCodeNotEqualZero.FormatString(helperData.ExitCode);
+            if (helperData.ErrorStream.IsNotNullOrEmpty()) message = message + Environment.NewLine + helperData.ErrorStream;
 
-            return ActionResult.Failed(s);
+            return ActionResult.Failed(message);
         }
 
         #endregion

@@ -64,11 +64,11 @@ namespace Cysaren.ServerSentinel.Core.Configuration
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden), Browsable(false)]
         public string[] Recipient {
             get {
-                string text = RecipientsComboBox.Text;
-                if (String.IsNullOrEmpty(text)) {
+                string recipients = RecipientsComboBox.Text;
+                if (String.IsNullOrEmpty(recipients)) {
                     return new string[] { };
                 }
-                return text.Split(ActionNotificationEmail.cSplitChars, StringSplitOptions.RemoveEmptyEntries);
+                return recipients.Split(ActionNotificationEmail.cSplitChars, StringSplitOptions.RemoveEmptyEntries);
             }
             set {
                 // Cleared first so that a null or empty array leaves the box empty instead of

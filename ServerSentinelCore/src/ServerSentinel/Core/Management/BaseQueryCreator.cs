@@ -13,16 +13,16 @@ namespace Cysaren.ServerSentinel.Core.Management
             {
                 case ExpressionType.AndAlso:
                     {
-                        string name = this.ProcessExpression(pBinaryExpression.Left, pPrefix);
-                        string str2 = this.ProcessExpression(pBinaryExpression.Right, pPrefix);
-                        return string.Format(CultureInfo.InvariantCulture, "{0} AND {1}", new object[] { name, str2 });
+                        string left = this.ProcessExpression(pBinaryExpression.Left, pPrefix);
+                        string right = this.ProcessExpression(pBinaryExpression.Right, pPrefix);
+                        return string.Format(CultureInfo.InvariantCulture, "{0} AND {1}", new object[] { left, right });
                     }
 
                 case ExpressionType.OrElse:
                     {
-                        string name = this.ProcessExpression(pBinaryExpression.Left, pPrefix);
-                        string str2 = this.ProcessExpression(pBinaryExpression.Right, pPrefix);
-                        return string.Format(CultureInfo.InvariantCulture, "{0} OR {1}", new object[] { name, str2 });
+                        string left = this.ProcessExpression(pBinaryExpression.Left, pPrefix);
+                        string right = this.ProcessExpression(pBinaryExpression.Right, pPrefix);
+                        return string.Format(CultureInfo.InvariantCulture, "{0} OR {1}", new object[] { left, right });
                     }
 
                 case ExpressionType.Equal:
@@ -32,14 +32,14 @@ namespace Cysaren.ServerSentinel.Core.Management
                 case ExpressionType.LessThanOrEqual:
                 case ExpressionType.NotEqual:
                     {
-                        string str4 = pBinaryExpression.Left.FindPropertyName();
-                        string str3 = pBinaryExpression.NodeType.ToWmiOperator();
-                        string str5 = pBinaryExpression.Right.FindValue().ToString().Replace("\\", @"\\").Replace("'", @"\'");
+                        string propertyName = pBinaryExpression.Left.FindPropertyName();
+                        string wmiOperator = pBinaryExpression.NodeType.ToWmiOperator();
+                        string value = pBinaryExpression.Right.FindValue().ToString().Replace("\\", @"\\").Replace("'", @"\'");
                         if (pPrefix.IsNullOrEmpty())
                         {
-                            return string.Format(CultureInfo.InvariantCulture, "{0} {1} '{2}'", new object[] { str4, str3, str5 });
+                            return string.Format(CultureInfo.InvariantCulture, "{0} {1} '{2}'", new object[] { propertyName, wmiOperator, value });
                         }
-                        return string.Format(CultureInfo.InvariantCulture, "{0}{1} {2} '{3}'", new object[] { pPrefix, str4, str3, str5 });
+                        return string.Format(CultureInfo.InvariantCulture, "{0}{1} {2} '{3}'", new object[] { pPrefix, propertyName, wmiOperator, value });
                     }
             }
             throw new NotSupportedException(string.Format(CultureInfo.InvariantCulture, "Unhandled Node Type: '{0}'", new object[] { pBinaryExpression.NodeType }));
