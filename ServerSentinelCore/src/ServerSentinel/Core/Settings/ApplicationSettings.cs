@@ -566,7 +566,7 @@ namespace Cysaren.ServerSentinel.Core.Settings
                     }
                 } // if (!String.IsNullOrEmpty(settingsValue))
 
-                SetValue(cFormatterMode, 1.ToString(CultureInfo.CurrentCulture));
+                SetValue(cFormatterMode, cDefaultFormatterMode.ToString(CultureInfo.CurrentCulture));
                 m_FormattingModeIndex = cDefaultFormatterMode;
                 return m_FormattingModeIndex;
             } // get
@@ -612,7 +612,7 @@ namespace Cysaren.ServerSentinel.Core.Settings
                     }
                 } // if (!String.IsNullOrEmpty(settingsValue))
 
-                SetValue(cFormatterModeChartView, 1.ToString(CultureInfo.CurrentCulture));
+                SetValue(cFormatterModeChartView, cDefaultFormatterModeChartView.ToString(CultureInfo.CurrentCulture));
                 m_FormattingModeChartViewIndex = cDefaultFormatterModeChartView;
                 return m_FormattingModeChartViewIndex;
             } // get
@@ -658,8 +658,8 @@ namespace Cysaren.ServerSentinel.Core.Settings
                     }
                 } // if (!String.IsNullOrEmpty(settingsValue))
 
-                SetValue(cNumberOfDecimals, 2.ToString(CultureInfo.CurrentCulture));
-                m_NumberOfDecimal = 2;
+                SetValue(cNumberOfDecimals, cDefaultNumberOfDecimals.ToString(CultureInfo.CurrentCulture));
+                m_NumberOfDecimal = cDefaultNumberOfDecimals;
                 return m_NumberOfDecimal;
             }
             set
@@ -691,8 +691,8 @@ namespace Cysaren.ServerSentinel.Core.Settings
                     }
                 } // if (!String.IsNullOrEmpty(settingsValue))
 
-                SetValue(cFormattedTimeLimit, 10000.ToString(CultureInfo.CurrentCulture));
-                m_FormattedTimeLimit = 10000;
+                SetValue(cFormattedTimeLimit, cDefaultFormattedTimeLimit.ToString(CultureInfo.CurrentCulture));
+                m_FormattedTimeLimit = cDefaultFormattedTimeLimit;
                 return m_FormattedTimeLimit;
             }
             set
@@ -724,8 +724,8 @@ namespace Cysaren.ServerSentinel.Core.Settings
                     }
                 } // if (!String.IsNullOrEmpty(settingsValue))
 
-                SetValue(cFormattedSizeLimit, 10000.ToString(CultureInfo.CurrentCulture));
-                m_FormattedSizeLimit = 10000;
+                SetValue(cFormattedSizeLimit, cDefaultFormattedSizeLimit.ToString(CultureInfo.CurrentCulture));
+                m_FormattedSizeLimit = cDefaultFormattedSizeLimit;
                 return m_FormattedSizeLimit;
             }
             set
@@ -757,8 +757,8 @@ namespace Cysaren.ServerSentinel.Core.Settings
                     }
                 } // if (!String.IsNullOrEmpty(settingsValue))
 
-                SetValue(cTargetTimeUnit, 0.ToString(CultureInfo.CurrentCulture));
-                m_TargetTimeUnit = 0;
+                SetValue(cTargetTimeUnit, cDefaultTargetTimeUnit.ToString(CultureInfo.CurrentCulture));
+                m_TargetTimeUnit = cDefaultTargetTimeUnit;
                 return m_TargetTimeUnit;
             }
             set
@@ -790,8 +790,8 @@ namespace Cysaren.ServerSentinel.Core.Settings
                     }
                 } // if (!String.IsNullOrEmpty(settingsValue))
 
-                SetValue(cTargetSizeUnit, 2.ToString(CultureInfo.CurrentCulture));
-                m_TargetSizeUnit = 2;
+                SetValue(cTargetSizeUnit, cDefaultTargetSizeUnit.ToString(CultureInfo.CurrentCulture));
+                m_TargetSizeUnit = cDefaultTargetSizeUnit;
                 return m_TargetSizeUnit;
             }
             set
@@ -1325,7 +1325,7 @@ namespace Cysaren.ServerSentinel.Core.Settings
                     }
                 } // if (!String.IsNullOrEmpty(settingsValue))
 
-                SetValue(cZoomDirection, 0.ToString(CultureInfo.CurrentCulture));
+                SetValue(cZoomDirection, cDefaultZoomDirection.ToString(CultureInfo.CurrentCulture));
                 m_ZoomDirection = cDefaultZoomDirection;
                 return m_ZoomDirection;
             }
