@@ -83,7 +83,7 @@ namespace Cysaren.ServerSentinel.Model
 
             using (WatchConfig.Instance.SessionAccess.Lock)
             {
-                var currentStatus = pSensor.SensorData != null ? (SensorStatus?)pSensor.SensorData.StatusFlag : pSensor.LastStatus;
+                var currentStatus = pSensor.SensorData != null ? pSensor.SensorData.StatusFlag : pSensor.LastStatus;
 
                 //retrieve information on last status mismatch
                 using (var localSession = WatchConfig.Instance.SessionFactory.OpenSession())

@@ -197,7 +197,7 @@ namespace Cysaren.ServerSentinel.Model
                 {
                     var notification = lNotificationItem.CreateNotification();
 
-                    notification.Rectangle = NotificationTopLeft.Instance.GetNextNotificationRectangle((int)notification.Height);
+                    notification.Rectangle = NotificationTopLeft.Instance.GetNextNotificationRectangle(notification.Height);
 
                     notification.ChangeState(DataModel.Database.State.Loaded);
                 };

@@ -155,7 +155,7 @@ namespace Cysaren.ServerSentinel.Core.Actions
 			for (int i = 0; i < targetComputers.Length; i++)
 			{
 				String targetComputer = targetComputers[i];
-				int status = (int)Cysaren.DataModel.NativeMethods.NetMessageBufferSend(serverName, targetComputer, serverName, message, messageLength);
+				int status = Cysaren.DataModel.NativeMethods.NetMessageBufferSend(serverName, targetComputer, serverName, message, messageLength);
 				if (status != 0)
 					throw new Win32Exception(status);
 			}

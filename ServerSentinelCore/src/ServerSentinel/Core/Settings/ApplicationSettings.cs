@@ -329,7 +329,7 @@ namespace Cysaren.ServerSentinel.Core.Settings
             JamUtilsCore.CoreObject.Image = Cysaren.ServerSentinel.Core.Properties.Resources.icon_32;
             JamUtilsCore.CoreObject.Product = ApplicationDisplayName;
             JamUtilsCore.CoreObject.ProductVarName = ApplicationName;
-            JamUtilsCore.CoreObject.Version = (Version)WatchConfig.ApplicationVersion;
+            JamUtilsCore.CoreObject.Version = WatchConfig.ApplicationVersion;
             JamUtilsCore.CoreObject.ExtendedVersionInfo = WatchConfig.GetExtendedVersionInformation;
             JamUtilsCore.CoreObject.ArticleNumber = WatchConfig.ApplicationArticleNumber;
             JamUtilsCore.CoreObject.ArticleGroupId = WatchConfig.ApplicationArticleGroupId;
