@@ -128,8 +128,7 @@ namespace Cysaren.ServerSentinel.Core.Actions
          XmlIgnore]
 		public virtual StringCollectionEx 											StringList {
 			get {
-				StringCollectionEx clist = new StringCollectionEx(Commands, new string[] { Environment.NewLine , Properties.Resources.CCRLFConversion , Properties.Resources.CCRConversion } , StringSplitOptions.None );
-				return clist;
+				return new StringCollectionEx(Commands, new string[] { Environment.NewLine , Properties.Resources.CCRLFConversion , Properties.Resources.CCRConversion } , StringSplitOptions.None );
 			}
 		}
 

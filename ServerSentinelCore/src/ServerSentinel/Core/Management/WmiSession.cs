@@ -198,9 +198,7 @@ namespace Cysaren.ServerSentinel.Core.Management
             var lClassName = lType.Name;
             var lQuery = string.Format(CultureInfo.InvariantCulture, "SELECT * FROM Meta_Class WHERE __class = '{0}'", lClassName);
 
-            var lResult = ExecuteQuery(lQuery, lNamespace).Any();
-
-            return lResult;
+            return ExecuteQuery(lQuery, lNamespace).Any();
         }
 
         private ManagementScope GetManagementScope(string pNamespacePath)

@@ -55,8 +55,7 @@ namespace Cysaren.ServerSentinel.Core.Management
       var namespacePath = pManagedClass.SystemProperties["__NAMESPACE"].Value.ToString().Replace("\\", ".");
       namespacePath = namespacePath.Substring(namespacePath.IndexOf("root", StringComparison.OrdinalIgnoreCase));
 
-      var result = new CodeNamespace("Cysaren." + namespacePath);
-      return result;
+      return new CodeNamespace("Cysaren." + namespacePath);
     }
 
     private static CodeTypeDeclaration CreateType(ManagementClass pManagedClass)

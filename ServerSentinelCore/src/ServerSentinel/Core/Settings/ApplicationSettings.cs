@@ -582,8 +582,7 @@ namespace Cysaren.ServerSentinel.Core.Settings
         {
             get
             {
-                FormattingMode retVal = (FormattingMode)FormattingModeIndex;
-                return retVal;
+                return (FormattingMode)FormattingModeIndex;
             }
             set
             {
@@ -628,8 +627,7 @@ namespace Cysaren.ServerSentinel.Core.Settings
         {
             get
             {
-                FormattingMode retVal = (FormattingMode)FormattingModeIndexChartView;
-                return retVal;
+                return (FormattingMode)FormattingModeIndexChartView;
             }
             set
             {

@@ -287,9 +287,7 @@ namespace Cysaren.ServerSentinel.GUI.dbsettings
 
                 lCommand.Parameters.Add(lParameter);
 
-                int llevel = int.Parse(lCommand.ExecuteScalar().ToString(), CultureInfo.InvariantCulture);
-
-                return llevel;
+                return int.Parse(lCommand.ExecuteScalar().ToString(), CultureInfo.InvariantCulture);
 
             }
             finally
