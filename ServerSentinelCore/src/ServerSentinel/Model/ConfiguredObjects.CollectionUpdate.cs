@@ -242,37 +242,37 @@ namespace Cysaren.ServerSentinel.Model
         {
             add
             {
-                EventHandler<FilterObjectsChangedEventArgs> localStartStatisticHandler = m_FilterObjectChangedHandler;
+                EventHandler<FilterObjectsChangedEventArgs> localCurrentHandler = m_FilterObjectChangedHandler;
 
-                EventHandler<FilterObjectsChangedEventArgs> localBacktrackStartStatisticHandler;
+                EventHandler<FilterObjectsChangedEventArgs> localPreviousHandler;
 
                 do
                 {
-                    localBacktrackStartStatisticHandler = localStartStatisticHandler;
+                    localPreviousHandler = localCurrentHandler;
                     var localEvent = (EventHandler<FilterObjectsChangedEventArgs>)Delegate.Combine(
-                            localStartStatisticHandler, value);
+                            localCurrentHandler, value);
 
-                    localStartStatisticHandler = Interlocked.CompareExchange(
+                    localCurrentHandler = Interlocked.CompareExchange(
                             ref m_FilterObjectChangedHandler, localEvent,
-                            localBacktrackStartStatisticHandler);
-                } while (localStartStatisticHandler != localBacktrackStartStatisticHandler);
+                            localPreviousHandler);
+                } while (localCurrentHandler != localPreviousHandler);
             }
             remove
             {
-                EventHandler<FilterObjectsChangedEventArgs> localStartStatHandler = m_FilterObjectChangedHandler;
+                EventHandler<FilterObjectsChangedEventArgs> localCurrentHandler = m_FilterObjectChangedHandler;
 
-                EventHandler<FilterObjectsChangedEventArgs> localRemoveStatisticHandler;
+                EventHandler<FilterObjectsChangedEventArgs> localPreviousHandler;
 
                 do
                 {
-                    localRemoveStatisticHandler = localStartStatHandler;
+                    localPreviousHandler = localCurrentHandler;
                     EventHandler<FilterObjectsChangedEventArgs> localEvent =
                             (EventHandler<FilterObjectsChangedEventArgs>)Delegate.Remove(
-                                    localStartStatHandler, value);
+                                    localCurrentHandler, value);
 
-                    localStartStatHandler = Interlocked.CompareExchange(ref m_FilterObjectChangedHandler, localEvent,
-                                                                        localRemoveStatisticHandler);
-                } while (localStartStatHandler != localRemoveStatisticHandler);
+                    localCurrentHandler = Interlocked.CompareExchange(ref m_FilterObjectChangedHandler, localEvent,
+                                                                        localPreviousHandler);
+                } while (localCurrentHandler != localPreviousHandler);
             }
         }
 
@@ -298,31 +298,31 @@ namespace Cysaren.ServerSentinel.Model
         {
             add
             {
-                EventHandler localStartStatisticHandler = m_SensorDataFilterProcessedHandler;
-                EventHandler localBacktrackStartStatisticHandler;
+                EventHandler localCurrentHandler = m_SensorDataFilterProcessedHandler;
+                EventHandler localPreviousHandler;
 
                 do
                 {
-                    localBacktrackStartStatisticHandler = localStartStatisticHandler;
-                    var localEvent = (EventHandler)Delegate.Combine(localStartStatisticHandler, value);
+                    localPreviousHandler = localCurrentHandler;
+                    var localEvent = (EventHandler)Delegate.Combine(localCurrentHandler, value);
 
-                    localStartStatisticHandler = Interlocked.CompareExchange(
-                            ref m_SensorDataFilterProcessedHandler, localEvent, localBacktrackStartStatisticHandler);
-                } while (localStartStatisticHandler != localBacktrackStartStatisticHandler);
+                    localCurrentHandler = Interlocked.CompareExchange(
+                            ref m_SensorDataFilterProcessedHandler, localEvent, localPreviousHandler);
+                } while (localCurrentHandler != localPreviousHandler);
             }
             remove
             {
-                EventHandler localStartStatHandler = m_SensorDataFilterProcessedHandler;
-                EventHandler localRemoveStatisticHandler;
+                EventHandler localCurrentHandler = m_SensorDataFilterProcessedHandler;
+                EventHandler localPreviousHandler;
 
                 do
                 {
-                    localRemoveStatisticHandler = localStartStatHandler;
-                    var localEvent = (EventHandler)Delegate.Remove(localStartStatHandler, value);
+                    localPreviousHandler = localCurrentHandler;
+                    var localEvent = (EventHandler)Delegate.Remove(localCurrentHandler, value);
 
-                    localStartStatHandler = Interlocked.CompareExchange(ref m_SensorDataFilterProcessedHandler, localEvent,
-                                                                        localRemoveStatisticHandler);
-                } while (localStartStatHandler != localRemoveStatisticHandler);
+                    localCurrentHandler = Interlocked.CompareExchange(ref m_SensorDataFilterProcessedHandler, localEvent,
+                                                                        localPreviousHandler);
+                } while (localCurrentHandler != localPreviousHandler);
             }
         }
 
