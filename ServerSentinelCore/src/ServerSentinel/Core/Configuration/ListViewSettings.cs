@@ -577,16 +577,16 @@ namespace Cysaren.ServerSentinel.Core.Configuration
             if (!int.TryParse(vColors[0], out vAlpha))
                 return null;
 
-            if (!int.TryParse(vColors[1], out vGreen))
+            if (!int.TryParse(vColors[1], out vRed))
                 return null;
 
-            if (!int.TryParse(vColors[2], out vBlue))
+            if (!int.TryParse(vColors[2], out vGreen))
                 return null;
 
-            if (!int.TryParse(vColors[3], out vRed))
+            if (!int.TryParse(vColors[3], out vBlue))
                 return null;
 
-            return Color.FromArgb(vAlpha, vGreen, vBlue, vRed);
+            return Color.FromArgb(vAlpha, vRed, vGreen, vBlue);
         }
 
         #endregion ConvertStringToColor
