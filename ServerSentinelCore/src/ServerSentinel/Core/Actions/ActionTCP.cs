@@ -238,18 +238,18 @@ namespace Cysaren.ServerSentinel.Core.Actions
 		/// </summary>
 		/// <param name="pCommandList">Comands to perform.</param>
 		public virtual string 														PerformSimpleTCPCommandsWithResult(StringCollectionEx pCommandList) {
-			string cc;
+			string resultLine;
 			PerformSimpleTCPCommands( pCommandList , true );
 			// result mustn't be null!
 			if( Result==null ) {
 				return string.Empty;
 			}
 			if(Result.Count > 3) {
-				cc = Result[3];
+				resultLine = Result[3];
 			} else {
 				return string.Empty;
 			}
-			string[] parts = cc.Split(' ');
+			string[] parts = resultLine.Split(' ');
 			return parts.Length > 1 ? parts[1] : string.Empty;
 		}
 
