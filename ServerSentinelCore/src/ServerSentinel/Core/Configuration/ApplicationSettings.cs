@@ -222,7 +222,7 @@ namespace Cysaren.ServerSentinel.Core.Configuration
 		{
 			get
 			{
-				string lString = Resources.ActionExecute.cApplicationUrl;
+				string lUrlFormat = Resources.ActionExecute.cApplicationUrl;
 				string lLanguage;
 
 				if (new System.Globalization.CultureInfo(System.Threading.Thread.CurrentThread.CurrentCulture.Name).TwoLetterISOLanguageName.Equals("de", StringComparison.CurrentCultureIgnoreCase))
@@ -234,7 +234,7 @@ namespace Cysaren.ServerSentinel.Core.Configuration
 					lLanguage = ExportableExtensionsFunctions.cApplicationUrlEnglish;
 				}
 
-				return String.Format(System.Globalization.CultureInfo.CurrentCulture, lString,
+				return String.Format(System.Globalization.CultureInfo.CurrentCulture, lUrlFormat,
 									 lLanguage, cApplicationName.ToLower(System.Globalization.CultureInfo.CurrentCulture));
 			}
 		}

@@ -210,9 +210,9 @@ namespace Cysaren.ServerSentinel.Core.Configuration
             // example, the name ab\cd is looked up as cd.
             if (string.IsNullOrEmpty(Settings.Template.EmailRecipients)) {
                 string user = System.Security.Principal.WindowsIdentity.GetCurrent().Name;
-                int indexOfControversMark = user.IndexOf("\\", StringComparison.OrdinalIgnoreCase);
-                if (indexOfControversMark > -1) {
-                    user = user.Substring(indexOfControversMark + 1, user.Length - indexOfControversMark - 1);
+                int indexOfBackslash = user.IndexOf("\\", StringComparison.OrdinalIgnoreCase);
+                if (indexOfBackslash > -1) {
+                    user = user.Substring(indexOfBackslash + 1, user.Length - indexOfBackslash - 1);
                 }
 
                 try {
