@@ -1,4 +1,4 @@
-// The backing fields of the events that Sensor.2.cs and Sensor.3.cs declare with explicit accessors.
+// The backing fields of the events that Sensor.CheckSettingsAndEvents.cs and Sensor.LifetimeAndAvailability.cs declare with explicit accessors.
 using System;
 using Cysaren.DataModel.Conditions;
 using Cysaren.DataModel.Editors;
