@@ -178,27 +178,27 @@ namespace Cysaren.ServerSentinel.Core.Sensors
 		/// </summary>
 		public virtual event EventHandler BeforeCheck {
 			add {
-				EventHandler lCurrent = fn;
+				EventHandler lCurrent = m_BeforeCheck;
 				EventHandler lPrevious;
 				do {
 					lPrevious = lCurrent;
-					lCurrent = Interlocked.CompareExchange(ref fn, (EventHandler)Delegate.Combine(lPrevious, value), lPrevious);
+					lCurrent = Interlocked.CompareExchange(ref m_BeforeCheck, (EventHandler)Delegate.Combine(lPrevious, value), lPrevious);
 				} while(!ReferenceEquals(lCurrent, lPrevious));
 			}
 			remove {
-				EventHandler lCurrent = fn;
+				EventHandler lCurrent = m_BeforeCheck;
 				EventHandler lPrevious;
 				do {
 					lPrevious = lCurrent;
-					lCurrent = Interlocked.CompareExchange(ref fn, (EventHandler)Delegate.Remove(lPrevious, value), lPrevious);
+					lCurrent = Interlocked.CompareExchange(ref m_BeforeCheck, (EventHandler)Delegate.Remove(lPrevious, value), lPrevious);
 				} while(!ReferenceEquals(lCurrent, lPrevious));
 			}
 		}
 
 		protected virtual void OnBeforeCheck()
 		{
-			if (fn != null)
-				fn(this, new CheckEventArgs(this));
+			if (m_BeforeCheck != null)
+				m_BeforeCheck(this, new CheckEventArgs(this));
 		}			
 
 		#endregion
@@ -210,27 +210,27 @@ namespace Cysaren.ServerSentinel.Core.Sensors
 		/// </summary>
 		public virtual event EventHandler<CheckEventArgs> AfterCheck {
 			add {
-				EventHandler<CheckEventArgs> lCurrent = fo;
+				EventHandler<CheckEventArgs> lCurrent = m_AfterCheck;
 				EventHandler<CheckEventArgs> lPrevious;
 				do {
 					lPrevious = lCurrent;
-					lCurrent = Interlocked.CompareExchange(ref fo, (EventHandler<CheckEventArgs>)Delegate.Combine(lPrevious, value), lPrevious);
+					lCurrent = Interlocked.CompareExchange(ref m_AfterCheck, (EventHandler<CheckEventArgs>)Delegate.Combine(lPrevious, value), lPrevious);
 				} while(!ReferenceEquals(lCurrent, lPrevious));
 			}
 			remove {
-				EventHandler<CheckEventArgs> lCurrent = fo;
+				EventHandler<CheckEventArgs> lCurrent = m_AfterCheck;
 				EventHandler<CheckEventArgs> lPrevious;
 				do {
 					lPrevious = lCurrent;
-					lCurrent = Interlocked.CompareExchange(ref fo, (EventHandler<CheckEventArgs>)Delegate.Remove(lPrevious, value), lPrevious);
+					lCurrent = Interlocked.CompareExchange(ref m_AfterCheck, (EventHandler<CheckEventArgs>)Delegate.Remove(lPrevious, value), lPrevious);
 				} while(!ReferenceEquals(lCurrent, lPrevious));
 			}
 		}
 
 		protected virtual void OnAfterCheck(CheckEventArgs pEventArgs)
 		{
-			if (fo != null)
-				fo(this, pEventArgs);
+			if (m_AfterCheck != null)
+				m_AfterCheck(this, pEventArgs);
 		}
 		#endregion
 		
@@ -241,26 +241,26 @@ namespace Cysaren.ServerSentinel.Core.Sensors
 		/// </summary>
 		public virtual event EventHandler<CheckEventArgs> BeforePersist {
 			add {
-				EventHandler<CheckEventArgs> lCurrent = fp;
+				EventHandler<CheckEventArgs> lCurrent = m_BeforePersist;
 				EventHandler<CheckEventArgs> lPrevious;
 				do {
 					lPrevious = lCurrent;
-					lCurrent = Interlocked.CompareExchange(ref fp, (EventHandler<CheckEventArgs>)Delegate.Combine(lPrevious, value), lPrevious);
+					lCurrent = Interlocked.CompareExchange(ref m_BeforePersist, (EventHandler<CheckEventArgs>)Delegate.Combine(lPrevious, value), lPrevious);
 				} while(!ReferenceEquals(lCurrent, lPrevious));
 			}
 			remove {
-				EventHandler<CheckEventArgs> lCurrent = fp;
+				EventHandler<CheckEventArgs> lCurrent = m_BeforePersist;
 				EventHandler<CheckEventArgs> lPrevious;
 				do {
 					lPrevious = lCurrent;
-					lCurrent = Interlocked.CompareExchange(ref fp, (EventHandler<CheckEventArgs>)Delegate.Remove(lPrevious, value), lPrevious);
+					lCurrent = Interlocked.CompareExchange(ref m_BeforePersist, (EventHandler<CheckEventArgs>)Delegate.Remove(lPrevious, value), lPrevious);
 				} while(!ReferenceEquals(lCurrent, lPrevious));
 			}
 		}
 
 		protected virtual void OnBeforePersist(CheckEventArgs pEventArgs)
 		{
-			EventHandler<CheckEventArgs> lHandler = fp;
+			EventHandler<CheckEventArgs> lHandler = m_BeforePersist;
 			if (lHandler != null)
 				lHandler(this, pEventArgs);
 		}
@@ -273,27 +273,27 @@ namespace Cysaren.ServerSentinel.Core.Sensors
 		/// </summary>
 		public virtual event EventHandler<CheckEventArgs> AfterPersistCheck {
 			add {
-				EventHandler<CheckEventArgs> lCurrent = fq;
+				EventHandler<CheckEventArgs> lCurrent = m_AfterPersistCheck;
 				EventHandler<CheckEventArgs> lPrevious;
 				do {
 					lPrevious = lCurrent;
-					lCurrent = Interlocked.CompareExchange(ref fq, (EventHandler<CheckEventArgs>)Delegate.Combine(lPrevious, value), lPrevious);
+					lCurrent = Interlocked.CompareExchange(ref m_AfterPersistCheck, (EventHandler<CheckEventArgs>)Delegate.Combine(lPrevious, value), lPrevious);
 				} while(!ReferenceEquals(lCurrent, lPrevious));
 			}
 			remove {
-				EventHandler<CheckEventArgs> lCurrent = fq;
+				EventHandler<CheckEventArgs> lCurrent = m_AfterPersistCheck;
 				EventHandler<CheckEventArgs> lPrevious;
 				do {
 					lPrevious = lCurrent;
-					lCurrent = Interlocked.CompareExchange(ref fq, (EventHandler<CheckEventArgs>)Delegate.Remove(lPrevious, value), lPrevious);
+					lCurrent = Interlocked.CompareExchange(ref m_AfterPersistCheck, (EventHandler<CheckEventArgs>)Delegate.Remove(lPrevious, value), lPrevious);
 				} while(!ReferenceEquals(lCurrent, lPrevious));
 			}
 		}
 
 		protected virtual void OnAfterPersistCheck(CheckEventArgs pEventArgs)
 		{
-			if (fq != null)
-				fq(this, pEventArgs);
+			if (m_AfterPersistCheck != null)
+				m_AfterPersistCheck(this, pEventArgs);
 		}
 		#endregion
 
@@ -304,27 +304,27 @@ namespace Cysaren.ServerSentinel.Core.Sensors
 		/// </summary>
 		public virtual event EventHandler<ConditionEventArgs> BeforeCondition {
 			add {
-				EventHandler<ConditionEventArgs> lCurrent = fr;
+				EventHandler<ConditionEventArgs> lCurrent = m_BeforeCondition;
 				EventHandler<ConditionEventArgs> lPrevious;
 				do {
 					lPrevious = lCurrent;
-					lCurrent = Interlocked.CompareExchange(ref fr, (EventHandler<ConditionEventArgs>)Delegate.Combine(lPrevious, value), lPrevious);
+					lCurrent = Interlocked.CompareExchange(ref m_BeforeCondition, (EventHandler<ConditionEventArgs>)Delegate.Combine(lPrevious, value), lPrevious);
 				} while(!ReferenceEquals(lCurrent, lPrevious));
 			}
 			remove {
-				EventHandler<ConditionEventArgs> lCurrent = fr;
+				EventHandler<ConditionEventArgs> lCurrent = m_BeforeCondition;
 				EventHandler<ConditionEventArgs> lPrevious;
 				do {
 					lPrevious = lCurrent;
-					lCurrent = Interlocked.CompareExchange(ref fr, (EventHandler<ConditionEventArgs>)Delegate.Remove(lPrevious, value), lPrevious);
+					lCurrent = Interlocked.CompareExchange(ref m_BeforeCondition, (EventHandler<ConditionEventArgs>)Delegate.Remove(lPrevious, value), lPrevious);
 				} while(!ReferenceEquals(lCurrent, lPrevious));
 			}
 		}
 
 		protected virtual void OnBeforeCondition(ConditionEventArgs pConditionEventArgs)
 		{
-			if(fr != null)
-				fr(this, pConditionEventArgs);
+			if(m_BeforeCondition != null)
+				m_BeforeCondition(this, pConditionEventArgs);
 		}
 		#endregion
 		#endregion

@@ -9,33 +9,33 @@ namespace Cysaren.ServerSentinel.Core.Sensors
     public partial class Sensor
     {
         /// <summary>BeforeCheck.</summary>
-        private EventHandler fn;
+        private EventHandler m_BeforeCheck;
 
         /// <summary>AfterCheck.</summary>
-        private EventHandler<CheckEventArgs> fo;
+        private EventHandler<CheckEventArgs> m_AfterCheck;
 
         /// <summary>BeforePersist.</summary>
-        private EventHandler<CheckEventArgs> fp;
+        private EventHandler<CheckEventArgs> m_BeforePersist;
 
         /// <summary>AfterPersistCheck.</summary>
-        private EventHandler<CheckEventArgs> fq;
+        private EventHandler<CheckEventArgs> m_AfterPersistCheck;
 
         /// <summary>BeforeCondition.</summary>
-        private EventHandler<ConditionEventArgs> fr;
+        private EventHandler<ConditionEventArgs> m_BeforeCondition;
 
         /// <summary>AfterCondition.</summary>
-        private EventHandler<ConditionEventArgs> fs;
+        private EventHandler<ConditionEventArgs> m_AfterCondition;
 
         /// <summary>CreatedNewSensorData.</summary>
-        private EventHandler ft;
+        private EventHandler m_CreatedNewSensorData;
 
         /// <summary>PropertyAvailabilityChanged.</summary>
-        private EventHandler fu;
+        private EventHandler m_PropertyAvailabilityChanged;
 
         /// <summary>PropertySensorDataChanged.</summary>
-        private EventHandler fv;
+        private EventHandler m_PropertySensorDataChanged;
 
         /// <summary>SettingsChanged.</summary>
-        private SettingsChangedEventHandler fw;
+        private SettingsChangedEventHandler m_SettingsChanged;
     }
 }

@@ -51,53 +51,53 @@ namespace Cysaren.ServerSentinel.Core.Sensors
 
         public virtual event EventHandler<ConditionEventArgs> AfterCondition
         {
-            add { this.fs += value; }
-            remove { this.fs -= value; }
+            add { this.m_AfterCondition += value; }
+            remove { this.m_AfterCondition -= value; }
         }
 		protected virtual void OnAfterCondition(ConditionEventArgs pConditionEventArgs)
         {
-            if (this.fs != null)
+            if (this.m_AfterCondition != null)
             {
-                this.fs(this, pConditionEventArgs);
+                this.m_AfterCondition(this, pConditionEventArgs);
             }
         }
 
 		public virtual event EventHandler CreatedNewSensorData
         {
-            add { this.ft += value; }
-            remove { this.ft -= value; }
+            add { this.m_CreatedNewSensorData += value; }
+            remove { this.m_CreatedNewSensorData -= value; }
         }
 		private void OnCreatedNewSensorData()
         {
-			if (this.ft != null)
+			if (this.m_CreatedNewSensorData != null)
             {
-				this.ft(this, new EventArgs());
+				this.m_CreatedNewSensorData(this, new EventArgs());
             }
         }
 
         public virtual event EventHandler PropertyAvailabilityChanged
         {
-            add { this.fu += value; }
-            remove { this.fu -= value; }
+            add { this.m_PropertyAvailabilityChanged += value; }
+            remove { this.m_PropertyAvailabilityChanged -= value; }
         }
         private void OnPropertyAvailabilityChanged()
         {
-            if (this.fu != null)
+            if (this.m_PropertyAvailabilityChanged != null)
             {
-                this.fu(this, new EventArgs());
+                this.m_PropertyAvailabilityChanged(this, new EventArgs());
             }
         }
 
         public virtual event EventHandler PropertySensorDataChanged
         {
-            add { this.fv += value; }
-            remove { this.fv -= value; }
+            add { this.m_PropertySensorDataChanged += value; }
+            remove { this.m_PropertySensorDataChanged -= value; }
         }
         private void OnPropertySensorDataChanged()
         {
-            if (this.fv != null)
+            if (this.m_PropertySensorDataChanged != null)
             {
-                this.fv(this, new EventArgs());
+                this.m_PropertySensorDataChanged(this, new EventArgs());
             }
         }
 
@@ -111,15 +111,15 @@ namespace Cysaren.ServerSentinel.Core.Sensors
 
         public virtual event SettingsChangedEventHandler SettingsChanged
         {
-            add { this.fw += value; }
-            remove { this.fw -= value; }
+            add { this.m_SettingsChanged += value; }
+            remove { this.m_SettingsChanged -= value; }
         }
         protected virtual void OnSettingsChanged()
         {
             // fire event
-            if (this.fw != null)
+            if (this.m_SettingsChanged != null)
             {
-                this.fw(this, new SettingsChangedEventArgs());
+                this.m_SettingsChanged(this, new SettingsChangedEventArgs());
             }
         }
 
