@@ -34,13 +34,13 @@ namespace Cysaren.ServerSentinel.Core.Sensors
     {
         protected virtual List<SensorData> GetLastPersistedSensorData(ISession pSession, int pNumber, Type pSensorDataType)
         {
-            List<SensorData> list = new List<SensorData>();
+            List<SensorData> result = new List<SensorData>();
             try
             {
                 IQuerySensorData iQuerySensorData = QuerySensorData.CachedFactory(pSensorDataType);
-                foreach (object obj2 in iQuerySensorData.QuerySensorData(pSession, this, null, null, pNumber))
+                foreach (object queriedItem in iQuerySensorData.QuerySensorData(pSession, this, null, null, pNumber))
                 {
-                    SensorData item = obj2 as SensorData;
+                    SensorData item = queriedItem as SensorData;
                     if (item == null)
                     {
                         continue;
@@ -48,11 +48,11 @@ namespace Cysaren.ServerSentinel.Core.Sensors
                     IUseLaziness lazyItem = item as IUseLaziness;
                     if (lazyItem != null)
                     {
-                        list.Add(lazyItem.FetchAll());
+                        result.Add(lazyItem.FetchAll());
                     }
                     else
                     {
-                        list.Add(item);
+                        result.Add(item);
                     }
                 }
             }
@@ -63,9 +63,9 @@ namespace Cysaren.ServerSentinel.Core.Sensors
                 {
                     throw;
                 }
-                return list;
+                return result;
             }
-            return list;
+            return result;
         }
 
         public virtual void CleanUp()
@@ -123,13 +123,13 @@ namespace Cysaren.ServerSentinel.Core.Sensors
         public virtual bool RefreshStatus(ISession pSession)
         {
             DateTime now = DateTime.Now;
-            TimeSpan span = this.CheckIntervalTimeSpan;
-            TimeSpan span2 = span.Add(this.m_Delay);
+            TimeSpan checkInterval = this.CheckIntervalTimeSpan;
+            TimeSpan refreshInterval = checkInterval.Add(this.m_Delay);
             if (this is IEventbasedSensor)
             {
-                span2 = TimeSpan.FromMinutes(1.0);
+                refreshInterval = TimeSpan.FromMinutes(1.0);
             }
-            if ((now - this.m_LastRefresh) < span2)
+            if ((now - this.m_LastRefresh) < refreshInterval)
             {
                 return false;
             }
@@ -182,13 +182,13 @@ namespace Cysaren.ServerSentinel.Core.Sensors
 
         public override string ToString()
         {
-            string str = string.Empty;
+            string result = string.Empty;
             using (IEnumerator<PropertyInfo> enumerator = base.GetType().GetProperties().OrderBy(x => x.Name).GetEnumerator())
             {
                 while (enumerator.MoveNext())
                 {
                     PropertyInfo property = enumerator.Current;
-                    string str2 = string.Empty;
+                    string line = string.Empty;
                     TemplateEngineSourceAttribute attribute = TemplateEngineSourceAttribute.FindTemplateEngineSourceAttribute(property);
                     if (attribute == null)
                     {
@@ -203,11 +203,11 @@ namespace Cysaren.ServerSentinel.Core.Sensors
                     {
                         continue;
                     }
-                    str2 = ResourceHelper.GetDisplayName(property) + ": " + value;
-                    str = (str + str2) + Environment.NewLine;
+                    line = ResourceHelper.GetDisplayName(property) + ": " + value;
+                    result = (result + line) + Environment.NewLine;
                 }
             }
-            return str;
+            return result;
         }
     }
 }
