@@ -78,7 +78,7 @@ namespace Cysaren.ServerSentinel.Core.Sensors
 		/// </summary>
 		private string ExtractHost(string pConnectionString)
 		{
-			string str = pConnectionString;
+			string host = pConnectionString;
 			string pattern = string.Format(System.Globalization.CultureInfo.InvariantCulture, "(?<={0}=)([^;]*)", new object[]{cConnectionStringServer});
 			
 			string attributeString = "";
@@ -90,7 +90,7 @@ namespace Cysaren.ServerSentinel.Core.Sensors
 			System.Text.RegularExpressions.Regex r = new System.Text.RegularExpressions.Regex(regExPattern, options);
 			System.Text.RegularExpressions.Match m = r.Match(pConnectionString);
 			if (m.Length > 0) {
-				str = m.Value;
+				host = m.Value;
 			}
 			
 			pattern = string.Format(System.Globalization.CultureInfo.InvariantCulture, "(?<={0}=)([^;]*)", new object[]{cConnectionStringDataSource});
@@ -99,14 +99,14 @@ namespace Cysaren.ServerSentinel.Core.Sensors
 			r = new System.Text.RegularExpressions.Regex(regExPattern, options);
 			m = r.Match(pConnectionString);
 			if (m.Length > 0) {
-				str = m.Value;
+				host = m.Value;
 			}
 			
-			if (str.Contains("\\")) {
-				str = str.Split('\\')[0];
+			if (host.Contains("\\")) {
+				host = host.Split('\\')[0];
 			}			
 			
-			return str;
+			return host;
 		}
 
 		[TemplateEngine.TemplateEngineSourceAttribute("Host", "Sensor")]

@@ -266,15 +266,15 @@ namespace Cysaren.ServerSentinel.Core.Sensors
 			{
 				return new CheckResult(Properties.Resources.HostIsNotReachable, exception, SensorStatus.WARNING);
 			}
-			catch (UnauthorizedAccessException exception2)
+			catch (UnauthorizedAccessException exception)
 			{
-				return new CheckResult(Properties.Resources.UnableToLoginOnTheHost, exception2, SensorStatus.ERROR);
+				return new CheckResult(Properties.Resources.UnableToLoginOnTheHost, exception, SensorStatus.ERROR);
 			}
-			catch (ManagementException exception3)
+			catch (ManagementException exception)
 			{
-				data.Status = exception3.ErrorCode.ToString();
-				data.SevereException = exception3;
-				return new CheckResult(Properties.Resources.ErrorWmiDiskSensorCheck, exception3, SensorStatus.WARNING);
+				data.Status = exception.ErrorCode.ToString();
+				data.SevereException = exception;
+				return new CheckResult(Properties.Resources.ErrorWmiDiskSensorCheck, exception, SensorStatus.WARNING);
 			}
 		}
 
@@ -293,8 +293,8 @@ namespace Cysaren.ServerSentinel.Core.Sensors
 			{
 				lDisk = string.Concat(lDisk, System.IO.Path.DirectorySeparatorChar);
 			}
-			bool flag = Cysaren.DataModel.NativeMethods.GetDiskFreeSpaceEx(lDisk, out freeBytesAvailable, out totalNumberOfBytes, out totalNumberOfFreeBytes);
-			if (!flag)
+			bool succeeded = Cysaren.DataModel.NativeMethods.GetDiskFreeSpaceEx(lDisk, out freeBytesAvailable, out totalNumberOfBytes, out totalNumberOfFreeBytes);
+			if (!succeeded)
 			{
 				var lastWin32Error = Marshal.GetLastWin32Error();
 				var lException = new System.ComponentModel.Win32Exception(lastWin32Error);
@@ -337,9 +337,9 @@ namespace Cysaren.ServerSentinel.Core.Sensors
 			{
 				return new CheckResult(Properties.Resources.InvalidAuthentication, SensorStatus.ERROR);
 			}
-			catch (ManagementException exception3)
+			catch (ManagementException exception)
 			{
-				return new CheckResult(exception3.Message, SensorStatus.ERROR);
+				return new CheckResult(exception.Message, SensorStatus.ERROR);
 			}
 			return okResult;
 		}
