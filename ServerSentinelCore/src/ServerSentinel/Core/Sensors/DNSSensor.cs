@@ -103,7 +103,7 @@ namespace Cysaren.ServerSentinel.Core.Sensors
       {
         SettingsStatus settingsInvalid = base.SettingsInvalid;
         List<string> stringList = new List<string>();
-        foreach (string settingsHint in (IEnumerable<string>) base.SettingsHints)
+        foreach (string settingsHint in base.SettingsHints)
           stringList.Add(settingsHint);
         SettingsStatus settingsStatus = SettingsStatus.Valid;
         if (this.DnsServers != null && this.DnsServers.Length != 0)
@@ -137,7 +137,7 @@ namespace Cysaren.ServerSentinel.Core.Sensors
     {
       get
       {
-        return (IEnumerable<string>) this.m_SettingsHints;
+        return this.m_SettingsHints;
       }
     }
 
@@ -146,7 +146,7 @@ namespace Cysaren.ServerSentinel.Core.Sensors
     {
       get
       {
-        return string.Format((IFormatProvider) CultureInfo.CurrentCulture, Cysaren.ServerSentinel.Core.Properties.Resources.DNSSensorInformation, (object) this.ServerIps, (object) (this.QueryText ?? Cysaren.ServerSentinel.Core.Properties.Resources.CommonNullValue), (object) this.QueryType);
+        return string.Format(CultureInfo.CurrentCulture, Cysaren.ServerSentinel.Core.Properties.Resources.DNSSensorInformation, this.ServerIps, this.QueryText ?? Cysaren.ServerSentinel.Core.Properties.Resources.CommonNullValue, this.QueryType);
       }
     }
 
@@ -199,15 +199,15 @@ namespace Cysaren.ServerSentinel.Core.Sensors
     {
       ConditionRelation conditionRelation = new ConditionRelation();
       conditionRelation.Name = Cysaren.ServerSentinel.Core.Properties.Resources.CommonDefaultConditionNameDnsSensor;
-      conditionRelation.Description = string.Format((IFormatProvider) CultureInfo.CurrentCulture, Cysaren.ServerSentinel.Core.Properties.Resources.CommonDefaultConditionFor, new object[2]
+      conditionRelation.Description = string.Format(CultureInfo.CurrentCulture, Cysaren.ServerSentinel.Core.Properties.Resources.CommonDefaultConditionFor, new object[2]
       {
-        (object) this.Name,
-        (object) ((object) this).GetType().Name
+        this.Name,
+        this.GetType().Name
       });
       conditionRelation.PropertyName = "DnsResponseCode";
       conditionRelation.Operator = ConditionOperator.NOT_EQUAL;
       conditionRelation.Value = DNS_RCode.NO_ERROR.ToString();
-      conditionRelation.AssociatedActions.Add((Cysaren.ServerSentinel.Core.Actions.Action) DefaultConfiguration.DefaultMailAction);
+      conditionRelation.AssociatedActions.Add(DefaultConfiguration.DefaultMailAction);
       return conditionRelation;
     }
 
