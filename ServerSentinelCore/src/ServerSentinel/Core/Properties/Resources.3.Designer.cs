@@ -57,8 +57,7 @@ namespace Cysaren.ServerSentinel.Core.Properties
         {
             get
             {
-                string str = ResourceManager.GetString("DataProvidersDatabaseAvailableAgainBalloonTip", resourceCulture);
-                return str;
+                return ResourceManager.GetString("DataProvidersDatabaseAvailableAgainBalloonTip", resourceCulture);
             }
         }
 
@@ -82,9 +81,7 @@ namespace Cysaren.ServerSentinel.Core.Properties
         {
             get
             {
-                object obj2 = ResourceManager.GetObject("delete", resourceCulture);
-                System.Drawing.Bitmap bitmap = (System.Drawing.Bitmap) obj2;
-                return bitmap;
+                return (System.Drawing.Bitmap) ResourceManager.GetObject("delete", resourceCulture);
             }
         }
 
@@ -94,8 +91,7 @@ namespace Cysaren.ServerSentinel.Core.Properties
         {
             get
             {
-                string str = ResourceManager.GetString("DirectoryCount", resourceCulture);
-                return str;
+                return ResourceManager.GetString("DirectoryCount", resourceCulture);
             }
         }
 

@@ -912,8 +912,7 @@ namespace Cysaren.ServerSentinel.Core.Sensors
                     tmp = new GeneratedValueList(ClassSpecification);
                 }
 
-                ClassSpecifierParsedHttp cs = CreateClassSpecifier(tmp);
-                return cs;
+                return CreateClassSpecifier(tmp);
             }
         }
 

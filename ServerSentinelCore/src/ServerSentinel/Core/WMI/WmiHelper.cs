@@ -185,8 +185,7 @@ namespace Cysaren.ServerSentinel.Core.WMI
 				connection.Authority = Properties.Resources.NTLM_NONE;
 			}
 
-			var scope = new ManagementScope(pUncHost + pManagementPath, connection);
-			return scope;
+			return new ManagementScope(pUncHost + pManagementPath, connection);
 		}
 
 		/// <summary>
