@@ -899,20 +899,20 @@ namespace Cysaren.ServerSentinel.Core.Sensors
         {
             get
             {
-                var tmp = new GeneratedValueList();
+                var generatedValues = new GeneratedValueList();
                 if (string.IsNullOrEmpty(ClassSpecification))
                 {
                     foreach (HttpSensor_ParsingData item in ParserList)
                     {
-                        tmp.Add(new GeneratedValue(item.Name, string.Empty, typeof(string).ToString()));
+                        generatedValues.Add(new GeneratedValue(item.Name, string.Empty, typeof(string).ToString()));
                     }
                 }
                 else
                 {
-                    tmp = new GeneratedValueList(ClassSpecification);
+                    generatedValues = new GeneratedValueList(ClassSpecification);
                 }
 
-                return CreateClassSpecifier(tmp);
+                return CreateClassSpecifier(generatedValues);
             }
         }
 
