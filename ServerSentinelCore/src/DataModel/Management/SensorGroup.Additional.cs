@@ -65,8 +65,8 @@ namespace Cysaren.DataModel.Management
         {
             get
             {
-                StringCollectionEx ScEx = new StringCollectionEx();
-                Int32 i = 0;
+                StringCollectionEx typeNames = new StringCollectionEx();
+                Int32 greatestCount = 0;
 
                 switch (SensorGroupOptions.TypeComparer)
                 {
@@ -74,31 +74,31 @@ namespace Cysaren.DataModel.Management
                         foreach (KeyValuePair<String, Int32> pair in this.TypeDictionary)
                         {
                             //replace list if found a greater value then current i
-                            if (pair.Value > i)
+                            if (pair.Value > greatestCount)
                             {
-                                i = pair.Value;
-                                ScEx.Clear();
-                                ScEx.Add(pair.Key);
+                                greatestCount = pair.Value;
+                                typeNames.Clear();
+                                typeNames.Add(pair.Key);
                             }
                             else
                             {
-                                if (pair.Value == i)
+                                if (pair.Value == greatestCount)
                                 {
-                                    ScEx.Add(pair.Key);
+                                    typeNames.Add(pair.Key);
                                 }
                             }
                         }
 
-                        return ScEx.ToString(Environment.NewLine);
+                        return typeNames.ToString(Environment.NewLine);
                     
                     case TypeComparer.Concat:
                         //concat typesnames
                         foreach (KeyValuePair<String, Int32> pair in this.TypeDictionary)
                         {
-                            ScEx.Add(pair.Key);
+                            typeNames.Add(pair.Key);
                         }
 
-                        return ScEx.ToString(SensorGroupOptions.TypeConcatString);
+                        return typeNames.ToString(SensorGroupOptions.TypeConcatString);
 
                     case TypeComparer.OnlyIfSingleton:
                         if (this.TypeDictionary.Count > 1)
@@ -137,7 +137,7 @@ namespace Cysaren.DataModel.Management
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         private void RefreshLastResult(Boolean pNotifyChanges)
         {
-            List<Sensor> result = this.Sensors.ToList();
+            List<Sensor> sensors = this.Sensors.ToList();
 
             //setup return
             Dictionary<String, Int32> LastResultDictionary = new Dictionary<string,int>();
@@ -148,7 +148,7 @@ namespace Cysaren.DataModel.Management
             LastResultDictionary.Add(Resources.Sensor_ResultNotAvailable, 0);
             LastResultDictionary.Add(PROPERTYNAME_SENSORGROUP.LASTCHECKTIME, 0);
 
-            foreach (Sensor sensor in result)
+            foreach (Sensor sensor in sensors)
             {
                 if (sensor.LastCheckTime != null)
                 {

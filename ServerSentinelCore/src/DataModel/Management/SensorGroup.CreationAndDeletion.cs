@@ -28,17 +28,17 @@ namespace Cysaren.DataModel.Management
                 {
                     sensor.ParentGroup = ParentGroup;
 
-                    var x = new DatabaseOperationSaveSensor(sensor);
+                    var saveOp = new DatabaseOperationSaveSensor(sensor);
 
-                    x.PerformOperation(session);
+                    saveOp.PerformOperation(session);
                 }
                 foreach (SensorGroup group in SensorGroups)
                 {
                     group.ParentGroup = ParentGroup;
 
-                    var x = new DatabaseOperationSaveSensorGroup(group);
+                    var saveOp = new DatabaseOperationSaveSensorGroup(group);
 
-                    x.PerformOperation(session);
+                    saveOp.PerformOperation(session);
                 }
 
                 var deleteGroup = new DatabaseOperationDeleteSensorGroup(this);
@@ -53,11 +53,11 @@ namespace Cysaren.DataModel.Management
 
             foreach (Sensor sensor in Sensors)
             {
-                long[] array;
+                long[] affectedSensorIds;
 
-                WatchConfig.Instance.HibernateConfigurator.GetInfoAffectedSensorsFor(sensor, out array);
+                WatchConfig.Instance.HibernateConfigurator.GetInfoAffectedSensorsFor(sensor, out affectedSensorIds);
 
-                foreach (long id in array)
+                foreach (long id in affectedSensorIds)
                 {
                     Sensor item = ConfiguredObjects.Instance.SensorsDictionary[id];
 
@@ -79,9 +79,9 @@ namespace Cysaren.DataModel.Management
                 dataBaseOperations.Add(new DatabaseOperationDeleteSensorGroup(subGroup));
             }
 
-            foreach (var x in dataBaseOperations)
+            foreach (var operation in dataBaseOperations)
             {
-                ConfiguredObjects.Instance.QueueDatabaseOperation(x);
+                ConfiguredObjects.Instance.QueueDatabaseOperation(operation);
             }
 
             SensorGroups.Clear();
@@ -109,12 +109,12 @@ namespace Cysaren.DataModel.Management
             if (ReferenceEquals(pObj, this))
                 return true;
 
-            var x = pObj as SensorGroup;
+            var other = pObj as SensorGroup;
 
-            if (x == null)
+            if (other == null)
                 return false;
 
-            return GUID.Equals(x.GUID);
+            return GUID.Equals(other.GUID);
         }
 
         public override int GetHashCode()

@@ -41,11 +41,11 @@ namespace Cysaren.DataModel.Management
 
                         if (averageLatestDouble.HasValue)
                         {
-                            double? earliestLatestDouble =
+                            double? latestDouble =
                                 LastCheckTimeDictionary["Latest"];
-                            DateTime earliestLatestTime =
-                                DateTime.FromOADate(earliestLatestDouble.Value);
-                            return earliestLatestTime.ToString(DateTimeFormatInfo.CurrentInfo);
+                            DateTime latestTime =
+                                DateTime.FromOADate(latestDouble.Value);
+                            return latestTime.ToString(DateTimeFormatInfo.CurrentInfo);
                         }
                         else
                             return null;
@@ -55,9 +55,9 @@ namespace Cysaren.DataModel.Management
 
                         if (averageDouble.HasValue)
                         {
-                            DateTime averageLatestTime =
+                            DateTime averageTime =
                                 DateTime.FromOADate(LastCheckTimeDictionary["Average"].Value);
-                            return averageLatestTime.ToString(DateTimeFormatInfo.CurrentInfo);
+                            return averageTime.ToString(DateTimeFormatInfo.CurrentInfo);
                         }
                         else
                             return null;
@@ -67,9 +67,9 @@ namespace Cysaren.DataModel.Management
 
                         if (earliestDouble.HasValue)
                         {
-                            DateTime earliestLatestTime =
+                            DateTime earliestTime =
                                 DateTime.FromOADate(LastCheckTimeDictionary["Earliest"].Value);
-                            return earliestLatestTime.ToString(DateTimeFormatInfo.CurrentInfo);
+                            return earliestTime.ToString(DateTimeFormatInfo.CurrentInfo);
                         }
                         else
                             return null;
