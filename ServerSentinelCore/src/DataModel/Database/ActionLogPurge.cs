@@ -66,11 +66,11 @@ namespace Cysaren.DataModel.Database
                         List<List<ActionLog>> splitedList =
                             objs.GetSplittedList(cDeletionsPerTransaction);
 
-                        foreach(var list in splitedList)
+                        foreach(var batch in splitedList)
                         {
                             using(var tr = s.BeginTransaction(System.Data.IsolationLevel.ReadCommitted))
                             {
-                                foreach(var o in list)
+                                foreach(var o in batch)
                                 {
                                     s.Delete(o);
                                 }
@@ -78,7 +78,7 @@ namespace Cysaren.DataModel.Database
                                 tr.Commit();
                             }
 
-                            ActionLogPurge.logger.InfoFormat("Deleted {0} action log entries.", list.Count);
+                            ActionLogPurge.logger.InfoFormat("Deleted {0} action log entries.", batch.Count);
                         }
                     }
                 }

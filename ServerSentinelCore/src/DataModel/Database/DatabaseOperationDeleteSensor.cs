@@ -73,12 +73,12 @@ namespace Cysaren.DataModel.Database
 			var remaining = from s in pSession.Query<SensorData>()
 							where s.DataOrigin.Id == m_Sensor.Id
 							select s;
-			var list = remaining.ToList();
-			if (list.Count > 0)
+			var remainingList = remaining.ToList();
+			if (remainingList.Count > 0)
 			{
-				logger.Debug("Objects remaining after delete is " + list.Count);
+				logger.Debug("Objects remaining after delete is " + remainingList.Count);
 
-				if (ConfiguredObjects.SensorDataDeleteObjects(pSession, remaining) != list.Count)
+				if (ConfiguredObjects.SensorDataDeleteObjects(pSession, remaining) != remainingList.Count)
 					logger.Error("Not all remaining sensor data objects could be deleted.");
 			}
 

@@ -38,15 +38,15 @@ namespace Cysaren.DataModel.Database
 
       using (t = pSession.BeginTransaction ())
       {
-        var sensors = from t1
+        var sensors = from s
                       in pSession.Query <Sensor>()
-                      select t1 ;
+                      select s ;
 
-        foreach (var t1 in sensors)
+        foreach (var storedSensor in sensors)
         {
-          if (t1.Id == m_Sensor.Id)
+          if (storedSensor.Id == m_Sensor.Id)
           {
-            sensor = t1 ;
+            sensor = storedSensor ;
           }
         }
 
@@ -83,10 +83,10 @@ namespace Cysaren.DataModel.Database
       }
       while (deleted > 0) ;
 
-      IQueryable <SensorData>   query = from t1
+      IQueryable <SensorData>   query = from data
                                         in pSession.Query <SensorData>()
-                                        where t1.DataOrigin.Id == sensor.Id
-                                        select t1;
+                                        where data.DataOrigin.Id == sensor.Id
+                                        select data;
 
       IList <SensorData>        sensorDataList = query.ToList ();
 
@@ -114,19 +114,19 @@ namespace Cysaren.DataModel.Database
         {
           try
           {
-            var t1 = from t2
+            var allSensors = from s
                      in pSession.Query <Sensor>()
-                     select t2;
+                     select s;
 
-            foreach (var t2 in t1)
+            foreach (var otherSensor in allSensors)
             {
-              if (t2.DependsOnSensor == null)
+              if (otherSensor.DependsOnSensor == null)
                 continue ;
 
-              if (t2.DependsOnSensor.Id == sensor.Id)
+              if (otherSensor.DependsOnSensor.Id == sensor.Id)
               {
-                t2.DependsOnSensor = null;
-                pSession.Update (t2);
+                otherSensor.DependsOnSensor = null;
+                pSession.Update (otherSensor);
               }
             }
 

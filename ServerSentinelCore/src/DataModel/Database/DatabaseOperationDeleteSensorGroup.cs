@@ -26,11 +26,11 @@ namespace Cysaren.DataModel.Database
 				{
 					try
 					{
-						var t = pSession.Get<SensorGroup>(m_SensorGroup.Id);
-						if (t == null)
+						var storedGroup = pSession.Get<SensorGroup>(m_SensorGroup.Id);
+						if (storedGroup == null)
 							return State.Handled;
 
-						pSession.Delete(t);
+						pSession.Delete(storedGroup);
 						transaction.Commit();
 					}
 					catch (StaleStateException)
