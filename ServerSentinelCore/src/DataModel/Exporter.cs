@@ -56,20 +56,20 @@ namespace Cysaren.DataModel {
       CreateExportList(list);
 
       try {
-        List<object> t = new List<object>();
+        List<object> exportObjects = new List<object>();
 
         foreach (KeyValuePair<long, Sensor> kvp in m_Sensors) {
-          t.Add(kvp.Value);
+          exportObjects.Add(kvp.Value);
         }
 
         foreach (KeyValuePair<long, Action> kvp in m_Actions) {
-          t.Add(kvp.Value);
+          exportObjects.Add(kvp.Value);
         }
 
         foreach (KeyValuePair<long, SensorGroup> kvp in m_Groups) {
-          t.Add(kvp.Value);
+          exportObjects.Add(kvp.Value);
         }
-        result = XmlSerialize(t);
+        result = XmlSerialize(exportObjects);
 
         foreach (KeyValuePair<long, Sensor> kvp in m_Sensors) {
           foreach (Condition cond in kvp.Value.Rules) {
@@ -129,21 +129,21 @@ namespace Cysaren.DataModel {
           }
 
           try {
-            List<object> t = new List<object>();
+            List<object> exportObjects = new List<object>();
 
             foreach (KeyValuePair<long, Sensor> kvp in m_Sensors) {
-              t.Add(kvp.Value);
+              exportObjects.Add(kvp.Value);
             }
 
             foreach (KeyValuePair<long, Action> kvp in m_Actions) {
-              t.Add(kvp.Value);
+              exportObjects.Add(kvp.Value);
             }
 
             foreach (KeyValuePair<long, SensorGroup> kvp in m_Groups) {
-              t.Add(kvp.Value);
+              exportObjects.Add(kvp.Value);
             }
 
-            XmlExport(t, dialog.FileName);
+            XmlExport(exportObjects, dialog.FileName);
 
             foreach (KeyValuePair<long, Sensor> kvp in m_Sensors) {
               foreach (Condition cond in kvp.Value.Rules) {
@@ -376,10 +376,10 @@ namespace Cysaren.DataModel {
 
       FileInfo info = new FileInfo(pFilename);
       if (info.Exists && info.Length > 0) {
-        XmlSerializer t = new XmlSerializer(pItemList.GetType(), assemblies);
+        XmlSerializer serializer = new XmlSerializer(pItemList.GetType(), assemblies);
         using (XmlTextReader reader = new XmlTextReader(pFilename)) {
           reader.DtdProcessing = DtdProcessing.Prohibit;
-          List<T> items = t.Deserialize(reader) as List<T>;
+          List<T> items = serializer.Deserialize(reader) as List<T>;
           if (items == null) {
             throw new IOException(Properties.Resources.InstanceFactoryUnableToLoadFile);
           }
@@ -405,11 +405,11 @@ namespace Cysaren.DataModel {
     private static void ImportSensor<T>(string pObject, List<T> pItemList) where T : class {
       Type[] assemblies = WatchConfig.InstanceFactory.DetermineSerializationDatatypes();
 
-      XmlSerializer t = GetSerializer(pItemList.GetType(), assemblies);
+      XmlSerializer serializer = GetSerializer(pItemList.GetType(), assemblies);
       using (StringReader reader = new StringReader(pObject)) {
         using (XmlTextReader xmlReader = new XmlTextReader(reader)) {
           xmlReader.DtdProcessing = DtdProcessing.Prohibit;
-          List<T> items = t.Deserialize(xmlReader) as List<T>;
+          List<T> items = serializer.Deserialize(xmlReader) as List<T>;
           foreach (object o in items) {
             T item = o as T;
             if (item != null) {

@@ -140,18 +140,18 @@ namespace Cysaren.DataModel
         /// </summary>
         public static SpaceObServerScanStatus ConvertToSpaceObServerScanStatus(string pValue)
         {
-            var s0 = SpaceObServerScanStatus.Inital_Scan_Running.ToString().Replace('_', ' ');
+            var initialScanRunningText = SpaceObServerScanStatus.Inital_Scan_Running.ToString().Replace('_', ' ');
 
-            var s1 = SpaceObServerScanStatus.Not_Scanned_Yet.ToString().Replace('_', ' ');
+            var notScannedYetText = SpaceObServerScanStatus.Not_Scanned_Yet.ToString().Replace('_', ' ');
 
-            var s2 = SpaceObServerScanStatus.Scanned.ToString().Replace('_', ' ');
+            var scannedText = SpaceObServerScanStatus.Scanned.ToString().Replace('_', ' ');
 
-            var s3 = SpaceObServerScanStatus.Update_Scan_running.ToString().Replace('_', ' ');
+            var updateScanRunningText = SpaceObServerScanStatus.Update_Scan_running.ToString().Replace('_', ' ');
 
-            if (s0.Equals(pValue,StringComparison.OrdinalIgnoreCase)) return SpaceObServerScanStatus.Inital_Scan_Running;
-            if (s1.Equals(pValue, StringComparison.OrdinalIgnoreCase)) return SpaceObServerScanStatus.Not_Scanned_Yet; 
-            if (s2.Equals(pValue, StringComparison.OrdinalIgnoreCase)) return SpaceObServerScanStatus.Scanned;
-            if (s3.Equals(pValue, StringComparison.OrdinalIgnoreCase)) return SpaceObServerScanStatus.Update_Scan_running;
+            if (initialScanRunningText.Equals(pValue,StringComparison.OrdinalIgnoreCase)) return SpaceObServerScanStatus.Inital_Scan_Running;
+            if (notScannedYetText.Equals(pValue, StringComparison.OrdinalIgnoreCase)) return SpaceObServerScanStatus.Not_Scanned_Yet; 
+            if (scannedText.Equals(pValue, StringComparison.OrdinalIgnoreCase)) return SpaceObServerScanStatus.Scanned;
+            if (updateScanRunningText.Equals(pValue, StringComparison.OrdinalIgnoreCase)) return SpaceObServerScanStatus.Update_Scan_running;
 
             return SpaceObServerScanStatus.Unknwon;
 

@@ -98,7 +98,7 @@ namespace Cysaren.DataModel
             int total = 0;
 
             int resumeHandle = 0;
-            int num = System.Runtime.InteropServices.Marshal.SizeOf(typeof(ShareInfo));
+            int shareInfoSize = System.Runtime.InteropServices.Marshal.SizeOf(typeof(ShareInfo));
 
             IntPtr buffer = IntPtr.Zero;
             StringBuilder serverName = new StringBuilder(pServer);
@@ -115,7 +115,7 @@ namespace Cysaren.DataModel
                     ShareInfo shrInfo = (ShareInfo)System.Runtime.InteropServices.Marshal.PtrToStructure(tmpBuffer, typeof(ShareInfo));
                     Shares.Add(shrInfo);
 
-                    tmpBuffer = new IntPtr(tmpBuffer.ToInt64() + num);
+                    tmpBuffer = new IntPtr(tmpBuffer.ToInt64() + shareInfoSize);
                 }
 
                 returnValue = NativeMethods.NetApiBufferFree(buffer);

@@ -379,13 +379,13 @@ namespace Cysaren.DataModel.DbSettings
           foreignKey.Name = key;
 
           var sql = foreignKey.SqlDropString(dialect, String.Empty, String.Empty).Trim();
-          var sql2 = string.Format(CultureInfo.CurrentCulture, "{0} on {1} is {2}", key, value, WatchConfig.Dialect.GetDropForeignKeyConstraintString(key));
+          var dropDescription = string.Format(CultureInfo.CurrentCulture, "{0} on {1} is {2}", key, value, WatchConfig.Dialect.GetDropForeignKeyConstraintString(key));
           using (cmd = connection.CreateCommand())
           {
             cmd.Transaction = txn;
             cmd.CommandText = sql;
             var rowsAffected = cmd.ExecuteNonQuery();
-            logger.DebugFormat("SQL: {0}\n{1}", sql2, rowsAffected);
+            logger.DebugFormat("SQL: {0}\n{1}", dropDescription, rowsAffected);
           }
         }
 

@@ -93,24 +93,24 @@ namespace Cysaren.DataModel.Net
         {
             get
             {
-                string str;
+                string password;
                 if (string.IsNullOrEmpty(this.m_Password))
                 {
                     return this.m_Password;
                 }
                 try
                 {
-                    str = this.PasswordEncrypted.DecryptTripleDES();
+                    password = this.PasswordEncrypted.DecryptTripleDES();
                 }
                 catch (FormatException)
                 {
-                    str = this.m_Password;
+                    password = this.m_Password;
                 }
                 catch (CryptographicException)
                 {
-                    str = this.m_Password;
+                    password = this.m_Password;
                 }
-                return str;
+                return password;
             }
             set
             {
@@ -120,8 +120,8 @@ namespace Cysaren.DataModel.Net
                 }
                 else
                 {
-                    string str = value.EncryptTripleDES();
-                    this.m_Password = (str.Length < 0x100) ? str : value.Truncate(0xff);
+                    string encrypted = value.EncryptTripleDES();
+                    this.m_Password = (encrypted.Length < 0x100) ? encrypted : value.Truncate(0xff);
                 }
             }
         }
