@@ -273,16 +273,14 @@ namespace Cysaren.DataModel
                 }
                 // The returned object carries whether the mutex was won; Exit belongs only to a
                 // won wait, on this same thread.
-                var result = new SafeEnteringCriticalSectionObject(this, lockObtained);
-                return result;
+                return new SafeEnteringCriticalSectionObject(this, lockObtained);
             }
             catch (AbandonedMutexException)
             {
                 // The mutex has become signaled and is available, so it is granted 
                 // to the calling thread.
                 m_ownsMutex = true;
-                var result = new SafeEnteringCriticalSectionObject(this, true);
-                return result;
+                return new SafeEnteringCriticalSectionObject(this, true);
             }
         }
 

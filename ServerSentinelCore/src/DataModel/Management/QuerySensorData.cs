@@ -233,8 +233,7 @@ namespace Cysaren.DataModel.Management
             ExecutionHost executionHost = ExecutionHost;
             String fullyQualifiedExecutionClassName = executionClassNameSpace + "." + executionClassName;
             executionHost.AddAssembly(fullyQualifiedExecutionClassName, compiledAssembly);
-            IQuerySensorData querySensorDataInstance = ExecutionHost.CreateInstance<IQuerySensorData>(fullyQualifiedExecutionClassName);
-            return querySensorDataInstance;
+            return ExecutionHost.CreateInstance<IQuerySensorData>(fullyQualifiedExecutionClassName);
         }
 
         public static string GenerateCode(

@@ -55,8 +55,7 @@ namespace Cysaren.DataModel.Service
         public static Assembly GetAssembly(String pAssemblyFilename)
         {
             var assemblyData = LoadRawAssembly(pAssemblyFilename);
-            var assembly = Assembly.Load(assemblyData);
-            return assembly;
+            return Assembly.Load(assemblyData);
         }
 
         public static byte[] LoadRawAssembly(String pAssemblyFilename)
