@@ -338,7 +338,7 @@ namespace Cysaren.DataModel.DbSettings
 			// LONGTEXT; every other string length returns without any change.
 			if (pSqlType.DbType == DbType.String)
 			{
-				if (pSqlType.Length == 1073741823)
+				if (pSqlType.Length == Cysaren.DataModel.Service.WatchConfig.cClobValue)
 				{
 					AlterTable(lConnection, pTable, pColumn, StringClob);
 				}
