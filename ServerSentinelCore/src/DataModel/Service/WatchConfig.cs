@@ -64,7 +64,7 @@ namespace Cysaren.DataModel.Service {
         public const string cUnableToLoadAdoNetDbDriver = "Unable to load the ADO.Net database driver (E01346777)";
 
         /// <summary>
-        /// H2 database Clob size used for creating Execution.ResultText (see Issue wvl44)
+        /// H2 database Clob size used for creating Execution.ResultText
         /// </summary>
         public const int cClobValue = 0x3fffffff;
 
