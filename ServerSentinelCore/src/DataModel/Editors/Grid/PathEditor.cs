@@ -34,10 +34,10 @@ namespace Cysaren.DataModel.Editors.Grid
                 return base.GetEditStyle(pContext);
             }
 
-            OpenFileDialogParamsAttribute WublSettings = (OpenFileDialogParamsAttribute)pContext.PropertyDescriptor.Attributes[typeof(OpenFileDialogParamsAttribute)];
-            if (WublSettings != null)
+            OpenFileDialogParamsAttribute settings = (OpenFileDialogParamsAttribute)pContext.PropertyDescriptor.Attributes[typeof(OpenFileDialogParamsAttribute)];
+            if (settings != null)
             {
-                m_Settings = WublSettings;
+                m_Settings = settings;
             }
             return UITypeEditorEditStyle.Modal;
         }
@@ -49,29 +49,29 @@ namespace Cysaren.DataModel.Editors.Grid
                 return pValue;
             }
 
-            string WublFileName;
-            using(OpenFileDialog WublDialog = new OpenFileDialog())
+            string fileName;
+            using(OpenFileDialog dialog = new OpenFileDialog())
             {
-                WublDialog.Filter = m_Settings.FilterLocalized;
-                WublDialog.CheckFileExists = true;
-                WublDialog.Title = m_Settings.TitleLocalized;
+                dialog.Filter = m_Settings.FilterLocalized;
+                dialog.CheckFileExists = true;
+                dialog.Title = m_Settings.TitleLocalized;
                 if (File.Exists((string)pValue))
                 {
-                    WublFileName = (string)pValue;
+                    fileName = (string)pValue;
                 }
                 else
                 {
-                    WublFileName = null;
+                    fileName = null;
                 }
-                WublDialog.FileName = WublFileName;
-                if (WublDialog.ShowDialog() != DialogResult.OK)
+                dialog.FileName = fileName;
+                if (dialog.ShowDialog() != DialogResult.OK)
                 {
                     return pValue;
                 }
-                WublFileName = WublDialog.FileName;
+                fileName = dialog.FileName;
             }
 
-            return WublFileName;
+            return fileName;
         }
     }
 }

@@ -15,8 +15,8 @@ namespace Cysaren.DataModel.Editors.Grid
 
         public override object EditValue(ITypeDescriptorContext pContext, IServiceProvider pProvider, object pValue)
         {
-            IWindowsFormsEditorService WublEditorService = pProvider.GetService(typeof(System.Windows.Forms.Design.IWindowsFormsEditorService)) as IWindowsFormsEditorService;
-            if (WublEditorService == null) { return pValue; }
+            IWindowsFormsEditorService editorService = pProvider.GetService(typeof(System.Windows.Forms.Design.IWindowsFormsEditorService)) as IWindowsFormsEditorService;
+            if (editorService == null) { return pValue; }
 
             TextBox m_TextBox = new TextBox();
 
@@ -44,7 +44,7 @@ namespace Cysaren.DataModel.Editors.Grid
 					System.Drawing.GraphicsUnit.Point, 
 					((byte)(0)));
 
-				WublEditorService.DropDownControl(m_TextBox);
+				editorService.DropDownControl(m_TextBox);
 				pValue = m_TextBox.Text;
 				return pValue;
 			}

@@ -20,42 +20,42 @@ namespace Cysaren.DataModel.Editors.Grid
 
         public override object EditValue(ITypeDescriptorContext pContext, IServiceProvider pProvider, object pValue)
         {
-            IWindowsFormsEditorService WublEditorService = pProvider.GetService(typeof(IWindowsFormsEditorService)) as IWindowsFormsEditorService;
-            if (WublEditorService == null) { return pValue; }
+            IWindowsFormsEditorService editorService = pProvider.GetService(typeof(IWindowsFormsEditorService)) as IWindowsFormsEditorService;
+            if (editorService == null) { return pValue; }
 
-            using (VariableTextEditor WublVariableTextEditor = new VariableTextEditor())
+            using (VariableTextEditor variableTextEditor = new VariableTextEditor())
             {
-                if (pValue != null) { WublVariableTextEditor.Text = (string)pValue; }
+                if (pValue != null) { variableTextEditor.Text = (string)pValue; }
 
-                Action<string> WublActionResetTestContextGenerator = (pCallerPropertyName) =>
+                Action<string> actionResetTestContextGenerator = (pCallerPropertyName) =>
                 {
-                    Cysaren.ServerSentinel.Core.Actions.Action WublAction = pContext.Instance as Cysaren.ServerSentinel.Core.Actions.Action;
-                    ActionTestContext WublActionTestContext = null;
-                    if (WublAction != null) { WublActionTestContext = WublAction.Tag as ActionTestContext; }
-                    Type WublSensorType = null;
-                    Type WublSensorDataType = null;
-                    Type WublActionType = null;
-                    Type WublConditionType = null;
-                    if (WublActionTestContext != null)
+                    Cysaren.ServerSentinel.Core.Actions.Action action = pContext.Instance as Cysaren.ServerSentinel.Core.Actions.Action;
+                    ActionTestContext actionTestContext = null;
+                    if (action != null) { actionTestContext = action.Tag as ActionTestContext; }
+                    Type sensorType = null;
+                    Type sensorDataType = null;
+                    Type actionType = null;
+                    Type conditionType = null;
+                    if (actionTestContext != null)
                     {
-                        WublSensorType = WublActionTestContext.Sensor.GetType();
-                        WublSensorDataType = WublActionTestContext.Sensor.SensorData.GetType();
-                        WublActionType = WublAction.GetType();
+                        sensorType = actionTestContext.Sensor.GetType();
+                        sensorDataType = actionTestContext.Sensor.SensorData.GetType();
+                        actionType = action.GetType();
 
-                        WublConditionType = WublActionTestContext.Condition.GetType();
+                        conditionType = actionTestContext.Condition.GetType();
 
-                        WublVariableTextEditor.TemplateVariableContext = (TemplateVariableContext)WublActionTestContext;
+                        variableTextEditor.TemplateVariableContext = (TemplateVariableContext)actionTestContext;
 
-                        WublVariableTextEditor.TemplateVariableContext = (TemplateVariableContext)TemplateEngineWrapper.CreateTemplateContext(WublSensorType, WublSensorDataType, WublActionType, WublConditionType, false);
+                        variableTextEditor.TemplateVariableContext = (TemplateVariableContext)TemplateEngineWrapper.CreateTemplateContext(sensorType, sensorDataType, actionType, conditionType, false);
                     }
                 };
 
-                WublActionResetTestContextGenerator(null);
+                actionResetTestContextGenerator(null);
                 
-                WublEditorService.DropDownControl(WublVariableTextEditor);
+                editorService.DropDownControl(variableTextEditor);
                 
                 // Process return
-                pValue = WublVariableTextEditor.Text;
+                pValue = variableTextEditor.Text;
                 return pValue;
             }            
         }
@@ -77,26 +77,26 @@ namespace Cysaren.DataModel.Editors.Grid
 
         public static T CopyObject<T>(T pData) where T : new()
         {
-            T WublCopy = default(T);
+            T copy = default(T);
             if (default(T) == null) // is class
             {
-                WublCopy = new T();
+                copy = new T();
             }
             else
             {
-                WublCopy = default(T);
+                copy = default(T);
             }
 
-            object WublBoxed = WublCopy;
-            FieldInfo[] WublFields = pData.GetType().GetFields();
-            for (int WublIndex = 0; WublIndex < WublFields.Length; WublIndex++)
+            object boxed = copy;
+            FieldInfo[] fields = pData.GetType().GetFields();
+            for (int index = 0; index < fields.Length; index++)
             {
-                FieldInfo WublField = WublFields[WublIndex];
-                object WublValue = WublField.GetValue(pData);
-                WublField.SetValue(WublBoxed, WublValue);
+                FieldInfo field = fields[index];
+                object value = field.GetValue(pData);
+                field.SetValue(boxed, value);
             }
 
-            return (T)WublBoxed;
+            return (T)boxed;
         }
 
         public ActionTestContext(Sensor pSensorTestContext, Condition pConditionTestContext)
