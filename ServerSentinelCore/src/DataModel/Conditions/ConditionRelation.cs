@@ -231,7 +231,7 @@ namespace Cysaren.DataModel.Conditions
             {
                 return lModfied;
             }
-            lModfied = ((object)Operator).Equals(pOldCondition.Operator);
+            lModfied = Operator.Equals(pOldCondition.Operator);
             if (lModfied)
             {
                 return false;

@@ -17,7 +17,7 @@ namespace Cysaren.DataModel.Database
     #region Constructors/Destructors/ProtectedFinalize
 
     public DatabaseOperationPurgeSensorData (DateTime pDateTime, ProgressDelegate pDeletionProgress)
-      : this ((List <Sensor>) null, pDateTime, pDeletionProgress)
+      : this (null, pDateTime, pDeletionProgress)
     {
     }
 

@@ -29,7 +29,7 @@ namespace Cysaren.DataModel.Database
         {
             try
             {
-                this.m_SchemaExport.Execute(false, true, false, (System.Data.Common.DbConnection)this.m_Session.Connection, null);
+                this.m_SchemaExport.Execute(false, true, false, this.m_Session.Connection, null);
             }
             catch (Exception e)
             {

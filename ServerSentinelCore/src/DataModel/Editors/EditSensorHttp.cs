@@ -106,8 +106,8 @@ namespace Cysaren.DataModel.Editors
 
             textBoxUsername.Text = tSensor.Username;
             int tTimeout = tSensor.Timeout;
-            if (numericUpDownHTTPTimeout.Minimum <= (decimal)tTimeout && (decimal)tTimeout <= numericUpDownHTTPTimeout.Maximum)
-                numericUpDownHTTPTimeout.Value = (decimal)tSensor.Timeout;
+            if (numericUpDownHTTPTimeout.Minimum <= tTimeout && tTimeout <= numericUpDownHTTPTimeout.Maximum)
+                numericUpDownHTTPTimeout.Value = tSensor.Timeout;
             textBoxPassword.Text = tSensor.PasswordPlain;
 
             if (pArgs.PropertyName.Equals("ParserList"))

@@ -145,8 +145,8 @@ namespace Cysaren.DataModel.Sensors
             {
                 lDateTime = pSession.QueryOver<SensorData>(SensorDataDictionary[lType])
                     .Where(sa => sa.DataOrigin.Id == lSensor.Id)
-                    .OrderBy(sa => (object)sa.CheckTime).Desc()
-                    .Select(sa => (object)sa.CheckTime)
+                    .OrderBy(sa => sa.CheckTime).Desc()
+                    .Select(sa => sa.CheckTime)
                     .Take(1)
                     .SingleOrDefault<DateTime>();
             }
@@ -183,8 +183,8 @@ namespace Cysaren.DataModel.Sensors
             {
                 lRow = pSession.QueryOver<SensorData>(SensorDataDictionary[lType])
                     .Where(sa => sa.DataOrigin.Id == lSensor.Id)
-                    .OrderBy(sa => (object)sa.CheckTime).Desc()
-                    .Select(sa => (object)sa.CheckTime, sa => (object)sa.StatusFlag)
+                    .OrderBy(sa => sa.CheckTime).Desc()
+                    .Select(sa => sa.CheckTime, sa => sa.StatusFlag)
                     .Take(1)
                     .SingleOrDefault<object[]>();
             }

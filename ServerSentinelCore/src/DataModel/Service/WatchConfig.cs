@@ -986,7 +986,7 @@ namespace Cysaren.DataModel.Service {
                 using (IDbConnection conn = connProvider.GetConnection()) {
 
                     using (IDbCommand cmd = conn.CreateCommand()) {
-                        if (((Object)connProvider.Driver).ToString().Contains("Firebird")) {
+                        if (connProvider.Driver.ToString().Contains("Firebird")) {
                             cmd.CommandText = "SELECT FIRST 1 1 FROM RDB$DATABASE";
                             cmd.ExecuteScalar();
                         }

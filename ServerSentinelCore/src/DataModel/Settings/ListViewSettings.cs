@@ -370,7 +370,7 @@ namespace Cysaren.DataModel.Settings
                     else
                     {
                         m_ColoredListViewMode = cDefaultColoredListViewMode;
-                        ApplicationSettings.SetValue(cColoredListViewMode, ((Boolean)(cDefaultColoredListViewMode)).ToString());
+                        ApplicationSettings.SetValue(cColoredListViewMode, cDefaultColoredListViewMode.ToString());
                     }
                 }
                 return m_ColoredListViewMode.Value;

@@ -31,12 +31,12 @@ namespace Cysaren.DataModel.Time
         protected override void OnPaint(PaintEventArgs pArgs)
         {
             base.OnPaint(pArgs);
-            Graphics g = (Graphics) pArgs.Graphics;
+            Graphics g = pArgs.Graphics;
             const int Space = 3;
             const int VOffsetMajor = 8;
             const int VOffsetMinor = 3;
 
-            int lHOffset = (int) labelTimeAxis.Location.X + labelTimeAxis.Width + Space;
+            int lHOffset = labelTimeAxis.Location.X + labelTimeAxis.Width + Space;
             lHOffset++;
 
             float lStep = (this.Width - lHOffset - Space) / (float) (4*24);

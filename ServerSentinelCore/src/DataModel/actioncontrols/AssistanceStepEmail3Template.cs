@@ -214,7 +214,7 @@ namespace Cysaren.DataModel.actioncontrols {
 					// The test data type is the action's own runtime type.
 					testDataType = action.GetType();
 					conditionType = context.Condition.GetType();
-                	this.variableTextEditor1.TemplateVariableContext = (TemplateVariableContext)TemplateEngineWrapper.CreateTemplateContext(sensorType, sensorDataType, testDataType, conditionType, true);
+                	this.variableTextEditor1.TemplateVariableContext = TemplateEngineWrapper.CreateTemplateContext(sensorType, sensorDataType, testDataType, conditionType, true);
 				}
 				var emt = value as global::Cysaren.ServerSentinel.Core.Actions.ActionNotificationEmail;
 				if (emt == null)

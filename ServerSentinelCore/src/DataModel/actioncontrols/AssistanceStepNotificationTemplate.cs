@@ -73,7 +73,7 @@ namespace Cysaren.DataModel.actioncontrols
                         sensorDataType = atc.Sensor.SensorData.GetType();
                         actionType = action.GetType();
                         conditionType = atc.Condition.GetType();
-                        variableTextEditor1.TemplateVariableContext = (TemplateVariableContext)TemplateEngineWrapper.
+                        variableTextEditor1.TemplateVariableContext = TemplateEngineWrapper.
                             CreateTemplateContext(sensorType, sensorDataType, actionType,
                                                   conditionType, true);
                     }

@@ -73,11 +73,11 @@ namespace Cysaren.DataModel.sensorcontrols
 			// NumericUpDown.Value throws ArgumentOutOfRangeException for a port outside the
 			// control's range, which runs from the default minimum of 0 to the designer's maximum
 			// of 65535.
-			this.numericUpDownPort.Value = (decimal) ftpSensor.Port;
+			this.numericUpDownPort.Value = ftpSensor.Port;
 			this.checkBoxUseSSL.Checked = ftpSensor.UseSSL;
 			this.maskedTextBoxPassword.Text = ftpSensor.PasswordPlain;
 			this.textBoxUsername.Text = ftpSensor.Username;
-			this.enumComboBoxTransfermode.SelectedEnum = (object) ftpSensor.TransferMode;
+			this.enumComboBoxTransfermode.SelectedEnum = ftpSensor.TransferMode;
 			
 			this.SuppressUiChangeEvents = false;
 		}

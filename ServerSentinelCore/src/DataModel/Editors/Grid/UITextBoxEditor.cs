@@ -44,9 +44,9 @@ namespace Cysaren.DataModel.Editors.Grid
 
                         conditionType = actionTestContext.Condition.GetType();
 
-                        variableTextEditor.TemplateVariableContext = (TemplateVariableContext)actionTestContext;
+                        variableTextEditor.TemplateVariableContext = actionTestContext;
 
-                        variableTextEditor.TemplateVariableContext = (TemplateVariableContext)TemplateEngineWrapper.CreateTemplateContext(sensorType, sensorDataType, actionType, conditionType, false);
+                        variableTextEditor.TemplateVariableContext = TemplateEngineWrapper.CreateTemplateContext(sensorType, sensorDataType, actionType, conditionType, false);
                     }
                 };
 
