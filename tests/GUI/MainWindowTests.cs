@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -68,6 +69,9 @@ namespace Cysaren.Tests.GUI
                     SensorTreeView vTree = Find<SensorTreeView>(vForm);
                     vTimer.Tick += (s, e) =>
                     {
+                        // a tick inside the model's dispatcher frame (the data list calls DoEvents) waits for the window's loop
+                        if (new StackTrace().GetFrames().Any(x => x.GetMethod() != null && x.GetMethod().Name == "PushFrame"))
+                            return;
                         bool lDone = true;
                         try
                         {
@@ -224,7 +228,8 @@ namespace Cysaren.Tests.GUI
                 Settings.Template.EmailRecipients = lRecipients;
             }
 
-            List<SensorStatus> lDefaults = ConfiguredObjects.Instance.Actions.OfType<ActionSetStatus>().Where(x => x.NonEditable).Select(x => x.StatusToSet).ToList();
+            // copied, not enumerated: the model's thread may change the collection meanwhile
+            List<SensorStatus> lDefaults = ConfiguredObjects.Instance.Actions.ToArray().OfType<ActionSetStatus>().Where(x => x.NonEditable).Select(x => x.StatusToSet).ToList();
             Assert.Contains(SensorStatus.ERROR, lDefaults);
             Assert.Contains(SensorStatus.WARNING, lDefaults);
         }
