@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -70,7 +69,7 @@ namespace Cysaren.Tests.GUI
                     vTimer.Tick += (s, e) =>
                     {
                         // a tick inside the model's dispatcher frame (the data list calls DoEvents) waits for the window's loop
-                        if (new StackTrace().GetFrames().Any(x => x.GetMethod() != null && x.GetMethod().Name == "PushFrame"))
+                        if (Environment.StackTrace.Contains(".PushFrame"))
                             return;
                         bool lDone = true;
                         try
