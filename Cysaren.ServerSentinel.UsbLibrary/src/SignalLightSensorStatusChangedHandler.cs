@@ -44,6 +44,7 @@ namespace Cysaren.ServerSentinel.UsbLibrary
         [MethodImpl(MethodImplOptions.Synchronized)]
         private static void OnStatusChanged(object pSender, StatusChangedEventArgs pEventArgs)
         {
+            UpdateSets(pEventArgs.Sensor, pEventArgs.OldStatus, pEventArgs.NewStatus);
             if (!Settings.Service.General.SignalLightNotification)
                 return;
 
@@ -51,7 +52,6 @@ namespace Cysaren.ServerSentinel.UsbLibrary
             if (!ampels.Any())
                 return;
 
-            UpdateSets(pEventArgs.Sensor, pEventArgs.OldStatus, pEventArgs.NewStatus);
             var stateToSet = DetermineSignalLightStateToSet();
 
             foreach (var ampel in ampels)

@@ -178,6 +178,13 @@ namespace Cysaren.Tests.Usb
                 Assert.Equal(AmpelStates.Yellow, vLight.State);
                 StatusChangedNotifier.Notify(vSensor, SensorStatus.WARNING, SensorStatus.OK);
                 Assert.Equal(AmpelStates.Green, vLight.State);
+                // a change while the light does not follow the sensors still counts once it does
+                Settings.Service.General.SignalLightNotification = false;
+                StatusChangedNotifier.Notify(vSensor, SensorStatus.OK, SensorStatus.ERROR);
+                Settings.Service.General.SignalLightNotification = true;
+                StatusChangedNotifier.Notify(new TemperatureSensor { SerialNumber = 2001 }, null, SensorStatus.OK);
+                Assert.Equal(AmpelStates.Red, vLight.State);
+                StatusChangedNotifier.Notify(vSensor, SensorStatus.ERROR, SensorStatus.OK);
             }
             finally
             {
