@@ -3,8 +3,8 @@
  * parent. The constructor fills the name, description, headline and icon, and prepares the
  * embedded edit control's add list (and, when editing, its remove list). On OK the text is copied
  * onto the group, the group is saved in its own NHibernate session, checked items are appended,
- * and checked items are removed. Each removed sensor has its parent cleared and is saved in a
- * fresh session.
+ * and checked items are removed. Each removed sensor or subgroup has its parent cleared and is
+ * saved in a fresh session.
  */
 using System;
 using System.ComponentModel;
@@ -157,7 +157,6 @@ namespace Cysaren.DataModel.Group
 				{
 					CreatedGroup.RemoveSensor(sensorToRemove);
 					// The parent is cleared before saving so the sensor is stored as detached.
-					// Removed subgroups below get no such save.
 					sensorToRemove.ParentGroup = null;
 					DatabaseOperationSaveSensor saveOP = new DatabaseOperationSaveSensor(sensorToRemove);
 					using (ISession session = WatchConfig.Instance.SessionFactory.OpenSession())
@@ -171,6 +170,16 @@ namespace Cysaren.DataModel.Group
 					if (groupToRemove != null)
 					{
 						CreatedGroup.RemoveSensorGroup(groupToRemove);
+						// The edited group heads the remove list and is no subgroup of its own.
+						if (groupToRemove != CreatedGroup)
+						{
+							groupToRemove.ParentGroup = null;
+							DatabaseOperationSaveSensorGroup saveGroupOP = new DatabaseOperationSaveSensorGroup(groupToRemove);
+							using (ISession session = WatchConfig.Instance.SessionFactory.OpenSession())
+							{
+								saveGroupOP.PerformOperation(session);
+							}
+						}
 					}
 				}
 			}
