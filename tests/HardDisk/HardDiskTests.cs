@@ -2,9 +2,11 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Management;
+using System.Runtime.InteropServices;
 using Cysaren.DataModel.Conditions;
 using Cysaren.DataModel.Sensors;
 using Cysaren.DataModel.VDS;
+using Cysaren.DataModel.VDS.COM.Structures;
 using Cysaren.ServerSentinel.Core;
 using Cysaren.ServerSentinel.Core.Libraries;
 using Cysaren.ServerSentinel.HarddiskLibrary.Sensors;
@@ -169,6 +171,31 @@ namespace Cysaren.Tests.HardDisk
             lDegraded.Execute(false);
             Assert.Equal(SensorStatus.ERROR, lDegraded.SensorData.StatusFlag);
             Assert.True(lCondition.ActionRequired(lDegraded, lDegraded.SensorData));
+        }
+
+        /// <summary>
+        /// A partition's properties as the service writes them: an MBR record of type, boot flag, recognized flag and hidden sectors.
+        /// </summary>
+        [Fact]
+        public void PartitionProperties_MbrInfoReadsTheBootFlag()
+        {
+            var lNative = new byte[Marshal.SizeOf(typeof(PartitionProperties))];
+            int lInfo = (int)Marshal.OffsetOf(typeof(PartitionProperties), "Info");
+            lNative[lInfo] = 0x07;
+            lNative[lInfo + 1] = 1;
+            lNative[lInfo + 2] = 1;
+            BitConverter.GetBytes(2048u).CopyTo(lNative, lInfo + 4);
+            GCHandle lHandle = GCHandle.Alloc(lNative, GCHandleType.Pinned);
+            try
+            {
+                var lProperties = (PartitionProperties)Marshal.PtrToStructure(lHandle.AddrOfPinnedObject(), typeof(PartitionProperties));
+                Assert.Equal(0x07, lProperties.Info.PartitionInfoMbr.PartitionType);
+                Assert.Equal(1, (int)lProperties.Info.PartitionInfoMbr.BootIndicator);
+            }
+            finally
+            {
+                lHandle.Free();
+            }
         }
 
         [Fact]

@@ -864,8 +864,8 @@ namespace Cysaren.DataModel.VDS.COM.Structures
     #region VDS_PARTITION_INFO PartitionInfoMbr
     /// <summary>
     /// MBR branch of the PartitionInfo union. Under sequential layout the one-byte PartitionType is
-    /// followed by 3 padding bytes, so BootIndicator lands at offset 4 and the struct takes 8
-    /// bytes.
+    /// followed by the one-byte BootIndicator at offset 1, as in the native record, whose
+    /// recognized flag and hidden-sector count come after it.
     /// </summary>
     [StructLayout(LayoutKind.Sequential)]
     struct PartitionInfoMbr {
@@ -881,7 +881,7 @@ namespace Cysaren.DataModel.VDS.COM.Structures
         /// member of the VDS_PARTITION_PROP structure is not 
         /// set, this parameter must be 0 (zero). 
 	    /// </summary>
-	    internal UInt32 BootIndicator;
+	    internal byte BootIndicator;
     }
     #endregion
 
