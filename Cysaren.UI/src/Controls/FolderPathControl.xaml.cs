@@ -258,7 +258,7 @@ namespace Cysaren.UI.Controls
 			HasError = false;
 		}
 
-		private static string[] ListDirectories(string pPath, string pPattern)
+		internal static string[] ListDirectories(string pPath, string pPattern)
 		{
 			try
 			{

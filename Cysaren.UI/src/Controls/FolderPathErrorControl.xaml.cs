@@ -317,7 +317,7 @@ namespace Cysaren.UI.Controls
 						if (String.IsNullOrEmpty(post) && (m_DirCandidatesCounter == 0))
 						{
 							m_DirCandidatesCounter = 0;
-							m_DirCandidates = Directory.GetDirectories(pre);
+							m_DirCandidates = FolderPathControl.ListDirectories(pre, "*");
 						}
 
 						// This is true whenever post is not empty. Only folders of pre whose names
@@ -328,7 +328,7 @@ namespace Cysaren.UI.Controls
 						if (pre != FilePath)
 						{
 							m_DirCandidatesCounter = 0;
-							m_DirCandidates = Directory.GetDirectories(pre, post + "*");
+							m_DirCandidates = FolderPathControl.ListDirectories(pre, post + "*");
 						}
 
 						if (m_DirCandidatesCounter < m_DirCandidates.Length)
