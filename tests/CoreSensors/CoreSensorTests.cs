@@ -326,6 +326,19 @@ namespace Cysaren.Tests.CoreSensors
         }
 
         [Fact]
+        public void FtpFileSensorWithALongPasswordIsStoredEncryptedAndLogsInWhenLoaded()
+        {
+            string lPassword = string.Concat(Enumerable.Repeat("secret", 40));
+            var lStored = new FTPFileSensor { Name = "long", Active = true, Host = CoreSensorServers.Host, Port = CoreSensorServers.FtpPort, Username = "long", PasswordPlain = lPassword, Path = "/file.txt" };
+            m_Fixture.Save(lStored);
+
+            var lLoaded = Assert.IsType<FTPFileSensor>(Assert.Single(WatchConfig.GetAllSensors(), x => x.Id == lStored.Id));
+            Assert.NotEqual(lPassword, lLoaded.Password);
+            CheckResult lResult = lLoaded.Check();
+            Assert.True(lResult.Status == SensorStatus.OK, lResult.Message);
+        }
+
+        [Fact]
         public void FtpSizeSensorCheckedByTheServiceSumsSiblingFoldersAndItsStoredResultReadsBack()
         {
             var lStored = new FTPSizeSensor { Name = "tree", Active = true, Host = CoreSensorServers.Host, Port = CoreSensorServers.FtpPort, Username = "tree", PasswordPlain = "secret", Path = "/d" };

@@ -5,6 +5,7 @@
 #                                    example.test MX localhost (the e-mail action's direct delivery)
 #   FTP  pyftpdlib 127.0.0.1:12021  user sentinel / secret; file.txt ("42"), sub/a.txt, sub/b.txt
 #                                    user tree / secret; d/x/a.txt, d/y/b.txt (sibling folders)
+#                                    user long / "secret" 40 times (a password too long to fit encrypted in 255 characters)
 # usage: servers.sh start|stop [DIR]   (DIR defaults to /tmp/sentinel-core-sensors; needs dnsmasq-base, python3-pyftpdlib)
 set -e
 CMD=${1:-start}
@@ -29,6 +30,7 @@ from pyftpdlib.servers import FTPServer
 a = DummyAuthorizer()
 a.add_user("sentinel", "secret", sys.argv[1] + "/ftproot", perm="elr")
 a.add_user("tree", "secret", sys.argv[1] + "/ftptree", perm="elr")
+a.add_user("long", "secret" * 40, sys.argv[1] + "/ftproot", perm="elr")
 FTPHandler.authorizer = a
 FTPServer(("127.0.0.1", 12021), FTPHandler).serve_forever()
 PY

@@ -120,13 +120,12 @@ namespace Cysaren.DataModel.Net
                 }
                 else
                 {
-                    string encrypted = value.EncryptTripleDES();
-                    this.m_Password = (encrypted.Length < 0x100) ? encrypted : value.Truncate(0xff);
+                    this.m_Password = value.EncryptTripleDES();
                 }
             }
         }
 
-        [PropertyAttribute(Column="LoginPassword", Length=0xff)]
+        [PropertyAttribute(Column="LoginPassword", Length=0x400)]
         public virtual string PasswordEncrypted
         {
             get
@@ -135,7 +134,7 @@ namespace Cysaren.DataModel.Net
             }
             set
             {
-                this.m_Password = value.Truncate(0xff);
+                this.m_Password = value.Truncate(0x400);
             }
         }
 
