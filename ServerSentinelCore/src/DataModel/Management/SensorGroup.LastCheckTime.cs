@@ -15,12 +15,12 @@ namespace Cysaren.DataModel.Management
             get
             {
                 double? averageDouble =
-                    LastCheckTimeDictionary["Average"];
+                    LastCheckTimeDictionary["SumChangedMinutes"];
 
                 if (averageDouble.HasValue)
                 {
                     double? earliestDouble =
-                        LastCheckTimeDictionary["Earliest"];
+                        LastCheckTimeDictionary["SumChangedDays"];
                     return DateTime.FromOADate(earliestDouble.Value);
                 }
                 else
@@ -37,12 +37,12 @@ namespace Cysaren.DataModel.Management
                 {
                     case LastCheckTimeComparer.Latest:
                         double? averageLatestDouble =
-                            LastCheckTimeDictionary["Average"];
+                            LastCheckTimeDictionary["SumChangedMinutes"];
 
                         if (averageLatestDouble.HasValue)
                         {
                             double? latestDouble =
-                                LastCheckTimeDictionary["Latest"];
+                                LastCheckTimeDictionary["SumChangedHours"];
                             DateTime latestTime =
                                 DateTime.FromOADate(latestDouble.Value);
                             return latestTime.ToString(DateTimeFormatInfo.CurrentInfo);
@@ -51,24 +51,24 @@ namespace Cysaren.DataModel.Management
                             return null;
                     case LastCheckTimeComparer.Average:
                         double? averageDouble =
-                            LastCheckTimeDictionary["Average"];
+                            LastCheckTimeDictionary["SumChangedMinutes"];
 
                         if (averageDouble.HasValue)
                         {
                             DateTime averageTime =
-                                DateTime.FromOADate(LastCheckTimeDictionary["Average"].Value);
+                                DateTime.FromOADate(LastCheckTimeDictionary["SumChangedMinutes"].Value);
                             return averageTime.ToString(DateTimeFormatInfo.CurrentInfo);
                         }
                         else
                             return null;
                     case LastCheckTimeComparer.Earliest:
                         double? earliestDouble =
-                            LastCheckTimeDictionary["Earliest"];
+                            LastCheckTimeDictionary["SumChangedDays"];
 
                         if (earliestDouble.HasValue)
                         {
                             DateTime earliestTime =
-                                DateTime.FromOADate(LastCheckTimeDictionary["Earliest"].Value);
+                                DateTime.FromOADate(LastCheckTimeDictionary["SumChangedDays"].Value);
                             return earliestTime.ToString(DateTimeFormatInfo.CurrentInfo);
                         }
                         else
