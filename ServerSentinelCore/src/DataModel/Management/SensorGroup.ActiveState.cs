@@ -4,7 +4,9 @@ using System.ComponentModel;
 using System.Globalization;
 using Cysaren.DataModel.Components;
 using Cysaren.DataModel.Interfaces;
+using Cysaren.DataModel.Time;
 using Cysaren.ServerSentinel.Core;
+using Cysaren.ServerSentinel.Core.Configuration;
 using Cysaren.ServerSentinel.Core.Converter;
 using Cysaren.ServerSentinel.Core.Sensors;
 using NHibernate;
@@ -27,11 +29,11 @@ namespace Cysaren.DataModel.Management
             get
             {
                 if (SensorGroupOptions.AvailabilityComparer == AvailabilityComparer.Smallest)
-                    return AvailabilityDictionary["Tcp"];
+                    return AvailabilityDictionary[RegistrySettings.Ⴗ(typeof(Cysaren.ServerSentinel.Core.Actions.NetworkPowerStatus), 383478479, 5)];
                 else if (SensorGroupOptions.AvailabilityComparer == AvailabilityComparer.Greatest)
-                    return AvailabilityDictionary["Ftp"];
+                    return AvailabilityDictionary[NetworkSensorData.Ⴄ('/', 1747552459, 8, null)];
                 else if (SensorGroupOptions.AvailabilityComparer == AvailabilityComparer.Average)
-                    return AvailabilityDictionary["Ping"];
+                    return AvailabilityDictionary[UserControlSingleTimespan.Ⴐ(13, 'Ù', 485224088, 6)];
                 else
                     return null;
             }
