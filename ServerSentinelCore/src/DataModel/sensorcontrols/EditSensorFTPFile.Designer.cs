@@ -256,6 +256,7 @@ namespace Cysaren.DataModel.sensorcontrols
 			
 			maskedTextBoxPassword.Text = lSensor.PasswordPlain;
 			textBoxUsername.Text = lSensor.Username;
+			enumComboBoxTransfermode.SelectedEnum = lSensor.TransferMode;
 			
 			checkBoxPersistContent.Checked = lSensor.PersistContent;
 
@@ -286,6 +287,8 @@ namespace Cysaren.DataModel.sensorcontrols
 				lSensor.Username = textBoxUsername.Text;
 			else if (pSender == maskedTextBoxPassword)
 				lSensor.Password = maskedTextBoxPassword.Text;
+			else if (pSender == enumComboBoxTransfermode)
+				lSensor.TransferMode = (LumiSoft.Net.FTP.FTP_TransferMode)enumComboBoxTransfermode.SelectedEnum;
 			
 			else if (pSender == checkBoxPersistContent)
 				lSensor.PersistContent = checkBoxPersistContent.Checked;
