@@ -108,7 +108,7 @@ namespace Cysaren.DataModel.sensorcontrols
 			} else if ( (pSender == this.textBoxUsername)) {
 				ftpSensor.Username = this.textBoxUsername.Text;
 			} else if ( (pSender == this.maskedTextBoxPassword)) {
-				ftpSensor.Password = this.maskedTextBoxPassword.Text;
+				ftpSensor.PasswordPlain = this.maskedTextBoxPassword.Text;
 			} else if ( (pSender == this.enumComboBoxTransfermode)) {
 				ftpSensor.TransferMode = (LumiSoft.Net.FTP.FTP_TransferMode) this.enumComboBoxTransfermode.SelectedEnum;
 			}

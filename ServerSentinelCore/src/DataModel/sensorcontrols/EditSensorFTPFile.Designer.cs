@@ -286,7 +286,7 @@ namespace Cysaren.DataModel.sensorcontrols
 			else if (pSender == textBoxUsername)
 				lSensor.Username = textBoxUsername.Text;
 			else if (pSender == maskedTextBoxPassword)
-				lSensor.Password = maskedTextBoxPassword.Text;
+				lSensor.PasswordPlain = maskedTextBoxPassword.Text;
 			else if (pSender == enumComboBoxTransfermode)
 				lSensor.TransferMode = (LumiSoft.Net.FTP.FTP_TransferMode)enumComboBoxTransfermode.SelectedEnum;
 			

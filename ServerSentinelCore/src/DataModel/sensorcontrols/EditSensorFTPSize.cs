@@ -86,7 +86,7 @@ namespace Cysaren.DataModel.sensorcontrols
             // upper end is 65535.
             numericUpDownPort.Value = tSensor.Port;
             checkBoxUseSSL.Checked = tSensor.UseSSL;
-            // The box is filled from PasswordPlain, while user edits are written to Password.
+            // The box is filled from PasswordPlain, and user edits are written to PasswordPlain.
             maskedTextBoxPassword.Text = tSensor.PasswordPlain;
             textBoxUsername.Text = tSensor.Username;
             checkBoxPersistContent.Checked = tSensor.PersistContent;
@@ -118,7 +118,7 @@ namespace Cysaren.DataModel.sensorcontrols
             else if (pSender == textBoxUsername)
                 tSensor.Username = textBoxUsername.Text;
             else if (pSender == maskedTextBoxPassword)
-                tSensor.Password = maskedTextBoxPassword.Text;
+                tSensor.PasswordPlain = maskedTextBoxPassword.Text;
             else if (pSender == checkBoxPersistContent)
                 tSensor.PersistContent = checkBoxPersistContent.Checked;
             else if (pSender == enumComboBoxConnectionMode)
