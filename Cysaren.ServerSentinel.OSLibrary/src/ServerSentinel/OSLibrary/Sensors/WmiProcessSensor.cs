@@ -145,15 +145,15 @@ namespace Cysaren.ServerSentinel.OSLibrary.Sensors
 
         public override Cysaren.DataModel.Conditions.Condition CreateDefaultCondition()
         {
-            // Builds a relation condition on the working-set property using greater-or-equal
+            // Builds a relation condition on the check's status flag using not-equal
             // against the text of SensorStatus.OK, and attaches the default mail action so a
             // match triggers mail.
             var result = new Cysaren.DataModel.Conditions.ConditionRelation();
             result.Name = Cysaren.DataModel.Conditions.Condition.DefaultConditionName;
             result.Description = String.Format(CultureInfo.CurrentCulture, Cysaren.DataModel.Conditions.Condition.DefaultConditionDescription, this.Name, GetType().Name);
 
-            result.PropertyName = WmiProcessSensorData.WorkingSetSizePropertyName;
-            result.Operator = Cysaren.DataModel.Conditions.ConditionOperator.GreaterThanOrEqualSign;
+            result.PropertyName = SensorData.cPropertySensorStatus;
+            result.Operator = Cysaren.DataModel.Conditions.ConditionOperator.NotEqual;
             result.Value = SensorStatus.OK.ToString();
 
             result.AssociatedActions.Add(DefaultConfiguration.DefaultMailAction);
