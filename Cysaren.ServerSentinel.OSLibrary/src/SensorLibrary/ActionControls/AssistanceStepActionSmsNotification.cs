@@ -91,7 +91,7 @@ namespace Cysaren.SensorLibrary.ActionControls
         }
         private void OnQueryCreditButtonClick(object sender, EventArgs e)
         {
-            GsmDevice gsmDevice = new GsmDevice((int)numericUpDown1.Value, Cysaren.Net.BaudRates.CBR_460800);
+            GsmDevice gsmDevice = new GsmDevice((int)numericUpDown1.Value, baudRateComboBox1.BaudRate);
             gsmDevice.Timeout = 300;
             IGsmCommunication gsmCommunication = new GsmCommImpl();
 
