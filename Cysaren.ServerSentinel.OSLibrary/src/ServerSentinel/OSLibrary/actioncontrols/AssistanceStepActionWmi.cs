@@ -77,6 +77,7 @@ namespace Cysaren.ServerSentinel.OSLibrary.actioncontrols
                     return;
                 }
 
+                this.SuppressEvents = true;
                 if (lWmiAction.UncHost != null)
                 {
                     if (lWmiAction.UncHost.StartsWith(@"\\", StringComparison.CurrentCultureIgnoreCase))
@@ -89,7 +90,6 @@ namespace Cysaren.ServerSentinel.OSLibrary.actioncontrols
                     }
                 }
 
-                this.SuppressEvents = true;
                 this.textBoxAccountUsername.Text = lWmiAction.Username;
                 this.textBoxPassword.Text = lWmiAction.PasswordPlain;
                 this.domainTextBox.Text = lWmiAction.Domain;
