@@ -194,7 +194,7 @@ namespace Cysaren.ServerSentinel.OSLibrary.actioncontrols
             lWmiAction.UncHost = this.comboBoxUncHost.Text;
 
             lWmiAction.Username = this.textBoxAccountUsername.Text;
-            lWmiAction.Password = this.textBoxPassword.Text;
+            lWmiAction.PasswordPlain = this.textBoxPassword.Text;
 
             this.AdaptTextBoxes(lWmiAction.UncHost);
         }
