@@ -319,5 +319,20 @@ namespace Cysaren.Tests.Core
 
             Assert.Equal("2", lSensor.CountCurrentStatus);
         }
+
+        [Fact]
+        public void SensorDataChangeNotification_ListenerReadsTheNewValue()
+        {
+            SensorData lData = new FileSensor { Name = "notified" }.SensorData;
+            var lMessage = new SensorCheckExceptionMessage(new InvalidOperationException("failed"));
+            string lStatus = null;
+            SensorCheckExceptionMessage lRead = null;
+            lData.PropertyChanged += (s, e) => { lStatus = lData.Status; lRead = lData.CheckExceptionMessage; };
+
+            lData.Status = "new status";
+            Assert.Equal("new status", lStatus);
+            lData.CheckExceptionMessage = lMessage;
+            Assert.Same(lMessage, lRead);
+        }
     }
 }

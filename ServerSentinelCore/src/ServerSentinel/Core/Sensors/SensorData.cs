@@ -446,10 +446,10 @@ namespace Cysaren.ServerSentinel.Core.Sensors
             }
             set
             {
+                m_CheckExceptionMessage = value;
+
                 if (PropertyChanged != null)
                     PropertyChanged(this, new PropertyChangedEventArgs(cPropertyShortSensorData));
-
-                m_CheckExceptionMessage = value;
             }
         }
 
@@ -553,10 +553,10 @@ namespace Cysaren.ServerSentinel.Core.Sensors
 			}
 			set
 			{
+				m_Status = value.Truncate(255);
+
 				if (PropertyChanged != null)
 					PropertyChanged(this, new PropertyChangedEventArgs(cPropertyStatus));
-
-				m_Status = value.Truncate(255);
 			}
 		}
 
