@@ -321,6 +321,39 @@ namespace Cysaren.Tests.Core
         }
 
         [Fact]
+        public void DetermineAvailability_SameSensorTypeOnSeveralThreads_AllAnswer()
+        {
+            var lSensor = m_Fixture.Save(new FileSensor { Name = "availability", Active = true });
+            var lTypes = typeof(SensorHelper).GetField("m_SensorDataDictionary", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+            for (int lRound = 0; lRound < 50; lRound++)
+            {
+                ((System.Collections.IDictionary)lTypes.GetValue(null))?.Clear();
+                var lErrors = new System.Collections.Concurrent.ConcurrentBag<Exception>();
+                using (var lStart = new System.Threading.Barrier(8))
+                {
+                    var lThreads = Enumerable.Range(0, 8).Select(i => new System.Threading.Thread(() =>
+                    {
+                        try
+                        {
+                            using (ISession lSession = m_Fixture.Instance.SessionFactory.OpenSession())
+                            {
+                                lStart.SignalAndWait();
+                                SensorHelper.DetermineAvailability(lSession, lSensor);
+                            }
+                        }
+                        catch (Exception lException)
+                        {
+                            lErrors.Add(lException);
+                        }
+                    })).ToList();
+                    lThreads.ForEach(t => t.Start());
+                    lThreads.ForEach(t => t.Join());
+                }
+                Assert.Empty(lErrors);
+            }
+        }
+
+        [Fact]
         public void SensorDataChangeNotification_ListenerReadsTheNewValue()
         {
             SensorData lData = new FileSensor { Name = "notified" }.SensorData;

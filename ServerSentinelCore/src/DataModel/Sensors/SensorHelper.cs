@@ -29,7 +29,7 @@ namespace Cysaren.DataModel.Sensors
     {
         internal static readonly ILog logger = LogManager.GetLogger(typeof(SensorHelper));
         private static ConcurrentDictionary<Type, IList<PropertyInfo>> m_ShortSensorDictionary;
-        private static Dictionary<Type, string> m_SensorDataDictionary;
+        private static ConcurrentDictionary<Type, string> m_SensorDataDictionary = new ConcurrentDictionary<Type, string>();
 
         public static IList<PropertyInfo> GetShortSensorProperties(Type pType)
         {
@@ -68,12 +68,12 @@ namespace Cysaren.DataModel.Sensors
             }
         }
 
-        private static Dictionary<Type, string> SensorDataDictionary
+        private static ConcurrentDictionary<Type, string> SensorDataDictionary
         {
             get
             {
                 if (m_SensorDataDictionary == null)
-                    m_SensorDataDictionary = new Dictionary<Type, string>();
+                    m_SensorDataDictionary = new ConcurrentDictionary<Type, string>();
                 return m_SensorDataDictionary;
             }
         }
@@ -94,9 +94,9 @@ namespace Cysaren.DataModel.Sensors
             if (!SensorDataDictionary.ContainsKey(lType))
             {
                 if (typeof(IGenerateSubClassInterface).IsAssignableFrom(lSensor.SensorData.GetType().BaseType))
-                    SensorDataDictionary.Add(lType, WatchConfig.Instance.CurrentConfiguration.GetClassMapping(lSensor.SensorData.GetType().BaseType).EntityName);
+                    SensorDataDictionary.TryAdd(lType, WatchConfig.Instance.CurrentConfiguration.GetClassMapping(lSensor.SensorData.GetType().BaseType).EntityName);
                 else
-                    SensorDataDictionary.Add(lType, WatchConfig.Instance.CurrentConfiguration.GetClassMapping(lSensor.SensorData.GetType()).EntityName);
+                    SensorDataDictionary.TryAdd(lType, WatchConfig.Instance.CurrentConfiguration.GetClassMapping(lSensor.SensorData.GetType()).EntityName);
             }
 
             var lStartTime = Environment.TickCount;
@@ -133,9 +133,9 @@ namespace Cysaren.DataModel.Sensors
             if (!SensorDataDictionary.ContainsKey(lType))
             {
                 if (typeof(IGenerateSubClassInterface).IsAssignableFrom(lSensor.SensorData.GetType().BaseType))
-                    SensorDataDictionary.Add(lType, WatchConfig.Instance.CurrentConfiguration.GetClassMapping(lSensor.SensorData.GetType().BaseType).EntityName);
+                    SensorDataDictionary.TryAdd(lType, WatchConfig.Instance.CurrentConfiguration.GetClassMapping(lSensor.SensorData.GetType().BaseType).EntityName);
                 else
-                    SensorDataDictionary.Add(lType, WatchConfig.Instance.CurrentConfiguration.GetClassMapping(lSensor.SensorData.GetType()).EntityName);
+                    SensorDataDictionary.TryAdd(lType, WatchConfig.Instance.CurrentConfiguration.GetClassMapping(lSensor.SensorData.GetType()).EntityName);
             }
 
             var lStartTime = Environment.TickCount;
@@ -172,9 +172,9 @@ namespace Cysaren.DataModel.Sensors
             {
                 var lSensorDataType = (lSensor.SensorData ?? lSensor.CreateSensorData()).GetType();
                 if (typeof(IGenerateSubClassInterface).IsAssignableFrom(lSensorDataType.BaseType))
-                    SensorDataDictionary.Add(lType, WatchConfig.Instance.CurrentConfiguration.GetClassMapping(lSensorDataType.BaseType).EntityName);
+                    SensorDataDictionary.TryAdd(lType, WatchConfig.Instance.CurrentConfiguration.GetClassMapping(lSensorDataType.BaseType).EntityName);
                 else
-                    SensorDataDictionary.Add(lType, WatchConfig.Instance.CurrentConfiguration.GetClassMapping(lSensorDataType).EntityName);
+                    SensorDataDictionary.TryAdd(lType, WatchConfig.Instance.CurrentConfiguration.GetClassMapping(lSensorDataType).EntityName);
             }
 
             object[] lRow;
