@@ -103,8 +103,8 @@ namespace Cysaren.DataModel.Sensors.Snmp
         {
             try{
                 Response = SnmpMethods.Walk(Sensor,Resources.PrivatePath);
-                SensorTreeViewCreator.WalkDelegate(LoadResponse());
                 m_RunningWalk = false;
+                SensorTreeViewCreator.WalkDelegate(LoadResponse());
             }
             catch(SnmpException ex){
                 logger.ErrorFormat("SNMP walk failed: {0}", ex.Message);
