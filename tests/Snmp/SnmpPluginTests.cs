@@ -263,6 +263,27 @@ namespace Cysaren.Tests.Snmp
         }
 
         [Fact]
+        public void BackgroundWalkHandsItsResponseAndItsTreeToTheTreeView()
+        {
+            using (var lTreeView = new Cysaren.DataModel.Sensors.Snmp.Controls.UserControlTreeView())
+            {
+                Assert.NotEqual(IntPtr.Zero, lTreeView.Handle); // the walk's thread calls back through the control
+                Cysaren.DataModel.TreeCreation.SensorTreeViewCreator.TreeView = lTreeView;
+                Cysaren.DataModel.TreeCreation.SensorTreeViewCreator.Response = null;
+                Cysaren.DataModel.TreeCreation.SensorTreeViewCreator.Node = null;
+                Cysaren.DataModel.TreeCreation.SensorTreeViewCreator.UpdateProgress = (pPercent, pText) => { };
+                new BackgroundThreading().DoWalk(RequestSensor("memory")); // community "memory" of snmpd.sh: a short walk of the private subtree
+                for (int i = 0; i < 200 && Cysaren.DataModel.TreeCreation.SensorTreeViewCreator.Node == null; i++)
+                {
+                    System.Windows.Forms.Application.DoEvents();
+                    System.Threading.Thread.Sleep(50);
+                }
+                Assert.NotEmpty(Cysaren.DataModel.TreeCreation.SensorTreeViewCreator.Response);
+                Assert.NotNull(Cysaren.DataModel.TreeCreation.SensorTreeViewCreator.Node);
+            }
+        }
+
+        [Fact]
         public void WakeOnLanWithAColonSeparatedMacAddressFails()
         {
             WolAction.TargetAddress = IPAddress.Loopback;

@@ -1,7 +1,8 @@
 #!/bin/sh
 # Local SNMP agent for the SNMP plug-in tests (Cysaren.ServerSentinel.NetworkLibrary) on 127.0.0.1:16161: Debian's snmpd with its own
 # configuration, community "public" read-only and "private" read-write, "system" read-write on the
-# system group only (a short walk); sysName is left to the agent so it can be set, sysLocation is
+# system group only (a short walk), "memory" read-only on the agent's memory group only (a short walk of the
+# private subtree); sysName is left to the agent so it can be set, sysLocation is
 # "sentinel lab".
 # usage: snmpd.sh start|stop [DIR]   (DIR defaults to /tmp/sentinel-snmp; needs snmpd, and snmp for
 # snmptrap in the trap test)
@@ -24,6 +25,7 @@ agentAddress udp:127.0.0.1:16161
 rocommunity public 127.0.0.1
 rwcommunity private 127.0.0.1
 rwcommunity system 127.0.0.1 .1.3.6.1.2.1.1
+rocommunity memory 127.0.0.1 .1.3.6.1.4.1.2021.4
 sysLocation sentinel lab
 sysServices 72
 CONF

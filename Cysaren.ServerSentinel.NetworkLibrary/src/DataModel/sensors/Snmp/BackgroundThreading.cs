@@ -131,8 +131,8 @@ namespace Cysaren.DataModel.Sensors.Snmp
             try
             {
                 root = SensorTreeViewCreator.StartToCreateTree(TreeUtils.ConvertList(LoadResponse()));
-                SensorTreeViewCreator.WalkNodeDelegate(LoadTreeNode());
                 m_RunningTreeNode = false;
+                SensorTreeViewCreator.WalkNodeDelegate(LoadTreeNode());
             }
             catch (NullReferenceException)
             {
