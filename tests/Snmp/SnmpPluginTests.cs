@@ -284,6 +284,14 @@ namespace Cysaren.Tests.Snmp
         }
 
         [Fact]
+        public void NetworkFilterWithoutPrefixIsTheSingleAddress()
+        {
+            Assert.True(SnmpSensor.ValidateNetworkFilter("192.168.1.5"));
+            Assert.True(SnmpSensor.ValidateNetworkFilter("192.168.1.0/24"));
+            Assert.False(SnmpSensor.ValidateNetworkFilter("192.168.1.5/24"));
+        }
+
+        [Fact]
         public void WakeOnLanWithAColonSeparatedMacAddressFails()
         {
             WolAction.TargetAddress = IPAddress.Loopback;

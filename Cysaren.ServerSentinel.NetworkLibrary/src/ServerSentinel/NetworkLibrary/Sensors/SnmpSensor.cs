@@ -315,7 +315,7 @@ namespace Cysaren.ServerSentinel.NetworkLibrary.Sensors
                 {
                     return false;
                 }
-                long mask = 0;
+                long mask = 0xFFFFFFFF;
                 if (parts.Length > 1)
                 {
                     int maskLength = int.Parse(parts[1], System.Globalization.CultureInfo.CurrentCulture);
