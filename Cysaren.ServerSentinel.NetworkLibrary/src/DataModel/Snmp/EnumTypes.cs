@@ -49,7 +49,7 @@ namespace Cysaren.DataModel.Snmp
     public class GenericTrapsType : NHibernate.Type.EnumStringType
     {
         public GenericTrapsType()
-            : base(typeof(GenericTrap), 20)
+            : base(typeof(GenericTrap), 21)
         {
         }
     }
