@@ -405,6 +405,10 @@ namespace Cysaren.DataModel.Sensors.Snmp.Controls
                 {
                     this.SnmpSensor.CheckDestination(this.SnmpSensor.IP, this.SnmpSensor.Port, this.SnmpSensor.Username);
                 }
+                else if (string.IsNullOrEmpty(SnmpMethods.GetValueByOid(this.SnmpSensor, "1.3.6.1.2.1.1.3.0").Oid))
+                {
+                    throw new DestinationFailedException(Resources.DestinationFail);
+                }
 
                 MessageBox.Show(this, Resources.DeviceFound, Resources.SensorStatusOK, MessageBoxButtons.OK, MessageBoxIcon.Information);  
             }
