@@ -176,6 +176,31 @@ namespace Cysaren.Tests.GUI
         }
 
         [Fact]
+        public void CancelledMailSettingsKeepTheStoredOnes()
+        {
+            string lTemplates = Path.Combine(NHibernateUtils.ConfigurationPath, "Templates.config");
+            byte[] lSaved = File.Exists(lTemplates) ? File.ReadAllBytes(lTemplates) : null;
+            string lRecipients = Settings.Template.EmailRecipients;
+            Settings.Template.EmailRecipients = "admin@localhost";
+            try
+            {
+                using (var vForm = new MailSettingsForm())
+                {
+                    vForm.Show();
+                    vForm.Controls.Find("RecipientsComboBox", true)[0].Text = "other@localhost";
+                    vForm.Controls.Find("cancelButton", true).Cast<Button>().Single().PerformClick();
+                }
+                Assert.Equal("admin@localhost", Settings.Template.EmailRecipients);
+            }
+            finally
+            {
+                Settings.Template.EmailRecipients = lRecipients;
+                if (lSaved != null)
+                    File.WriteAllBytes(lTemplates, lSaved);
+            }
+        }
+
+        [Fact]
         public void ClonedSensorTakesItsConditionAndActionAlong()
         {
             var lAction = m_Fixture.Save(new ActionWriteToFile { Name = "write", FilePath = Path.Combine(m_Fixture.Directory, "clone.txt") });

@@ -352,8 +352,10 @@ namespace Cysaren.DataModel.Settings
 
         private void OnButtonCancelClick(object sender, EventArgs e)
         {
-            // Replaces the recipient list with one fixed entry, then saves exactly as OK does.
-            // Cancelling therefore still changes the stored settings.
+            // With no recipient stored yet, replaces the recipient list with one fixed entry, then
+            // saves exactly as OK does. Stored settings stay as they are.
+            if (!string.IsNullOrEmpty(Cysaren.ServerSentinel.Core.Configuration.Settings.Template.EmailRecipients))
+                return;
             userControlMailSettings.Recipient = new[] { Cysaren.DataModel.ListView.FreeBytesDefinition.Ⴈ(typeof(Cysaren.DataModel.Management.ActiveStates), 1976457627, 8) };
             userControlMailSettings.SaveSettings();
             Cysaren.DataModel.Service.WatchConfig.Instance.UserSettings.Save();

@@ -43,6 +43,9 @@ namespace Cysaren.ServerSentinel.Core.Configuration
 
         private void OnCancelButtonClick(object pSender, EventArgs pEventArgs)
         {
+            // Only a first start, with no recipient stored, keeps a fixed one so that it does not ask again.
+            if (!string.IsNullOrEmpty(Settings.Template.EmailRecipients))
+                return;
             mailSettingsControl.Recipient = new[] { Properties.Resources.SendNetMessage_TestMessage };
             mailSettingsControl.SaveSettings();
         }
