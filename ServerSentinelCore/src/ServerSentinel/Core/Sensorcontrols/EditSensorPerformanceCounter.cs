@@ -94,9 +94,11 @@ namespace Cysaren.ServerSentinel.Core.Sensorcontrols
                                                                             x =>
                                                                             x.Equals(
                                                                                 PerformanceCounterSensor.InstanceName));
+                                                                SuppressUiChangeEvents = false;
                                                             } , m_UiSynchronizationContext);
                                                             }
-                                                            SuppressUiChangeEvents = false;
+                                                            else
+                                                                SuppressUiChangeEvents = false;
                                                         } , m_UiSynchronizationContext);
                                                     },
                                                 
@@ -281,7 +283,7 @@ namespace Cysaren.ServerSentinel.Core.Sensorcontrols
             {
                 return;
             }
-            if (!IsInit)
+            if (IsInit)
             {
                 return;
             }
@@ -295,6 +297,8 @@ namespace Cysaren.ServerSentinel.Core.Sensorcontrols
         private void OnHostComboBoxTextChanged(object pSender, EventArgs pEventArgs)
         {
             timer.Stop();
+            if (SuppressUiChangeEvents)
+                return;
             switch (hostComboBox.Text.Length)
             {
                 case 1:
