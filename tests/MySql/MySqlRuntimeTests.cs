@@ -25,12 +25,13 @@ namespace Cysaren.Tests.MySql
 {
     /// <summary>
     /// The runtime brought up on the MariaDB of mariadb.sh, started for these tests and stopped after them, with a
-    /// plug-in library in its plug-in folder as the service has (its tables are added to the existing schema).
+    /// plug-in library (USB, and SNMP for its traps) in its plug-in folder as the service has (their tables are added to the existing schema).
     /// </summary>
     public sealed class MariaDbFixture : CoreDatabaseFixture
     {
         private static readonly string sm_Dir = Path.Combine(Path.GetTempPath(), "sentinel-mariadb-tests");
         private static readonly string sm_Library = Path.Combine(Globals.TestDirectory, Path.GetFileName(typeof(ContactSensor).Assembly.Location));
+        private static readonly string sm_SnmpLibrary = Path.Combine(Globals.TestDirectory, Path.GetFileName(typeof(Cysaren.ServerSentinel.NetworkLibrary.Sensors.SnmpTrapSensor).Assembly.Location));
 
         public MariaDbFixture() : base(Start())
         {
@@ -39,6 +40,7 @@ namespace Cysaren.Tests.MySql
         private static ConfigurationMySQL Start()
         {
             File.Copy(typeof(ContactSensor).Assembly.Location, sm_Library, true);
+            File.Copy(typeof(Cysaren.ServerSentinel.NetworkLibrary.Sensors.SnmpTrapSensor).Assembly.Location, sm_SnmpLibrary, true);
             Assert.Equal(0, ServerScript.Run("mariadb.sh", "start", sm_Dir));
             return new ConfigurationMySQL { Server = "127.0.0.1", ServerPort = "13306", Database = "sentinel", Username = "sentinel", Password = "secret" };
         }
@@ -52,6 +54,7 @@ namespace Cysaren.Tests.MySql
             finally
             {
                 File.Delete(sm_Library);
+                File.Delete(sm_SnmpLibrary);
                 Assert.Equal(0, ServerScript.Run("mariadb.sh", "stop", sm_Dir));
             }
         }

@@ -300,46 +300,12 @@ namespace Cysaren.Tests.Snmp
         }
     }
 
-    /// <summary>
-    /// The runtime on the MariaDB of tests/MySql/mariadb.sh (a database that keeps the column lengths of the mapping) with
-    /// this library in its plug-in folder, as the service has it.
-    /// </summary>
-    public sealed class SnmpMariaDbRuntime : Cysaren.Tests.Core.CoreDatabaseFixture
+    /// <summary>Traps as the trap sensor stores them, on the MariaDB of tests/MySql (it keeps the mapping's column lengths).</summary>
+    public class SnmpTrapStoreTests : IClassFixture<Cysaren.Tests.MySql.MariaDbFixture>
     {
-        private static readonly string sm_Dir = Path.Combine(Path.GetTempPath(), "sentinel-mariadb-snmp-tests");
-        private static readonly string sm_Library = Path.Combine(Cysaren.ServerSentinel.Core.Globals.TestDirectory, Path.GetFileName(typeof(SnmpTrapSensor).Assembly.Location));
+        private readonly Cysaren.Tests.MySql.MariaDbFixture m_Runtime;
 
-        public SnmpMariaDbRuntime() : base(Start())
-        {
-        }
-
-        private static Cysaren.DataModel.DbSettings.ConfigurationMySQL Start()
-        {
-            File.Copy(typeof(SnmpTrapSensor).Assembly.Location, sm_Library, true);
-            Assert.Equal(0, ServerScript.Run("../MySql/mariadb.sh", "start", sm_Dir));
-            return new Cysaren.DataModel.DbSettings.ConfigurationMySQL { Server = "127.0.0.1", ServerPort = "13306", Database = "sentinel", Username = "sentinel", Password = "secret" };
-        }
-
-        public override void Dispose()
-        {
-            try
-            {
-                base.Dispose();
-            }
-            finally
-            {
-                File.Delete(sm_Library);
-                ServerScript.Run("../MySql/mariadb.sh", "stop", sm_Dir);
-            }
-        }
-    }
-
-    /// <summary>Traps as the trap sensor stores them.</summary>
-    public class SnmpTrapStoreTests : IClassFixture<SnmpMariaDbRuntime>
-    {
-        private readonly SnmpMariaDbRuntime m_Runtime;
-
-        public SnmpTrapStoreTests(SnmpMariaDbRuntime pRuntime)
+        public SnmpTrapStoreTests(Cysaren.Tests.MySql.MariaDbFixture pRuntime)
         {
             m_Runtime = pRuntime;
         }

@@ -29,7 +29,7 @@ namespace Cysaren.DataModel.Sensors
     {
         internal static readonly ILog logger = LogManager.GetLogger(typeof(SensorHelper));
         private static ConcurrentDictionary<Type, IList<PropertyInfo>> m_ShortSensorDictionary;
-        private static ConcurrentDictionary<Type, string> m_SensorDataDictionary = new ConcurrentDictionary<Type, string>();
+        private static ConcurrentDictionary<Type, string> m_SensorDataDictionary;
 
         public static IList<PropertyInfo> GetShortSensorProperties(Type pType)
         {
