@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Cysaren.DataModel;
@@ -61,6 +62,39 @@ namespace Cysaren.Tests.GUI
                 vForm.ShowDialog();
 
                 Assert.Contains(MainWindowTests.Find<TChart>(vChart).Series.Cast<Steema.TeeChart.Styles.Series>(), x => x.Title.StartsWith("Size", StringComparison.Ordinal));
+            }
+        }
+
+        [Fact]
+        public void WeekendRegionLeftByTheSeriesDrawsNoTextAtItsOldPlace()
+        {
+            var lSaturday = new DateTime(2024, 6, 1);
+            using (var vChart = new TChart { Width = 600, Height = 300 })
+            {
+                var vLine = new Steema.TeeChart.Styles.Line();
+                vChart.Series.Add(vLine);
+                for (int i = 0; i < 4; i++)
+                    vLine.Add(lSaturday.AddDays(i - 1), i);
+                var vTool = new DescriptionRegionTool(vLine) { Text = "Sat", LongText = "Saturday", LowerBound = lSaturday.ToOADate(), UpperBound = lSaturday.AddDays(1).ToOADate() };
+                vChart.Tools.Add(vTool);
+                DrawChart(vChart);
+
+                // the series now holds the next week only: the region is outside it and is not drawn
+                vLine.Clear();
+                for (int i = 0; i < 4; i++)
+                    vLine.Add(lSaturday.AddDays(i + 6), i);
+                byte[] lWithRegion = DrawChart(vChart);
+                vChart.Tools.Remove(vTool);
+                Assert.Equal(DrawChart(vChart), lWithRegion);
+            }
+        }
+
+        private static byte[] DrawChart(TChart pChart)
+        {
+            using (var vStream = new MemoryStream())
+            {
+                pChart.Export.Image.Bitmap.Save(vStream);
+                return vStream.ToArray();
             }
         }
 

@@ -116,6 +116,8 @@ namespace Cysaren.ServerSentinel.GUI.Controls.ChartView
 
 		protected virtual void DrawRegion()
 		{
+			// a region not drawn now keeps no bounds from an earlier drawing.
+			BoundPixelLeft = BoundPixelRight = 0;
 			if ( this.Active && this.Chart != null && this.Series != null )
 			{
 				// calculate the left and right bounds.
