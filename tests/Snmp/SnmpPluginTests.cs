@@ -284,6 +284,20 @@ namespace Cysaren.Tests.Snmp
         }
 
         [Fact]
+        public void SubnodeAppendedBelowItsGrandparentKeepsItsOwnOid()
+        {
+            using (var lTreeView = new Cysaren.DataModel.Sensors.Snmp.Controls.UserControlTreeView())
+            {
+                var lSysName = new System.Windows.Forms.TreeNode(cSysName) { Name = cSysName, Tag = new Cysaren.DataModel.TreeCreation.SnmpTreeData(cSysName) };
+                var lRoot = new System.Windows.Forms.TreeNode { Name = "1.3.6.1.2.1.1" };
+                lTreeView.AppendTreeNode(lSysName, lRoot);
+                Assert.Equal("1.3.6.1.2.1.1.5", ((Cysaren.DataModel.TreeCreation.SnmpTreeData)lRoot.Nodes[0].Tag).Oid);
+                Assert.Equal(cSysName, ((Cysaren.DataModel.TreeCreation.SnmpTreeData)lSysName.Tag).Oid);
+                Assert.Same(lRoot.Nodes[0], lSysName.Parent);
+            }
+        }
+
+        [Fact]
         public void NetworkFilterWithoutPrefixIsTheSingleAddress()
         {
             Assert.True(SnmpSensor.ValidateNetworkFilter("192.168.1.5"));

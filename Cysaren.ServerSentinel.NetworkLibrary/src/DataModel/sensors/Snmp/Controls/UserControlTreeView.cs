@@ -617,8 +617,8 @@ namespace Cysaren.DataModel.Sensors.Snmp.Controls
                 return pChild;
             }
 
-            // joint path - create parent node
-            snmpData.Oid = snmpData.Oid.Substring(0, snmpData.Oid.LastIndexOf('.'));
+            // joint path - create parent node on a copy: the child keeps its own OID
+            snmpData = new SnmpTreeData(snmpData.Oid.Substring(0, snmpData.Oid.LastIndexOf('.')), snmpData.DataType, snmpData.Name, snmpData.Description, snmpData.Value, snmpData.Access);
 
             TreeNode result = new TreeNode();
             result.Tag = snmpData;
