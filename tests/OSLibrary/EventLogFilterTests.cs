@@ -39,18 +39,30 @@ namespace Cysaren.Tests.OSLibrary
         [Fact]
         public void WmiQueryOfTheFilterDeliversOnlyTheMatchingNewEntries()
         {
-            var vMark = Guid.NewGuid().ToString("N");
+            Assert.Equal(new[] { "error" }, DeliveredByTheQueryOf(ErrorsOfTheTestSource()));
+            // Lists never set filter nothing, as empty ones do.
+            Assert.Equal(new[] { "error" }, DeliveredByTheQueryOf(new EventLogFilter
+            {
+                EventSources = new List<string> { cSource },
+                EventTypes = new List<EventLogEntryType> { EventLogEntryType.Error }
+            }));
+        }
+
+        /// <summary>The messages (less their mark) of a warning and an error of the test source and an error of another source that the filter's WMI query delivers.</summary>
+        private static string[] DeliveredByTheQueryOf(EventLogFilter pFilter)
+        {
+            var vMark = " " + Guid.NewGuid().ToString("N");
             var vArrived = new List<string>();
-            using (var vWatcher = new ManagementEventWatcher(new ManagementScope(@"root\cimv2"), ErrorsOfTheTestSource().CreateWMIQuery()))
+            using (var vWatcher = new ManagementEventWatcher(new ManagementScope(@"root\cimv2"), pFilter.CreateWMIQuery()))
             {
                 vWatcher.EventArrived += (pSender, pArgs) =>
                 {
                     lock (vArrived) vArrived.Add((string)((ManagementBaseObject)pArgs.NewEvent["TargetInstance"])["Message"]);
                 };
                 vWatcher.Start();
-                EventLog.WriteEntry(cSource, "warning " + vMark, EventLogEntryType.Warning);
-                EventLog.WriteEntry(cSource, "error " + vMark, EventLogEntryType.Error);
-                EventLog.WriteEntry(cSource + "Other", "other error " + vMark, EventLogEntryType.Error);
+                EventLog.WriteEntry(cSource, "warning" + vMark, EventLogEntryType.Warning);
+                EventLog.WriteEntry(cSource, "error" + vMark, EventLogEntryType.Error);
+                EventLog.WriteEntry(cSource + "Other", "other error" + vMark, EventLogEntryType.Error);
                 for (var i = 0; i < 50 && !vArrived.Any(); i++)
                     System.Threading.Thread.Sleep(100);
                 System.Threading.Thread.Sleep(1500);
@@ -58,7 +70,7 @@ namespace Cysaren.Tests.OSLibrary
             }
 
             lock (vArrived)
-                Assert.Equal(new[] { "error " + vMark }, vArrived.Where(x => x.EndsWith(vMark)).ToArray());
+                return vArrived.Where(x => x.EndsWith(vMark)).Select(x => x.Substring(0, x.Length - vMark.Length)).ToArray();
         }
 
         [Fact]

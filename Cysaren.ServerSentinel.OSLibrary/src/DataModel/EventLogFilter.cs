@@ -57,7 +57,13 @@ public IList<string> EventCategories
 /// </summary>
 public IList<int> EventIDs
 		{
-			get { return m_EventIDsInclude; }
+			get
+			{
+				if (m_EventIDsInclude == null)
+					return new List<int>(   );
+					return m_EventIDsInclude;
+			}
+
 			set { m_EventIDsInclude = value; }
 		}
 
@@ -152,13 +158,13 @@ public WqlEventQuery CreateWMIQuery()
 
 			query = new WqlEventQuery("__InstanceCreationEvent", "TargetInstance ISA \"Win32_NTLogEvent\"");
 
-			query.Condition += CreateIn(m_EventLogs, "Logfile");
-			query.Condition += CreateIn(m_EventSources, "SourceName");
-			query.Condition += CreateIn((from x in m_EventIDsInclude
+			query.Condition += CreateIn(EventLogs, "Logfile");
+			query.Condition += CreateIn(EventSources, "SourceName");
+			query.Condition += CreateIn((from x in EventIDs
 			                             select x.ToString( CultureInfo.InvariantCulture )).ToList(), "EventCode");
-			query.Condition += CreateInEventType(m_EventTypes);
-			query.Condition += CreateIn(m_EventCategories, "CategoryString");
-			query.Condition += CreateIn(m_Usernames, "User");
+			query.Condition += CreateInEventType(EventTypes);
+			query.Condition += CreateIn(EventCategories, "CategoryString");
+			query.Condition += CreateIn(Usernames, "User");
 
 			return query;
 		}
