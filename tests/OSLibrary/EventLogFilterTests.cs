@@ -86,6 +86,12 @@ namespace Cysaren.Tests.OSLibrary
             Assert.False(vFilter.IsMatch(vEntries.Single(x => x.EntryType == EventLogEntryType.Warning)));
             vFilter.EventSources = new List<string> { cSource + "Other" };
             Assert.False(vFilter.IsMatch(vEntries.Single(x => x.EntryType == EventLogEntryType.Error)));
+
+            // Lists empty or never set filter nothing, as in the WMI query.
+            vFilter = ErrorsOfTheTestSource();
+            vFilter.EventTypes = new List<EventLogEntryType>();
+            Assert.True(vFilter.IsMatch(vEntries.Single(x => x.EntryType == EventLogEntryType.Warning)));
+            Assert.True(new EventLogFilter().IsMatch(vEntries.Single(x => x.EntryType == EventLogEntryType.Warning)));
         }
     }
 }

@@ -176,16 +176,16 @@ public WqlEventQuery CreateWMIQuery()
 ///  <returns>True if event log entry matches this filter. False otherwise.</returns>
 public bool IsMatch(EventLogEntry pEventLogEntry)
 		{
-			if (!m_EventTypes.Contains(pEventLogEntry.EntryType))
+			if (EventTypes.Count > 0 && !EventTypes.Contains(pEventLogEntry.EntryType))
 				return false;
 
-			if (m_EventSources.Count > 0 && !m_EventSources.Contains(pEventLogEntry.Source))
+			if (EventSources.Count > 0 && !EventSources.Contains(pEventLogEntry.Source))
 				return false;
 
-			if (m_EventCategories.Count > 0 && !m_EventCategories.Contains(pEventLogEntry.Category))
+			if (EventCategories.Count > 0 && !EventCategories.Contains(pEventLogEntry.Category))
 				return false;
 
-			if (m_Usernames.Count > 0 && !m_Usernames.Contains(pEventLogEntry.UserName))
+			if (Usernames.Count > 0 && !Usernames.Contains(pEventLogEntry.UserName))
 				return false;
 
 			return true;
