@@ -46,6 +46,9 @@ namespace Cysaren.Tests.OSLibrary
                 EventSources = new List<string> { cSource },
                 EventTypes = new List<EventLogEntryType> { EventLogEntryType.Error }
             }));
+            var vExclude = ErrorsOfTheTestSource();
+            vExclude.Exclude = true;
+            Assert.Equal(new[] { "warning", "other error" }, DeliveredByTheQueryOf(vExclude));
         }
 
         /// <summary>The messages (less their mark) of a warning and an error of the test source and an error of another source that the filter's WMI query delivers.</summary>
@@ -92,6 +95,21 @@ namespace Cysaren.Tests.OSLibrary
             vFilter.EventTypes = new List<EventLogEntryType>();
             Assert.True(vFilter.IsMatch(vEntries.Single(x => x.EntryType == EventLogEntryType.Warning)));
             Assert.True(new EventLogFilter().IsMatch(vEntries.Single(x => x.EntryType == EventLogEntryType.Warning)));
+        }
+
+        [Fact]
+        public void IsMatchTakesTheEventIdsAndExcludeOfTheFilter()
+        {
+            var vMark = Guid.NewGuid().ToString("N");
+            EventLog.WriteEntry(cSource, "error " + vMark, EventLogEntryType.Error, 1234);
+            EventLog.WriteEntry(cSource, "error " + vMark, EventLogEntryType.Error, 4321);
+            var vEntries = new EventLog("Application").Entries.Cast<EventLogEntry>().Where(x => x.Message.EndsWith(vMark)).ToList();
+            var vFilter = ErrorsOfTheTestSource();
+            vFilter.EventIDs = new List<int> { 1234 };
+
+            Assert.Equal(new[] { true, false }, vEntries.Select(x => vFilter.IsMatch(x)).ToArray());
+            vFilter.Exclude = true;
+            Assert.Equal(new[] { false, true }, vEntries.Select(x => vFilter.IsMatch(x)).ToArray());
         }
     }
 }

@@ -155,40 +155,45 @@ public string Host
 public WqlEventQuery CreateWMIQuery()
 		{
 			WqlEventQuery query = default(WqlEventQuery);
+			string criteria = default(string);
 
 			query = new WqlEventQuery("__InstanceCreationEvent", "TargetInstance ISA \"Win32_NTLogEvent\"");
 
-			query.Condition += CreateIn(EventLogs, "Logfile");
-			query.Condition += CreateIn(EventSources, "SourceName");
-			query.Condition += CreateIn((from x in EventIDs
-			                             select x.ToString( CultureInfo.InvariantCulture )).ToList(), "EventCode");
-			query.Condition += CreateInEventType(EventTypes);
-			query.Condition += CreateIn(EventCategories, "CategoryString");
-			query.Condition += CreateIn(Usernames, "User");
+			criteria = CreateIn(EventLogs, "Logfile");
+			criteria += CreateIn(EventSources, "SourceName");
+			criteria += CreateIn((from x in EventIDs
+			                      select x.ToString( CultureInfo.InvariantCulture )).ToList(), "EventCode");
+			criteria += CreateInEventType(EventTypes);
+			criteria += CreateIn(EventCategories, "CategoryString");
+			criteria += CreateIn(Usernames, "User");
+			query.Condition += m_Exclude && criteria.Length > 0 ? " AND NOT (" + criteria.Substring(" AND ".Length) + ")" : criteria;
 
 			return query;
 		}
 
 		/// <summary>
-///  Determines if the specified event log matches this settings / filter.
+///  Determines if the specified event log matches this settings / filter (the entry does not name its log, so the logs are not checked).
 /// </summary>
 ///  <param name="pEventLogEntry">Event Log Entry to match.</param>
-///  <returns>True if event log entry matches this filter. False otherwise.</returns>
+///  <returns>True if event log entry matches this filter (with Exclude: does not match it). False otherwise.</returns>
 public bool IsMatch(EventLogEntry pEventLogEntry)
 		{
 			if (EventTypes.Count > 0 && !EventTypes.Contains(pEventLogEntry.EntryType))
-				return false;
+				return m_Exclude;
 
 			if (EventSources.Count > 0 && !EventSources.Contains(pEventLogEntry.Source))
-				return false;
+				return m_Exclude;
+
+			if (EventIDs.Count > 0 && !EventIDs.Contains((int)(pEventLogEntry.InstanceId & 0xFFFF)))
+				return m_Exclude;
 
 			if (EventCategories.Count > 0 && !EventCategories.Contains(pEventLogEntry.Category))
-				return false;
+				return m_Exclude;
 
 			if (Usernames.Count > 0 && !Usernames.Contains(pEventLogEntry.UserName))
-				return false;
+				return m_Exclude;
 
-			return true;
+			return !m_Exclude;
 		}
 		#endregion
 		#region Private Methods
