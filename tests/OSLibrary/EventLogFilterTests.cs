@@ -98,6 +98,14 @@ namespace Cysaren.Tests.OSLibrary
         }
 
         [Fact]
+        public void ConfiguratorOpensAFilterWhoseListsWereNeverSet()
+        {
+            var vFilter = new EventLogFilter { EventTypes = new List<EventLogEntryType> { EventLogEntryType.Error } };
+            using (var vConfigurator = new Cysaren.DataModel.sensorcontrols.EventLogFilterConfigurator(vFilter))
+                Assert.Same(vFilter, vConfigurator.EventLogFilter);
+        }
+
+        [Fact]
         public void IsMatchTakesTheEventIdsAndExcludeOfTheFilter()
         {
             var vMark = Guid.NewGuid().ToString("N");

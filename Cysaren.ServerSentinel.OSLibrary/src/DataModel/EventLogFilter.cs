@@ -33,7 +33,13 @@ public class EventLogFilter
 /// </summary>
 public IList<string> Computers
 		{
-			get { return m_Computers; }
+			get
+			{
+				if (m_Computers == null)
+					return new List<string>(   );
+					return m_Computers;
+			}
+
 			set { m_Computers = value; }
 		}
 
