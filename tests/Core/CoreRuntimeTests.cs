@@ -217,6 +217,12 @@ namespace Cysaren.Tests.Core
         }
 
         [Fact]
+        public void InstantiateByName_SensorGroupByItsFullName_CreatesTheGroup()
+        {
+            Assert.IsType<SensorGroup>(WatchConfig.InstanceFactory.InstantiateByName(typeof(SensorGroup).FullName));
+        }
+
+        [Fact]
         public void ActiveState_StoredSensorSetInactive_IsSaved()
         {
             Sensor lSensor = m_Fixture.Save(new FileSensor { Name = "toggled", Active = true });

@@ -348,8 +348,8 @@ namespace Cysaren.DataModel.Service
             }
             // manually add the sensor group
             Type sensorgroup = typeof(SensorGroup);
-            if (!m_TypeDictionary.ContainsKey(sensorgroup.Name))
-                m_TypeDictionary.Add(sensorgroup.Name, sensorgroup);
+            if (!m_TypeDictionary.ContainsKey(sensorgroup.FullName))
+                m_TypeDictionary.Add(sensorgroup.FullName, sensorgroup);
 
             // only a pass that registers types marks the assembly as processed
             if (!pMayChangeFactory)
