@@ -6,6 +6,7 @@ using Cysaren.DataModel.DbSettings;
 using Cysaren.DataModel.Management;
 using Cysaren.DataModel.Sensors;
 using Cysaren.DataModel.Service;
+using Cysaren.DataModel.Settings;
 using Cysaren.ServerSentinel.Core;
 using Cysaren.ServerSentinel.Core.Actions;
 using Cysaren.ServerSentinel.Core.Libraries;
@@ -220,6 +221,24 @@ namespace Cysaren.Tests.Core
         public void InstantiateByName_SensorGroupByItsFullName_CreatesTheGroup()
         {
             Assert.IsType<SensorGroup>(WatchConfig.InstanceFactory.InstantiateByName(typeof(SensorGroup).FullName));
+        }
+
+        [Fact]
+        public void TypeSettingsAvailableFor_SettingsStoredForOtherTypes_OnlyTheirTypesHaveSettings()
+        {
+            RegistrySettings.SaveColumnOrdering(typeof(DirectorySensorData), new[] { "Size" });
+            RegistrySettings.SavePropertySeriesVisible(typeof(FileSensorData), "Size", false);
+            try
+            {
+                Assert.True(RegistrySettings.TypeSettingsAvailableFor(typeof(FileSensorData)));
+                Assert.False(RegistrySettings.TypeSettingsAvailableFor(typeof(XmlSensorData)));
+            }
+            finally
+            {
+                Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(Cysaren.ServerSentinel.Core.Settings.ApplicationSettings.RegistryDataOptions + typeof(FileSensorData).FullName);
+                using (Microsoft.Win32.RegistryKey lOptions = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(Cysaren.ServerSentinel.Core.Settings.ApplicationSettings.RegistryDataOptions, true))
+                    lOptions.DeleteValue("column_" + typeof(DirectorySensorData).FullName);
+            }
         }
 
         [Fact]

@@ -129,7 +129,8 @@ namespace Cysaren.DataModel.Settings
             if ( pType == null )
                 throw new ArgumentNullException( nameof(pType) );
 
-            RegistryKey tSubKey = Registry.CurrentUser.OpenSubKey( ApplicationSettings.RegistryDataOptions );
+            RegistryKey tSubKey = Registry.CurrentUser.OpenSubKey( ApplicationSettings.RegistryDataOptions
+                                                                   + pType.FullName );
 
             return tSubKey != null;
         }
