@@ -179,6 +179,34 @@ namespace Cysaren.Tests.Core
         }
 
         [Fact]
+        public void GetAllSensors_StoredActionsWithoutPathOrAddress_LoadAsStored()
+        {
+            long lId;
+            using (ISession lSession = m_Fixture.Instance.SessionFactory.OpenSession())
+            using (ITransaction lTransaction = lSession.BeginTransaction())
+            {
+                var lWrite = new ActionWriteToFile { Name = "no path" };
+                lSession.Save(lWrite);
+                var lWeb = new ActionOpenWebsite { Name = "no address" };
+                lSession.Save(lWeb);
+                var lCondition = new ConditionRelation { Name = "not ok", PropertyName = "StatusFlag", Operator = ConditionOperator.NOT_EQUAL, Value = "OK" };
+                lCondition.AssociatedActions.Add(lWrite);
+                lCondition.AssociatedActions.Add(lWeb);
+                lSession.Save(lCondition);
+                var lSensor = new FileSensor { Name = "actions not set up", Active = true };
+                lSensor.Rules.Add(lCondition);
+                lSession.Save(lSensor);
+                lTransaction.Commit();
+                lId = lSensor.Id;
+            }
+
+            Sensor lLoaded = Assert.Single(WatchConfig.GetAllSensors(), x => x.Id == lId);
+            Condition lLoadedCondition = Assert.Single(lLoaded.Rules);
+            Assert.Null(Assert.IsType<ActionWriteToFile>(lLoadedCondition.AssociatedActions[0]).FilePath);
+            Assert.Null(Assert.IsType<ActionOpenWebsite>(lLoadedCondition.AssociatedActions[1]).Url);
+        }
+
+        [Fact]
         public void GetAllSensors_SpawnTask_MatchingConditionRunsItsActionAndOffersTheData()
         {
             string lWatched = Path.Combine(m_Fixture.Directory, "watched.txt");

@@ -66,7 +66,7 @@ namespace Cysaren.ServerSentinel.Core.Actions
             }
             set
             {
-                m_Url = (value.Length > 2083) ? value.Substring(0, 2082) : value;
+                m_Url = (value != null && value.Length > 2083) ? value.Substring(0, 2082) : value;
             }
         }
 

@@ -76,7 +76,7 @@ namespace Cysaren.ServerSentinel.Core.Actions
             }
             set
             {
-                if (value.Length > cPathLength)
+                if (value != null && value.Length > cPathLength)
                 {
                     throw new ArgumentException(string.Format(CultureInfo.CurrentCulture, Properties.Resources.ActionWriteToFile_FilePathTooLongError, cPathLength), "value");
                 }
