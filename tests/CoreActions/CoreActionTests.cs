@@ -280,7 +280,7 @@ namespace Cysaren.Tests.CoreActions
                     {
                         HttpListenerContext lContext = lListener.GetContext();
                         lock (lRequested)
-                            lRequested.Add(Uri.UnescapeDataString(lContext.Request.Url.AbsolutePath));
+                            lRequested.Add(Uri.UnescapeDataString(lContext.Request.Url.PathAndQuery));
                         byte[] lPage = new byte[100000];
                         try
                         {
@@ -304,6 +304,18 @@ namespace Cysaren.Tests.CoreActions
                     Assert.Equal(ActionResultTypes.Successful, Logged(lAction).ResultType);
                     lock (lRequested)
                         Assert.Equal("/alert/" + lRun.Sensor.Description + "/", lRequested.Last());
+                }
+
+                // an address ending in a file name or a query string is requested as it is, without a slash after it
+                foreach (string lAddress in new[] { "alert.html", "alert?sensor=[$Sensor.Description$]" })
+                {
+                    var lAction = new ActionOpenWebsite { Name = "web " + lAddress, Url = lPrefix + lAddress };
+
+                    CheckRun lRun = Check(lAction);
+
+                    Assert.Equal(ActionResultTypes.Successful, Logged(lAction).ResultType);
+                    lock (lRequested)
+                        Assert.Equal("/" + lAddress.Replace("[$Sensor.Description$]", lRun.Sensor.Description), lRequested.Last());
                 }
             }
         }

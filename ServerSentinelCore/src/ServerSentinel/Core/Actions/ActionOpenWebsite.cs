@@ -229,8 +229,10 @@ namespace Cysaren.ServerSentinel.Core.Actions
             }
 
             Adresse = TemplateEngineWrapper.AccessibleEvents(Url, pSensor, pSensor.SensorData, pActionCondition, this, false, true);
+            Uri tAddress = new Uri(Adresse);
 
-            if (!Url.EndsWith("/", StringComparison.Ordinal))
+            // only a folder path gets its closing slash: a query string or a file name would be altered by it
+            if (!Url.EndsWith("/", StringComparison.Ordinal) && tAddress.Query.Length == 0 && tAddress.Segments[tAddress.Segments.Length - 1].IndexOf('.') < 0)
             {
                 Adresse += "/";
             }
