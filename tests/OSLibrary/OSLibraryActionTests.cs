@@ -1,13 +1,16 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Management;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 using Cysaren.DataModel.Actions;
 using Cysaren.DataModel.Conditions;
 using Cysaren.DataModel.Service;
+using Cysaren.ServerSentinel.Core.Management;
 using Cysaren.ServerSentinel.Core.Sensors;
+using Cysaren.ServerSentinel.Management.CIMV2;
 using Cysaren.ServerSentinel.OSLibrary.Actions;
 using Cysaren.Tests.Core;
 using Xunit;
@@ -101,6 +104,18 @@ namespace Cysaren.Tests.OSLibrary
             vAction.NotificationItem.Notify();
 
             Assert.Contains(File.ReadAllLines(OSLibraryMachine.Spoken), x => x.EndsWith(vMessage));
+        }
+
+        [Fact]
+        public void DependentServiceLinkNamesTheNeededServiceByItsPath()
+        {
+            var vPath = @"\\HOST\root\cimv2:Win32_Service.Name=""dbus""";
+            var vLink = new ManagementClass("Win32_DependentService");
+            vLink.Get();
+            vLink["Antecedent"] = vPath;
+
+            object vAntecedent = new Win32_DependentService(vLink, WmiSession.Default).Antecedent;
+            Assert.Equal(vPath, vAntecedent);
         }
 
         private static byte[] Wave(int pSamples)

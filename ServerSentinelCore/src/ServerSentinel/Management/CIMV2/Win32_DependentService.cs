@@ -15,12 +15,12 @@ namespace Cysaren.ServerSentinel.Management.CIMV2
         /// Service to check.
         /// </summary>
         [Key]
-        public short
+        public string
         Antecedent
         {
             get
             {
-                return (short)GetValue("Antecedent");
+                return (string)GetValue("Antecedent");
             }
         }
 
