@@ -107,15 +107,18 @@ namespace Cysaren.Tests.OSLibrary
         }
 
         [Fact]
-        public void DependentServiceLinkNamesTheNeededServiceByItsPath()
+        public void DependentServiceLinkNamesBothServicesByTheirPaths()
         {
-            var vPath = @"\\HOST\root\cimv2:Win32_Service.Name=""dbus""";
+            var vNeeded = @"\\HOST\root\cimv2:Win32_Service.Name=""dbus""";
+            var vDependent = @"\\HOST\root\cimv2:Win32_Service.Name=""procps""";
             var vLink = new ManagementClass("Win32_DependentService");
             vLink.Get();
-            vLink["Antecedent"] = vPath;
+            vLink["Antecedent"] = vNeeded;
+            vLink["Dependent"] = vDependent;
 
-            object vAntecedent = new Win32_DependentService(vLink, WmiSession.Default).Antecedent;
-            Assert.Equal(vPath, vAntecedent);
+            var vService = new Win32_DependentService(vLink, WmiSession.Default);
+            Assert.Equal(vNeeded, vService.Antecedent);
+            Assert.Equal(vDependent, vService.Dependent);
         }
 
         private static byte[] Wave(int pSamples)

@@ -28,12 +28,12 @@ namespace Cysaren.ServerSentinel.Management.CIMV2
         /// Service impacted by the failure of the first.
         /// </summary>
         [Key]
-        public short
+        public string
         Dependent
         {
             get
             {
-                return (short)GetValue("Dependent");
+                return (string)GetValue("Dependent");
             }
         }
 
