@@ -16,12 +16,12 @@ namespace Cysaren.ServerSentinel.Management.CIMV2
         /// CIM_DiskDrive that realizes the partition.
         /// </summary>
         [Key]
-        public short
+        public string
         Antecedent
         {
             get
             {
-                return (short)GetValue("Antecedent");
+                return (string)GetValue("Antecedent");
             }
         }
 
@@ -29,12 +29,12 @@ namespace Cysaren.ServerSentinel.Management.CIMV2
         /// CIM_DiskPartition for which the disk drive realizes.
         /// </summary>
         [Key]
-        public short
+        public string
         Dependent
         {
             get
             {
-                return (short)GetValue("Dependent");
+                return (string)GetValue("Dependent");
             }
         }
     }
