@@ -16,12 +16,12 @@ namespace Cysaren.ServerSentinel.Management.CIMV2
         /// CIM_SystemDevice.
         /// </summary>
         [Key]
-        public short
+        public string
         GroupComponent
         {
             get
             {
-                return (short)GetValue("GroupComponent");
+                return (string)GetValue("GroupComponent");
             }
         }
 
