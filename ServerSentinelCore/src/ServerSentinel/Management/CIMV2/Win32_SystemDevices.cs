@@ -29,12 +29,12 @@ namespace Cysaren.ServerSentinel.Management.CIMV2
         /// CIM_LogicalDevice that is hosted by the system.
         /// </summary>
         [Key]
-        public short
+        public string
         PartComponent
         {
             get
             {
-                return (short)GetValue("PartComponent");
+                return (string)GetValue("PartComponent");
             }
         }
     }
