@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Management;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -13,6 +15,8 @@ using Cysaren.DataModel.GSM;
 using Cysaren.DataModel.Sensors;
 using Cysaren.ServerSentinel.Core.Sensors;
 using Cysaren.ServerSentinel.Core.Configuration;
+using Cysaren.ServerSentinel.Core.Management;
+using Cysaren.ServerSentinel.Management.CIMV2;
 using Cysaren.ServerSentinel.OSLibrary.Actions;
 using Cysaren.ServerSentinel.OSLibrary.Sensors;
 using Xunit;
@@ -137,6 +141,25 @@ namespace Cysaren.Tests.OSLibrary
             finally
             {
                 vSensor.PerformEventLogRelease();
+            }
+        }
+
+        [Fact]
+        public void EventWatchReportsTheHostItCannotReconnectTo()
+        {
+            var vEndpoint = new TcpListener(IPAddress.Parse("127.0.0.2"), 135);
+            vEndpoint.Start();
+            var vErrors = new BlockingCollection<Exception>();
+            using (var vCancel = new CancellationTokenSource())
+            {
+                new WmiSession("127.0.0.2", null, null).ObserveEventsAsync<__InstanceCreationEvent>(
+                    new WqlEventQuery("__InstanceCreationEvent", TimeSpan.FromSeconds(1), "TargetInstance ISA 'Win32_NoSuchClass'"), x => { }, vErrors.Add, vCancel.Token);
+                vEndpoint.Stop();
+
+                Exception vError;
+                while (vErrors.TryTake(out vError, 10000) && !(vError is SocketException)) { }
+                vCancel.Cancel();
+                Assert.IsType<SocketException>(vError);
             }
         }
 

@@ -439,6 +439,11 @@ namespace Cysaren.ServerSentinel.Core.Management
             {
                 lEventWatcher.Stop();
                 lEventWatcher.Dispose();
+
+                if (t.IsFaulted)
+                {
+                    ProcessError(t.Exception, pOnError);
+                }
             });
 
             return lTask;
