@@ -1,14 +1,12 @@
 /*
  * A wizard page for editing the subject and body templates of an e-mail notification action.
  * Assigning EditObject builds a template variable context from the sensor, sensor data, action and
- * condition of the attached test context. It then fills the subject box and body editor by
- * formatting the stored templates with type names. ApplySettings writes both texts back into the
- * action. Two events report whether the Return key is needed for input, and the protected helpers
+ * condition of the attached test context. It then fills the subject box and body editor with the
+ * stored templates as they are. ApplySettings writes both texts back into the action. Two events report whether the Return key is needed for input, and the protected helpers
  * raise them.
  */
 using System;
 using System.ComponentModel;
-using System.Globalization;
 using System.Windows.Forms;
 
 using log4net;
@@ -221,26 +219,23 @@ namespace Cysaren.DataModel.actioncontrols {
 					return;
 				//load saved templates
 				if (sensorType != null) {
-					// The subject gets the sensor type name as {0} and the sensor data type name
-					// as {1}; for example "{0} failed" with a sensor class PingSensor becomes
-					// "PingSensor failed".
+					// The templates are shown as stored, as ApplySettings writes the shown texts
+					// back and the action fills no {n} items when it sends.
 					if (!string.IsNullOrEmpty(emt.SubjectTemplate))
-						this.textBoxSubject.Text = string.Format(CultureInfo.CurrentCulture, emt.SubjectTemplate, sensorType.Name, sensorDataType.Name);
-					// The body receives only {0}, so a {1} placeholder in the stored template
-					// makes string.Format throw a FormatException.
+						this.textBoxSubject.Text = emt.SubjectTemplate;
 					if (!string.IsNullOrEmpty(emt.MessageTemplate))
-						this.variableTextEditor1.Text = string.Format(CultureInfo.CurrentCulture, emt.MessageTemplate, sensorType.Name);
+						this.variableTextEditor1.Text = emt.MessageTemplate;
 					// This runs after the MessageTemplate step, so when the message is fixed,
-					// Message formatted the same way replaces the body.
+					// Message replaces the body.
 					if (emt.FixedDefinedMessage)
-						this.variableTextEditor1.Text = string.Format(CultureInfo.CurrentCulture, emt.Message, sensorType.Name);
+						this.variableTextEditor1.Text = emt.Message;
 				}
 			}
 		}
 
 		/// <summary>
 		/// The base class runs its own handling first. Then the texts are stored exactly as the
-		/// controls show them, and type names inserted while loading stay as literal text.
+		/// controls show them.
 		/// </summary>
 		public override void ApplySettings(object pEditObject) {
 			base.ApplySettings(pEditObject);
