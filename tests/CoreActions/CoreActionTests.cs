@@ -383,6 +383,44 @@ namespace Cysaren.Tests.CoreActions
                     Assert.Contains("The sensor " + lRun.Sensor.Description + " matched its condition.", lMail);
                     Assert.Contains("To: admin@localhost", lMail);
 
+                    // Edit in the action log opens the assistant on the stored action, the action editor with a test context; Finish
+                    // (the sender given a domain with a dot, as the sender step asks) keeps the templates as stored, braces too, and a
+                    // fixed message does not replace the body template.
+                    var lSensor = new FileSensor { Name = "watched", ScanPath = "/tmp" };
+                    lSensor.ResetSensorData();
+                    var lBraced = new ActionNotificationEmail
+                    {
+                        Name = "braced", SMTPServer = "127.0.0.1", Recipients = "admin@localhost",
+                        SubjectTemplate = "{0} [$Sensor.Description$]", MessageTemplate = "<style>p {1} { color: red }</style>", FixedDefinedMessage = true, Message = "fixed",
+                        Tag = new Cysaren.DataModel.Editors.Grid.ActionTestContext(lSensor, new ConditionRelation { Name = "bigger", PropertyName = "Size", Operator = ConditionOperator.GREATER, Value = "3" }),
+                    };
+                    using (ISession lSession = m_Fixture.Instance.SessionFactory.OpenSession())
+                    foreach (var lEdited in new[] { lBraced, (ActionNotificationEmail)Cysaren.DataModel.Management.SessionExtension.GetAction(lSession, lAction.Id) })
+                    {
+                        string lSubject = lEdited.SubjectTemplate, lBody = lEdited.MessageTemplate;
+                        EventHandler lIdle = null;
+                        lIdle = (pSender, pArgs) =>
+                        {
+                            var lForm = System.Windows.Forms.Application.OpenForms.OfType<Cysaren.Utils.Forms.AssistanceForm>().FirstOrDefault(x => x.Visible);
+                            if (lForm == null)
+                                return;
+                            System.Windows.Forms.Application.Idle -= lIdle;
+                            for (int i = 0; i < 5; i++)
+                            {
+                                if (i == 1)
+                                    lForm.Controls.Find("textBoxSenderEmailAddress", true)[0].Text = "sentinel@example.test";
+                                ((System.Windows.Forms.Button)lForm.Controls.Find("buttonNext", true)[0]).PerformClick();
+                            }
+                            ((System.Windows.Forms.Button)lForm.Controls.Find("buttonFinish", true)[0]).PerformClick();
+                            if (lForm.Visible)
+                                lForm.Close();
+                        };
+                        System.Windows.Forms.Application.Idle += lIdle;
+                        Assert.Equal(System.Windows.Forms.DialogResult.OK, lEdited.ShowAssistant(null));
+                        Assert.Equal(lSubject, lEdited.SubjectTemplate);
+                        Assert.Equal(lBody, lEdited.MessageTemplate);
+                    }
+
                     LumiSoft.Net.DNS.Client.Dns_Client.DnsServers = new[] { "127.0.0.1" };
                     var lDirect = new ActionNotificationEmail
                     {

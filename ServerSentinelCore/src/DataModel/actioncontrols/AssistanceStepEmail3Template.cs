@@ -202,8 +202,9 @@ namespace Cysaren.DataModel.actioncontrols {
 				var action = value as global::Cysaren.ServerSentinel.Core.Actions.Action;
 				if (action == null)
 					return;
-				// Template variables are known only when the action's Tag holds a test context;
-				// otherwise sensorType stays null and the saved templates below are skipped.
+				// Template variables are known only when the action's Tag holds a test context
+				// (not so when it is opened from the action log); the saved templates are loaded
+				// either way, as ApplySettings writes the shown texts back.
 				if (action.Tag is global::Cysaren.DataModel.Editors.Grid.ActionTestContext) {
 					var context = action.Tag as global::Cysaren.DataModel.Editors.Grid.ActionTestContext;
 					context.TemplateEngine = TemplateEngineWrapper.TemplateEngine;
@@ -218,18 +219,16 @@ namespace Cysaren.DataModel.actioncontrols {
 				if (emt == null)
 					return;
 				//load saved templates
-				if (sensorType != null) {
-					// The templates are shown as stored, as ApplySettings writes the shown texts
-					// back and the action fills no {n} items when it sends.
-					if (!string.IsNullOrEmpty(emt.SubjectTemplate))
-						this.textBoxSubject.Text = emt.SubjectTemplate;
-					if (!string.IsNullOrEmpty(emt.MessageTemplate))
-						this.variableTextEditor1.Text = emt.MessageTemplate;
-					// This runs after the MessageTemplate step, so when the message is fixed,
-					// Message replaces the body.
-					if (emt.FixedDefinedMessage)
-						this.variableTextEditor1.Text = emt.Message;
-				}
+				// The templates are shown as stored, as ApplySettings writes the shown texts
+				// back and the action fills no {n} items when it sends.
+				if (!string.IsNullOrEmpty(emt.SubjectTemplate))
+					this.textBoxSubject.Text = emt.SubjectTemplate;
+				if (!string.IsNullOrEmpty(emt.MessageTemplate))
+					this.variableTextEditor1.Text = emt.MessageTemplate;
+				// A fixed message fills the body only when no body template is stored, so it
+				// does not replace one.
+				else if (emt.FixedDefinedMessage)
+					this.variableTextEditor1.Text = emt.Message;
 			}
 		}
 
