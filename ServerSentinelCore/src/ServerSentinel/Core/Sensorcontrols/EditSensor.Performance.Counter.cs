@@ -161,6 +161,8 @@ namespace Cysaren.ServerSentinel.Core.sensorcontrols
 		private void OnHostComboBoxTextChanged(object pSender, EventArgs pEventArgs)
 		{
 			timer.Stop();
+			if (SuppressUiChangeEvents)
+				return;
 
 			switch (hostComboBox.Text.Length)
 			{
