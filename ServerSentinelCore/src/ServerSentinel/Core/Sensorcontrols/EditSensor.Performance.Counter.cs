@@ -120,7 +120,8 @@ namespace Cysaren.ServerSentinel.Core.sensorcontrols
 
 				PerformanceCounterSensor.MachineName = hostComboBox.Text;
 
-				UpdateCategories();
+				UpdateCategories().ContinueWith(task => MessageBox.Show(this, string.Format(Properties.Resources.ErrorMessage_AnErrorOccurredWhileTryingToConnectToHost, PerformanceCounterSensor.MachineName) + Environment.NewLine + task.Exception.InnerException.Message, string.Empty, MessageBoxButtons.OK, MessageBoxIcon.Error),
+					CancellationToken.None, TaskContinuationOptions.OnlyOnFaulted, TaskScheduler.FromCurrentSynchronizationContext());
 			}
 			else if (pSender == categoryComboBox)
 			{
