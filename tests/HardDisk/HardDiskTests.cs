@@ -95,21 +95,6 @@ namespace Cysaren.Tests.HardDisk
             Assert.Contains("PowerOnHoursCount|VALUE|", ((SmartSensorData)lSensor.SensorData).Result);
             Assert.Equal(SensorStatus.ERROR, new SmartSensor { Host = "localhost", DiskName = "NO_SUCH_DISK" }.Check().Status);
         }
-
-        [Fact]
-        public void DriveToPartitionLinkNamesDriveAndPartitionByTheirPaths()
-        {
-            var lDrive = @"\\HOST\root\cimv2:Win32_DiskDrive.DeviceID=""\\\\.\\PHYSICALDRIVE0""";
-            var lPartition = @"\\HOST\root\cimv2:Win32_DiskPartition.DeviceID=""Disk #0, Partition #0""";
-            var lLink = new ManagementClass("Win32_DiskDriveToDiskPartition");
-            lLink.Get();
-            lLink["Antecedent"] = lDrive;
-            lLink["Dependent"] = lPartition;
-
-            var lWrapper = new Cysaren.ServerSentinel.Management.CIMV2.Win32_DiskDriveToDiskPartition(lLink, Cysaren.ServerSentinel.Core.Management.WmiSession.Default);
-            Assert.Equal(lDrive, lWrapper.Antecedent);
-            Assert.Equal(lPartition, lWrapper.Dependent);
-        }
     }
 
     /// <summary>

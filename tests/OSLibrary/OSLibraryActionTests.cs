@@ -107,18 +107,28 @@ namespace Cysaren.Tests.OSLibrary
         }
 
         [Fact]
-        public void DependentServiceLinkNamesBothServicesByTheirPaths()
+        public void AssociationLinksNameBothEndsByTheirPaths()
         {
             var vNeeded = @"\\HOST\root\cimv2:Win32_Service.Name=""dbus""";
             var vDependent = @"\\HOST\root\cimv2:Win32_Service.Name=""procps""";
-            var vLink = new ManagementClass("Win32_DependentService");
-            vLink.Get();
-            vLink["Antecedent"] = vNeeded;
-            vLink["Dependent"] = vDependent;
-
-            var vService = new Win32_DependentService(vLink, WmiSession.Default);
+            var vService = new Win32_DependentService(Link("Win32_DependentService", vNeeded, vDependent), WmiSession.Default);
             Assert.Equal(vNeeded, vService.Antecedent);
             Assert.Equal(vDependent, vService.Dependent);
+
+            var vDrive = @"\\HOST\root\cimv2:Win32_DiskDrive.DeviceID=""\\\\.\\PHYSICALDRIVE0""";
+            var vPartition = @"\\HOST\root\cimv2:Win32_DiskPartition.DeviceID=""Disk #0, Partition #0""";
+            var vDisk = new Win32_DiskDriveToDiskPartition(Link("Win32_DiskDriveToDiskPartition", vDrive, vPartition), WmiSession.Default);
+            Assert.Equal(vDrive, vDisk.Antecedent);
+            Assert.Equal(vPartition, vDisk.Dependent);
+        }
+
+        private static ManagementClass Link(string pClass, string pAntecedent, string pDependent)
+        {
+            var vLink = new ManagementClass(pClass);
+            vLink.Get();
+            vLink["Antecedent"] = pAntecedent;
+            vLink["Dependent"] = pDependent;
+            return vLink;
         }
 
         private static byte[] Wave(int pSamples)
